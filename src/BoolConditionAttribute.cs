@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BoolConditionAttribute : PropertyAttribute {
+	private readonly string boolPropertyName;
+
+	public BoolConditionAttribute( string boolName ) {
+		boolPropertyName = boolName;
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Dravotec.AV_Origin
+{
+	public abstract class StealthVolumeBehaviour : MonoBehaviour
+	{
+		public abstract IStealthVolume StealthVolume { get; }
+	}
+}

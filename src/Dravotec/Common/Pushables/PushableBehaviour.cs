@@ -1,0 +1,8 @@
+using UnityEngine;
+namespace Dravotec.Common.Pushables
+{
+	public abstract class PushableBehaviour : MonoBehaviour
+	{
+		public abstract IPushable Pushable { get; }
+	}
+}

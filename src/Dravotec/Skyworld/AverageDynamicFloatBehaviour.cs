@@ -1,0 +1,21 @@
+using UnityEngine;
+
+namespace Dravotec.Skyworld {
+    public class AverageDynamicFloatBehaviour : DynamicFloatBehaviour {
+        public DynamicFloatBehaviour[] floats;
+
+        public override float Value {
+            get {
+                int count = floats.Length;
+                float sum = 0.0f;
+
+                for(int i=0; i< count; i++) {
+                    sum += floats[i].Value;
+                }
+
+                // An empty array gives 0 instead of dividing by zero.
+                return sum / (count > 0 ? count : 1.0f);
+            }
+        }
+    }
+}
