@@ -1,0 +1,7 @@
+/// <summary>
+/// Something that passes or not, polled by whoever holds it.
+/// </summary>
+public interface ICondition
+{
+    bool Passes { get; }
+}

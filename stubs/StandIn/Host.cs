@@ -1,0 +1,62 @@
+// The stand-in engine's host side: what the Unity player does around the game's code. It registers the scenes
+// (builders run on load) and prefabs, sets the folders, and steps frames with a fixed time step. Used by start/ and tests/.
+using System;
+using UnityEngine;
+
+namespace StandIn
+{
+    public static class Host
+    {
+        public static float FrameTime = 1f / 30f;
+
+        public static string ResourcesFolder
+        {
+            get { return Engine.ResourcesFolder; }
+            set { Engine.ResourcesFolder = value; }
+        }
+
+        public static string PersistentDataPath
+        {
+            get { return Engine.PersistentDataPath; }
+            set
+            {
+                Engine.PersistentDataPath = value;
+                PlayerPrefs.Forget();
+            }
+        }
+
+        /// <summary>Destroys every object, as the player does when it quits, then forgets the scenes, prefabs, log handlers and the time.</summary>
+        public static void Reset()
+        {
+            Engine.Reset();
+            Application.ClearLogHandlers();
+        }
+
+        /// <summary>Registers a scene; the build index is the order of registration.</summary>
+        public static void RegisterScene(string name, Action build)
+        {
+            Engine.SceneBuilders.Add(new System.Collections.Generic.KeyValuePair<string, Action>(name, build));
+        }
+
+        /// <summary>Registers a prefab for Resources.Load; the objects that build makes are assets, outside every scene.</summary>
+        public static GameObject RegisterPrefab(string path, Func<GameObject> build)
+        {
+            Engine.BuildingAssets = true;
+            try
+            {
+                GameObject prefab = build();
+                Engine.Assets[path] = prefab;
+                return prefab;
+            }
+            finally { Engine.BuildingAssets = false; }
+        }
+
+        /// <summary>Makes objects as a scene holds them: Awake and OnEnable run once build has set every field.</summary>
+        public static void Build(Action build) { Engine.Build(build); }
+
+        public static void Step(int frames = 1)
+        {
+            for (int i = 0; i < frames; i++) Engine.Step(FrameTime);
+        }
+    }
+}

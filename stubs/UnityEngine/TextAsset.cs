@@ -1,0 +1,25 @@
+// Stand-in for UnityEngine.TextAsset: a text file under the Resources folder.
+using System.Text;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        readonly byte[] content;
+
+        public TextAsset() : this("") { }
+
+        public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text)) { }
+
+        internal TextAsset(byte[] content)
+        {
+            this.content = content;
+        }
+
+        public string text { get { return Encoding.UTF8.GetString(content).TrimStart('\uFEFF'); } }
+
+        public byte[] bytes { get { return content; } }
+
+        public override string ToString() { return text; }
+    }
+}

@@ -1,0 +1,51 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>A fresh stand-in player for each test, and the few steps a scene does for the game's objects.</summary>
+public abstract class TestScene : IDisposable
+{
+    protected readonly List<string> errors = new List<string>();
+
+    protected TestScene()
+    {
+        Host.Reset();
+        Host.PersistentDataPath = Path.Combine(Path.GetTempPath(), "standin-tests", Guid.NewGuid().ToString("N"));
+        Application.logMessageReceived += (text, stack, type) =>
+        {
+            if (type == LogType.Error || type == LogType.Exception) errors.Add(text);
+        };
+    }
+
+    /// <summary>Adds a component to a new object, sets its inspector fields, as a scene holds it.</summary>
+    protected static T Place<T>(string name, Action<T> inspector = null) where T : Component
+    {
+        T component = null;
+        Host.Build(() =>
+        {
+            component = new GameObject(name).AddComponent<T>();
+            inspector?.Invoke(component);
+        });
+        return component;
+    }
+
+    public void Dispose()
+    {
+        Host.Reset();
+        if (Directory.Exists(Host.PersistentDataPath)) Directory.Delete(Host.PersistentDataPath, true);
+    }
+}
+
+/// <summary>Pumps UpdateAction every frame, as GameBehaviour.Update does in the game.</summary>
+public class UpdateActionPump : MonoBehaviour
+{
+    void Update()
+    {
+        UpdateAction.Update();
+    }
+}
