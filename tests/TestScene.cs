@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -32,6 +33,12 @@ public abstract class TestScene : IDisposable
             inspector?.Invoke(component);
         });
         return component;
+    }
+
+    /// <summary>Sets a private [SerializeField] field, as the inspector does.</summary>
+    protected static void Serialized(object component, string field, object value)
+    {
+        component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(component, value);
     }
 
     public void Dispose()

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Application: the player's log callback, its data folder and whether a scene can be loaded.
+// Stand-in for UnityEngine.Application: the player's log callback and whether a scene can be loaded.
 namespace UnityEngine
 {
     public static class Application
@@ -8,8 +8,6 @@ namespace UnityEngine
         public static event LogCallback logMessageReceived;
 
         public static bool isPlaying { get { return true; } }
-
-        public static string persistentDataPath { get { return Engine.PersistentDataPath; } }
 
         public static bool CanStreamedLevelBeLoaded(string levelName) { return Engine.SceneIndex(levelName) >= 0; }
 

@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public sealed class Coroutine : YieldInstruction
     {
-        internal enum Phase { FixedUpdate, Update, EndOfFrame }
+        internal enum Phase { Update, EndOfFrame }
 
         internal readonly MonoBehaviour owner;
         internal readonly IEnumerator routine;
@@ -27,20 +27,16 @@ namespace UnityEngine
             waitingFor = instruction;
             readyFrame = Time.frameCount + 1;
             if (instruction is WaitForSeconds) readyTime = Time.time + ((WaitForSeconds)instruction).seconds;
-            else if (instruction is WaitForSecondsRealtime) readyTime = Time.realtimeSinceStartup + ((WaitForSecondsRealtime)instruction).waitTime;
         }
 
         internal bool Ready(Phase phase)
         {
-            if (waitingFor is WaitForFixedUpdate) return phase == Phase.FixedUpdate;
             if (waitingFor is WaitForEndOfFrame) return phase == Phase.EndOfFrame;
             if (phase != Phase.Update) return false;
             if (waitingFor is Coroutine) return ((Coroutine)waitingFor).finished;
             if (waitingFor is AsyncOperation) return ((AsyncOperation)waitingFor).isDone;
-            if (waitingFor is CustomYieldInstruction) return !((CustomYieldInstruction)waitingFor).keepWaiting;
             if (Time.frameCount < readyFrame) return false;
             if (waitingFor is WaitForSeconds) return Time.time >= readyTime;
-            if (waitingFor is WaitForSecondsRealtime) return Time.realtimeSinceStartup >= readyTime;
             return true;
         }
     }

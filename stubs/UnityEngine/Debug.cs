@@ -17,9 +17,7 @@ namespace UnityEngine
 
         public static void LogError(object message, Object context) { LogError(message); }
 
-        public static void LogException(Exception exception) { Write(exception.GetType().Name + ": " + exception.Message, LogType.Exception, exception.StackTrace); }
-
-        public static void LogException(Exception exception, Object context) { LogException(exception); }
+        internal static void LogException(Exception exception) { Write(exception.GetType().Name + ": " + exception.Message, LogType.Exception, exception.StackTrace); }
 
         static void Write(object message, LogType type, string stackTrace)
         {

@@ -13,8 +13,8 @@ namespace UnityEngine
         internal static bool BuildingAssets;
         internal static readonly Dictionary<string, Object> Assets = new Dictionary<string, Object>();
         internal static readonly List<KeyValuePair<string, Action>> SceneBuilders = new List<KeyValuePair<string, Action>>();
-        internal static Scene ActiveScene = new Scene(1, "Untitled", -1);
-        internal static readonly Scene DontDestroyScene = new Scene(-1, "DontDestroyOnLoad", -1);
+        internal static Scene ActiveScene = new Scene(1, "Untitled");
+        internal static readonly Scene DontDestroyScene = new Scene(-1, "DontDestroyOnLoad");
         internal static string ResourcesFolder;
         internal static string PersistentDataPath;
 
@@ -22,21 +22,12 @@ namespace UnityEngine
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<MonoBehaviour> pendingWake = new List<MonoBehaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<Invocation> invocations = new List<Invocation>();
-        static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
+        static readonly List<Object> destroyQueue = new List<Object>();
         static readonly List<SceneLoad> sceneLoads = new List<SceneLoad>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static int suspended;
         static int nextSceneHandle = 2;
         static Scene? loadingScene;
-
-        class Invocation
-        {
-            public MonoBehaviour owner;
-            public string methodName;
-            public float due;
-            public float repeatRate;
-        }
 
         class SceneLoad
         {
@@ -52,14 +43,13 @@ namespace UnityEngine
             behaviours.Clear();
             pendingWake.Clear();
             coroutines.Clear();
-            invocations.Clear();
             destroyQueue.Clear();
             sceneLoads.Clear();
             Assets.Clear();
             SceneBuilders.Clear();
             suspended = 0;
             loadingScene = null;
-            ActiveScene = new Scene(1, "Untitled", -1);
+            ActiveScene = new Scene(1, "Untitled");
             Time.Reset();
             PlayerPrefs.Forget();
         }
@@ -127,7 +117,7 @@ namespace UnityEngine
         static void Wake(MonoBehaviour mb)
         {
             if (suspended > 0) { pendingWake.Add(mb); return; }
-            if (mb.destroyed || !mb.gameObject.activeInHierarchy) return;
+            if (mb.destroyed || mb.gameObject.isAsset || !mb.gameObject.activeInHierarchy) return;
             if (!mb.awoken)
             {
                 mb.awoken = true;
@@ -201,18 +191,13 @@ namespace UnityEngine
                 if (result is IEnumerator) StartCoroutine(mb, (IEnumerator)result, "Start");
             }
             RunMessage("FixedUpdate");
-            ResumeCoroutines(Coroutine.Phase.FixedUpdate);
             RunMessage("Update");
-            RunInvocations();
             ResumeCoroutines(Coroutine.Phase.Update);
             RunMessage("LateUpdate");
             ResumeCoroutines(Coroutine.Phase.EndOfFrame);
-            foreach (KeyValuePair<Object, float> entry in destroyQueue.ToArray())
-            {
-                if (entry.Value > Time.time) continue;
-                destroyQueue.Remove(entry);
-                DestroyNow(entry.Key);
-            }
+            Object[] destroying = destroyQueue.ToArray();
+            destroyQueue.Clear();
+            foreach (Object obj in destroying) DestroyNow(obj);
         }
 
         static void RunMessage(string message)
@@ -223,60 +208,42 @@ namespace UnityEngine
 
         // ---- messages ----
 
-        internal static MethodInfo FindMethod(Type type, string name, object argument)
+        internal static MethodInfo FindMethod(Type type, string name)
         {
-            string key = type.FullName + ":" + name + ":" + (argument == null ? "" : argument.GetType().FullName);
+            string key = type.FullName + ":" + name;
             MethodInfo found;
             if (methods.TryGetValue(key, out found)) return found;
             for (Type t = type; t != null && found == null; t = t.BaseType)
-            {
-                foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (m.Name != name || m.IsGenericMethodDefinition) continue;
-                    ParameterInfo[] parameters = m.GetParameters();
-                    if (parameters.Length == 1 && (argument == null ? !parameters[0].ParameterType.IsValueType : parameters[0].ParameterType.IsInstanceOfType(argument)))
-                    {
-                        found = m;
-                        break;
-                    }
-                    if (parameters.Length == 0 && found == null) found = m;
-                }
-            }
+                found = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
             methods[key] = found;
             return found;
         }
 
         static object Call(Component target, string message)
         {
-            MethodInfo method = FindMethod(target.GetType(), message, null);
-            if (method == null || method.GetParameters().Length != 0) return null;
-            return Invoke(target, method, null);
+            MethodInfo method = FindMethod(target.GetType(), message);
+            return method == null ? null : Invoke(target, method);
         }
 
-        static object Invoke(Component target, MethodInfo method, object[] args)
+        static object Invoke(Component target, MethodInfo method)
         {
-            try { return method.Invoke(target, args); }
-            catch (TargetInvocationException e) { Debug.LogException(e.InnerException, target); }
+            try { return method.Invoke(target, null); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
             return null;
         }
 
-        internal static void SendMessage(IEnumerable<GameObject> targets, string methodName, object value, SendMessageOptions options)
+        internal static void SendMessage(GameObject target, string methodName)
         {
             bool received = false;
-            foreach (GameObject go in targets)
-            {
-                if (!go.activeInHierarchy) continue;
-                foreach (Component c in go.components.ToArray())
+            if (target.activeInHierarchy)
+                foreach (Component c in target.components.ToArray())
                 {
-                    if (!(c is MonoBehaviour) || c.destroyed) continue;
-                    MethodInfo method = FindMethod(c.GetType(), methodName, value);
+                    MethodInfo method = c is MonoBehaviour ? FindMethod(c.GetType(), methodName) : null;
                     if (method == null) continue;
                     received = true;
-                    Invoke(c, method, method.GetParameters().Length == 1 ? new[] { value } : null);
+                    Invoke(c, method);
                 }
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
         // ---- coroutines and invokes ----
@@ -298,7 +265,7 @@ namespace UnityEngine
         {
             bool more;
             try { more = co.routine.MoveNext(); }
-            catch (Exception e) { Debug.LogException(e, co.owner); more = false; }
+            catch (Exception e) { Debug.LogException(e); more = false; }
             if (!more)
             {
                 co.finished = true;
@@ -306,7 +273,7 @@ namespace UnityEngine
                 return;
             }
             object current = co.routine.Current;
-            if (current is IEnumerator && !(current is CustomYieldInstruction))
+            if (current is IEnumerator)
             {
                 Coroutine child = new Coroutine(co.owner, (IEnumerator)current, null);
                 coroutines.Add(child);
@@ -328,36 +295,9 @@ namespace UnityEngine
                 if (co.owner == (object)owner && match(co)) coroutines.Remove(co);
         }
 
-        internal static void Invoke(MonoBehaviour owner, string methodName, float time, float repeatRate)
-        {
-            invocations.Add(new Invocation { owner = owner, methodName = methodName, due = Time.time + time, repeatRate = repeatRate });
-        }
-
-        internal static void CancelInvoke(MonoBehaviour owner, string methodName)
-        {
-            invocations.RemoveAll(i => i.owner == (object)owner && (methodName == null || i.methodName == methodName));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-        {
-            return invocations.Exists(i => i.owner == (object)owner && (methodName == null || i.methodName == methodName));
-        }
-
-        static void RunInvocations()
-        {
-            foreach (Invocation i in invocations.ToArray())
-            {
-                if (i.due > Time.time || !invocations.Contains(i)) continue;
-                if (i.repeatRate > 0f) i.due += i.repeatRate;
-                else invocations.Remove(i);
-                if (i.owner.destroyed) { invocations.Remove(i); continue; }
-                if (i.owner.gameObject.activeInHierarchy) Call(i.owner, i.methodName);
-            }
-        }
-
         // ---- destruction ----
 
-        internal static void QueueDestroy(Object obj, float due) { destroyQueue.Add(new KeyValuePair<Object, float>(obj, due)); }
+        internal static void QueueDestroy(Object obj) { destroyQueue.Add(obj); }
 
         internal static void DestroyNow(Object obj)
         {
@@ -409,7 +349,6 @@ namespace UnityEngine
             if (mb == null) return;
             behaviours.Remove(mb);
             StopCoroutines(mb, co => true);
-            CancelInvoke(mb, null);
         }
 
         // ---- scenes ----
@@ -427,11 +366,6 @@ namespace UnityEngine
         {
             foreach (SceneLoad load in sceneLoads.ToArray())
             {
-                if (!load.operation.allowSceneActivation)
-                {
-                    load.operation.progress = 0.9f;
-                    continue;
-                }
                 sceneLoads.Remove(load);
                 LoadSceneNow(load.name, load.mode);
                 load.operation.Complete();
@@ -449,7 +383,7 @@ namespace UnityEngine
             if (mode == LoadSceneMode.Single)
                 foreach (GameObject root in Roots())
                     if (root.ownScene != DontDestroyScene) DestroyNow(root);
-            Scene scene = new Scene(nextSceneHandle++, name, index);
+            Scene scene = new Scene(nextSceneHandle++, name);
             if (mode == LoadSceneMode.Single)
             {
                 ActiveScene = scene;
@@ -462,7 +396,7 @@ namespace UnityEngine
 
         // ---- Instantiate ----
 
-        internal static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (ReferenceEquals(original, null)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject sourceObject = original as GameObject ?? (original is Component ? ((Component)original).gameObject : null);
@@ -485,7 +419,6 @@ namespace UnityEngine
                     clone.name = sourceObject.name + "(Clone)";
                     foreach (KeyValuePair<Object, Object> pair in map)
                         if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
-                    if (parent != null) clone.transform.SetParent(parent, worldSpace && position == null);
                     if (position != null)
                     {
                         clone.transform.position = position.Value;

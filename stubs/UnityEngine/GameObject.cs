@@ -12,19 +12,14 @@ namespace UnityEngine
         internal Scene ownScene;
         bool active = true;
 
-        public GameObject() : this("New Game Object") { }
-
-        public GameObject(string name) : this(name, new Type[0]) { }
-
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name)
         {
             this.name = name;
             isAsset = Engine.BuildingAssets;
             Transform t = new Transform();
             t.gameObject = this;
-            this.components.Add(t);
+            components.Add(t);
             if (!isAsset) Engine.AddObject(this);
-            foreach (Type type in components) AddComponent(type);
         }
 
         public Transform transform { get { return (Transform)components[0]; } }
@@ -42,15 +37,11 @@ namespace UnityEngine
             get
             {
                 Transform parent = transform.parent;
-                return active && !isAsset && !destroyed && (parent == null || parent.gameObject.activeInHierarchy);
+                return active && !destroyed && (parent == null || parent.gameObject.activeInHierarchy);
             }
         }
 
-        public Scene scene
-        {
-            get { return transform.root.gameObject.ownScene; }
-            internal set { ownScene = value; }
-        }
+        public Scene scene { get { return transform.root.gameObject.ownScene; } }
 
         public void SetActive(bool value)
         {
@@ -59,8 +50,6 @@ namespace UnityEngine
             active = value;
             Engine.ActivityChanged(this, wasActive);
         }
-
-        public bool CompareTag(string tag) { return this.tag == tag; }
 
         public Component AddComponent(Type componentType) { return Engine.AddComponent(this, componentType); }
 
@@ -75,47 +64,20 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in components)
-                if (c.GetType().Name == type) return c;
-            return null;
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            return components.FindAll(c => type.IsInstanceOfType(c)).ToArray();
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> found = new List<T>();
-            GetComponents(found);
-            return found.ToArray();
-        }
-
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
             foreach (Component c in components)
-                if (c is T) results.Add((T)(object)c);
-        }
-
-        public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
-
-        public Component GetComponentInChildren(Type type, bool includeInactive)
-        {
-            foreach (Component c in Engine.InChildren(this, type, includeInactive)) return c;
-            return null;
+                if (c is T) found.Add((T)(object)c);
+            return found.ToArray();
         }
 
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
-        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+        public T GetComponentInChildren<T>(bool includeInactive)
         {
-            return new List<Component>(Engine.InChildren(this, type, includeInactive)).ToArray();
+            foreach (Component c in Engine.InChildren(this, typeof(T), includeInactive)) return (T)(object)c;
+            return default(T);
         }
 
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
@@ -123,61 +85,22 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             List<T> found = new List<T>();
-            GetComponentsInChildren(includeInactive, found);
+            foreach (Component c in Engine.InChildren(this, typeof(T), includeInactive)) found.Add((T)(object)c);
             return found.ToArray();
         }
 
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-        {
-            results.Clear();
-            foreach (Component c in Engine.InChildren(this, typeof(T), includeInactive)) results.Add((T)(object)c);
-        }
-
-        public Component GetComponentInParent(Type type)
+        public T GetComponentInParent<T>()
         {
             for (Transform t = transform; t != null; t = t.parent)
             {
                 if (!t.gameObject.activeInHierarchy) continue;
-                Component c = t.gameObject.GetComponent(type);
-                if (c != null) return c;
+                Component c = t.gameObject.GetComponent(typeof(T));
+                if (c != null) return (T)(object)c;
             }
-            return null;
+            return default(T);
         }
 
-        public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            List<T> found = new List<T>();
-            for (Transform t = transform; t != null; t = t.parent)
-                if (includeInactive || t.gameObject.activeInHierarchy) found.AddRange(t.gameObject.GetComponents<T>());
-            return found.ToArray();
-        }
-
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            Engine.SendMessage(new[] { this }, methodName, value, options);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            List<GameObject> targets = new List<GameObject>();
-            foreach (Transform t in Engine.Descendants(transform, true)) targets.Add(t.gameObject);
-            Engine.SendMessage(targets, methodName, parameter, options);
-        }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            List<GameObject> targets = new List<GameObject>();
-            for (Transform t = transform; t != null; t = t.parent) targets.Add(t.gameObject);
-            Engine.SendMessage(targets, methodName, value, options);
-        }
+        public void SendMessage(string methodName) { Engine.SendMessage(this, methodName); }
 
         public static GameObject Find(string name)
         {
@@ -193,22 +116,6 @@ namespace UnityEngine
                 foreach (GameObject go in Engine.LiveObjects())
                     if (go.name == name && go.activeInHierarchy) return go;
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> found = new List<GameObject>();
-            foreach (GameObject go in Engine.LiveObjects())
-                if (go.tag == tag && go.activeInHierarchy) found.Add(go);
-            return found.ToArray();
         }
     }
 }

@@ -10,8 +10,6 @@ namespace UnityEngine
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
 
-        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-
         public static Object Load(string path, Type systemTypeInstance)
         {
             Object asset;

@@ -7,18 +7,12 @@ namespace UnityEngine
     {
         readonly byte[] content;
 
-        public TextAsset() : this("") { }
-
-        public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text)) { }
-
         internal TextAsset(byte[] content)
         {
             this.content = content;
         }
 
         public string text { get { return Encoding.UTF8.GetString(content).TrimStart('\uFEFF'); } }
-
-        public byte[] bytes { get { return content; } }
 
         public override string ToString() { return text; }
     }

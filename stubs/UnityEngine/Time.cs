@@ -15,10 +15,6 @@ namespace UnityEngine
 
         public static float fixedTime { get; private set; }
 
-        public static float fixedDeltaTime { get; set; } = 0.02f;
-
-        public static float realtimeSinceStartup { get; private set; }
-
         public static float timeScale { get; set; } = 1f;
 
         public static int frameCount { get; private set; }
@@ -30,7 +26,6 @@ namespace UnityEngine
             frameCount++;
             unscaledDeltaTime = step;
             unscaledTime += step;
-            realtimeSinceStartup += step;
             deltaTime = step * timeScale;
             time += deltaTime;
             fixedTime = time;
@@ -40,7 +35,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = fixedTime = realtimeSinceStartup = levelLoadTime = 0f;
+            time = deltaTime = unscaledTime = unscaledDeltaTime = fixedTime = levelLoadTime = 0f;
             frameCount = 0;
             timeScale = 1f;
         }
