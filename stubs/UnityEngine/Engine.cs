@@ -16,7 +16,7 @@ namespace UnityEngine
         internal static Scene ActiveScene = new Scene(1, "Untitled");
         internal static readonly Scene DontDestroyScene = new Scene(-1, "DontDestroyOnLoad");
         internal static string ResourcesFolder;
-        internal static string PersistentDataPath;
+        internal static string PersistentDataPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "StandIn");
 
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();

@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J121: the scare-birds command tells the flock's landing spot controller to scare all its birds.</summary>
+public class ScareBirdsTests : TestScene
+{
+    [Fact]
+    public void ScareCommandSendsScareAllToTheLandingSpotController()
+    {
+        GameObject landingSpots = null;
+        ScareBirdsCommandBehaviour scare = null;
+        Host.Build(() =>
+        {
+            landingSpots = new GameObject("LandingSpotController");
+            landingSpots.AddComponent<FlockReceiver>();
+            scare = Place<ScareBirdsCommandBehaviour>("Scare", c => Serialized(c, "landingSpotController", landingSpots));
+        });
+        Host.Step();
+
+        scare.Execute();
+        Assert.Equal(new List<string> { "ScareAll" }, landingSpots.GetComponent<FlockReceiver>().messages);
+    }
+
+    /// <summary>Stands in for the bird flock asset, which the game reaches only by SendMessage.</summary>
+    class FlockReceiver : MonoBehaviour
+    {
+        public List<string> messages = new List<string>();
+
+        void ScareAll()
+        {
+            messages.Add("ScareAll");
+        }
+    }
+}
