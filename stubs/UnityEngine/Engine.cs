@@ -1,4 +1,4 @@
-// Stand-in for the Unity player loop: the live objects, the lifecycle messages found by name, coroutines, Invokes,
+// Stand-in for the Unity player loop: the live objects, the lifecycle messages found by name, coroutines,
 // Destroy at the end of the frame, scene loading from the builders that the host registered, and Instantiate's cloning.
 using System;
 using System.Collections;
