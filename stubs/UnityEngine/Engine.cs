@@ -116,7 +116,11 @@ namespace UnityEngine
 
         static void Wake(MonoBehaviour mb)
         {
-            if (suspended > 0) { pendingWake.Add(mb); return; }
+            if (suspended > 0)
+            {
+                if (!pendingWake.Contains(mb)) pendingWake.Add(mb);
+                return;
+            }
             if (mb.destroyed || mb.gameObject.isAsset || !mb.gameObject.activeInHierarchy) return;
             if (!mb.awoken)
             {
@@ -137,9 +141,7 @@ namespace UnityEngine
                 {
                     MonoBehaviour[] waking = pendingWake.ToArray();
                     pendingWake.Clear();
-                    HashSet<MonoBehaviour> woken = new HashSet<MonoBehaviour>();
-                    foreach (MonoBehaviour mb in waking)
-                        if (woken.Add(mb)) Wake(mb);
+                    foreach (MonoBehaviour mb in waking) Wake(mb);
                 }
             }
         }
@@ -246,7 +248,7 @@ namespace UnityEngine
             if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
-        // ---- coroutines and invokes ----
+        // ---- coroutines ----
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
@@ -286,7 +288,7 @@ namespace UnityEngine
         static void ResumeCoroutines(Coroutine.Phase phase)
         {
             foreach (Coroutine co in coroutines.ToArray())
-                if (!co.finished && coroutines.Contains(co) && co.Ready(phase)) Advance(co);
+                if (coroutines.Contains(co) && co.Ready(phase)) Advance(co);
         }
 
         internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> match)
@@ -447,7 +449,7 @@ namespace UnityEngine
                 Attach(copy, cc);
                 map[c] = cc;
                 if (cc is Behaviour) ((Behaviour)cc).enabled = ((Behaviour)c).enabled;
-                if (cc is MonoBehaviour) pendingWake.Add((MonoBehaviour)cc);
+                if (cc is MonoBehaviour) Wake((MonoBehaviour)cc);
             }
             foreach (Transform child in source.transform.children)
                 CloneTree(child.gameObject, map).transform.SetParent(copy.transform, false);
