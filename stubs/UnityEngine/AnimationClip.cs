@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.AnimationClip.
+namespace UnityEngine
+{
+    public class AnimationClip : Object
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Animator.
+namespace UnityEngine
+{
+    public class Animator : Behaviour
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.AnimatorStateInfo.
+namespace UnityEngine
+{
+    public struct AnimatorStateInfo
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.AnimatorTransitionInfo.
+namespace UnityEngine
+{
+    public struct AnimatorTransitionInfo
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.AssetBundle.
+namespace UnityEngine
+{
+    public class AssetBundle : Object
+    {
+    }
+}

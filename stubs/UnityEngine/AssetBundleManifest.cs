@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.AssetBundleManifest.
+namespace UnityEngine
+{
+    public class AssetBundleManifest : Object
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.AssetBundleRequest.
+namespace UnityEngine
+{
+    public class AssetBundleRequest : AsyncOperation
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Audio.AudioMixer.
+namespace UnityEngine.Audio
+{
+    public class AudioMixer : Object
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.AudioClip.
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.AudioListener.
+namespace UnityEngine
+{
+    public class AudioListener : Behaviour
+    {
+    }
+}

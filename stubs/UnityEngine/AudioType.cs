@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.AudioType.
+namespace UnityEngine
+{
+    public enum AudioType
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.AvatarIKGoal.
+namespace UnityEngine
+{
+    public enum AvatarIKGoal
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.AvatarIKHint.
+namespace UnityEngine
+{
+    public enum AvatarIKHint
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.AvatarTarget.
+namespace UnityEngine
+{
+    public enum AvatarTarget
+    {
+    }
+}

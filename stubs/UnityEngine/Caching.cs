@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Caching.
+namespace UnityEngine
+{
+    public static class Caching
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.CameraClearFlags.
+namespace UnityEngine
+{
+    public enum CameraClearFlags
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Canvas.
+namespace UnityEngine
+{
+    public class Canvas : Behaviour
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.CanvasGroup.
+namespace UnityEngine
+{
+    public class CanvasGroup : Behaviour
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.CapsuleCollider.
+namespace UnityEngine
+{
+    public class CapsuleCollider : Collider
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.CharacterController.
+namespace UnityEngine
+{
+    public class CharacterController : Collider
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Collision.
+namespace UnityEngine
+{
+    public class Collision
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.CollisionFlags.
+namespace UnityEngine
+{
+    public enum CollisionFlags
+    {
+    }
+}

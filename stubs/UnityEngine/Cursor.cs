@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Cursor.
+namespace UnityEngine
+{
+    public static class Cursor
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.CursorLockMode.
+namespace UnityEngine
+{
+    public enum CursorLockMode
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.DepthTextureMode.
+namespace UnityEngine
+{
+    public enum DepthTextureMode
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.DeviceType.
+namespace UnityEngine
+{
+    public enum DeviceType
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Event.
+namespace UnityEngine
+{
+    public class Event
+    {
+    }
+}

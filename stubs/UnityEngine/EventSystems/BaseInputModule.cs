@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.EventSystems.BaseInputModule.
+namespace UnityEngine.EventSystems
+{
+    public class BaseInputModule : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.EventSystems.IMoveHandler.
+namespace UnityEngine.EventSystems
+{
+    public interface IMoveHandler
+    {
+    }
+}

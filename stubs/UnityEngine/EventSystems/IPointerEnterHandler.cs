@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.EventSystems.IPointerEnterHandler.
+namespace UnityEngine.EventSystems
+{
+    public interface IPointerEnterHandler
+    {
+    }
+}

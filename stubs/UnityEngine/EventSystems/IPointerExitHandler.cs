@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.EventSystems.IPointerExitHandler.
+namespace UnityEngine.EventSystems
+{
+    public interface IPointerExitHandler
+    {
+    }
+}

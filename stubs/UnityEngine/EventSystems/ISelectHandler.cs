@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.EventSystems.ISelectHandler.
+namespace UnityEngine.EventSystems
+{
+    public interface ISelectHandler
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.EventSystems.ISubmitHandler.
+namespace UnityEngine.EventSystems
+{
+    public interface ISubmitHandler
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.EventSystems.MoveDirection.
+namespace UnityEngine.EventSystems
+{
+    public enum MoveDirection
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.EventSystems.PointerEventData.
+namespace UnityEngine.EventSystems
+{
+    public class PointerEventData : BaseEventData
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.EventType.
+namespace UnityEngine
+{
+    public enum EventType
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Events.UnityEvent.
+namespace UnityEngine.Events
+{
+    public class UnityEvent
+    {
+    }
+}

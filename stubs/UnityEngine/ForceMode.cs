@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.ForceMode.
+namespace UnityEngine
+{
+    public enum ForceMode
+    {
+    }
+}

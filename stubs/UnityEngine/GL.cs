@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.GL.
+namespace UnityEngine
+{
+    public static class GL
+    {
+    }
+}

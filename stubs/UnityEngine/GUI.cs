@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.GUI.
+namespace UnityEngine
+{
+    public static class GUI
+    {
+    }
+}

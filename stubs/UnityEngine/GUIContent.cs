@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.GUIContent.
+namespace UnityEngine
+{
+    public class GUIContent
+    {
+    }
+}

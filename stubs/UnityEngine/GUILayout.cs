@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.GUILayout.
+namespace UnityEngine
+{
+    public static class GUILayout
+    {
+    }
+}

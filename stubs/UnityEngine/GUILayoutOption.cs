@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.GUILayoutOption.
+namespace UnityEngine
+{
+    public class GUILayoutOption
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.GUILayoutUtility.
+namespace UnityEngine
+{
+    public static class GUILayoutUtility
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.GUISkin.
+namespace UnityEngine
+{
+    public class GUISkin : Object
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.GUIUtility.
+namespace UnityEngine
+{
+    public static class GUIUtility
+    {
+    }
+}

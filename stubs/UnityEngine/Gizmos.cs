@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Gizmos.
+namespace UnityEngine
+{
+    public static class Gizmos
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.HumanBodyBones.
+namespace UnityEngine
+{
+    public enum HumanBodyBones
+    {
+    }
+}

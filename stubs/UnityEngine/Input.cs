@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Input.
+namespace UnityEngine
+{
+    public static class Input
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.KeyCode.
+namespace UnityEngine
+{
+    public enum KeyCode
+    {
+    }
+}

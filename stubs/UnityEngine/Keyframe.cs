@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Keyframe.
+namespace UnityEngine
+{
+    public struct Keyframe
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.LayerMask.
+namespace UnityEngine
+{
+    public struct LayerMask
+    {
+    }
+}

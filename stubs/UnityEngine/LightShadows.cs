@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.LightShadows.
+namespace UnityEngine
+{
+    public enum LightShadows
+    {
+    }
+}

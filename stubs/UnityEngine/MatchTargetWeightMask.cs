@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.MatchTargetWeightMask.
+namespace UnityEngine
+{
+    public struct MatchTargetWeightMask
+    {
+    }
+}

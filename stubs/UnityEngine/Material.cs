@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Material.
+namespace UnityEngine
+{
+    public class Material : Object
+    {
+    }
+}

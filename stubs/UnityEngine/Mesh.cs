@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Mesh.
+namespace UnityEngine
+{
+    public class Mesh : Object
+    {
+    }
+}

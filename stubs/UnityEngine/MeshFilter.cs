@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.MeshFilter.
+namespace UnityEngine
+{
+    public class MeshFilter : Component
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.MeshRenderer.
+namespace UnityEngine
+{
+    public class MeshRenderer : Renderer
+    {
+    }
+}

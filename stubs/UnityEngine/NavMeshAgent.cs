@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.NavMeshAgent.
+namespace UnityEngine
+{
+    public class NavMeshAgent : Behaviour
+    {
+    }
+}

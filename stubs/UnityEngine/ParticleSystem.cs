@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.ParticleSystem.
+namespace UnityEngine
+{
+    public class ParticleSystem : Component
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Physics.
+namespace UnityEngine
+{
+    public static class Physics
+    {
+    }
+}

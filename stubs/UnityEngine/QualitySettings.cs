@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.QualitySettings.
+namespace UnityEngine
+{
+    public static class QualitySettings
+    {
+    }
+}

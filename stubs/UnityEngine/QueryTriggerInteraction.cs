@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.QueryTriggerInteraction.
+namespace UnityEngine
+{
+    public enum QueryTriggerInteraction
+    {
+    }
+}

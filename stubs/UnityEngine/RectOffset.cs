@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.RectOffset.
+namespace UnityEngine
+{
+    public class RectOffset
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.RectTransform.
+namespace UnityEngine
+{
+    public class RectTransform : Transform
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.RenderMode.
+namespace UnityEngine
+{
+    public enum RenderMode
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.RenderSettings.
+namespace UnityEngine
+{
+    public static class RenderSettings
+    {
+    }
+}

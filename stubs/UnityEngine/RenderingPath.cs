@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.RenderingPath.
+namespace UnityEngine
+{
+    public enum RenderingPath
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.ResourceRequest.
+namespace UnityEngine
+{
+    public class ResourceRequest : AsyncOperation
+    {
+    }
+}

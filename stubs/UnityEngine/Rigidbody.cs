@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Rigidbody.
+namespace UnityEngine
+{
+    public class Rigidbody : Component
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.RuntimePlatform.
+namespace UnityEngine
+{
+    public enum RuntimePlatform
+    {
+    }
+}

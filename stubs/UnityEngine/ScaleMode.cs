@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.ScaleMode.
+namespace UnityEngine
+{
+    public enum ScaleMode
+    {
+    }
+}

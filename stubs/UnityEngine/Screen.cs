@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Screen.
+namespace UnityEngine
+{
+    public static class Screen
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Shader.
+namespace UnityEngine
+{
+    public class Shader : Object
+    {
+    }
+}

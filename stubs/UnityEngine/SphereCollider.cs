@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.SphereCollider.
+namespace UnityEngine
+{
+    public class SphereCollider : Collider
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Sprite.
+namespace UnityEngine
+{
+    public class Sprite : Object
+    {
+    }
+}

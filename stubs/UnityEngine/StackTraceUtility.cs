@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.StackTraceUtility.
+namespace UnityEngine
+{
+    public static class StackTraceUtility
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.StateMachineBehaviour.
+namespace UnityEngine
+{
+    public class StateMachineBehaviour : Object
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.SystemInfo.
+namespace UnityEngine
+{
+    public static class SystemInfo
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.SystemLanguage.
+namespace UnityEngine
+{
+    public enum SystemLanguage
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Texture.
+namespace UnityEngine
+{
+    public class Texture : Object
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Touch.
+namespace UnityEngine
+{
+    public struct Touch
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.UI.BaseMeshEffect.
+namespace UnityEngine.UI
+{
+    public class BaseMeshEffect : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.UI.CanvasScaler.
+namespace UnityEngine.UI
+{
+    public class CanvasScaler : MonoBehaviour
+    {
+    }
+}

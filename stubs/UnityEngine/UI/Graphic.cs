@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.UI.Graphic.
+namespace UnityEngine.UI
+{
+    public class Graphic : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.UI.Image.
+namespace UnityEngine.UI
+{
+    public class Image : Graphic
+    {
+    }
+}

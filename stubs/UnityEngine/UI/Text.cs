@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.UI.Text.
+namespace UnityEngine.UI
+{
+    public class Text : Graphic
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.UI.Toggle.
+namespace UnityEngine.UI
+{
+    public class Toggle : Selectable
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.UI.VertexHelper.
+namespace UnityEngine.UI
+{
+    public class VertexHelper
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.UILineInfo.
+namespace UnityEngine
+{
+    public struct UILineInfo
+    {
+    }
+}

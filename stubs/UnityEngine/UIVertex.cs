@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.UIVertex.
+namespace UnityEngine
+{
+    public struct UIVertex
+    {
+    }
+}

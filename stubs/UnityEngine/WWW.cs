@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.WWW.
+namespace UnityEngine
+{
+    public class WWW
+    {
+    }
+}
