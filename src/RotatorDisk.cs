@@ -151,7 +151,7 @@ public class RotatorDisk : RotatorSelectable
 
     public override void SelectedUpdate(AudioClip clip, AudioSource source)
     {
-        if (AV_Origin.PuzzleInput.IsLimitedPuzzleRight())
+        if (Dravotec.AV_Origin.PuzzleInput.IsLimitedPuzzleRight())
         {
             // The sound plays only when the disk is idle, matching RotateRight which ignores input
             // while turning.
@@ -163,7 +163,7 @@ public class RotatorDisk : RotatorSelectable
             RotateRight();
         }
 
-        if (AV_Origin.PuzzleInput.IsLimitedPuzzleLeft())
+        if (Dravotec.AV_Origin.PuzzleInput.IsLimitedPuzzleLeft())
         {
             if (!IsRotating && source != null && clip != null)
             {

@@ -4,11 +4,8 @@ using UnityEngine;
 using com.ootii.Messages;
 using com.ootii.Services;
 using com.ootii.Input;
-using Dravotec.Utils;
 
 using G = Dravotec.AV_Origin;
-using gIOC = Dravotec.GlobalIocContainer;
-using gMSG = Dravotec.GlobalMessages;
 using Dravotec.AV_Origin;
 
 namespace Dravotec

@@ -59,6 +59,11 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            return (T)Instantiate((Object)original, position, rotation);
+        }
+
         public static Object FindObjectOfType(Type type)
         {
             foreach (Object o in Engine.FindObjects(type)) return o;

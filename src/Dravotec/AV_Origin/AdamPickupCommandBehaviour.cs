@@ -1,5 +1,4 @@
 using UnityEngine;
-using Dravotec.EntityStates;
 
 namespace Dravotec.AV_Origin
 {

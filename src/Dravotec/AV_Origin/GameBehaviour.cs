@@ -5,7 +5,6 @@ using State = Game.StateMachine.State;
 using UnityEngine.EventSystems;
 using Dravotec;
 using Dravotec.Achievements;
-using UnityEngine.Networking;
 using Game;
 using UnityEngine.Audio;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Whooshkaa;
 using Dravotec.Common.Zipline;
 
 namespace Dravotec.AV_Origin {

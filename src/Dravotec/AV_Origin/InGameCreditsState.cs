@@ -1,5 +1,4 @@
 using UnityEngine;
-using Dravotec.Input;
 
 namespace Dravotec.AV_Origin
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Dravotec.AV_Origin.CharacterMotionSystem.MotionStateMachine.Behaviour;
 
 namespace Dravotec.AV_Origin
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Rewired;
-using Dravotec.AV_Origin.CharacterMotionSystem.MotionStateMachine.Behaviour;
 
 namespace Dravotec.AV_Origin
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Dravotec.AV_Origin.CharacterMotionSystem.MotionStateMachine.Behaviour;
 
 namespace Dravotec.AV_Origin
 {

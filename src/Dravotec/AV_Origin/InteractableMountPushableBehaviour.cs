@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Dravotec.AV_Origin.CharacterMotionSystem.MotionStateMachine.Behaviour;
 using Dravotec.Common.Pushables;
 
 namespace Dravotec.AV_Origin

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Dravotec.AV_Origin.CharacterMotionSystem.MotionStateMachine.Behaviour;
 
 namespace Dravotec.AV_Origin
 {

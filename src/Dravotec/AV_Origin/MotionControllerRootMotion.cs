@@ -5,7 +5,6 @@ using com.ootii.Cameras;
 using com.ootii.Geometry;
 using com.ootii.Input;
 using UnityEngine;
-using Dravotec.Fur;
 
 namespace Dravotec.AV_Origin
 {

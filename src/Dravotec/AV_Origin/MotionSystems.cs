@@ -412,7 +412,7 @@ namespace Dravotec.AV_Origin
 
             // Raised last, after the flags are cleared and the transform is placed, so listeners
             // see a finished mount and may start another one.
-            Dravotec.Common.EventHelper.RaiseEvent(this, OnMountedToPointEvent);
+            EventHelper.RaiseEvent(this, OnMountedToPointEvent);
         }
 
         private void HandleAnimatorStateChangedEvent(object sender, AnimatorStateChangedEventArgs e)

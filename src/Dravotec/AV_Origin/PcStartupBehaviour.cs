@@ -1,4 +1,3 @@
-using Game.SaveSystems;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Rewired;
-using Dravotec.Common.Cameras;
 using Dravotec.Common.Zipline;
-using Whooshkaa;
 
 namespace Dravotec.AV_Origin {
 	/// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Dravotec.Utils;
 
 namespace Dravotec.Common.Zipline
 {
