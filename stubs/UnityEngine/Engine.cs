@@ -52,6 +52,9 @@ namespace UnityEngine
             ActiveScene = new Scene(1, "Untitled");
             Time.Reset();
             PlayerPrefs.Forget();
+            GUI.Reset();
+            Event.Reset();
+            Application.Reset();
         }
 
         // ---- objects and components ----

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Resources: loads the prefabs that the host registered and the text files under the Resources folder.
+// Stand-in for UnityEngine.Resources: loads the prefabs that the host registered and the text files under the Resources folder; LoadAsync the same, done at once.
 using System;
 using System.IO;
 
@@ -27,6 +27,8 @@ namespace UnityEngine
             }
             return null;
         }
+
+        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return new ResourceRequest(Load(path, typeof(T))); }
 
         public static AsyncOperation UnloadUnusedAssets()
         {
