@@ -1,7 +1,9 @@
-// Stand-in for UnityEngine.CollisionFlags.
+// Stand-in for UnityEngine.CollisionFlags: where a CharacterController.Move touched something (Unity's values).
 namespace UnityEngine
 {
     public enum CollisionFlags
     {
+        None = 0,
+        Below = 4
     }
 }

@@ -52,6 +52,10 @@ namespace UnityEngine
             ActiveScene = new Scene(1, "Untitled");
             Time.Reset();
             PlayerPrefs.Forget();
+            Physics.Reset();
+            Input.Reset();
+            Cursor.Reset();
+            LayerMask.Reset();
         }
 
         // ---- objects and components ----
@@ -193,6 +197,7 @@ namespace UnityEngine
                 if (result is IEnumerator) StartCoroutine(mb, (IEnumerator)result, "Start");
             }
             RunMessage("FixedUpdate");
+            Physics.UpdateTriggers();
             RunMessage("Update");
             ResumeCoroutines(Coroutine.Phase.Update);
             RunMessage("LateUpdate");
@@ -200,6 +205,7 @@ namespace UnityEngine
             Object[] destroying = destroyQueue.ToArray();
             destroyQueue.Clear();
             foreach (Object obj in destroying) DestroyNow(obj);
+            Input.EndFrame();
         }
 
         static void RunMessage(string message)

@@ -1,7 +1,10 @@
-// Stand-in for UnityEngine.QueryTriggerInteraction.
+// Stand-in for UnityEngine.QueryTriggerInteraction: whether a physics query hits trigger colliders (Unity's values).
 namespace UnityEngine
 {
     public enum QueryTriggerInteraction
     {
+        UseGlobal = 0,
+        Ignore = 1,
+        Collide = 2
     }
 }
