@@ -55,6 +55,10 @@ namespace UnityEngine
             GUI.Reset();
             Event.Reset();
             Application.Reset();
+            Physics.Reset();
+            Input.Reset();
+            Cursor.Reset();
+            LayerMask.Reset();
         }
 
         // ---- objects and components ----
@@ -196,6 +200,7 @@ namespace UnityEngine
                 if (result is IEnumerator) StartCoroutine(mb, (IEnumerator)result, "Start");
             }
             RunMessage("FixedUpdate");
+            Physics.UpdateTriggers();
             RunMessage("Update");
             ResumeCoroutines(Coroutine.Phase.Update);
             RunMessage("LateUpdate");
@@ -203,6 +208,7 @@ namespace UnityEngine
             Object[] destroying = destroyQueue.ToArray();
             destroyQueue.Clear();
             foreach (Object obj in destroying) DestroyNow(obj);
+            Input.EndFrame();
         }
 
         static void RunMessage(string message)
