@@ -1,7 +1,12 @@
-// Stand-in for UnityEngine.DepthTextureMode.
+// Stand-in for UnityEngine.DepthTextureMode: the extra textures a Camera renders.
+using System;
+
 namespace UnityEngine
 {
+    [Flags]
     public enum DepthTextureMode
     {
+        None = 0,
+        Depth = 1
     }
 }

@@ -52,6 +52,11 @@ namespace UnityEngine
             ActiveScene = new Scene(1, "Untitled");
             Time.Reset();
             PlayerPrefs.Forget();
+            Screen.Reset();
+            QualitySettings.Reset();
+            RenderSettings.Reset();
+            RenderTexture.Reset();
+            Gizmos.Reset();
         }
 
         // ---- objects and components ----

@@ -1,7 +1,34 @@
-// Stand-in for UnityEngine.Gizmos.
+// Stand-in for UnityEngine.Gizmos: editor drawing; plain no-ops (nothing is drawn), the color keeps its value.
 namespace UnityEngine
 {
     public static class Gizmos
     {
+        public static Color color { get; set; } = Color.white;
+
+        public static void DrawLine(Vector3 from, Vector3 to)
+        {
+        }
+
+        public static void DrawSphere(Vector3 center, float radius)
+        {
+        }
+
+        public static void DrawWireSphere(Vector3 center, float radius)
+        {
+        }
+
+        public static void DrawCube(Vector3 center, Vector3 size)
+        {
+        }
+
+        public static void DrawWireCube(Vector3 center, Vector3 size)
+        {
+        }
+
+        public static void DrawIcon(Vector3 center, string name, bool allowScaling)
+        {
+        }
+
+        internal static void Reset() { color = Color.white; }
     }
 }

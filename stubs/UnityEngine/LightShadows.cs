@@ -1,7 +1,8 @@
-// Stand-in for UnityEngine.LightShadows.
+// Stand-in for UnityEngine.LightShadows: the shadow kind of a Light.
 namespace UnityEngine
 {
     public enum LightShadows
     {
+        None = 0
     }
 }

@@ -1,7 +1,8 @@
-// Stand-in for UnityEngine.Sprite.
+// Stand-in for UnityEngine.Sprite: plain, a sprite of a texture.
 namespace UnityEngine
 {
     public class Sprite : Object
     {
+        public Texture2D texture { get; internal set; }
     }
 }
