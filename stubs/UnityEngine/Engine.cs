@@ -59,6 +59,11 @@ namespace UnityEngine
             Input.Reset();
             Cursor.Reset();
             LayerMask.Reset();
+            Screen.Reset();
+            QualitySettings.Reset();
+            RenderSettings.Reset();
+            RenderTexture.Reset();
+            Gizmos.Reset();
         }
 
         // ---- objects and components ----
