@@ -1,7 +1,8 @@
-// Stand-in for UnityEngine.AudioType.
+// Stand-in for UnityEngine.AudioType: the format of audio data to load.
 namespace UnityEngine
 {
     public enum AudioType
     {
+        WAV = 20
     }
 }

@@ -1,7 +1,8 @@
-// Stand-in for UnityEngine.AvatarIKGoal.
+// Stand-in for UnityEngine.AvatarIKGoal: an IK goal of a humanoid.
 namespace UnityEngine
 {
     public enum AvatarIKGoal
     {
+        RightHand = 3
     }
 }

@@ -1,7 +1,9 @@
-// Stand-in for UnityEngine.AvatarTarget.
+// Stand-in for UnityEngine.AvatarTarget: the body part that Animator.MatchTarget matches.
 namespace UnityEngine
 {
     public enum AvatarTarget
     {
+        Root = 0,
+        RightFoot = 3
     }
 }

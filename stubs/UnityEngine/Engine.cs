@@ -52,6 +52,7 @@ namespace UnityEngine
             ActiveScene = new Scene(1, "Untitled");
             Time.Reset();
             PlayerPrefs.Forget();
+            AudioListener.Reset();
         }
 
         // ---- objects and components ----

@@ -1,7 +1,8 @@
-// Stand-in for UnityEngine.HumanBodyBones.
+// Stand-in for UnityEngine.HumanBodyBones: a bone of a humanoid.
 namespace UnityEngine
 {
     public enum HumanBodyBones
     {
+        RightHand = 18
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Audio.AudioMixerSnapshot.
+// Stand-in for UnityEngine.Audio.AudioMixerSnapshot: plain; a named snapshot of a mixer.
 namespace UnityEngine.Audio
 {
     public class AudioMixerSnapshot : Object
