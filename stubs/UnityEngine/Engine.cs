@@ -64,6 +64,7 @@ namespace UnityEngine
             RenderSettings.Reset();
             RenderTexture.Reset();
             Gizmos.Reset();
+            AudioListener.Reset();
         }
 
         // ---- objects and components ----
