@@ -51,6 +51,7 @@ namespace UnityEngine
             loadingScene = null;
             ActiveScene = new Scene(1, "Untitled");
             Time.Reset();
+            EventSystems.EventSystem.Reset();
             PlayerPrefs.Forget();
         }
 
@@ -97,11 +98,34 @@ namespace UnityEngine
             foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (Type required in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
                     if (required != null && go.GetComponent(required) == null) AddComponent(go, required);
+            if (type.IsSubclassOf(typeof(Transform)) && go.transform.GetType() == typeof(Transform)) return ReplaceTransform(go, type);
             Component c = (Component)Activator.CreateInstance(type, true);
             Attach(go, c);
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb != null) Wake(mb);
             return c;
+        }
+
+        // A RectTransform takes the place of the plain Transform, keeping its values, parent and children.
+        static Component ReplaceTransform(GameObject go, Type type)
+        {
+            Transform old = go.transform;
+            Transform t = (Transform)Activator.CreateInstance(type, true);
+            t.gameObject = go;
+            t.localPosition = old.localPosition;
+            t.localRotation = old.localRotation;
+            t.localScale = old.localScale;
+            Transform parent = old.parent;
+            if (parent != null)
+            {
+                t.SetParent(parent, false);
+                parent.children.Remove(t);
+                parent.children[parent.children.IndexOf(old)] = t;
+            }
+            foreach (Transform child in old.children.ToArray()) child.SetParent(t, false);
+            go.components[0] = t;
+            old.destroyed = true;
+            return t;
         }
 
         static void Attach(GameObject go, Component c)
@@ -420,7 +444,7 @@ namespace UnityEngine
                     clone = CloneTree(sourceObject, map);
                     clone.name = sourceObject.name + "(Clone)";
                     foreach (KeyValuePair<Object, Object> pair in map)
-                        if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
+                        if (pair.Key is Component && pair.Key.GetType() != typeof(Transform)) CopyFields(pair.Key, pair.Value, map);
                     if (position != null)
                     {
                         clone.transform.position = position.Value;
@@ -435,6 +459,7 @@ namespace UnityEngine
         static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
         {
             GameObject copy = new GameObject(source.name);
+            if (source.transform.GetType() != typeof(Transform)) ReplaceTransform(copy, source.transform.GetType());
             map[source] = copy;
             map[source.transform] = copy.transform;
             copy.tag = source.tag;
@@ -460,7 +485,7 @@ namespace UnityEngine
         /// <summary>Copies what Unity serializes: public and [SerializeField] fields; an engine component keeps all its state.</summary>
         static void CopyFields(object source, object target, Dictionary<Object, Object> map)
         {
-            for (Type t = source.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+            for (Type t = source.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Transform) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (IsSerialized(f) || (t.Assembly == typeof(Engine).Assembly && !f.IsInitOnly))
                         f.SetValue(target, CloneValue(f.GetValue(source), map, 0));

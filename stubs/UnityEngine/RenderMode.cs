@@ -1,7 +1,9 @@
-// Stand-in for UnityEngine.RenderMode.
+// Stand-in for UnityEngine.RenderMode: how a canvas is drawn.
 namespace UnityEngine
 {
     public enum RenderMode
     {
+        ScreenSpaceOverlay = 0,
+        ScreenSpaceCamera = 1
     }
 }

@@ -1,7 +1,8 @@
-// Stand-in for UnityEngine.EventSystems.IPointerExitHandler.
+// Stand-in for UnityEngine.EventSystems.IPointerExitHandler: a component that receives a pointer leaving its object through ExecuteEvents.
 namespace UnityEngine.EventSystems
 {
     public interface IPointerExitHandler
     {
+        void OnPointerExit(PointerEventData eventData);
     }
 }

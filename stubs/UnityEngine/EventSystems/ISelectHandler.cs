@@ -1,7 +1,8 @@
-// Stand-in for UnityEngine.EventSystems.ISelectHandler.
+// Stand-in for UnityEngine.EventSystems.ISelectHandler: a component that receives the selection of its object through ExecuteEvents.
 namespace UnityEngine.EventSystems
 {
     public interface ISelectHandler
     {
+        void OnSelect(BaseEventData eventData);
     }
 }

@@ -1,7 +1,8 @@
-// Stand-in for UnityEngine.EventSystems.ISubmitHandler.
+// Stand-in for UnityEngine.EventSystems.ISubmitHandler: a component that receives a submit event through ExecuteEvents.
 namespace UnityEngine.EventSystems
 {
     public interface ISubmitHandler
     {
+        void OnSubmit(BaseEventData eventData);
     }
 }

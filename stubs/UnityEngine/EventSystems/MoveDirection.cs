@@ -1,7 +1,12 @@
-// Stand-in for UnityEngine.EventSystems.MoveDirection.
+// Stand-in for UnityEngine.EventSystems.MoveDirection: the direction of a move event.
 namespace UnityEngine.EventSystems
 {
     public enum MoveDirection
     {
+        Left = 0,
+        Up = 1,
+        Right = 2,
+        Down = 3,
+        None = 4
     }
 }

@@ -1,5 +1,7 @@
-// Stand-in for UnityEngine.Events.UnityAction.
+// Stand-in for UnityEngine.Events.UnityAction and UnityAction<T0>: the callbacks that a UnityEvent calls.
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
+
+    public delegate void UnityAction<T0>(T0 arg0);
 }

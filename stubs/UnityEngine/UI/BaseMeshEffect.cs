@@ -1,7 +1,8 @@
-// Stand-in for UnityEngine.UI.BaseMeshEffect.
+// Stand-in for UnityEngine.UI.BaseMeshEffect: the base of a graphic's mesh modifier (plain: nothing draws, so only the caller's own code calls ModifyMesh).
 namespace UnityEngine.UI
 {
-    public class BaseMeshEffect : MonoBehaviour
+    public abstract class BaseMeshEffect : MonoBehaviour
     {
+        public abstract void ModifyMesh(VertexHelper vh);
     }
 }

@@ -1,7 +1,8 @@
-// Stand-in for UnityEngine.UI.Image.
+// Stand-in for UnityEngine.UI.Image: the sprite it shows (plain).
 namespace UnityEngine.UI
 {
     public class Image : Graphic
     {
+        public Sprite sprite { get; set; }
     }
 }
