@@ -32,7 +32,7 @@ public class InputIcons : MonoBehaviour
 		
 		// The icon source follows the current input state: keyboard icons, or else joystick icons.
 		if( !InputController.GamePadActive ) {
-			InputIcon actionIcon = keyboardIcons.Find( actionIcon => actionIcon.actionName == actionName );
+			InputIcon actionIcon = keyboardIcons.Find( icon => icon.actionName == actionName );
 			retIcon = actionIcon != null ? actionIcon.icon : null;
 		}
 		else {

@@ -13,6 +13,8 @@ namespace UnityEngine
 
         public virtual string name { get; set; }
 
+        public HideFlags hideFlags { get; set; }
+
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 
         public static bool operator ==(Object a, Object b)

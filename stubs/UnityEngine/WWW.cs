@@ -66,7 +66,7 @@ namespace UnityEngine
 
         public AudioClip GetAudioClip(bool threeD, bool stream, AudioType audioType)
         {
-            return error == null ? new AudioClip { name = Path.GetFileNameWithoutExtension(url) } : null;
+            return error == null ? new AudioClip(Path.GetFileNameWithoutExtension(url), 0f) : null;
         }
 
         public void Dispose() { }
