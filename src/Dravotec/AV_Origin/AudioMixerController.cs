@@ -164,7 +164,7 @@ namespace Dravotec.AV_Origin
             _volumeParamName = volumeParamName;
             _volumeSetting = volumeSetting;
             // The fade factor starts at 1, so a new group is at full setting volume.
-            _fadeLerper = new FloatLerper(1.0f);
+            _fadeLerper = new FloatLerper(1.0f, false);
 
             if (_volumeSetting != null)
             {

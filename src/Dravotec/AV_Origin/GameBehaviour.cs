@@ -1,11 +1,9 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using State = Game.StateMachine.State;
 using UnityEngine.EventSystems;
 using Dravotec;
 using Dravotec.Achievements;
-using Game;
 using UnityEngine.Audio;
 
 namespace Dravotec.AV_Origin

@@ -1,4 +1,3 @@
-using State = Game.StateMachine.State;
 
 namespace Dravotec.AV_Origin
 {

@@ -143,14 +143,14 @@ namespace Dravotec.AV_Origin
 
             #region Boolean settings
 
-            InvertYAxis = new BooleanSetting(new LocalizedString("OPTION_INVERT_Y_AXIS", "interface"), true);
-            EnableSubtitles = new BooleanSetting(new LocalizedString("OPTION_SUBTITLES", "interface"), true);
+            InvertYAxis = new BooleanSetting(new LocalizedString("OPTION_INVERT_Y_AXIS", "interface"), true, false);
+            EnableSubtitles = new BooleanSetting(new LocalizedString("OPTION_SUBTITLES", "interface"), true, true);
 
             // The availability delegate makes this setting changeable only while the game state is
             // not loaded.
             AudioLanguge = new EnumSetting<EAudioLanguage>(new LocalizedString("OPTION_AUDIO_LANGUAGE", "interface"),
                 true,
-                EAudioLanguage.English,
+                EAudioLanguage.INT,
                 new List<IString>()
                 {
                     new LocalizedString("LANGUAGE_INT", "interface")
@@ -193,7 +193,7 @@ namespace Dravotec.AV_Origin
                 });
             AntiAliasing = new EnumSetting<EOff4QualitySetting>(new LocalizedString("OPTION_ANTIALIASING", "interface"),
                 true,
-                EOff4QualitySetting.VeryHigh,
+                EOff4QualitySetting.Very_High,
                 new List<IString>()
                 {
                     new LocalizedString("OFF", "interface"),

@@ -6,7 +6,7 @@ namespace Dravotec {
     /// Stands in for a platform sign-in: no account service is contacted, and the first key press
     /// after LoginUser counts as a signed-in user that may save.
     /// </summary>
-    public class SteamUserProvider : IUserProvider {
+    public class PCUserProvider : MonoBehaviour, IUserProvider {
         
         public event EventHandler BootCompletedEvent;
 		public event EventHandler<UserLoginCompletedEventArgs> UserLoginCompletedEvent;
@@ -24,7 +24,7 @@ namespace Dravotec {
 		public bool IsProcessing { get; private set; }
 		public bool SupportsSwitchUser { get { return false; } } 
 
-        public SteamUserProvider() {
+        public PCUserProvider() {
         }
 
 		/// <summary>
