@@ -58,6 +58,7 @@ namespace UnityEngine
             Application.Reset();
             Physics.Reset();
             Input.Reset();
+            Rewired.ReInput.Reset();
             Cursor.Reset();
             LayerMask.Reset();
             Screen.Reset();
@@ -239,6 +240,7 @@ namespace UnityEngine
             destroyQueue.Clear();
             foreach (Object obj in destroying) DestroyNow(obj);
             Input.EndFrame();
+            Rewired.ReInput.EndFrame();
         }
 
         static void RunMessage(string message)
