@@ -54,6 +54,13 @@ namespace StandIn
         /// <summary>Makes objects as a scene holds them: Awake and OnEnable run once build has set every field.</summary>
         public static void Build(Action build) { Engine.Build(build); }
 
+        /// <summary>Presses an input action for one frame: the Rewired players' button of that name, which the legacy Input also sees as a key press.</summary>
+        public static void Press(string action)
+        {
+            Rewired.ReInput.PressButton(action);
+            Input.PressButton(action);
+        }
+
         public static void Step(int frames = 1)
         {
             for (int i = 0; i < frames; i++) Engine.Step(FrameTime);
