@@ -23,8 +23,8 @@ namespace Dravotec.AV_Origin
 			_maxInput = maxInput;
 			_blendTime = blendTime;
 
-			_yawLerper = new Dravotec.Common.ValueLerpers.FloatLerper(repeat: false);
-			_pitchLerper = new Dravotec.Common.ValueLerpers.FloatLerper(repeat: false);
+			_yawLerper = new Dravotec.Common.ValueLerpers.FloatLerper(smoothInterpolate: false);
+			_pitchLerper = new Dravotec.Common.ValueLerpers.FloatLerper(smoothInterpolate: false);
 		}
 
 		public void ProcessInput(float dTime, ref float dYaw, ref float dPitch)

@@ -6,7 +6,7 @@ namespace Dravotec.AV_Origin
     {
         private readonly FloatCategory[] _categories;
 
-        public FloatCategoryWrapper(FloatCategory[] categories)
+        public FloatCategoryWrapper(params FloatCategory[] categories)
         {
             if (categories == null)
                 throw new ArgumentNullException("categories");

@@ -38,11 +38,11 @@ namespace Dravotec.AV_Origin
                 switch (_pickupAnimation)
                 {
                     case EPickupAnimationType.Low:
-                        return (int)ECharacterAnimationMountType.PICKUP_LOW;
+                        return MotionSystemConfig.MOUNT_TYPE_PICKUP_LOW;
                     case EPickupAnimationType.Mid:
-                        return (int)ECharacterAnimationMountType.PICKUP_MID;
+                        return MotionSystemConfig.MOUNT_TYPE_PICKUP_MID;
                     case EPickupAnimationType.High:
-                        return (int)ECharacterAnimationMountType.PICKUP_HIGH;
+                        return MotionSystemConfig.MOUNT_TYPE_PICKUP_HIGH;
                     default:
                         throw new System.InvalidOperationException("Unsupported pickup animation type.");
                 }

@@ -66,6 +66,7 @@ namespace Dravotec.AV_Origin
 
         public const int MOUNT_TYPE_PICKUP_MID = 11;
         public const int MOUNT_TYPE_PICKUP_HIGH = 12;
+        public const int MOUNT_TYPE_RHINO = 13;
         public const int MOUNT_TYPE_SLEEPING = 200;
         public const int MOUNT_TYPE_FELL_ON_FLOOR = 201;
         public const int MOUNT_TYPE_MINECART_TIED = 9000;

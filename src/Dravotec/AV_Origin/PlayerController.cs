@@ -326,7 +326,7 @@ namespace Dravotec.AV_Origin {
 					_whipTargetsInteractableController.SelectedView.InteractableModel.Interact();
 				}
 				else if(_whipController.CanThrow) {
-                    _whipController.Throw();
+                    _whipController.Throw(null);
                 }
 			}
 		}
@@ -360,7 +360,7 @@ namespace Dravotec.AV_Origin {
 			return _motionSystem.BasedMotionState.IsActive == false && 
 				(_motionSystem.MountedMotionState.IsActive == false || 
 					_motionSystem.MountedMotionState.MountState != MountedCharacterMotionState.EMountState.Mounted || 
-					_motionSystem.MountedMotionState.MountType != EMountType.Rhino) && 
+					_motionSystem.MountedMotionState.MountType != MotionSystemConfig.MOUNT_TYPE_RHINO) && 
 				_motionSystem.JumpMotionState.IsActive == false && 
 				_motionSystem.RopeSwingMotionState.IsActive == false;
 		}

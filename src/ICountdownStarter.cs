@@ -1,0 +1,6 @@
+/// <summary>
+/// Starts countdown timers.
+/// </summary>
+public interface ICountdownStarter
+{
+}

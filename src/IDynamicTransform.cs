@@ -1,0 +1,5 @@
+/// <summary>
+/// A transform that may change between reads.
+/// </summary>
+public interface IDynamicTransform {
+}

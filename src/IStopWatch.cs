@@ -1,0 +1,6 @@
+/// <summary>
+/// Counts the time that passes while it runs.
+/// </summary>
+public interface IStopWatch
+{
+}

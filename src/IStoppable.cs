@@ -1,0 +1,5 @@
+/// <summary>
+/// Something that runs until it is stopped.
+/// </summary>
+public interface IStoppable {
+}
