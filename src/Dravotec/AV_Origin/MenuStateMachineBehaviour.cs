@@ -7,6 +7,7 @@ namespace Dravotec.AV_Origin
     {
         public const int HashMainState = StateID.MainMenuState;
         public const int HashChapterSelectState = StateID.LevelSelectState;
+        public const int HashPauseState = (int)EInGameMenuState.Landing;
         public const int HashOptionsState = StateID.OptionsState;
         public const int HashOptionUserState = StateID.UserState;
         public const int HashOptionControlsState = StateID.ControlsState;
