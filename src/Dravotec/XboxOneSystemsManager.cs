@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using DataPlatform;
 using Rewired;
 using Rewired.Platforms.XboxOne;
-using StateMachine;
 using Storage;
 using TextSystems;
 using UnityEngine;
@@ -569,7 +568,7 @@ namespace Dravotec
 			connectedDataStorageStrategy.InitializeSaving (ActiveUserID, (result, resultCode) => {
 				Debug.Log ("connectedDataStorageStrategy initialized: " + result);
 
-				if (result == XboxOneConnectedStorageStrategy.DataStorageCreateResult.DataStorageCreated) {
+				if (result == XboxOneConnectedStorageStrategy.DataStorageCreateResult.Success) {
 					IsLoggingInUser = false;
 					loginState = UserLoginState.HasUser;
 					SetRichPresenceMenu ();

@@ -66,6 +66,7 @@ namespace UnityEngine
             RenderTexture.Reset();
             Gizmos.Reset();
             AudioListener.Reset();
+            Sony.SonyPlugins.Reset(); XboxOne.XboxOnePlugins.Reset();
         }
 
         // ---- objects and components ----
