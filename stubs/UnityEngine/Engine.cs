@@ -67,6 +67,7 @@ namespace UnityEngine
             RenderTexture.Reset();
             Gizmos.Reset();
             AudioListener.Reset();
+            Sony.SonyPlugins.Reset(); XboxOne.XboxOnePlugins.Reset();
         }
 
         // ---- objects and components ----
