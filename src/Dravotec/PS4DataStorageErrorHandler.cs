@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using com.ootii.Messages;
-using com.ootii.Services;
 using com.ootii.Input;
 
 using G = Dravotec.AV_Origin;

@@ -66,6 +66,7 @@ namespace UnityEngine
             RenderTexture.Reset();
             Gizmos.Reset();
             AudioListener.Reset();
+            com.ootii.Input.ootiiInputStub.Reset();
         }
 
         // ---- objects and components ----

@@ -1,8 +1,6 @@
-using com.ootii.Actors.Attributes;
 using com.ootii.AI.Controllers;
 using com.ootii.Base;
 using com.ootii.Cameras;
-using com.ootii.Geometry;
 using com.ootii.Input;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using com.ootii.Messages;
 
 namespace Dravotec.AV_Origin
 {

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using com.ootii.Geometry;
 using com.ootii.AI.Controllers;
 
 namespace Dravotec.AV_Origin.ootiiMotionController
