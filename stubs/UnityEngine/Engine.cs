@@ -68,6 +68,7 @@ namespace UnityEngine
             Gizmos.Reset();
             AudioListener.Reset();
             Sony.SonyPlugins.Reset(); XboxOne.XboxOnePlugins.Reset();
+            com.ootii.Input.ootiiInputStub.Reset();
         }
 
         // ---- objects and components ----
