@@ -67,7 +67,8 @@ namespace UnityEngine
             RenderTexture.Reset();
             Gizmos.Reset();
             AudioListener.Reset();
-            Sony.SonyPlugins.Reset(); XboxOne.XboxOnePlugins.Reset();
+            Sony.SonyPlugins.Reset();
+            XboxOne.XboxOnePlugins.Reset();
             com.ootii.Input.ootiiInputStub.Reset();
         }
 
