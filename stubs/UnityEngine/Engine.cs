@@ -66,6 +66,7 @@ namespace UnityEngine
             RenderTexture.Reset();
             Gizmos.Reset();
             AudioListener.Reset();
+            Steamworks.SteamAPI.Reset();
         }
 
         // ---- objects and components ----

@@ -1,0 +1,8 @@
+// Stand-in for Steamworks.NET EResult: the result of a Steam call.
+namespace Steamworks
+{
+    public enum EResult
+    {
+        k_EResultOK = 1,
+    }
+}

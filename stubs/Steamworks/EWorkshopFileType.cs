@@ -1,0 +1,7 @@
+// Stand-in for Steamworks.NET EWorkshopFileType: the kind of a Workshop item.
+namespace Steamworks
+{
+    public enum EWorkshopFileType
+    {
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for Steamworks.NET SteamUGCDetails_t: the details of a Workshop item in a query result.
+namespace Steamworks
+{
+    public struct SteamUGCDetails_t
+    {
+        public EResult m_eResult;
+        public EWorkshopFileType m_eFileType;
+        public string m_rgchTitle;
+        public ERemoteStoragePublishedFileVisibility m_eVisibility;
+        public bool m_bAcceptedForUse;
+    }
+}
