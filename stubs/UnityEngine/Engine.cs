@@ -70,6 +70,7 @@ namespace UnityEngine
             Sony.SonyPlugins.Reset();
             XboxOne.XboxOnePlugins.Reset();
             com.ootii.Input.ootiiInputStub.Reset();
+            Steamworks.SteamAPI.Reset();
         }
 
         // ---- objects and components ----
