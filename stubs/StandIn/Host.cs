@@ -41,6 +41,7 @@ namespace StandIn
         /// <summary>Registers a prefab for Resources.Load; the objects that build makes are assets, outside every scene.</summary>
         public static GameObject RegisterPrefab(string path, Func<GameObject> build)
         {
+            bool outer = Engine.BuildingAssets;
             Engine.BuildingAssets = true;
             try
             {
@@ -48,11 +49,20 @@ namespace StandIn
                 Engine.Assets[path] = prefab;
                 return prefab;
             }
-            finally { Engine.BuildingAssets = false; }
+            finally { Engine.BuildingAssets = outer; }
         }
 
         /// <summary>Makes objects as a scene holds them: Awake and OnEnable run once build has set every field.</summary>
         public static void Build(Action build) { Engine.Build(build); }
+
+        /// <summary>Starts the game as the player does: loads the first registered scene, on the next frame.</summary>
+        public static void Launch()
+        {
+            Engine.LoadScene(Engine.SceneBuilders[0].Key, UnityEngine.SceneManagement.LoadSceneMode.Single);
+        }
+
+        /// <summary>Whether the game has called Application.Quit.</summary>
+        public static bool QuitRequested { get { return Application.QuitRequested; } }
 
         /// <summary>Presses an input action for one frame: the Rewired players' button of that name, which the legacy Input also sees as a key press.</summary>
         public static void Press(string action)
