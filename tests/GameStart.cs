@@ -1,0 +1,85 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using Dravotec.AV_Origin;
+using Start;
+using StandIn;
+using UnityEngine;
+
+/// <summary>The game as the start runs it: the scenes and the "Game" prefab registered, the launch scene loaded.</summary>
+public abstract class GameStart : TestScene
+{
+    protected readonly List<int> menuStates = new List<int>();
+
+    protected GameStart()
+    {
+        Host.ResourcesFolder = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
+        NewProcess();
+    }
+
+    /// <summary>Quits the game and starts it again on the same save folder, as a second run of the player does.</summary>
+    protected void Relaunch()
+    {
+        Host.Reset();
+        Application.logMessageReceived += (text, stack, type) =>
+        {
+            if (type == LogType.Error || type == LogType.Exception) errors.Add(text);
+        };
+        NewProcess();
+        menuStates.Clear();
+        Launch();
+    }
+
+    /// <summary>The game's static state as a new process has it: GameBehaviour's start-up queues and the input providers.</summary>
+    static void NewProcess()
+    {
+        SetStatic(typeof(GameBehaviour), "gameStarted", false);
+        SetStatic(typeof(GameBehaviour), "gameStateStartedEvents", new List<GameStartedEventContainer>());
+        SetStatic(typeof(GameBehaviour), "gameBehaviourInitializedEvents", new List<GameBehaviourInitializedEventContainer>());
+        SetStatic(typeof(InputCacher), "inputProviders", new List<IInputProvider>());
+        LocalizationManager.RemoveAllLocalizationData();
+    }
+
+    static void SetStatic(Type type, string field, object value)
+    {
+        type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
+    }
+
+    protected GameBehaviour Game { get { return GameBehaviour.GetGameBehaviour(); } }
+
+    /// <summary>Launches the game, as the player does, and records the menu windows it passes through.</summary>
+    protected void Launch()
+    {
+        GameScenes.Register();
+        Host.Launch();
+        Host.Step(3);
+        Game.MenuState.MenuSubStateMachine.stateChangedEvent += (sender, e) => menuStates.Add(e.CurrentState.ID);
+    }
+
+    /// <summary>Runs frames until the condition holds; fails after a minute of game time.</summary>
+    protected void RunUntil(Func<bool> condition)
+    {
+        for (int frame = 0; !condition(); frame++)
+        {
+            if (frame > 1800) throw new TimeoutException("the condition never held");
+            Host.Step();
+        }
+    }
+
+    protected int MenuState { get { return Game.MenuState.MenuSubStateMachine.CurrentState.ID; } }
+
+    /// <summary>Runs the intro to the title screen: a key at press start and, on a first run, a language pick.</summary>
+    protected void RunToTitle()
+    {
+        RunUntil(() => MenuState == StateID.IntroPressStartState && Game.UserProvider.IsRequestingInput);
+        Host.Press("NavigationSelect");
+        RunUntil(() => MenuState == StateID.LanguageSelectState || MenuState == StateID.MainMenuState);
+        if (MenuState == StateID.LanguageSelectState)
+        {
+            Host.Step(60);
+            Host.Press("NavigationSelect");
+            RunUntil(() => MenuState == StateID.MainMenuState);
+        }
+        Host.Step(60);
+    }
+}
