@@ -53,7 +53,7 @@ public abstract class GameStart : TestScene
         GameScenes.Register();
         Host.Launch();
         Host.Step(3);
-        Game.MenuState.MenuSubStateMachine.stateChangedEvent += (sender, e) => menuStates.Add(e.CurrentState.ID);
+        Game.MenuState.MenuSubStateMachine.stateChangedEvent += (sender, e) => { if (e.CurrentState != null) menuStates.Add(e.CurrentState.ID); };
     }
 
     /// <summary>Runs frames until the condition holds; fails after a minute of game time.</summary>

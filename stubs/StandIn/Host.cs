@@ -1,7 +1,10 @@
 // The stand-in engine's host side: what the Unity player does around the game's code. It registers the scenes
 // (builders run on load) and prefabs, sets the folders, and steps frames with a fixed time step. Used by start/ and tests/.
 using System;
+using System.Runtime.CompilerServices;
 using UnityEngine;
+
+[assembly: InternalsVisibleTo("Tests")]
 
 namespace StandIn
 {
