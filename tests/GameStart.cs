@@ -15,6 +15,7 @@ public abstract class GameStart : TestScene
     {
         Host.ResourcesFolder = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources");
         NewProcess();
+        GameScenes.Register();
     }
 
     /// <summary>Quits the game and starts it again on the same save folder, as a second run of the player does.</summary>
@@ -26,6 +27,7 @@ public abstract class GameStart : TestScene
             if (type == LogType.Error || type == LogType.Exception) errors.Add(text);
         };
         NewProcess();
+        GameScenes.Register();
         menuStates.Clear();
         Launch();
     }
@@ -50,7 +52,6 @@ public abstract class GameStart : TestScene
     /// <summary>Launches the game, as the player does, and records the menu windows it passes through.</summary>
     protected void Launch()
     {
-        GameScenes.Register();
         Host.Launch();
         Host.Step(3);
         Game.MenuState.MenuSubStateMachine.stateChangedEvent += (sender, e) => { if (e.CurrentState != null) menuStates.Add(e.CurrentState.ID); };

@@ -11,7 +11,8 @@ public class StartupTests : GameStart
     public void LaunchAppliesTheSavedQualityLevelThenLoadsTheMenu()
     {
         PlayerPrefs.SetString("AVUserSettings", JsonUtility.ToJson(new UserSettingsTO { Quality = 1, Language = "german" }));
-        GameScenesLaunchOnly();
+        Host.Launch();
+        Host.Step(3);
         Assert.Equal(1, QualitySettings.qualityLevel);
         Assert.Equal("Menu", SceneManager.GetActiveScene().name);
     }
@@ -43,12 +44,5 @@ public class StartupTests : GameStart
         new StartLevelCommand(Game.GameInfo, Game.GameState, Start.GameScenes.FirstLevel).Execute();
         Assert.Equal((int)EGameStateId.Game, top.CurrentState.ID);
         Assert.Equal(Start.GameScenes.FirstLevel, Game.GameInfo.ActiveLevelID);
-    }
-
-    void GameScenesLaunchOnly()
-    {
-        Start.GameScenes.Register();
-        Host.Launch();
-        Host.Step(3);
     }
 }

@@ -90,9 +90,8 @@ namespace Dravotec.AV_Origin
 
         public void OnSaveData(AVSaveGameTO data)
         {
-            // Also runs when no checkpoint was reached yet, so Create then receives a null
-            // lastCheckpointTO.
-            data.LastCheckpoint = ConvertToSerializable(lastCheckpointTO);
+            // Also runs when no checkpoint was reached yet; then there is no checkpoint to save.
+            data.LastCheckpoint = lastCheckpointTO == null ? null : ConvertToSerializable(lastCheckpointTO);
         }
 
         public void OnLoadData(AVSaveGameTO data)

@@ -1,0 +1,55 @@
+using Dravotec.AV_Origin;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J19 (the savegame pipeline) and J21 (level unlocks), on PlayerPrefs storage as on PC.</summary>
+public class SavegameTests : GameStart
+{
+    public SavegameTests()
+    {
+        LevelsBehaviour levels = ((GameObject)Resources.Load("Game", typeof(GameObject))).GetComponent<LevelsBehaviour>();
+        Serialized(levels, "_levels", new[] { levels.GetLevel(0), Locked("Level_02"), Locked("Level_03") });
+    }
+
+    [Fact]
+    public void AnOlderSaveIsLoadedAndConvertedAndRequestsMadeInOneFrameSaveOnce()
+    {
+        PlayerPrefs.SetString("AVAutoSave", "{\"version\":0,\"Unlocks\":{\"unlockedIds\":[\"LEVEL_Level_02\"]}}");
+        Launch();
+        RunToTitle();
+        Assert.True(Game.SavegameManager.HasLoadedSavegame);
+        Assert.True(Level(1).IsUnlocked);
+
+        int saves = 0;
+        Game.SavegameManager.SavingStartedEvent += (sender, e) => saves++;
+        Level(1).Reset();
+        Game.LevelUnlocker.UnlockLevel("Level_02");
+        Game.LevelUnlocker.UnlockLevel("Level_03");
+        Host.Step(3);
+        Assert.Equal(1, saves);
+        AVSaveGameTO saved = JsonUtility.FromJson<AVSaveGameTO>(PlayerPrefs.GetString("AVAutoSave"));
+        Assert.Equal(AVSaveGameTO.CurrentSaveDataVersion, saved.Version);
+    }
+
+    [Fact]
+    public void AnUnlockedLevelIsKeptInTheSavegame()
+    {
+        Launch();
+        RunToTitle();
+        Assert.False(Level(1).IsUnlocked);
+        Game.LevelUnlocker.UnlockLevel("Level_02");
+        Host.Step(3);
+        Assert.True(Level(1).IsUnlocked);
+        Assert.Equal(new[] { "LEVEL_Level_01", "LEVEL_Level_02" }, JsonUtility.FromJson<AVSaveGameTO>(PlayerPrefs.GetString("AVAutoSave")).Unlocks.unlockedIds.ToArray());
+    }
+
+    LevelSettings Level(int index) { return Game.levelsBehaviour.GetLevel(index); }
+
+    static LevelSettings Locked(string id)
+    {
+        LevelSettings level = new LevelSettings();
+        Serialized(level, "_levelID", id);
+        return level;
+    }
+}
