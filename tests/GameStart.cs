@@ -67,6 +67,20 @@ public abstract class GameStart : TestScene
         }
     }
 
+    /// <summary>Adds locked levels after the first one to the "Game" prefab's level list.</summary>
+    protected static void AddLockedLevels(params string[] ids)
+    {
+        LevelsBehaviour levels = ((GameObject)Resources.Load("Game", typeof(GameObject))).GetComponent<LevelsBehaviour>();
+        List<LevelSettings> list = new List<LevelSettings> { levels.GetLevel(0) };
+        foreach (string id in ids)
+        {
+            LevelSettings level = new LevelSettings();
+            Serialized(level, "_levelID", id);
+            list.Add(level);
+        }
+        Serialized(levels, "_levels", list.ToArray());
+    }
+
     protected int MenuState { get { return Game.MenuState.MenuSubStateMachine.CurrentState.ID; } }
 
     /// <summary>Runs the intro to the title screen: a key at press start and, on a first run, a language pick.</summary>

@@ -8,8 +8,7 @@ public class SavegameTests : GameStart
 {
     public SavegameTests()
     {
-        LevelsBehaviour levels = ((GameObject)Resources.Load("Game", typeof(GameObject))).GetComponent<LevelsBehaviour>();
-        Serialized(levels, "_levels", new[] { levels.GetLevel(0), Locked("Level_02"), Locked("Level_03") });
+        AddLockedLevels("Level_02", "Level_03");
     }
 
     [Fact]
@@ -45,11 +44,4 @@ public class SavegameTests : GameStart
     }
 
     LevelSettings Level(int index) { return Game.levelsBehaviour.GetLevel(index); }
-
-    static LevelSettings Locked(string id)
-    {
-        LevelSettings level = new LevelSettings();
-        Serialized(level, "_levelID", id);
-        return level;
-    }
 }

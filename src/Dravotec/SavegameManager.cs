@@ -269,8 +269,8 @@ namespace Dravotec {
             // storage is skipped.
             if (SavingDisabled) {
                 Debug.LogWarning("[SavegameManager.SaveData] Saving data to data storage aborted because saving has been disabled");
-                // Returning here leaves IsSaving true and raises no SavingCompletedEvent, so
-                // Update will not start another save after this.
+                // No SavingCompletedEvent is raised; the next request saves once saving is enabled again.
+                IsSaving = false;
                 return;
             }
 
