@@ -22,10 +22,7 @@ public abstract class GameStart : TestScene
     protected void Relaunch()
     {
         Host.Reset();
-        Application.logMessageReceived += (text, stack, type) =>
-        {
-            if (type == LogType.Error || type == LogType.Exception) errors.Add(text);
-        };
+        CollectErrors();
         NewProcess();
         GameScenes.Register();
         menuStates.Clear();

@@ -17,6 +17,12 @@ public abstract class TestScene : IDisposable
     {
         Host.Reset();
         Host.PersistentDataPath = Path.Combine(Path.GetTempPath(), "standin-tests", Guid.NewGuid().ToString("N"));
+        CollectErrors();
+    }
+
+    /// <summary>Collects the errors and exceptions that the log receives, until the host is reset.</summary>
+    protected void CollectErrors()
+    {
         Application.logMessageReceived += (text, stack, type) =>
         {
             if (type == LogType.Error || type == LogType.Exception) errors.Add(text);
