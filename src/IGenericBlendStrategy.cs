@@ -1,0 +1,9 @@
+/// <summary>
+/// A blend between two stored values.
+/// </summary>
+public interface IGenericBlendStrategy<T>
+{
+	T FromValue { get; set; }
+	
+	T ToValue { get; set; }
+}

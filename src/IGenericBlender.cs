@@ -1,0 +1,7 @@
+/// <summary>
+/// Gives the blended value at a progress value.
+/// </summary>
+public interface IGenericBlender<T>
+{
+	T BlendValue(float progress);
+}
