@@ -26,6 +26,8 @@ public class RandomEqualSpawnDistribution : ISpawnDistribution {
 	}
 	
 	public SpawnPoint GetSpawnPoint(List<SpawnPoint> spawnPoints){
+		if (spawnPoints.Count == 0)
+			return null;
 		// This resets the shared UnityEngine.Random sequence for all other callers as well.
 		UnityEngine.Random.seed = Seed;
 		int randomIndex = UnityEngine.Random.Range(0, spawnPoints.Count);
