@@ -3,7 +3,7 @@ using System.Text;
 using System.Collections.Generic;
 using System;
 
-public class AuthorizedWebService<T, U> : WebService
+public class AuthorizedWebService<T, U> : WebService where U : IResponse, new()
 {
     private string webServiceURL;
     private IWebServiceAuthorizationStrategy authorizationStrategy;

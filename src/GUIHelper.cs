@@ -444,6 +444,29 @@ public class GUIHelper {
     }
 
 
+    /* The text-below buttons placed in a given area: the button fills the area and the text is
+     * centred below it, textOffset further down; textPosition gives the text's top left corner. */
+    public static bool IconButtonTextBelow(Rect area, out Vector2 textPosition, Texture2D icon, string text, RectOffset padding, GUIStyle backgroundStyle, GUIStyle textStyle, bool isRepeatButton, float textOffset, float textAreaWidth = 0, float textAreaHeight = 0) {
+        bool rv = IconButton(area, icon, string.Empty, padding, backgroundStyle, null, isRepeatButton);
+        textPosition = TextBelowArea(area, text, textStyle, textOffset, textAreaWidth, textAreaHeight);
+        return rv;
+    }
+
+    public static bool IconIndicatorButtonTextBelow(Rect area, out Vector2 textPosition, Texture2D icon, string text, RectOffset padding, GUIStyle backgroundStyle, GUIStyle textStyle, GUIStyle indicatorStyle, IndicatorAnchor indicatorAnchor, Vector2 indicatorSizeFract, Vector2 indicatorOffsetFract, string indicatorText, bool isRepeatButton, float textOffset, float textAreaWidth = 0, float textAreaHeight = 0) {
+        bool rv = IconIndicatorButton(area, icon, string.Empty, padding, backgroundStyle, null, indicatorStyle, indicatorAnchor, indicatorSizeFract, indicatorOffsetFract, indicatorText, isRepeatButton);
+        textPosition = TextBelowArea(area, text, textStyle, textOffset, textAreaWidth, textAreaHeight);
+        return rv;
+    }
+
+    private static Vector2 TextBelowArea(Rect area, string text, GUIStyle textStyle, float textOffset, float textAreaWidth, float textAreaHeight) {
+        float areaWidth = Mathf.Max(area.width, textAreaWidth);
+        float areaHeight = textAreaHeight > 0 ? textAreaHeight : textStyle.CalcHeight(new GUIContent(text), areaWidth);
+        Vector2 textPosition = new Vector2(area.center.x - areaWidth * 0.5f, area.yMax + textOffset);
+        GUI.Label(new Rect(textPosition.x, textPosition.y, areaWidth, areaHeight), text, textStyle);
+        return textPosition;
+    }
+
+
     /* Calculate the resulting Texture size with regards for it's aspect ratio */
     public static Vector2 CalculateTextureSize(Texture texture, float maxWidth, float maxHeight) {
         Vector2 calcResult = Vector2.zero;

@@ -22,7 +22,7 @@ public class UserCreateRequest
 /// <summary>
 /// Recieved from server as JSON object.
 /// </summary>
-public class UserCreateResponse
+public class UserCreateResponse : IResponse
 {
 	public int uid;
     public string uri;

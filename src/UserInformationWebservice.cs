@@ -28,7 +28,7 @@ public class UserInformationDate
 }
 
 // Set up for json to object conversion
-public class UserInformationResponse
+public class UserInformationResponse : IResponse
 {
 	public string users_name; // login name
     public string PlayerName; // users\u2019 name

@@ -20,7 +20,7 @@ public class UserLoginRequest
 /// <summary>
 /// Recieved from server as JSON object.
 /// </summary>
-public class UserLoginResponse
+public class UserLoginResponse : IResponse
 {
     // The name of the session (this is something internal to Drupal: http://lists.drupal.org/pipermail/development/2006-March/018954.html)
     // Drupal.user object.

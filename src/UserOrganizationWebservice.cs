@@ -15,7 +15,7 @@ public class UserOrganizationRequest
 }
 
 // Set up for json to object conversion
-public class UserOrganizationResponse
+public class UserOrganizationResponse : IResponse
 {
 	public string users_name; // login name
 	public string uid;

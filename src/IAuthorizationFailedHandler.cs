@@ -1,0 +1,7 @@
+/// <summary>
+/// Told when the web service refused a request's authorization, and why.
+/// </summary>
+public interface IAuthorizationFailedHandler
+{
+	void OnWebServiceAuthorizationFailed(WebService.DisconnectedCause cause);
+}
