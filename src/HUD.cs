@@ -131,8 +131,6 @@ public class HUD : MonoBehaviour, IGUIRenderTarget
     /// <param name="depth">The depth at which to add the element</param>
     public void AddElement(IGUIElement element, int depth)
     {
-        // Only the pending-add list is searched here; an element already in the main list is not
-        // detected, so adding it again outside drawing gives a duplicate entry.
         int index = elementsToAdd.FindIndex((elementToAdd) => (elementToAdd.element == element));
 
         // Removes in case the element is already scheduled for removal
@@ -143,7 +141,7 @@ public class HUD : MonoBehaviour, IGUIRenderTarget
             elementsToRemove.Remove(element);
         }
         // elements need to be added if: not in pending list and not present already in element list
-        else if (index < 0)
+        else if (index < 0 && !ContainsElement(element))
         {
             GUIElementDepth newElement = new GUIElementDepth();
             newElement.element = element;
