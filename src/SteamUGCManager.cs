@@ -677,6 +677,7 @@ public class SteamUGCManager {
 					// Each page gets its own query and its own 10-second timeout. The overall
 					// request can therefore take longer than 10 seconds, as long as every single
 					// page answers in time.
+					callbackCalled = true;
 					FillUserUGC(steamID, doneCallback, page + 1);
 				}
 			} else {
@@ -785,6 +786,7 @@ public class SteamUGCManager {
 					allUGC.Clear();
 					doneCallback(true, filledItems);
 				} else {
+					callbackCalled = true;
 					FillUGC(doneCallback, page + 1);
 				}
 			} else {

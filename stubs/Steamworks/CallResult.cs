@@ -1,5 +1,5 @@
-// Stand-in for Steamworks.NET CallResult<T>: plain; it keeps the call and the handler it is given. The calls that hand
-// out a SteamAPICall_t (Workshop) have no back end here, so no result comes back.
+// Stand-in for Steamworks.NET CallResult<T>: the handler of one asynchronous call's result; SteamAPI.RunCallbacks hands it
+// the result once the stand-in client has answered the call.
 using System;
 
 namespace Steamworks
@@ -17,6 +17,9 @@ namespace Steamworks
         {
             call = hAPICall;
             if (func != null) this.func = func;
+            SteamAPI.AwaitResult(call, this);
         }
+
+        internal void Invoke(T result) { func(result, false); }
     }
 }

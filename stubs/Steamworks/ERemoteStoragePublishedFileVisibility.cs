@@ -3,5 +3,8 @@ namespace Steamworks
 {
     public enum ERemoteStoragePublishedFileVisibility
     {
+        k_ERemoteStoragePublishedFileVisibilityPublic = 0,
+        k_ERemoteStoragePublishedFileVisibilityFriendsOnly = 1,
+        k_ERemoteStoragePublishedFileVisibilityPrivate = 2,
     }
 }

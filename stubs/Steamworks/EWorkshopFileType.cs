@@ -3,5 +3,6 @@ namespace Steamworks
 {
     public enum EWorkshopFileType
     {
+        k_EWorkshopFileTypeCommunity = 0,
     }
 }

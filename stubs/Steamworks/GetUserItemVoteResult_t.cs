@@ -3,6 +3,10 @@ namespace Steamworks
 {
     public struct GetUserItemVoteResult_t
     {
+        public PublishedFileId_t m_nPublishedFileId;
         public EResult m_eResult;
+        public bool m_bVotedUp;
+        public bool m_bVotedDown;
+        public bool m_bVoteSkipped;
     }
 }

@@ -11,6 +11,7 @@ namespace Steamworks
         static bool initialized;
         static readonly List<Action> queued = new List<Action>();
         static readonly List<object> callbacks = new List<object>();
+        static readonly Dictionary<ulong, object> callResults = new Dictionary<ulong, object>();
         static ulong lastHandle;
 
         public static bool Init()
@@ -53,6 +54,20 @@ namespace Steamworks
                 if (callback is Callback<T> && callbacks.Contains(callback)) ((Callback<T>)callback).Invoke(value);
         }
 
+        internal static void AwaitResult<T>(SteamAPICall_t call, CallResult<T> callResult) { callResults[call.m_SteamAPICall] = callResult; }
+
+        /// <summary>Answers an asynchronous call: the next RunCallbacks hands the result to the CallResult set on the call.</summary>
+        internal static void Complete<T>(SteamAPICall_t call, T result)
+        {
+            queued.Add(() =>
+            {
+                object waiting;
+                if (!callResults.TryGetValue(call.m_SteamAPICall, out waiting)) return;
+                callResults.Remove(call.m_SteamAPICall);
+                ((CallResult<T>)waiting).Invoke(result);
+            });
+        }
+
         internal static ulong NextHandle() { return ++lastHandle; }
 
         /// <summary>The client quits: calls throw again and the user's data is gone.</summary>
@@ -62,6 +77,8 @@ namespace Steamworks
             Shutdown();
             SteamUserStats.Forget();
             SteamRemoteStorage.Forget();
+            SteamUGC.Forget();
+            callResults.Clear();
             SteamApps.language = null;
             SteamUtils.appId = new AppId_t();
         }

@@ -3,9 +3,11 @@ namespace Steamworks
 {
     public struct SteamUGCDetails_t
     {
+        public PublishedFileId_t m_nPublishedFileId;
         public EResult m_eResult;
         public EWorkshopFileType m_eFileType;
         public string m_rgchTitle;
+        public string m_rgchDescription;
         public ERemoteStoragePublishedFileVisibility m_eVisibility;
         public bool m_bAcceptedForUse;
     }
