@@ -5,6 +5,7 @@ using Dravotec.AV_Origin;
 using Start;
 using StandIn;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 /// <summary>The game as the start runs it: the scenes and the "Game" prefab registered, the launch scene loaded.</summary>
 public abstract class GameStart : TestScene
@@ -79,6 +80,25 @@ public abstract class GameStart : TestScene
     }
 
     protected int MenuState { get { return Game.MenuState.MenuSubStateMachine.CurrentState.ID; } }
+
+    /// <summary>Launches the game, picks New game on the title screen, as a player on a fresh save does, and runs until gameplay has started in the level.</summary>
+    protected GameState StartNewGame()
+    {
+        Launch();
+        RunToTitle();
+        Submit();
+        RunUntil(() => Game.GameState.IsLoaded);
+        return Game.GameState;
+    }
+
+    /// <summary>Submits the selected button, as the input module does on NavigationSelect.</summary>
+    protected static void Submit()
+    {
+        ExecuteEvents.Execute(EventSystem.current.currentSelectedGameObject, new BaseEventData(EventSystem.current), ExecuteEvents.submitHandler);
+    }
+
+    /// <summary>The hero, found as GameState finds it.</summary>
+    protected static GameObject Hero { get { return GameObject.Find("Character_Adam"); } }
 
     /// <summary>Runs the intro to the title screen: a key at press start and, on a first run, a language pick.</summary>
     protected void RunToTitle()

@@ -58,6 +58,18 @@ namespace StandIn
         /// <summary>Makes objects as a scene holds them: Awake and OnEnable run once build has set every field.</summary>
         public static void Build(Action build) { Engine.Build(build); }
 
+        /// <summary>An animator controller asset with the given layers, the first the base layer.</summary>
+        public static RuntimeAnimatorController AnimatorController(string name, params string[] layers)
+        {
+            return new RuntimeAnimatorController(name, layers);
+        }
+
+        /// <summary>Blank art: a sprite of a blank texture of one pixel.</summary>
+        public static Sprite BlankSprite(string name)
+        {
+            return new Sprite { name = name, texture = new Texture2D(1, 1, TextureFormat.ARGB32, false) };
+        }
+
         /// <summary>Starts the game as the player does: loads the first registered scene, on the next frame.</summary>
         public static void Launch()
         {

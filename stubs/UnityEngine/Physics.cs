@@ -152,6 +152,21 @@ namespace UnityEngine
             return false;
         }
 
+        /// <summary>How far up the controller must go to stand on the highest solid top it passed through since its bottom was at previousBottom.</summary>
+        internal static float Landing(CharacterController controller, float previousBottom)
+        {
+            Bounds own = controller.bounds;
+            float lift = 0f;
+            foreach (Collider c in Colliders())
+            {
+                if (c.isTrigger || Ignored(controller, c) || Under(c.transform, controller.transform)) continue;
+                Bounds b = c.bounds;
+                if (b.max.y <= previousBottom + controller.skinWidth && b.max.y > own.min.y
+                    && b.min.x <= own.max.x && b.max.x >= own.min.x && b.min.z <= own.max.z && b.max.z >= own.min.z) lift = Mathf.Max(lift, b.max.y - own.min.y);
+            }
+            return lift;
+        }
+
         static bool Under(Transform t, Transform root)
         {
             for (; t != null; t = t.parent)

@@ -57,7 +57,7 @@ namespace Dravotec.AV_Origin
             if (_gameState != null)
             {
                 // Revive does not leave this Death sub-state; only the camera is restored there.
-                _gameState.SubStateMachine.SetState(GameState.SubStates.Death);
+                _gameState.SubStateMachine.SetState((int)EInGameState.DeathMenu);
             }
         }
 

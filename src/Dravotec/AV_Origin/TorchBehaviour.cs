@@ -52,7 +52,7 @@ namespace Dravotec.AV_Origin
         {
             // Wraps the parenting equippable so the visible switch waits for the equip or store
             // animation: at fraction 0 for equip, at 0.65 of the store clip.
-            _equippable = new AnimatorDelayedEquippable(_characterAnimator, new ParentEquippable(transform, _equippedTransformOffsets, _storedTransformOffsets, _equipBlendTime), _animationLayerID, _equipAnimatorStatePath, _storeAnimatorStatePath, /*useDefaultTimingConfig*/ true, _equipAnimationFraction, _storeAnimationFraction, /*useFixedBlendTime*/ false, _layerBlendTime, keepCurrentLayerWeight: true);
+            _equippable = new AnimatorDelayedEquippable(_characterAnimator, new ParentEquippable(transform, _equippedTransformOffsets, _storedTransformOffsets, _equipBlendTime), _animationLayerID, _equipAnimatorStatePath, _storeAnimatorStatePath, /*useDefaultTimingConfig*/ true, _equipAnimationFraction, _storeAnimationFraction, /*useFixedBlendTime*/ false, _layerBlendTime);
             // Starts stowed so the first frame never shows the torch in hand.
             _equippable.StoreInstant();
             _torchObject = _childObjectFinder.GetObject( _torchObjectName );

@@ -8,7 +8,7 @@ namespace UnityEngine.UI
 
         public Color color { get; set; } = Color.white;
 
-        public Material materialForRendering { get { return material; } }
+        public Material materialForRendering { get { return material ?? (material = new Material("Shader \"UI/Default\" {}")); } }
 
         public void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha)
         {
