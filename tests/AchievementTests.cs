@@ -3,7 +3,7 @@ using StandIn;
 using Steamworks;
 using Xunit;
 
-/// <summary>J130: with Steam running, spinning three different globes unlocks ACH_GLOBE on the user's Steam account, and a stat command adds to the user's stat.</summary>
+/// <summary>J130: with Steam running, finishing the last level unlocks ACH_END and starts the credits, spinning three different globes unlocks ACH_GLOBE, and a stat command adds to the user's stat.</summary>
 public class AchievementTests : GameStart
 {
     static bool Achieved(string name)
@@ -16,6 +16,23 @@ public class AchievementTests : GameStart
     SpinGlobeAchievementProgressCommandBehaviour Globe(int id)
     {
         return Place<SpinGlobeAchievementProgressCommandBehaviour>("Globe" + id, globe => Serialized(globe, "globeID", id));
+    }
+
+    [Fact]
+    public void FinishingTheLastLevelUnlocksTheEndAchievementAndRollsTheCredits()
+    {
+        SteamClient.Start(480, "english");
+        StartNewGame();
+        LoadNextLevelCommandBehaviour levelEnd = Place<LoadNextLevelCommandBehaviour>("LevelEnd");
+        bool credits = false;
+        Game.creditsBehaviour.CreditsStartedEvent += (sender, e) => credits = true;
+        Host.Step(60);
+        Assert.False(Achieved("ACH_END"));
+
+        levelEnd.Execute();
+        RunUntil(() => credits);
+        Host.Step();
+        Assert.True(Achieved("ACH_END"));
     }
 
     [Fact]
