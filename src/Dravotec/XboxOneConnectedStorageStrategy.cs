@@ -266,8 +266,8 @@ namespace Dravotec
             // retry, success or failure.
             if (DataStorageUtility.ConvertBytesToFixedSizeArray(data.GetBytes(), maxSaveGameLength, out byte[] dataBytes))
             {
-                // Set before queueing and cleared only when the save finishes or the error handler
-                // answers.
+                // Set before queueing and cleared only when the save finishes, is cancelled or the
+                // error handler answers.
                 data.IsSaving = true;
                 saveDataRequests.Add(new DataStorageUtility.SaveRequest(dataName, title, dataBytes, data, resultCallback));
                 // When storage is not ready or busy, the request stays queued until another
@@ -429,11 +429,13 @@ namespace Dravotec
 
 			foreach (var loadDataRequest in loadDataRequests)
 			{
+				loadDataRequest.Data.IsLoading = false;
 				loadDataRequest.ResultCallback.Invoke(false, false);
 			}
 
 			foreach (var saveDataRequest in saveDataRequests)
 			{
+				saveDataRequest.Data.IsSaving = false;
 				saveDataRequest.ResultCallback.Invoke(false);
 			}
 
@@ -510,6 +512,8 @@ namespace Dravotec
 						IsProcessing = false;
 
 						loadRequest.ResultCallback.Invoke(true, true);
+						if (CanHandleRequest)
+							HandleNextRequest();
 					}
 					else
 					{
@@ -583,6 +587,8 @@ namespace Dravotec
 					saveRequest.Data.IsSaving = false;
 					IsProcessing = false;
 					saveRequest.ResultCallback.Invoke(op.Success);
+					if (CanHandleRequest)
+						HandleNextRequest();
 				}
 				else
 				{
@@ -641,6 +647,8 @@ namespace Dravotec
 					IsProcessing = false;
 
 					request.ResultCallback.Invoke(true, dataExists);
+					if (CanHandleRequest)
+						HandleNextRequest();
 				}
 				else
 				{
@@ -687,6 +695,8 @@ namespace Dravotec
 					Debug.Log("[XboxOneDataStorageStrategy.DeleteData] DeleteAsync succes");
 					IsProcessing = false;
 					request.ResultCallback.Invoke(true);
+					if (CanHandleRequest)
+						HandleNextRequest();
 				}
 				else
 				{

@@ -236,6 +236,7 @@ namespace UnityEngine
             }
             RunMessage("FixedUpdate");
             Physics.UpdateTriggers();
+            Storage.StorageManager.RunCallbacks();
             RunMessage("Update");
             ResumeCoroutines(Coroutine.Phase.Update);
             RunMessage("LateUpdate");

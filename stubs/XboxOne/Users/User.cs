@@ -8,5 +8,12 @@ namespace Users
         public string UID { get; }
 
         public string GameDisplayName { get; }
+
+        internal User(int id, string uid, string gameDisplayName)
+        {
+            Id = id;
+            UID = uid;
+            GameDisplayName = gameDisplayName;
+        }
     }
 }
