@@ -11,11 +11,11 @@ namespace Dravotec.AV_Origin
 			if (motionController == null)
 				throw new ArgumentNullException("motionController");
 
+			motionController.GetComponent<AnimEventRecieverBehaviour>().OnStartJump += HandleJumpStarted;
 		}
 
 		/// <summary>
-		/// Reading this consumes the flag: it returns true once after a jump, then false. As shown,
-		/// nothing sets _hasJumped, so it always returns false.
+		/// Reading this consumes the flag: it returns true once after a jump, then false.
 		/// </summary>
 		public bool Passes 
 		{

@@ -3,7 +3,8 @@ namespace Dravotec.Skyworld {
 	using System.Collections.Generic;
 
 	/// <summary>
-	/// Passes when every listed tutorial is completed; with no conditions built, it passes.
+	/// Passes when every listed tutorial is completed; before gameplay starts, which builds the
+	/// conditions, it passes.
 	/// </summary>
 	public class TutorialsCompletedConditionBehaviour : Condition {
 		public List<string> tutorialIds;
@@ -25,6 +26,14 @@ namespace Dravotec.Skyworld {
 			if(this.tutorialIds.Count == 0) {
 				throw new ArgumentOutOfRangeException("TutorialIDs should atleast contain 1 tutorial ID");
 			}
+		}
+
+		void Start () {
+			Dravotec.AV_Origin.GameBehaviour.SubscribeGameplayStartedEvent(delegate(Dravotec.AV_Origin.GameState gameState) {
+				for(int i = 0; i < this.tutorialIds.Count; ++i) {
+					this.tutorialCompletedConditions.Add(new TutorialCompletedCondition(gameState.TutorialController.TutorialSystem, this.tutorialIds[i]));
+				}
+			}, Dravotec.AV_Origin.GameStartPriorities.tutorialsPriority);
 		}
 	}
 }
