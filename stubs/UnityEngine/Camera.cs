@@ -20,6 +20,10 @@ namespace UnityEngine
 
         public float nearClipPlane { get; set; } = 0.3f;
 
+        public float farClipPlane { get; set; } = 1000f;
+
+        public float aspect { get { return (float)TargetWidth() / TargetHeight(); } }
+
         public float orthographicSize { get; set; } = 5f;
 
         public float depth { get; set; }
