@@ -227,7 +227,7 @@ public static class MonoBehaviourExtensions
     /// <param name="component"></param>
     /// <param name="destination"></param>
     /// <returns></returns>
-    public static T CopyComponent<T>(T component, GameObject destination) where T : Behaviour
+    public static T CopyComponent<T>(this T component, GameObject destination) where T : Behaviour
     {
         System.Type type = component.GetType();
 
