@@ -239,6 +239,12 @@ namespace UnityEngine
             RunMessage("Update");
             ResumeCoroutines(Coroutine.Phase.Update);
             RunMessage("LateUpdate");
+            foreach (EventType type in Input.GuiEvents())
+            {
+                Event.current = new Event { type = type };
+                RunMessage("OnGUI");
+            }
+            Event.current = null;
             ResumeCoroutines(Coroutine.Phase.EndOfFrame);
             Object[] destroying = destroyQueue.ToArray();
             destroyQueue.Clear();

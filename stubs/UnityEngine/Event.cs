@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Event: a GUI event; no OnGUI pass runs here, so Event.current is null, as outside OnGUI, unless the host sets one.
+// Stand-in for UnityEngine.Event: a GUI event. OnGUI runs once for each key, button or mouse button that goes down or up in a frame, with that event as Event.current; there is no layout or repaint pass, and Event.current is null outside OnGUI.
 namespace UnityEngine
 {
     public class Event

@@ -87,6 +87,17 @@ namespace UnityEngine
             if (!pressed && held.Remove(control)) up.Add(control);
         }
 
+        // The GUI events of this frame, one for each key, button or mouse button that went down or up.
+        internal static List<EventType> GuiEvents()
+        {
+            List<EventType> events = new List<EventType>();
+            foreach (object control in down) events.Add(IsMouseButton(control) ? EventType.MouseDown : EventType.KeyDown);
+            foreach (object control in up) events.Add(IsMouseButton(control) ? EventType.MouseUp : EventType.KeyUp);
+            return events;
+        }
+
+        static bool IsMouseButton(object control) { return control is KeyCode && (int)(KeyCode)control >= Mouse0 && (int)(KeyCode)control <= Mouse0 + 6; }
+
         internal static void EndFrame()
         {
             down.Clear();
