@@ -103,15 +103,9 @@ namespace Dravotec.AV_Origin
 
         public override int OnUpdate()
         {
-            int newState = base.OnUpdate();
-            // The back button is ignored while the menu is transitioning or a dialog is open, so
-            // backing out of a dialog does not also resume the game.
-            if (IsTransitioning == false && GameBehaviour.GetGameBehaviour().dialogController.IsOpen == false && InputCacher.GetButtonDown("NavigationBack", false))
-            {
-                ResumeGame();
-            }
-
-            return newState;
+            // The base handles NavigationBack (GoBack raises OnBackEvent, which resumes), ignoring it
+            // while the menu is transitioning or a dialog is open.
+            return base.OnUpdate();
         }
 
         private void ResumeGame()
