@@ -12,7 +12,7 @@ namespace Dravotec.AV_Origin
     public class DialogueBehaviour : MonoBehaviour
     {
         [Serializable]
-        private class TopicSettings
+        public class TopicSettings
         {
             public string actorName;
             public string lineKey;
