@@ -86,6 +86,13 @@ namespace StandIn
             Input.PressButton(action);
         }
 
+        /// <summary>Clicks the left mouse button at a screen position (origin at the bottom left): down on the next frame, up on the one after.</summary>
+        public static void Click(Vector2 screenPosition)
+        {
+            Input.mousePosition = screenPosition;
+            Input.PressMouseButton(0);
+        }
+
         public static void Step(int frames = 1)
         {
             for (int i = 0; i < frames; i++) Engine.Step(FrameTime);

@@ -242,7 +242,7 @@ namespace UnityEngine
             RunMessage("LateUpdate");
             foreach (EventType type in Input.GuiEvents())
             {
-                Event.current = new Event { type = type };
+                Event.current = new Event { type = type, mousePosition = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y) };
                 RunMessage("OnGUI");
             }
             Event.current = null;

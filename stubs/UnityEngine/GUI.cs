@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.GUI: immediate-mode GUI, plain (nothing drawn or clicked); its state keeps what it is given, and groups shift the GUI origin for real.
+// Stand-in for UnityEngine.GUI: immediate-mode GUI, plain (nothing drawn); its state keeps what it is given, groups shift the GUI origin for real, and a button is
+// pressed by the mouse button going up over it (a repeat button: going down) in an OnGUI call.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -38,19 +39,26 @@ namespace UnityEngine
 
         public static void Box(Rect position, GUIContent content, GUIStyle style) { }
 
-        public static bool Button(Rect position, string text) { return false; }
+        public static bool Button(Rect position, string text) { return Clicked(position, EventType.MouseUp); }
 
-        public static bool Button(Rect position, string text, GUIStyle style) { return false; }
+        public static bool Button(Rect position, string text, GUIStyle style) { return Clicked(position, EventType.MouseUp); }
 
-        public static bool Button(Rect position, GUIContent content, GUIStyle style) { return false; }
+        public static bool Button(Rect position, GUIContent content, GUIStyle style) { return Clicked(position, EventType.MouseUp); }
 
-        public static bool RepeatButton(Rect position, string text, GUIStyle style) { return false; }
+        public static bool RepeatButton(Rect position, string text, GUIStyle style) { return Clicked(position, EventType.MouseDown); }
 
         public static void DrawTexture(Rect position, Texture image) { }
 
         public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
 
         public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords) { }
+
+        /// <summary>Whether the current event is the mouse button going down or up (as given) over the enabled control's rect.</summary>
+        static bool Clicked(Rect position, EventType type)
+        {
+            Event e = Event.current;
+            return enabled && e != null && e.type == type && new Rect(position.x + origin.x, position.y + origin.y, position.width, position.height).Contains(e.mousePosition);
+        }
 
         public static void BeginGroup(Rect position) { groups.Push(origin + new Vector2(position.x, position.y)); }
 

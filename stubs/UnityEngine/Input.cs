@@ -68,6 +68,8 @@ namespace UnityEngine
             releasing.Add(key);
         }
 
+        internal static void PressMouseButton(int button) { PressKey((KeyCode)(Mouse0 + button)); }
+
         internal static void PressButton(string buttonName)
         {
             Set(buttonName, true);

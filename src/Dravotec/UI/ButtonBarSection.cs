@@ -120,8 +120,7 @@ namespace Dravotec.UI
 		
 		/// <summary>
 		/// Width used by the bar for exact-fit sections: every button with a margin on each side,
-		/// an outer margin on each side, and padding between buttons. The padding counts one gap
-		/// less than TotalWidth, e.g. 3 buttons add padding once here and twice there.
+		/// an outer margin on each side, and padding between buttons, as TotalWidth counts them.
 		/// </summary>
 		public float Width
 		{
@@ -137,7 +136,7 @@ namespace Dravotec.UI
 				
 				width += margin*2;
 				
-				width += Mathf.Max(0, buttons.Count - 2) * padding;
+				width += Mathf.Max(0, buttons.Count - 1) * padding;
 				
 				return width;
 			}
