@@ -79,11 +79,7 @@ public class ObjectStreamService : MonoBehaviour {
         StreamObject streamObject = GetStreamObject(url, version);
         if(streamObject != null) {
             if(instantiateObject) {
-                if(!this.callbacks.ContainsKey(streamObject)) {
-                    this.callbacks.Add(streamObject, new List<OnDoneStreaming>());
-                }
-                this.callbacks[streamObject].Add(callback);
-                StartCoroutine(InstantiateStreamedObjectRoutine(streamObject));
+                StartCoroutine(InstantiateStreamedObjectRoutine(streamObject, callback));
             }
             else {
                 callback(null);
@@ -99,24 +95,28 @@ public class ObjectStreamService : MonoBehaviour {
         }
     }
 
-    private IEnumerator InstantiateStreamedObjectRoutine(StreamObject streamObject) {
+    private IEnumerator InstantiateStreamedObjectRoutine(StreamObject streamObject, OnDoneStreaming callback) {
 
-        // Waits for the first download; if it failed, its record is gone and the lookup below
-        // yields null.
+        // Waits for the first download; if it failed, there is nothing to copy.
         if(!IsObjectStreamed(streamObject.URL, streamObject.Version)) {
             while(IsObjectStreaming(streamObject.URL, streamObject.Version)) {
                 yield return null;
             }
         }
 
-        GameObject streamedObject = GameObject.Instantiate(GetStreamObject(streamObject.URL, streamObject.Version).Result);
+        if(streamObject.Result == null) {
+            callback(null);
+            yield break;
+        }
+
+        GameObject streamedObject = GameObject.Instantiate(streamObject.Result);
         // Waits one frame after instantiating before enabling renderers.
         yield return null;
         Renderer[] renderers = streamedObject.GetComponentsInChildren<Renderer>();
         foreach(Renderer renderer in renderers) {
             renderer.enabled = true;
         }
-        OnStreamRequestProcessed(streamObject, streamedObject);       
+        callback(streamedObject);
     }
 
     private IEnumerator StreamInObjectRoutine(StreamObject streamObject, Vector3 position, Quaternion rotation, Transform parent, bool instantiateObject) {
