@@ -106,7 +106,7 @@ public static class Indicator
         Rect indicatorRect = new Rect(screenPosition.x - 0.5f * size, Screen.height - screenPosition.y - 0.5f * size, size, size);
         
         // Calculate an edge point if the tracked object is outside the viewport
-        bool isInScreen = IsInScreen( screenPosition, safeArea );
+        bool isInScreen = IsInScreen( screenPosition, safeArea, size );
 
         // if not in screen bounds, we need to clamp the indicator to the edges
         if (!isInScreen)
