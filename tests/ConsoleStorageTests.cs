@@ -1,10 +1,11 @@
 using System.Collections.Generic;
+using System.Linq;
 using Dravotec;
 using Dravotec.AV_Origin;
 using StandIn;
 using Xunit;
 
-/// <summary>J131: on a started Xbox One console, the connected storage strategy saves, finds, loads and deletes a signed-in user's savegame, and a sign-out cancels what waits.</summary>
+/// <summary>J131: on a started Xbox One console, the connected storage strategy saves, finds, loads and deletes a signed-in user's savegame, a sign-out cancels what waits, and the streaming installer moves the last level's chunk to the front once gameplay starts.</summary>
 public class ConsoleStorageTests : GameStart
 {
     XboxOneConnectedStorageStrategy Storage(int userId)
@@ -71,5 +72,30 @@ public class ConsoleStorageTests : GameStart
         storage.Save("AVAutoSave", "Autosave", waiting, ok => results.Add("for Jane " + ok));
         Host.Step(3);
         Assert.Equal(new[] { "waiting False", "first True", "for Jane True" }, results);
+    }
+
+    [Fact]
+    public void OnceGameplayStartsTheLastLevelsChunkInstallsNext()
+    {
+        XboxOneConsole.Start("Adam");
+        Launch();
+        RunToTitle();
+        string config = "{\"chunkMappings\":[{\"levelID\":\"Level_01\",\"chunkID\":1001},{\"levelID\":\"Level_02\",\"chunkID\":1002},"
+            + "{\"levelID\":\"Level_03\",\"chunkID\":1003},{\"levelID\":\"Level_04\",\"chunkID\":1004},{\"levelID\":\"The_End\",\"chunkID\":1005}]}";
+        XboxOneConsole.StreamInstall(new uint[] { 1001 }, 1002, 1003, 1004, 1005);
+        List<uint> installed = new List<uint>();
+        StreamingInstall.StreamingInstallManager.OnChunkInstalled += installed.Add;
+        using (XboxOneStreamingInstaller installer = new XboxOneStreamingInstaller(new UnityEngine.TextAsset(System.Text.Encoding.UTF8.GetBytes(config))))
+        {
+            Assert.True(installer.isLevelInstalled("Level_01"));
+            Assert.False(installer.isLevelInstalled("The_End"));
+            Submit();
+            RunUntil(() => Game.GameState.IsLoaded);
+            int before = installed.Count;
+            RunUntil(() => installer.IsPackageFullyInstalled);
+            Assert.Equal(1005u, installed[before]);
+            Assert.Equal(new uint[] { 1002, 1003, 1004, 1005 }, installed.OrderBy(chunk => chunk));
+            Assert.Equal(100, installer.StreamInstallProgress);
+        }
     }
 }

@@ -15,6 +15,12 @@ namespace StandIn
             Users.UsersManager.Users.AddRange(gamertags.Select((gamertag, index) => new Users.User(index + 1, "xuid-" + (index + 1), gamertag)));
         }
 
+        /// <summary>The game's package is still streaming in: these chunks are installed, and these follow, one every 30 frames, in this order.</summary>
+        public static void StreamInstall(uint[] installedChunks, params uint[] streamingChunks)
+        {
+            StreamingInstall.StreamingInstallManager.Package(installedChunks, streamingChunks);
+        }
+
         /// <summary>The user signs out: the user's connected storage tells its holders, and the user leaves the signed-in list.</summary>
         public static void SignOut(int userId)
         {

@@ -236,7 +236,7 @@ namespace UnityEngine
             }
             RunMessage("FixedUpdate");
             Physics.UpdateTriggers();
-            Storage.StorageManager.RunCallbacks();
+            XboxOne.XboxOnePlugins.RunCallbacks();
             RunMessage("Update");
             ResumeCoroutines(Coroutine.Phase.Update);
             RunMessage("LateUpdate");

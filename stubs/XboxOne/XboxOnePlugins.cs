@@ -9,6 +9,13 @@ namespace XboxOne
         /// <summary>Whether a test's own call has started the stand-in console (StandIn.XboxOneConsole).</summary>
         internal static bool consoleRunning;
 
+        /// <summary>What the plugins answer on a frame: the storage calls' completions, and the next chunk of a streaming install.</summary>
+        internal static void RunCallbacks()
+        {
+            Storage.StorageManager.RunCallbacks();
+            if (consoleRunning) StreamingInstall.StreamingInstallManager.InstallNext();
+        }
+
         internal static void Reset()
         {
             consoleRunning = false;

@@ -62,6 +62,8 @@ namespace Dravotec.AV_Origin
 			for (int i = applicationChunkID; i < applicationChunkID + chunkIdMap.Count; i++)
 			{
 				chunkIdLoaded.Add(i, isChunkInstalled(i));
+				if (chunkIdLoaded[i])
+					chunksLoaded++;
 			}
 
 			// Once gameplay has started, the chunk for "The_End" is moved to the front of the
@@ -133,8 +135,8 @@ namespace Dravotec.AV_Origin
 
 		public bool requestChunkInstall(int chunkID)
 		{
-			// The order array is sized by the count of mappings minus the chunks reported
-			// installed since startup, and the requested chunk always goes first. For example, 5
+			// The order array is sized by the count of mappings minus the chunks installed at
+			// startup or reported installed since, and the requested chunk always goes first. For example, 5
 			// mappings with 2 installed gives an array of 3.
 			int amountOfChunks = chunkIdMap.Count - chunksLoaded;
 			int[] order = new int[amountOfChunks];
