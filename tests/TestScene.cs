@@ -41,6 +41,16 @@ public abstract class TestScene : IDisposable
         return component;
     }
 
+    /// <summary>A port on this machine that no server listens on, for a test's own stand-in server.</summary>
+    protected static int FreePort()
+    {
+        System.Net.Sockets.TcpListener probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return port;
+    }
+
     /// <summary>Sets a private [SerializeField] field, as the inspector does.</summary>
     protected static void Serialized(object component, string field, object value)
     {

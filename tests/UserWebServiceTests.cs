@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using StandIn;
 using UnityEngine;
@@ -19,10 +17,7 @@ public class UserWebServiceTests : TestScene, IDisposable
 
     public UserWebServiceTests()
     {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
+        int port = FreePort();
         server = new UserServiceServer(port, "unity_admin", ServicePassword);
         url = "http://127.0.0.1:" + port;
         hook = Place<MainThreadHookBehaviour>("Webservices");
