@@ -36,6 +36,7 @@ public abstract class GameStart : TestScene
         SetStatic(typeof(GameBehaviour), "gameStateStartedEvents", new List<GameStartedEventContainer>());
         SetStatic(typeof(GameBehaviour), "gameBehaviourInitializedEvents", new List<GameBehaviourInitializedEventContainer>());
         SetStatic(typeof(InputCacher), "inputProviders", new List<IInputProvider>());
+        SetStatic(typeof(InputCacher), "eatAllInputFrame", -1);
         LocalizationManager.RemoveAllLocalizationData();
     }
 

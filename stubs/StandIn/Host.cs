@@ -74,6 +74,12 @@ namespace StandIn
             Input.PressButton(action);
         }
 
+        /// <summary>Defines an axis of the legacy Input Manager, as the project settings do: a negative and a positive button (or action).</summary>
+        public static void DefineAxis(string axis, string negativeButton, string positiveButton)
+        {
+            Input.DefineAxis(axis, negativeButton, positiveButton);
+        }
+
         public static void Step(int frames = 1)
         {
             for (int i = 0; i < frames; i++) Engine.Step(FrameTime);

@@ -14,6 +14,7 @@ namespace UnityEngine
         static readonly HashSet<object> up = new HashSet<object>();
         static readonly HashSet<object> releasing = new HashSet<object>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+        static readonly Dictionary<string, KeyValuePair<string, string>> buttonAxes = new Dictionary<string, KeyValuePair<string, string>>();
         static Touch[] currentTouches = new Touch[0];
         static string[] joystickNames = new string[0];
 
@@ -37,7 +38,12 @@ namespace UnityEngine
 
         public static bool GetButton(string buttonName) { return held.Contains(buttonName); }
 
-        public static bool GetButtonDown(string buttonName) { return down.Contains(buttonName); }
+        public static bool GetButtonDown(string buttonName)
+        {
+            KeyValuePair<string, string> buttons;
+            if (buttonAxes.TryGetValue(buttonName, out buttons) && (down.Contains(buttons.Key) || down.Contains(buttons.Value))) return true;
+            return down.Contains(buttonName);
+        }
 
         public static bool GetMouseButton(int button) { return held.Contains((KeyCode)(Mouse0 + button)); }
 
@@ -49,6 +55,13 @@ namespace UnityEngine
         {
             float value;
             return axes.TryGetValue(axisName, out value) ? value : 0f;
+        }
+
+        public static float GetAxisRaw(string axisName)
+        {
+            KeyValuePair<string, string> buttons;
+            if (!buttonAxes.TryGetValue(axisName, out buttons)) return GetAxis(axisName) == 0f ? 0f : Mathf.Sign(GetAxis(axisName));
+            return (held.Contains(buttons.Value) ? 1f : 0f) - (buttons.Key != null && held.Contains(buttons.Key) ? 1f : 0f);
         }
 
         public static string[] GetJoystickNames() { return (string[])joystickNames.Clone(); }
@@ -76,6 +89,12 @@ namespace UnityEngine
 
         internal static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 
+        // An Input Manager axis made of a negative and a positive button (the negative may be null).
+        internal static void DefineAxis(string axisName, string negativeButton, string positiveButton)
+        {
+            buttonAxes[axisName] = new KeyValuePair<string, string>(negativeButton, positiveButton);
+        }
+
         internal static void SetTouches(params Touch[] touches) { currentTouches = (Touch[])touches.Clone(); }
 
         internal static void SetJoystickNames(params string[] names) { joystickNames = (string[])names.Clone(); }
@@ -101,6 +120,7 @@ namespace UnityEngine
             up.Clear();
             releasing.Clear();
             axes.Clear();
+            buttonAxes.Clear();
             currentTouches = new Touch[0];
             joystickNames = new string[0];
             mousePosition = Vector3.zero;
