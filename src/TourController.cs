@@ -15,10 +15,10 @@ public class TourController : MonoBehaviour {
     private int currentTourCamera;
 
     /// <summary>
-    /// currentTourCamera is an index into the sorted list, not a camera ID, though TryGetValue
-    /// looks it up as a key.
+    /// currentTourCamera is an index into the sorted list, not a camera ID; past the last shot there
+    /// is no current camera.
     /// </summary>
-    public TourCameraController CurrentCamera { get { TourCameraController cam; this.tourCameraSortedList.TryGetValue(this.currentTourCamera, out cam); return cam; } }
+    public TourCameraController CurrentCamera { get { return this.currentTourCamera < this.tourCameraSortedList.Count ? this.tourCameraSortedList.Values[this.currentTourCamera] : null; } }
 
     public bool HasTourCamera(TourCameraController tourCameraController) { return this.tourCameraSortedList.ContainsValue(tourCameraController); }
     public bool HasTourCamera(int id) { return this.tourCameraSortedList.ContainsKey(id); }
@@ -47,14 +47,11 @@ public class TourController : MonoBehaviour {
         ProgressTour();
     }
 
-    /// <summary>
-    /// Assumes the index is in range; after a non-looping tour ends it equals Count and this
-    /// throws.
-    /// </summary>
-    public bool InProgress { get { return this.CanStartTour && this.tourCameraSortedList.Values[this.currentTourCamera].ShotInProgress; } }
+    public bool InProgress { get { return this.CurrentCamera != null && this.CurrentCamera.ShotInProgress; } }
 
     public void CancelTour() {
-        this.tourCameraSortedList.Values[this.currentTourCamera].CancelShot();
+        if (this.CurrentCamera != null)
+            this.CurrentCamera.CancelShot();
     }
 
 	private void ProgressTour() {
