@@ -1,27 +1,20 @@
-using System;
-
 namespace Dravotec.AV_Origin {
     /// <summary>
     /// Blends the camera in when its topic starts and back out when the topic stops. It runs for
     /// the whole topic and leaves the topic's length to the spoken line.
     /// </summary>
     public class BlendCameraTopicCommand : ITopicCommand {
-        private readonly CameraBlendSystem _cameraBlendSystem;
-        private readonly CameraBlender _cameraBlender;
-        private readonly float _blendTime;
+        private readonly BlendCameraCommand _blendCommand;
+
+        /// <summary>
+        /// Exits only while this command's blender is still the current one, so a blend that a
+        /// later topic started is kept.
+        /// </summary>
+        private readonly ExitCameraBlendCommand _exitCommand;
 
         public BlendCameraTopicCommand(CameraBlendSystem blendSystem, CameraBlender blender, float blendTime) {
-            if(blendSystem == null) {
-                throw new ArgumentNullException( "blendSystem" );
-            }
-
-            if(blender == null) {
-                throw new ArgumentNullException( "blender" );
-            }
-
-            _cameraBlendSystem = blendSystem;
-            _cameraBlender = blender;
-            _blendTime = blendTime;
+            _blendCommand = new BlendCameraCommand(blendSystem, blender, blendTime);
+            _exitCommand = new ExitCameraBlendCommand(blendSystem, blender, blendTime);
         }
 
         public event ContextEventHandler<ILatentCommand> doneEvent;
@@ -30,7 +23,7 @@ namespace Dravotec.AV_Origin {
 
         public bool OverridesDefaultTopicTime {
             get {
-                return false;
+                return _blendCommand.OverridesDefaultTopicTime;
             }
         }
 
@@ -42,25 +35,19 @@ namespace Dravotec.AV_Origin {
 
         public void Execute() {
             IsExecuting = true;
-            _cameraBlendSystem.BlendCamera(_cameraBlender, _blendTime);
+            _blendCommand.Execute();
         }
 
         public void Update() {
         }
 
-        /// <summary>
-        /// Blends out only while this command's blender is still the current one, so a blend that
-        /// a later topic started is kept.
-        /// </summary>
         public void Stop() {
             if(!IsExecuting) {
                 return;
             }
 
             IsExecuting = false;
-            if(_cameraBlendSystem.CameraBlender == _cameraBlender) {
-                _cameraBlendSystem.ExitBlend(_blendTime, false);
-            }
+            _exitCommand.Execute();
             EventHelper.RaiseEvent(this, doneEvent);
         }
     }
