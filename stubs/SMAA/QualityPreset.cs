@@ -1,0 +1,11 @@
+// Stand-in for SMAA's quality presets.
+namespace Smaa
+{
+    public enum QualityPreset
+    {
+        Low,
+        Medium,
+        High,
+        Ultra
+    }
+}
