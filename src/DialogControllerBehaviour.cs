@@ -16,13 +16,13 @@ public class DialogControllerBehaviour : MonoBehaviour, IDialogController
 
     public bool IsOpen { get {return dialogWindow.IsOpen;} }
 
-    private void Awake()
+    protected virtual void Awake()
     {
         dialogWindow.OnDialogWindowClosededEvent += HandleDialogWindowClosededEvent;
         dialogWindow.OnDialogWindowOpenedEvent += HandleDialogWindowOpenedEvent;
     }
 
-    private void OnDestroy()
+    protected virtual void OnDestroy()
     {
         dialogWindow.OnDialogWindowClosededEvent -= HandleDialogWindowClosededEvent;
         dialogWindow.OnDialogWindowOpenedEvent -= HandleDialogWindowOpenedEvent;

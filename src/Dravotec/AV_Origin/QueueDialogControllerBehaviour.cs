@@ -13,15 +13,15 @@ namespace Dravotec.AV_Origin
     {
         private Queue<DialogInfo> _dialogQueue = new Queue<DialogInfo>();
         
-        private void Awake()
+        protected override void Awake()
         {
-            // This Awake hides the base Awake, so the base opened-event forwarding is never
-            // subscribed here. Closed forwarding depends on this handler.
+            base.Awake();
             dialogWindow.OnDialogWindowClosededEvent += HandleDialogWindowClosededEvent;
         }
         
-        private void OnDestroy()
+        protected override void OnDestroy()
         {
+            base.OnDestroy();
             dialogWindow.OnDialogWindowClosededEvent -= HandleDialogWindowClosededEvent;
         }     
         
