@@ -139,19 +139,20 @@ namespace Dravotec.AV_Origin
                 _gameInfo.SetActiveLevel(_cachedCheckpointTO.levelID);
             }
 
-            if (_gameBehaviour != null)
-            {
-                // These subscriptions last for a single load; whichever handler fires first
-                // removes both.
-                _gameBehaviour.GameState.doneLoadingEvent += HandleGameLevelDoneLoading;
-                _gameBehaviour.GameState.unloadedEvent += HandleGameStateUnloaded;
-            }
-
             // Raised before the new level has loaded, so listeners see the data while old scene
             // objects still exist; OnCheckpointLoaded fires straight after, not when loading is
             // done.
             EventHelper.RaiseEvent(this, OnLoadCheckpointData, new SaveDataEventArgs<AVSavedCheckpointTO>(lastCheckpointTO));
             EventHelper.RaiseEvent(this, OnCheckpointLoaded);
+
+            if (_gameBehaviour != null)
+            {
+                // These subscriptions last for a single load; whichever handler fires first
+                // removes both. They follow OnCheckpointLoaded, whose level restart from inside
+                // the game unloads the game state at once and is not an exit.
+                _gameBehaviour.GameState.doneLoadingEvent += HandleGameLevelDoneLoading;
+                _gameBehaviour.GameState.unloadedEvent += HandleGameStateUnloaded;
+            }
         }
 
         private void HandleGameStateUnloaded(object sender, EventArgs e)

@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using Dravotec.AV_Origin;
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>J17: a death trigger or the fall speed kills the hero; the camera stops following, the death window offers load checkpoint and quit, and load checkpoint restores the checkpoint.</summary>
+public class DeathTests : GameStart
+{
+    [Fact]
+    public void ADeathTriggerKillsTheHeroAndTheDeathWindowLoadsTheCheckpoint()
+    {
+        GameState game = StartNewGame();
+        Host.Step(60);
+        Host.Build(() =>
+        {
+            GameObject trigger = new GameObject("DeathTrigger");
+            BoxCollider box = trigger.AddComponent<BoxCollider>();
+            box.isTrigger = true;
+            box.size = new Vector3(2f, 2f, 2f);
+            box.enabled = false;
+            Serialized(trigger.AddComponent<MainCharacterColliderTriggerBehaviour>(), "_conditions", new List<Condition>());
+            trigger.AddComponent<DeathTriggerBehaviour>();
+        });
+        Host.Step(30);
+
+        Assert.True(game.GameplayBehaviour.deathBehaviour.IsDead);
+        Assert.Equal((int)EInGameState.DeathMenu, game.SubStateMachine.CurrentState.ID);
+        Assert.False(game.ThirdPersonCamera.ThirdPersonCamera.CameraFollowEnabled);
+        Assert.True(game.GameplayBehaviour.playerController.IsPlayerInputBlocked);
+        Assert.Subset(new HashSet<string>(Start.GameScenes.ScreenTexts()), new HashSet<string> { "Load checkpoint", "Quit to menu" });
+
+        GameplayBehaviour diedIn = game.GameplayBehaviour;
+        diedIn.deathWindowBehaviour.transform.Find("Window/MENU_LOAD_CHECKPOINT").GetComponent<Button>().onClick.Invoke();
+        RunUntil(() => game.IsLoaded && (object)game.GameplayBehaviour != diedIn);
+        Host.Step();
+        Assert.False(game.GameplayBehaviour.deathBehaviour.IsDead);
+        Assert.Equal((int)EInGameState.Playing, game.SubStateMachine.CurrentState.ID);
+        Assert.Equal(Start.GameScenes.SpawnPoint, Hero.transform.position);
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+    }
+
+    [Fact]
+    public void FallingFastKillsTheHero()
+    {
+        GameState game = StartNewGame();
+        Host.Step(60);
+        Hero.transform.position = new Vector3(100f, 0f, 0f);
+        RunUntil(() => game.GameplayBehaviour.deathBehaviour.IsDead);
+
+        Assert.True(Hero.transform.position.y < -10f);
+        Assert.Equal((int)EInGameState.DeathMenu, game.SubStateMachine.CurrentState.ID);
+    }
+}
