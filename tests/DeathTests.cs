@@ -13,16 +13,7 @@ public class DeathTests : GameStart
     {
         GameState game = StartNewGame();
         Host.Step(60);
-        Host.Build(() =>
-        {
-            GameObject trigger = new GameObject("DeathTrigger");
-            BoxCollider box = trigger.AddComponent<BoxCollider>();
-            box.isTrigger = true;
-            box.size = new Vector3(2f, 2f, 2f);
-            box.enabled = false;
-            Serialized(trigger.AddComponent<MainCharacterColliderTriggerBehaviour>(), "_conditions", new List<Condition>());
-            trigger.AddComponent<DeathTriggerBehaviour>();
-        });
+        Host.Build(() => Start.GameScenes.HeroTrigger("DeathTrigger", Hero.transform.position).AddComponent<DeathTriggerBehaviour>());
         Host.Step(30);
 
         Assert.True(game.GameplayBehaviour.deathBehaviour.IsDead);
