@@ -19,12 +19,12 @@ public class ChapterSelectTests : GameStart
         RunUntil(() => MenuState == StateID.LevelSelectState);
         Host.Step(30);
         Image picture = GameObject.Find("Menu").transform.Find("LevelSelect/Window/LevelImage").GetComponent<Image>();
-        Assert.Contains("Chapter 1", GameScenes.ScreenTexts());
+        Assert.Contains("Level 1", GameScenes.ScreenTexts());
         Assert.Equal("Level_01_unlocked", picture.sprite.name);
 
         Host.Press("NavigationRight");
         Host.Step(30);
-        Assert.Contains("Chapter 2 (Locked)", GameScenes.ScreenTexts());
+        Assert.Contains("Level 2 (Locked)", GameScenes.ScreenTexts());
         Assert.Equal("Level_02_locked", picture.sprite.name);
         Host.Press("NavigationSelect");
         Host.Step(2);
@@ -32,7 +32,7 @@ public class ChapterSelectTests : GameStart
 
         Host.Press("NavigationLeft");
         Host.Step(30);
-        Assert.Contains("Chapter 1", GameScenes.ScreenTexts());
+        Assert.Contains("Level 1", GameScenes.ScreenTexts());
         Host.Press("NavigationSelect");
         Host.Step(2);
         Assert.Contains("Start this chapter?", GameScenes.ScreenTexts());
