@@ -86,6 +86,12 @@ namespace StandIn
             Input.PressButton(action);
         }
 
+        /// <summary>Sets the screen: its current mode and the modes the monitor offers.</summary>
+        public static void SetScreen(int width, int height, bool fullscreen, params Resolution[] modes)
+        {
+            Screen.SetScreen(width, height, fullscreen, modes);
+        }
+
         /// <summary>Defines an axis of the legacy Input Manager, as the project settings do: a negative and a positive button (or action).</summary>
         public static void DefineAxis(string axis, string negativeButton, string positiveButton)
         {

@@ -258,7 +258,6 @@ namespace Dravotec.AV_Origin
         {
             base.Close();
 
-            _currentState = EOptionsState.CATEGORY_SELECT;
             HideOptions();
             // Calls the setting manager on every close, even when no category was opened.
             _settingManager.OnCloseOptions();
