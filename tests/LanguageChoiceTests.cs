@@ -28,4 +28,23 @@ public class LanguageChoiceTests : GameStart
         RunToTitle();
         Assert.Equal("german", Game.UserSettings.Language.CurrentValue);
     }
+
+    [Fact]
+    public void TheOptionsLanguageRowChangesTheLanguageAndKeepsIt()
+    {
+        Launch();
+        RunToTitle();
+        foreach (string action in new[] { "NavigationDown", "NavigationDown", "NavigationSelect" }) { Host.Press(action); Host.Step(3); }
+        RunUntil(() => MenuState == StateID.OptionsState);
+        Host.Step(30);
+        foreach (string action in new[] { "NavigationDown", "NavigationDown", "NavigationDown", "NavigationSelect", "NavigationRight" }) { Host.Press(action); Host.Step(3); }
+        Assert.Contains("Deutsch", GameScenes.ScreenTexts());
+        Assert.Contains("Sprache", GameScenes.ScreenTexts());
+        Host.Press("NavigationBack");
+        Host.Step(3);
+
+        Relaunch();
+        RunToTitle();
+        Assert.Contains("Neues Spiel", GameScenes.ScreenTexts());
+    }
 }
