@@ -38,6 +38,7 @@ public abstract class GameStart : TestScene
         SetStatic(typeof(GameBehaviour), "gameBehaviourInitializedEvents", new List<GameBehaviourInitializedEventContainer>());
         SetStatic(typeof(InputCacher), "inputProviders", new List<IInputProvider>());
         SetStatic(typeof(InputCacher), "eatAllInputFrame", -1);
+        SetStatic(typeof(LocalizationManager), "languageProvider", null);
         LocalizationManager.RemoveAllLocalizationData();
     }
 
