@@ -8,7 +8,7 @@ public class LocalizedMeterialTextureBehaviour : LocalizedTextureBehaviour
     [SerializeField]
     private Material _material;
     [SerializeField]
-    private string _materialPropertyName = "_MainTexture";
+    private string _materialPropertyName = "_MainTex";
 
     private Texture _originalTexture;
 

@@ -26,7 +26,7 @@ public class LocalizedTexture : ITexture
 		get
 		{
 			Texture localTexture = null;
-			string currentLanguage = LocalizationManager.GetLocalizationData().CurrentLanguage;
+			string currentLanguage = LocalizationManager.LanguageProvider.Language;
 			// No fallback to defaultLanguage: a missing language logs a warning and yields null.
 			if(!_texturesPerLanguage.TryGetValue(currentLanguage, out localTexture))
 			{
