@@ -1,6 +1,6 @@
 // The start: does what the Unity player does for the built game, and no more. It registers the scenes and the
 // "Game" prefab (GameScenes), loads the launch scene and runs frames, reading commands from standard input:
-// an input action name is pressed for one frame, `wait N` runs N frames, `screen` prints every active Text,
+// an input action name is pressed for one frame, `wait N` runs N frames, `screen` prints every active Text, toggle and slider,
 // `quit` ends. The game's log goes to standard output.
 using System;
 using System.IO;
