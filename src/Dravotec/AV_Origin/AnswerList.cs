@@ -47,8 +47,8 @@ namespace Dravotec.AV_Origin
 
             for (int x = 0; x < Fuses.Count; x++)
             {
-                // Fuses still at INITIAL are ignored, so a group may hold more fuses than answers.
-                if (Fuses[x].FuseState != FilmprojectorFuse.FUSE_STATE.INITIAL)
+                // Fuses still at Neutral are ignored, so a group may hold more fuses than answers.
+                if (Fuses[x].FuseState != FilmprojectorFuse.FUSE_STATE.Neutral)
                 {
                     if (!Answers.Contains(Fuses[x].FuseState))
                     {
