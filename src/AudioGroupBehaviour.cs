@@ -33,7 +33,7 @@ public class AudioGroupBehaviour : MonoBehaviour
 		}
 
 		AudioGroup.Volume = volume;
-		AudioGroup.IgnoreListenerEffects = ignoreEffects;
+		AudioGroup.IgnoreEffects = ignoreEffects;
 		AudioGroup.IgnoreListenerEffects = ignoreListenerEffects;
 	}
 

@@ -73,13 +73,13 @@ public class AudioSourcePool : MonoBehaviour {
           
             audioSource.clip = clip;
 			audioSource.Play();
-            Debug.LogError( "start playing sound " + audioSource.isPlaying  + "  clip ready to play? " + clip.loadState );
+            Debug.Log( "start playing sound " + audioSource.isPlaying  + "  clip ready to play? " + clip.loadState );
         }
 	}
 
 	/// <summary>
-	/// Returns the first idle source. Otherwise it returns the busy source with the smallest
-	/// priority number, but only if the requested number is larger.
+	/// Returns the first idle source. Otherwise it returns the busy source with the largest
+	/// priority number, but only if the requested number is smaller.
 	/// </summary>
 	private AudioSource FindAvailableAudioSource(int priority) {
 		Debug.Log ("Looking for available audiosource");
@@ -92,7 +92,7 @@ public class AudioSourcePool : MonoBehaviour {
 				return audioSources [i];
 			} else 
 			{
-				if (lowestPriority.priority > audioSources [i].priority) 
+				if (lowestPriority.priority < audioSources [i].priority) 
 				{
 					lowestPriority = audioSources [i];
 				}
@@ -100,7 +100,7 @@ public class AudioSourcePool : MonoBehaviour {
 		}
 		// Unity treats a lower priority number as more important, so a request only takes over
 		// sources that are less important.
-		if (priority > lowestPriority.priority) 
+		if (priority < lowestPriority.priority) 
 		{
 			Debug.Log ("Found lowest priority audiosource");
 			return lowestPriority;

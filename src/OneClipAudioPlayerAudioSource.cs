@@ -1,7 +1,5 @@
+using System.Collections;
 using UnityEngine;
-using Timer = System.Timers.Timer;
-using ElapsedEventArgs = System.Timers.ElapsedEventArgs;
-using ElapsedEventHandler = System.Timers.ElapsedEventHandler;
 
 /// <summary>
 /// Wraps a source with a player so it can be played, looped or delayed through that player.
@@ -12,7 +10,7 @@ public class OneClipAudioPlayerAudioSource
 	private readonly OneClipAudioPlayerBehaviour player;
 	private readonly bool loop;
 	private readonly float loopDelay;
-	private readonly Timer timer = new Timer();
+	private Coroutine delayedPlay;
 
 	public OneClipAudioPlayerAudioSource(AudioSource source, OneClipAudioPlayerBehaviour player)
 	{
@@ -32,7 +30,7 @@ public class OneClipAudioPlayerAudioSource
 	public bool IsPlaying
 	{
 		// Counts a pending delayed start as playing.
-		get { return player.PlayingAudioSource == source || source.isPlaying || timer.Enabled; }
+		get { return player.PlayingAudioSource == source || source.isPlaying || delayedPlay != null; }
 	}
 
 	public void Play()
@@ -55,24 +53,30 @@ public class OneClipAudioPlayerAudioSource
 		}
 		else
 		{
-			// The timer fires on a thread pool thread, not Unity's main thread.
-			timer.Interval = seconds * 1000; // convert to miliseconds
-			timer.AutoReset = false;
+			StopDelayedPlay();
+			delayedPlay = player.StartCoroutine(PlayAfter(seconds));
+		}
+	}
 
-			// Each call adds another handler to the same timer, so earlier handlers run again when
-			// it fires.
-			timer.Elapsed += (sender, args) =>
-			                 {
-				                 Play();
-				                 timer.Enabled = false;
-			                 };
-			timer.Enabled = true;
+	private IEnumerator PlayAfter(float seconds)
+	{
+		yield return new WaitForSeconds(seconds);
+		delayedPlay = null;
+		Play();
+	}
+
+	private void StopDelayedPlay()
+	{
+		if (delayedPlay != null)
+		{
+			player.StopCoroutine(delayedPlay);
+			delayedPlay = null;
 		}
 	}
 
 	public void Stop()
 	{
-		timer.Enabled = false;
+		StopDelayedPlay();
 		// Only stops the player if this source is the one it is playing or has queued.
 		if (player.PlayingAudioSource == source)
 		{

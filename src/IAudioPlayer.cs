@@ -1,0 +1,7 @@
+/// <summary>
+/// Something that plays audio and tells whether it is playing now.
+/// </summary>
+public interface IAudioPlayer
+{
+	bool IsPlaying { get; }
+}
