@@ -24,15 +24,17 @@ public class InputIconWidgetTests : GameStart
         });
         Host.Step();
         InputCacher.GetButtonDown("Interact");
-        Event.current = new Event { type = EventType.Repaint };
+        Event repaint = new Event { type = EventType.Repaint };
         GUIStyle style = new GUIStyle();
         Rect area = new Rect(0f, 0f, 200f, 40f);
 
         Assert.Same(key, InputIconButton.icons.GetIconByActionName("Interact"));
         float keyWidth = InputIconButton.CalcWidth(40f, "Open", style, "Interact");
+        Event.current = repaint;
         Assert.False(InputIconButton.Button(area, "Open", style, "Interact"));
         Host.Press("Interact");
         Host.Step();
+        Event.current = repaint;
         Assert.True(InputIconButton.Button(area, "Open", style, "Interact"));
         Assert.False(InputCacher.GetButtonDown("Interact"));
 
