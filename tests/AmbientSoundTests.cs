@@ -12,8 +12,8 @@ public class AmbientSoundTests : TestScene
         AudioSource crow = null, owl = null;
         Host.Build(() =>
         {
-            crow = Source("Crow");
-            owl = Source("Owl");
+            crow = Sound("Crow");
+            owl = Sound("Owl");
             RandomizedAudioPlayer birds = Place<RandomizedAudioPlayer>("Birds", p => p.randomAudioSources = new List<RandomizedAudioPlayer.RandomAudioSource>
             {
                 new RandomizedAudioPlayer.RandomAudioSource { audioSource = owl, randomWeight = 0f },
@@ -34,12 +34,5 @@ public class AmbientSoundTests : TestScene
         Assert.True(crow.isPlaying);
         Assert.False(owl.isPlaying);
         Assert.Empty(errors);
-    }
-
-    static AudioSource Source(string name)
-    {
-        AudioSource source = new GameObject(name).AddComponent<AudioSource>();
-        source.clip = new AudioClip(name, 1f);
-        return source;
     }
 }

@@ -13,8 +13,8 @@ public class OneClipAudioPlayerTests : TestScene
         Host.Build(() =>
         {
             player = Place<DefaultOneClipAudioPlayerBehaviour>("OneClipPlayer");
-            hum = Source("Hum");
-            voice = Source("Voice");
+            hum = Sound("Hum");
+            voice = Sound("Voice");
         });
         OneClipAudioPlayerAudioSource loopedHum = new OneClipAudioPlayerAudioSource(hum, player, 0.5f);
         OneClipAudioPlayerAudioSource voiceOnce = new OneClipAudioPlayerAudioSource(voice, player);
@@ -40,12 +40,5 @@ public class OneClipAudioPlayerTests : TestScene
         Assert.Equal(1f, hum.volume);
         Assert.True(voice.isPlaying);
         Assert.Empty(errors);
-    }
-
-    static AudioSource Source(string name)
-    {
-        AudioSource source = new GameObject(name).AddComponent<AudioSource>();
-        source.clip = new AudioClip(name, 1f);
-        return source;
     }
 }

@@ -47,6 +47,14 @@ public abstract class TestScene : IDisposable
         component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(component, value);
     }
 
+    /// <summary>An object with an AudioSource that holds a blank clip of the given length, as a scene holds a sound.</summary>
+    protected static AudioSource Sound(string name, float length = 1f)
+    {
+        AudioSource source = new GameObject(name).AddComponent<AudioSource>();
+        source.clip = new AudioClip(name, length);
+        return source;
+    }
+
     public void Dispose()
     {
         Host.Reset();
