@@ -86,6 +86,13 @@ namespace StandIn
             Input.PressButton(action);
         }
 
+        /// <summary>Holds an input axis at a value until it is set again: the Rewired players' axis of that name and the legacy Input's.</summary>
+        public static void SetAxis(string action, float value)
+        {
+            Rewired.ReInput.SetAxis(action, value);
+            Input.SetAxis(action, value);
+        }
+
         public static void Step(int frames = 1)
         {
             for (int i = 0; i < frames; i++) Engine.Step(FrameTime);
