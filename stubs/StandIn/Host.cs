@@ -55,6 +55,9 @@ namespace StandIn
             finally { Engine.BuildingAssets = outer; }
         }
 
+        /// <summary>The project's script execution order: the messages reach behaviours of a lower order first, and those of equal order as they were made.</summary>
+        public static void ExecutionOrder(Type script, int order) { Engine.ExecutionOrder[script] = order; }
+
         /// <summary>Makes objects as a scene holds them: Awake and OnEnable run once build has set every field.</summary>
         public static void Build(Action build) { Engine.Build(build); }
 

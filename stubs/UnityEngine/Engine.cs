@@ -16,6 +16,7 @@ namespace UnityEngine
         internal static Scene ActiveScene = new Scene(1, "Untitled");
         internal static readonly Scene DontDestroyScene = new Scene(-1, "DontDestroyOnLoad");
         internal static string ResourcesFolder;
+        internal static readonly Dictionary<Type, int> ExecutionOrder = new Dictionary<Type, int>();
         internal static string PersistentDataPath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "StandIn");
 
         static readonly List<GameObject> objects = new List<GameObject>();
@@ -47,6 +48,7 @@ namespace UnityEngine
             sceneLoads.Clear();
             Assets.Clear();
             SceneBuilders.Clear();
+            ExecutionOrder.Clear();
             suspended = 0;
             loadingScene = null;
             ActiveScene = new Scene(1, "Untitled");
@@ -151,7 +153,17 @@ namespace UnityEngine
             c.gameObject = go;
             go.components.Add(c);
             MonoBehaviour mb = c as MonoBehaviour;
-            if (mb != null && !go.isAsset) behaviours.Add(mb);
+            if (mb == null || go.isAsset) return;
+            int index = behaviours.Count;
+            while (index > 0 && OrderOf(behaviours[index - 1]) > OrderOf(mb)) index--;
+            behaviours.Insert(index, mb);
+        }
+
+        // A behaviour's place in the script execution order; the messages go to lower places first.
+        static int OrderOf(MonoBehaviour mb)
+        {
+            int order;
+            return ExecutionOrder.TryGetValue(mb.GetType(), out order) ? order : 0;
         }
 
         // ---- lifecycle ----
