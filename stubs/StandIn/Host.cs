@@ -55,6 +55,9 @@ namespace StandIn
             finally { Engine.BuildingAssets = outer; }
         }
 
+        /// <summary>The project's script execution order: the messages reach behaviours of a lower order first, and those of equal order as they were made.</summary>
+        public static void ExecutionOrder(Type script, int order) { Engine.ExecutionOrder[script] = order; }
+
         /// <summary>Makes objects as a scene holds them: Awake and OnEnable run once build has set every field.</summary>
         public static void Build(Action build) { Engine.Build(build); }
 
@@ -84,6 +87,19 @@ namespace StandIn
         {
             Rewired.ReInput.PressButton(action);
             Input.PressButton(action);
+        }
+
+        /// <summary>Defines an axis of the legacy Input Manager, as the project settings do: a negative and a positive button (or action).</summary>
+        public static void DefineAxis(string axis, string negativeButton, string positiveButton)
+        {
+            Input.DefineAxis(axis, negativeButton, positiveButton);
+        }
+
+        /// <summary>Holds an input axis at a value until it is set again: the Rewired players' axis of that name and the legacy Input's.</summary>
+        public static void SetAxis(string action, float value)
+        {
+            Rewired.ReInput.SetAxis(action, value);
+            Input.SetAxis(action, value);
         }
 
         public static void Step(int frames = 1)
