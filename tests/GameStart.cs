@@ -5,7 +5,6 @@ using Dravotec.AV_Origin;
 using Start;
 using StandIn;
 using UnityEngine;
-using UnityEngine.EventSystems;
 
 /// <summary>The game as the start runs it: the scenes and the "Game" prefab registered, the launch scene loaded.</summary>
 public abstract class GameStart : TestScene
@@ -92,10 +91,10 @@ public abstract class GameStart : TestScene
         return Game.GameState;
     }
 
-    /// <summary>Submits the selected button, as the input module does on NavigationSelect.</summary>
+    /// <summary>Presses NavigationSelect, which the input module turns into a submit of the selected button on the next frame.</summary>
     protected static void Submit()
     {
-        ExecuteEvents.Execute(EventSystem.current.currentSelectedGameObject, new BaseEventData(EventSystem.current), ExecuteEvents.submitHandler);
+        Host.Press("NavigationSelect");
     }
 
     /// <summary>The hero, found as GameState finds it.</summary>
