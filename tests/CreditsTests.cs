@@ -9,6 +9,8 @@ public class CreditsTests : GameStart
     [Fact]
     public void TheLastLevelsEndRollsTheCreditsAndBackReturnsToTheMenu()
     {
+        LevelsBehaviour levels = ((GameObject)Resources.Load("Game", typeof(GameObject))).GetComponent<LevelsBehaviour>();
+        Serialized(levels, "_levels", new[] { levels.GetLevel(0) });
         GameState game = StartNewGame();
         Host.Step(60);
         LoadNextLevelCommandBehaviour end = Place<LoadNextLevelCommandBehaviour>("LevelEnd");
