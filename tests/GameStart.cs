@@ -91,6 +91,14 @@ public abstract class GameStart : TestScene
         return Game.GameState;
     }
 
+    /// <summary>Adds the job's own objects to the start's level: they are built with the level, before its objects wake.</summary>
+    protected static void AddToLevel(Action build)
+    {
+        int index = Engine.SceneIndex(GameScenes.FirstLevel);
+        Action level = Engine.SceneBuilders[index].Value;
+        Engine.SceneBuilders[index] = new KeyValuePair<string, Action>(GameScenes.FirstLevel, () => { level(); build(); });
+    }
+
     /// <summary>Submits the selected button, as the input module does on NavigationSelect.</summary>
     protected static void Submit()
     {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using Dravotec.AV_Origin;
 using StandIn;
 using UnityEngine;
@@ -19,10 +18,10 @@ public class InputDeviceTests : GameStart
         Host.Build(() =>
         {
             PlatformSpecificObjectManager.PlatformBasedSprites interact = new PlatformSpecificObjectManager.PlatformBasedSprites();
-            Variant(interact, "_name", "Interact");
-            Variant(interact, "_mouseKeyboard", new[] { key });
-            Variant(interact, "_xbox", new[] { pad });
-            Variant(interact, "_playstation", new[] { playstation });
+            Serialized(interact, "_name", "Interact");
+            Serialized(interact, "_mouseKeyboard", new[] { key });
+            Serialized(interact, "_xbox", new[] { pad });
+            Serialized(interact, "_playstation", new[] { playstation });
             Place<PlatformSpecificObjectManager>("PlatformSpecificObjects", m => Serialized(m, "_platformBasedSprites", new[] { interact }));
             icon = Place<Image>("InteractIcon", i => Serialized(i.gameObject.AddComponent<PlaformBasedImage>(), "_spriteName", "Interact"));
         });
@@ -46,11 +45,5 @@ public class InputDeviceTests : GameStart
         Assert.True(Cursor.visible);
         Assert.Same(key, icon.sprite);
         Assert.Equal(new[] { InputController.EInputState.GamePad, InputController.EInputState.MouseKeyboard }, changes);
-    }
-
-    /// <summary>Sets a field of the sprite set's generic base, as the inspector does.</summary>
-    static void Variant(PlatformSpecificObject<Sprite[]> set, string field, object value)
-    {
-        typeof(PlatformSpecificObject<Sprite[]>).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(set, value);
     }
 }

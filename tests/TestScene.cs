@@ -41,10 +41,12 @@ public abstract class TestScene : IDisposable
         return component;
     }
 
-    /// <summary>Sets a private [SerializeField] field, as the inspector does.</summary>
+    /// <summary>Sets a private [SerializeField] field, the class's own or a base class's, as the inspector does.</summary>
     protected static void Serialized(object component, string field, object value)
     {
-        component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(component, value);
+        Type type = component.GetType();
+        while (type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public) == null) type = type.BaseType;
+        type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(component, value);
     }
 
     /// <summary>An object with an AudioSource that holds a blank clip of the given length, as a scene holds a sound.</summary>
