@@ -1,16 +1,15 @@
 using System.Collections.Generic;
-using Dravotec.AV_Origin;
 using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J29: the settings' volumes reach the mixer's exposed parameters in dB, and the menu and loading mixes switch the groups.</summary>
+/// <summary>J29: the settings' volumes reach the mixer's exposed parameters in dB, and the menu and game mixes fade their groups in and out.</summary>
 public class AudioMixerTests : GameStart
 {
     Dictionary<string, float> Mixer { get { return Game.audioMixer.parameters; } }
 
     [Fact]
-    public void SettingsVolumesReachTheMixerInDecibelsAndTheMenuMixFadesTheGameOut()
+    public void SettingsVolumesReachTheMixerInDecibelsAndTheMenuAndGameMixesSwitch()
     {
         Launch();
         RunToTitle();
@@ -24,9 +23,16 @@ public class AudioMixerTests : GameStart
         Assert.Equal(20f * Mathf.Log10(0.5f), Mixer["MenuVol"], 3);
         Assert.Equal(-144f, Mixer["MasterVol"]);
 
-        Host.RegisterScene(Start.GameScenes.FirstLevel, () => { });
-        new StartLevelCommand(Game.GameInfo, Game.GameState, Start.GameScenes.FirstLevel).Execute();
-        Host.Step();
+        Submit();
+        RunUntil(() => Game.GameState.IsLoaded);
+        Host.Step(90);
         Assert.Equal(-144f, Mixer["MenuVol"]);
+        Assert.Equal(20f * Mathf.Log10(0.5f), Mixer["MusicVol"], 3);
+        Assert.Equal(0f, Mixer["AmbientVol"], 3);
+
+        Host.Press("OpenIngameMenu");
+        Host.Step(60);
+        Assert.Equal(-144f, Mixer["MusicVol"]);
+        Assert.Equal(20f * Mathf.Log10(0.5f), Mixer["MenuVol"], 3);
     }
 }
