@@ -31,6 +31,9 @@ public class GameplaySessionTests : GameStart
         Assert.NotNull(game.ObjectiveSystem);
         Assert.NotNull(game.ScreenShakeSystem);
         Assert.Equal((int)EInGameState.Playing, game.SubStateMachine.CurrentState.ID);
+        Assert.NotNull(game.ThirdPersonCamera.Camera.GetComponent<Smaa.SMAA>());
+        Assert.NotNull(game.ThirdPersonCamera.Camera.GetComponent<PostProcessingSettingsBehaviour>());
+        Assert.Null(GameObject.Find("Camera_FX"));
         Assert.True(game.GameplayBehaviour.fadeBehaviour.Fader.IsFading);
         Host.Step(60);
         Assert.False(game.GameplayBehaviour.fadeBehaviour.Fader.IsFading);
