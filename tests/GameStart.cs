@@ -6,6 +6,7 @@ using Start;
 using StandIn;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 /// <summary>The game as the start runs it: the scenes and the "Game" prefab registered, the launch scene loaded.</summary>
 public abstract class GameStart : TestScene
@@ -90,6 +91,50 @@ public abstract class GameStart : TestScene
         Submit();
         RunUntil(() => Game.GameState.IsLoaded);
         return Game.GameState;
+    }
+
+    /// <summary>Adds the job's own objects to the level scene, which then holds them on every load.</summary>
+    protected static void AddToLevel(Action objects)
+    {
+        int index = Engine.SceneIndex(Start.GameScenes.FirstLevel);
+        Action level = Engine.SceneBuilders[index].Value;
+        Engine.SceneBuilders[index] = new KeyValuePair<string, Action>(Start.GameScenes.FirstLevel, () => { level(); objects(); });
+    }
+
+    /// <summary>A trigger volume that the hero's collider sets off, as the level's checkpoint has it.</summary>
+    protected static GameObject TriggerVolume(string name, Vector3 position)
+    {
+        GameObject volume = new GameObject(name);
+        volume.transform.position = position;
+        BoxCollider box = volume.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = new Vector3(2f, 4f, 2f);
+        box.enabled = false;
+        Serialized(volume.AddComponent<MainCharacterColliderTriggerBehaviour>(), "_conditions", new List<Condition>());
+        return volume;
+    }
+
+    /// <summary>A checkpoint the hero reaches by walking into it, built as the level's checkpoint is.</summary>
+    protected static AVCheckpointBehaviour Checkpoint(string name, Vector3 position)
+    {
+        AVCheckpointBehaviour checkpoint = TriggerVolume(name, position).AddComponent<AVCheckpointBehaviour>();
+        Serialized(checkpoint, "_uniqueCheckpointName", name);
+        Serialized(checkpoint, "_aiSpawns", Array.CreateInstance(typeof(AVCheckpointBehaviour).GetField("_aiSpawns", BindingFlags.Instance | BindingFlags.NonPublic).FieldType.GetElementType(), 0));
+        Serialized(checkpoint, "_checkpointLoadCommands", new CommandBehaviour[0]);
+        return checkpoint;
+    }
+
+    /// <summary>Loads the last checkpoint from the pause menu, answering Yes, and runs until the level has loaded again.</summary>
+    protected void LoadCheckpointFromPauseMenu()
+    {
+        GameplayBehaviour before = Game.GameState.GameplayBehaviour;
+        Host.Press("OpenIngameMenu");
+        Host.Step(30);
+        GameObject.Find("MENU_LOAD_CHECKPOINT").GetComponent<Button>().onClick.Invoke();
+        Host.Step();
+        Array.Find(UnityEngine.Object.FindObjectsOfType<Text>(), t => t.text == "Yes").GetComponentInParent<Button>().onClick.Invoke();
+        RunUntil(() => Game.GameState.IsLoaded && (object)Game.GameState.GameplayBehaviour != before);
+        Host.Step();
     }
 
     /// <summary>Submits the selected button, as the input module does on NavigationSelect.</summary>

@@ -3,8 +3,8 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J108: a command sets a transform blender's target; the object moves between its poses over the transition time.</summary>
-public class TransformBlendingTests : TestScene
+/// <summary>J108: a command sets a transform blender's target; the object moves between its poses over the transition time, and a blender saved at a checkpoint mid-move goes on after the checkpoint loads.</summary>
+public class TransformBlendingTests : GameStart
 {
     [Fact]
     public void CommandedBlenderMovesItsObjectToTheEndPoseAndTheConditionFollowsTheTarget()
@@ -50,5 +50,45 @@ public class TransformBlendingTests : TestScene
         Assert.True(hatch.transform.position == new Vector3(0f, 2f, 0f));
         Assert.True(hatch.transform.rotation == Quaternion.Euler(0f, 90f, 0f));
         Assert.Empty(errors);
+    }
+
+    [Fact]
+    public void BlenderSavedMidMoveResumesAfterTheCheckpointLoads()
+    {
+        SetTransformBlenderTargetCommandBehaviour open = null;
+        AddToLevel(() =>
+        {
+            Transform closedPose = new GameObject("Closed").transform;
+            Transform openPose = new GameObject("Open").transform;
+            openPose.position = new Vector3(0f, 4f, 20f);
+            GameObject hatch = new GameObject("Hatch");
+            hatch.transform.position = new Vector3(0f, 0f, 20f);
+            closedPose.position = hatch.transform.position;
+            TransformBlender blender = hatch.AddComponent<TransformBlender>();
+            Serialized(blender, "_startTransform", closedPose);
+            Serialized(blender, "_endTransform", openPose);
+            Serialized(blender, "_transitionTime", 4f);
+            Serialized(blender, "_smoothInterpolate", false);
+            Serialized(hatch.AddComponent<TransformBlenderSerializer>(), "_uniqueName", "TRANSFORM_BLENDER_HATCH");
+            open = Place<SetTransformBlenderTargetCommandBehaviour>("OpenHatch", c =>
+            {
+                Serialized(c, "_transformBlender", blender);
+                Serialized(c, "_target", 1f);
+            });
+            Checkpoint("CHECKPOINT_LEVEL_01_HATCH", new Vector3(0f, 0f, 12f));
+        });
+        StartNewGame();
+        Host.Step(30);
+        open.Execute();
+        Host.Step(30);
+        Hero.transform.position = new Vector3(0f, 0f, 12f);
+        Host.Step(2);
+        LoadCheckpointFromPauseMenu();
+
+        Transform hatchAfterLoad = GameObject.Find("Hatch").transform;
+        Assert.InRange(hatchAfterLoad.position.y, 0.9f, 1.5f);
+        Host.Step(120);
+        Assert.Equal(4f, hatchAfterLoad.position.y);
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
     }
 }

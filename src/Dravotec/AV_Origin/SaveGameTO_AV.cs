@@ -202,6 +202,7 @@ namespace Dravotec.AV_Origin
     {
         public float target;
         public float current;
+        public float speed;
     }
 
     [Serializable]

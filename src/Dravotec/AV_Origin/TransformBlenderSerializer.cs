@@ -23,6 +23,7 @@ namespace Dravotec.AV_Origin
         {
             _transformBlender.CurrentFraction = data.current;
             _transformBlender.Target = data.target;
+            _transformBlender.SpeedMultiplier = data.speed;
         }
 
         protected override void OnSave(AVSavedCheckpointTO saveData)
@@ -33,7 +34,7 @@ namespace Dravotec.AV_Origin
                 return;
             }
 
-            saveData.transformBlenderStates.Add(_uniqueName, new TransformBlenderTO() { current = _transformBlender.CurrentFraction, target = _transformBlender.Target });
+            saveData.transformBlenderStates.Add(_uniqueName, new TransformBlenderTO() { current = _transformBlender.CurrentFraction, target = _transformBlender.Target, speed = _transformBlender.SpeedMultiplier });
         }
 
         protected override void OnLoad(AVSavedCheckpointTO saveData)

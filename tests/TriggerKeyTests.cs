@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+using Dravotec.AV_Origin;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J106: a player-collider trigger volume runs its commands when the hero walks in; the key they set passes its condition and comes back from the checkpoint save.</summary>
+public class TriggerKeyTests : GameStart
+{
+    [Fact]
+    public void HeroEnteringATriggerSetsAKeyThatTheCheckpointKeeps()
+    {
+        TriggerKeyValueCondition gateOpen = null;
+        GameObject gate = null;
+        AddToLevel(() =>
+        {
+            gate = new GameObject("Gate");
+            SetBoolTriggerCommandBehaviour setKey = Place<SetBoolTriggerCommandBehaviour>("OpenGateKey", c => Serialized(c, "_triggerKey", "GATE_OPEN"));
+            CommandSetActive hideGate = Place<CommandSetActive>("HideGate", c => { c.Target = gate; c.Active = false; });
+            ExecuteCommandsTriggeredBehaviour commands = TriggerVolume("GateTrigger", new Vector3(0f, 0f, 6f)).AddComponent<ExecuteCommandsTriggeredBehaviour>();
+            Serialized(commands, "_triggerEnterCommandsToExecute", new List<CommandBehaviour> { setKey, hideGate });
+            Serialized(commands, "_triggerExitCommandsToExecute", new List<CommandBehaviour>());
+            gateOpen = Place<TriggerKeyValueCondition>("GateOpen", c => Serialized(c, "_triggerKey", "GATE_OPEN"));
+
+            Checkpoint("CHECKPOINT_LEVEL_01_GATE", new Vector3(0f, 0f, 12f));
+        });
+        GameState game = StartNewGame();
+        Host.Step(30);
+        Assert.False(gateOpen.Passes);
+        Assert.True(gate.activeSelf);
+
+        Hero.transform.position = new Vector3(0f, 0f, 6f);
+        Host.Step(5);
+        Assert.True(gateOpen.Passes);
+        Assert.False(gate.activeSelf);
+
+        Hero.transform.position = new Vector3(0f, 0f, 12f);
+        Host.Step(5);
+        game.TriggerSystem.SetKey("GATE_OPEN", false);
+        LoadCheckpointFromPauseMenu();
+
+        Assert.True(game.TriggerSystem.IsKeySet("GATE_OPEN"));
+        Assert.True(Object.FindObjectOfType<TriggerKeyValueCondition>().Passes);
+        Assert.Equal(12f, Hero.transform.position.z, 1);
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+    }
+}
