@@ -56,19 +56,19 @@ public class AngleFractionDynamicFloatBehaviour : DynamicFloatBehaviour {
             return 0.5f;
         }
 
-        // DeltaAngle wraps into the range from -180 to 180, so angles are compared the short way
-        // round. Example: min 350 and angle 10 give +20.
-        if(Mathf.DeltaAngle(minAngle, angle) <= 0) {
-            return inverse ? 1 : 0;
+        // Measured from minAngle the way the range turns, 0 to 360, so spans of 180 or more work.
+        // Example: min 0, max 360 and angle 90 give 0.25.
+        var fromMin = Mathf.Repeat(angle - minAngle, 360.0f);
+        var span = maxAngle - minAngle;
+
+        // Outside the range the value holds at the nearer end, the short way round. Example: min
+        // 10, max 90 and angle 350 give 0.
+        if (fromMin > span) {
+            bool nearerMin = 360.0f - fromMin < fromMin - span;
+            return nearerMin == inverse ? 1 : 0;
         }
 
-        if(Mathf.DeltaAngle(angle, maxAngle) <= 0) {
-            return inverse ? 0 : 1;
-        }
-
-        // Example: min 0, max 90 and angle 45 give 45 / 90 = 0.5. A span of 180 or more wraps, so
-        // the default of 0 to 360 gives a divisor of 0.
-        var angleFraction = Mathf.DeltaAngle(minAngle, angle) / Mathf.DeltaAngle(minAngle, maxAngle);
+        var angleFraction = fromMin / span;
 
         return inverse ? 1.0f - angleFraction : angleFraction;
     }

@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J107: the dynamic values graph: the hero's distance fraction from a waterfall's box, inverted, drives the waterfall's audio volume.</summary>
+/// <summary>J107: the dynamic values graph: the hero's distance fraction from a waterfall's box, inverted, drives the waterfall's audio volume; a wheel's turn drives a volume all the way round.</summary>
 public class DynamicValueTests : TestScene
 {
     [Fact]
@@ -39,6 +39,34 @@ public class DynamicValueTests : TestScene
         hero.transform.position = new Vector3(0f, 0f, 30f);
         Host.Step();
         Assert.Equal(0f, roar.volume);
+        Assert.Empty(errors);
+    }
+
+    [Fact]
+    public void WheelTurnDrivesAVolumeAllTheWayRound()
+    {
+        GameObject wheel = null;
+        AudioSource creak = null;
+        Host.Build(() =>
+        {
+            wheel = new GameObject("Wheel");
+            creak = wheel.AddComponent<AudioSource>();
+            TransformReferenceBehaviour wheelTransform = Place<TransformReferenceBehaviour>("WheelTransform", t => t.reference = wheel.transform);
+            AngleFractionDynamicFloatBehaviour turn = Place<AngleFractionDynamicFloatBehaviour>("Turn", a =>
+            {
+                a.angleTransform = wheelTransform;
+                a.axis = AngleFractionDynamicFloatBehaviour.EAxis.Z;
+            });
+            Place<DynamicAudioVolumeBehaviour>("CreakVolume", a => { a.audioSource = creak; a.volumeValue = turn; });
+        });
+
+        wheel.transform.localEulerAngles = new Vector3(0f, 0f, 90f);
+        Host.Step();
+        Assert.Equal(0.25f, creak.volume, 3);
+
+        wheel.transform.localEulerAngles = new Vector3(0f, 0f, 270f);
+        Host.Step();
+        Assert.Equal(0.75f, creak.volume, 3);
         Assert.Empty(errors);
     }
 }
