@@ -34,6 +34,9 @@ public class InfiniteSpawnBehaviour : MonoBehaviour
         // The starting cell must be recorded before spawning, because UpdateGrid compares against
         // it.
         CalculateWorldGridUnit(out previousGridUnitX, out previousGridUnitY, out previousGridUnitZ);
+        // A grid spawned before is replaced, not left behind.
+        if (parentObject != null)
+            Destroy(parentObject);
         parentObject = Instantiate(parentPrefab);
         parentObject.name = "Plankton";
         localGrid = new Transform[gridSize, gridSize, gridSize];
