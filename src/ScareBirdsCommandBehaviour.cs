@@ -11,8 +11,8 @@ public class ScareBirdsCommandBehaviour : CommandBehaviour
     /// </summary>
     protected override void Start()
     {
-        base.Start();
         command = new ScareBirdsCommand(landingSpotController);
+        base.Start();
     }
 
     protected override void DoExecute()

@@ -23,6 +23,21 @@ public class ScareBirdsTests : TestScene
         Assert.Equal(new List<string> { "ScareAll" }, landingSpots.GetComponent<FlockReceiver>().messages);
     }
 
+    [Fact]
+    public void ScareCommandRunAtStartScaresTheBirds()
+    {
+        GameObject landingSpots = null;
+        Host.Build(() =>
+        {
+            landingSpots = new GameObject("LandingSpotController");
+            landingSpots.AddComponent<FlockReceiver>();
+            Place<ScareBirdsCommandBehaviour>("Scare", c => { Serialized(c, "landingSpotController", landingSpots); c.executeAtStart = true; });
+        });
+        Host.Step();
+
+        Assert.Equal(new List<string> { "ScareAll" }, landingSpots.GetComponent<FlockReceiver>().messages);
+    }
+
     /// <summary>Stands in for the bird flock asset, which the game reaches only by SendMessage.</summary>
     class FlockReceiver : MonoBehaviour
     {
