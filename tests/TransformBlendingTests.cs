@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J108: a command sets a transform blender's target; the object moves between its poses over the transition time, and a blender saved at a checkpoint mid-move goes on after the checkpoint loads.</summary>
+/// <summary>J108: a command sets a transform blender's target; the object moves between its poses over the transition time, and a blender saved at a checkpoint mid-move goes on after the checkpoint loads; a camera transition eases along each blend strategy to its target.</summary>
 public class TransformBlendingTests : GameStart
 {
     [Fact]
@@ -90,5 +90,40 @@ public class TransformBlendingTests : GameStart
         Host.Step(120);
         Assert.Equal(4f, hatchAfterLoad.position.y);
         Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+    }
+
+    [Fact]
+    public void CameraTransitionReachesItsTargetAlongEachStrategy()
+    {
+        CameraController controller = null;
+        Camera gameplay = null, shot = null;
+        Host.Build(() =>
+        {
+            gameplay = new GameObject("GameplayCamera").AddComponent<Camera>();
+            shot = new GameObject("ShotCamera").AddComponent<Camera>();
+            shot.transform.position = new Vector3(0f, 0f, 10f);
+            shot.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+            controller = Place<CameraController>("Cameras", c => c.activeCamera = gameplay);
+        });
+        var strategies = new (ITransformationBlender strategy, float halfway)[]
+        {
+            (new LinearTransformationBlendStrategy(), 0.5f),
+            (new FastToSlowTransformBlendStrategy(), 0.75f),
+            (new SlowToFastTransformBlendStrategy(), 0.25f),
+            (new SmoothTransformBlendStrategy(), 0.5f),
+        };
+        foreach (var (strategy, halfway) in strategies)
+        {
+            controller.ActivateCamera(gameplay, false);
+            if (strategy is ITransformationBlendStrategy) controller.TransitionToCamera(shot, (ITransformationBlendStrategy)strategy, 1f);
+            else controller.TransitionToCamera(shot, (ITransformBlendStrategy)strategy, 1f);
+            Host.Step(15);
+            Assert.Equal(halfway * 10f, gameplay.transform.position.z, 1);
+
+            Host.Step(16);
+            Assert.Same(shot, controller.ActiveCamera);
+            Assert.True(shot.enabled);
+            Assert.False(gameplay.enabled);
+        }
     }
 }
