@@ -1,12 +1,6 @@
 /// <summary>
-/// The node a path search is heading for.
+/// The goal of a path search; each node measures its heuristic H against it in CalculateFGH.
 /// </summary>
 public class PathfinderGoal<T> where T : INode
 {
-    public PathfinderGoal(T goal)
-    {
-        Goal = goal;
-    }
-
-    public T Goal { get; private set; }
 }
