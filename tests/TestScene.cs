@@ -44,7 +44,9 @@ public abstract class TestScene : IDisposable
     /// <summary>Sets a private [SerializeField] field, as the inspector does.</summary>
     protected static void Serialized(object component, string field, object value)
     {
-        component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(component, value);
+        Type type = component.GetType();
+        while (type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly) == null) type = type.BaseType;
+        type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly).SetValue(component, value);
     }
 
     public void Dispose()
