@@ -65,4 +65,17 @@ public abstract class PuzzleLevel : GameStart
             Host.Step(frames);
         }
     }
+
+    /// <summary>A new object with the component, under the parent if one is given.</summary>
+    protected static T Part<T>(string name, Transform parent = null) where T : Component
+    {
+        GameObject go = new GameObject(name);
+        if (parent != null) go.transform.SetParent(parent, false);
+        return go.AddComponent<T>();
+    }
+
+    protected static Material Mat(string name)
+    {
+        return new Material("") { name = name };
+    }
 }
