@@ -30,13 +30,15 @@ public abstract class GameStart : TestScene
         Launch();
     }
 
-    /// <summary>The game's static state as a new process has it: GameBehaviour's start-up queues and the input providers.</summary>
+    /// <summary>The game's static state as a new process has it: GameBehaviour's start-up queues, the input providers, the limited input's presses and puzzle input.</summary>
     static void NewProcess()
     {
         SetStatic(typeof(GameBehaviour), "gameStarted", false);
         SetStatic(typeof(GameBehaviour), "gameStateStartedEvents", new List<GameStartedEventContainer>());
         SetStatic(typeof(GameBehaviour), "gameBehaviourInitializedEvents", new List<GameBehaviourInitializedEventContainer>());
         SetStatic(typeof(InputCacher), "inputProviders", new List<IInputProvider>());
+        ((System.Collections.IDictionary)typeof(LimitedInput).GetField("_buttonStates", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+        PuzzleInput.CanRecieveInput = false;
         LocalizationManager.RemoveAllLocalizationData();
     }
 
