@@ -334,7 +334,6 @@ public class DynamitePipePuzzle : Puzzle
         if (correct)
         {
             SetCompleted();
-            ExitPuzzle();
         }
     }
 
@@ -367,6 +366,8 @@ public class DynamitePipePuzzle : Puzzle
                 selectedPipe.UnsetSelected();
                 selectedPipe = null;
             }
+            handle.OnRotatePipeOrPullHandle -= HandlePulledHandle;
+            handle.OnTimerPassed -= HandleCheckingTimerPassed;
             base.ExitPuzzle();
         }
                

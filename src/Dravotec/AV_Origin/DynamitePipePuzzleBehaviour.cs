@@ -25,6 +25,7 @@ namespace Dravotec.AV_Origin
         {
             puzzle = new DynamitePipePuzzle(UniquePuzzleID, pipes, handle);
             puzzle.OnSelectPipe += HandleOnSelectPipe;
+            puzzle.OnPuzzleSolve += HandleOnSolvePuzzle;
             handle.OnRotatePipeOrPullHandle += HandleOnPullHandle;
 
             for (int i = 0; i < pipes.Count; i++)
@@ -50,10 +51,6 @@ namespace Dravotec.AV_Origin
             PlayAudioClip(pullHandleAudio);
         }
 
-        /// <summary>
-        /// This handler is not subscribed anywhere in the shown code, so the solve clip plays only
-        /// if it is attached elsewhere.
-        /// </summary>
         private void HandleOnSolvePuzzle(object sender, System.EventArgs e)
         {
             PlayAudioClip(solvePuzzleAudio);
@@ -70,6 +67,7 @@ namespace Dravotec.AV_Origin
         protected override void OnDestroy()
         {
             puzzle.OnSelectPipe -= HandleOnSelectPipe;
+            puzzle.OnPuzzleSolve -= HandleOnSolvePuzzle;
             handle.OnRotatePipeOrPullHandle -= HandleOnPullHandle;
 
             for (int i = 0; i < pipes.Count; i++)
