@@ -42,7 +42,7 @@ public class FilmprojectorPuzzle : Puzzle
         // empty.
         selectedFuse = fuses[0];
         selectedFuse.SetSelected();
-        // Subscribed on every entry, so entering twice adds the completion sound handler twice.
+        // Subscribed on entry and removed on exit, so the completion sound plays once.
         OnCompletedPuzzle += HandleCompletedPuzzle;
     }
 
@@ -51,6 +51,7 @@ public class FilmprojectorPuzzle : Puzzle
         // Assumes EnterPuzzle ran first; otherwise selectedFuse is null here.
         selectedFuse.UnsetSelected();
         selectedFuse = null;
+        OnCompletedPuzzle -= HandleCompletedPuzzle;
         base.ExitPuzzle();
     }
 
