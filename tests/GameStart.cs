@@ -31,7 +31,7 @@ public abstract class GameStart : TestScene
         Launch();
     }
 
-    /// <summary>The game's static state as a new process has it: GameBehaviour's start-up queues and the input providers.</summary>
+    /// <summary>The game's static state as a new process has it: GameBehaviour's start-up queues, the input providers, the limited input's presses and puzzle input.</summary>
     static void NewProcess()
     {
         SetStatic(typeof(GameBehaviour), "gameStarted", false);
@@ -39,6 +39,8 @@ public abstract class GameStart : TestScene
         SetStatic(typeof(GameBehaviour), "gameBehaviourInitializedEvents", new List<GameBehaviourInitializedEventContainer>());
         SetStatic(typeof(InputCacher), "inputProviders", new List<IInputProvider>());
         SetStatic(typeof(InputCacher), "eatAllInputFrame", -1);
+        ((System.Collections.IDictionary)typeof(LimitedInput).GetField("_buttonStates", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+        PuzzleInput.CanRecieveInput = false;
         LocalizationManager.RemoveAllLocalizationData();
     }
 
