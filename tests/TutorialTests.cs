@@ -1,0 +1,129 @@
+using System.Collections.Generic;
+using System.Linq;
+using Dravotec.AV_Origin;
+using Dravotec.Skyworld;
+using Start;
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// J113 tutorials: a pause tutorial starts in its area, shows its layout with the platform's button
+/// sprite and completes when hidden; a state tutorial waits for it and completes on a jump.
+/// </summary>
+public class TutorialTests : GameStart
+{
+    GameState game;
+    TutorialViewBehaviour view;
+    Light lamp;
+
+    void PlaceTutorials()
+    {
+        game = StartNewGame();
+        view = game.GameplayBehaviour.tutorialView;
+        Host.Build(() =>
+        {
+            GameObject area = new GameObject("LookTutorialArea");
+            area.transform.position = Hero.transform.position;
+            BoxCollider box = area.AddComponent<BoxCollider>();
+            box.isTrigger = true;
+            box.size = new Vector3(3f, 3f, 3f);
+            box.enabled = false;
+            Serialized(area.AddComponent<MainCharacterColliderTriggerBehaviour>(), "_conditions", new List<Condition>());
+            Condition inArea = area.AddComponent<MainCharacterColliderTriggerConditionBehaviour>();
+
+            lamp = new GameObject("Lamp").AddComponent<Light>();
+            lamp.enabled = false;
+            CommandSetEnabled lightLamp = lamp.gameObject.AddComponent<CommandSetEnabled>();
+            lightLamp.Target = lamp;
+
+            TutorialBehaviour look = area.AddComponent<TutorialBehaviour>();
+            Serialized(look, "_tutorialID", "TUTORIAL_TEST_LOOK");
+            Serialized(look, "_tutorialMessages", new[] { Message("HideTutorial", "TUTORIAL_TEST_LOOK_BUTTON") });
+            Serialized(look, "_tutorialStartConditions", new List<Condition> { inArea });
+            Serialized(look, "_tutorialCompleteCondition", area.AddComponent<UnpassableConditionBehaviour>());
+            Serialized(look, "_descriptionLocalizationKey", "TUTORIAL_TEST_LOOK_DESCRIPTION");
+            Serialized(look, "_sprite", Host.BlankSprite("LookAround"));
+            Serialized(look, "_tutorialCompletedCommands", new CommandBehaviour[] { lightLamp });
+
+            GameObject jumpObject = new GameObject("JumpTutorial");
+            TutorialsCompletedConditionBehaviour afterLook = jumpObject.AddComponent<TutorialsCompletedConditionBehaviour>();
+            afterLook.tutorialIds = new List<string> { "TUTORIAL_TEST_LOOK" };
+            TutorialBehaviour jump = jumpObject.AddComponent<TutorialBehaviour>();
+            Serialized(jump, "_tutorialID", "TUTORIAL_TEST_JUMP");
+            Serialized(jump, "_tutorialMessages", new[] { Message("HideTutorial", "TUTORIAL_TEST_JUMP_BUTTON") });
+            Serialized(jump, "_tutorialStartConditions", new List<Condition> { afterLook });
+            Serialized(jump, "_tutorialCompleteCondition", jumpObject.AddComponent<TutorialJumpConditionBehaviour>());
+            Serialized(jump, "_tutorialCompletedCommands", new CommandBehaviour[0]);
+        });
+    }
+
+    static TutorialSpriteStringContainer Message(string imageId, string textKey)
+    {
+        TutorialSpriteStringContainer message = new TutorialSpriteStringContainer();
+        Serialized(message, "_imageId", imageId);
+        Serialized(message, "_textKey", textKey);
+        return message;
+    }
+
+    static bool OnScreen(string text) { return GameScenes.ScreenTexts().Contains(text); }
+
+    GameObject Layout(string name) { return view.transform.Find(name).gameObject; }
+
+    TutorialModel Tutorial(string id) { return game.TutorialController.TutorialSystem.GetTutorial(id); }
+
+    void HideLookTutorial()
+    {
+        RunUntil(() => OnScreen("Looking around"));
+        Host.Press("HideTutorial");
+        Host.Step(2);
+    }
+
+    [Fact]
+    public void ThePauseTutorialStartsInItsAreaShowsItsLayoutAndCompletesWhenHidden()
+    {
+        PlaceTutorials();
+        RunUntil(() => OnScreen("Looking around"));
+        Host.Step();
+        Assert.True(Layout("Pause").activeSelf);
+        Assert.Equal("LookAround", Layout("Pause/PauseImage").GetComponent<Image>().sprite.name);
+        Assert.True(OnScreen("Move the camera to look around."));
+        Assert.True(OnScreen("Look"));
+        Image button = Layout("Pause/PauseItems").GetComponentsInChildren<TutorialImage>().Single().GetComponent<Image>();
+        Assert.Equal("HideTutorial", button.sprite.name);
+        Assert.True(game.GameplayBehaviour.playerController.IsPlayerInputBlocked);
+        Assert.False(Layout("State").activeSelf);
+
+        Host.Press("HideTutorial");
+        Host.Step(2);
+        Assert.False(Layout("Pause").activeSelf);
+        Assert.True(Tutorial("TUTORIAL_TEST_LOOK").IsCompleted);
+        Assert.True(lamp.enabled);
+        Assert.False(game.GameplayBehaviour.playerController.IsPlayerInputBlocked);
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+    }
+
+    [Fact]
+    public void TheJumpTutorialFollowsTheFirstAndCompletesOnAJump()
+    {
+        PlaceTutorials();
+        RunUntil(() => game.TutorialController.TutorialSystem.HasActiveTutorial);
+        Assert.Equal("TUTORIAL_TEST_LOOK", game.TutorialController.TutorialSystem.ActiveTutorial.ID);
+        HideLookTutorial();
+
+        RunUntil(() => Layout("State").activeSelf);
+        Host.Step();
+        Assert.True(OnScreen("Jump"));
+        Host.Step(30);
+        Assert.True(Tutorial("TUTORIAL_TEST_JUMP").IsActive);
+
+        Host.Press("Jump");
+        Hero.SendMessage("OnJumpEvent");
+        Host.Step(2);
+        Assert.True(Tutorial("TUTORIAL_TEST_JUMP").IsCompleted);
+        Assert.False(Layout("State").activeSelf);
+        Assert.False(OnScreen("Jump"));
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+    }
+}
