@@ -41,6 +41,7 @@ public abstract class GameStart : TestScene
         SetStatic(typeof(InputCacher), "eatAllInputFrame", -1);
         ((System.Collections.IDictionary)typeof(LimitedInput).GetField("_buttonStates", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
         PuzzleInput.CanRecieveInput = false;
+        SetStatic(typeof(LocalizationManager), "languageProvider", null);
         LocalizationManager.RemoveAllLocalizationData();
     }
 
