@@ -23,7 +23,7 @@ namespace Dravotec.AV_Origin
                 // Mounts the character on this object's transform to play the pickup animation,
                 // then runs the pick-up command through the animator event.
                 _pickupCommand = new MountCharacterAnimationCommand(gameState.MainCharacterMotionSystem.CharacterMotionSystem,
-                                                                   gameState.MainCharacterMotionSystem.MountMotionState, (int)_pickupType, new InteractableMountBehaviour.InteractableMount(this.transform), new ILatentCommand[]
+                                                                   gameState.MainCharacterMotionSystem.MountMotionState, (int)_pickupType, new InteractableMountBehaviour.InteractableMount(this.transform, false, 0.0f, 360.0f), new ILatentCommand[]
                                                                        {
                                                                             new OnPickupEventCommand(gameState.MainCharacterMotionSystem.CharacterMotionSystem.AnimatorWrapper, _onPickUpCommand)
                                                                        });

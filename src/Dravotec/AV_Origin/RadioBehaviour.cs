@@ -54,7 +54,7 @@ namespace Dravotec.AV_Origin
                 _animationLayerID,
                 _equipAnimatorStatePath, _storeAnimatorStatePath,
                 false, _equipAnimationFraction, _storeAnimationFraction,
-                applyForbiddenCrouch: false, maxStoreTime: 0.2f, useLayerWeight: true);
+                blendLayerWeight: true, layerBlendDuration: 0.2f);
 
             // The radio starts stowed, with no animation played.
             _equippable.StoreInstant(); 
