@@ -83,8 +83,9 @@ public class InteractableModel
 
     public void Update()
     {
-        // Only commands still running are updated; the list is empty when idle.
-        busyInteractionCommands.ForEach(c => c.Update());
+        // Only commands still running are updated; the list is empty when idle. A command finishing
+        // during Update removes itself from the busy list, so the loop walks a copy.
+        new List<ILatentCommand>(busyInteractionCommands).ForEach(c => c.Update());
     }
 
     void HandleDoneExecutingEvent(ILatentCommand command)
