@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>J67 (and the pickup mount of J56): the hero picks up an item at the pickup animation's event, the inventory counts it, a condition on it passes, and a checkpoint keeps it picked up.</summary>
-public class InventoryPickupTests : GameStart
+public class InventoryPickupTests : HeroTest
 {
     GameObject idol;
     HasInventoryItemConditionBehaviour hasIdol;
@@ -32,13 +32,6 @@ public class InventoryPickupTests : GameStart
             hasIdol = new GameObject("HasIdol").AddComponent<HasInventoryItemConditionBehaviour>();
             Serialized(hasIdol, "_itemID", "IDOL");
         });
-    }
-
-    /// <summary>Plays a state of the hero's animator controller, as its transitions would.</summary>
-    static void Animate(string state)
-    {
-        Hero.GetComponent<Animator>().Play(state);
-        Host.Step(10);
     }
 
     [Fact]

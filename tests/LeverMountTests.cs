@@ -1,0 +1,52 @@
+using System.Collections.Generic;
+using Dravotec.AV_Origin;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J56: a lever mounts the hero at its spot, and the lever animation runs the lever's commands as it starts and its triggered commands as it pulls.</summary>
+public class LeverMountTests : HeroTest
+{
+    [Fact]
+    public void ALeverMountPlaysItsAnimationAndRunsItsCommands()
+    {
+        AddToLevel(() =>
+        {
+            GameObject lever = new GameObject("Lever");
+            lever.transform.position = new Vector3(1f, 1f, 1f);
+            GameObject spot = new GameObject("LeverSpot");
+            spot.transform.position = new Vector3(0.5f, 0f, 0.5f);
+            spot.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+            SetBoolTriggerCommandBehaviour grab = lever.AddComponent<SetBoolTriggerCommandBehaviour>();
+            Serialized(grab, "_triggerKey", "LEVER_GRABBED");
+            SetBoolTriggerCommandBehaviour open = lever.AddComponent<SetBoolTriggerCommandBehaviour>();
+            Serialized(open, "_triggerKey", "GATE_OPEN");
+            InteractableAnimationTriggerBehaviour mount = lever.AddComponent<InteractableAnimationTriggerBehaviour>();
+            Serialized(mount, "_interactableTransform", lever.transform);
+            Serialized(mount, "_interactionCharacterTransform", spot.transform);
+            Serialized(mount, "_conditions", new List<Condition>());
+            Serialized(mount, "_commands", new List<CommandBehaviour> { grab });
+            Serialized(mount, "_mountType", InteractableAnimationTriggerBehaviour.MountAnimationType.Lever);
+            Serialized(mount, "_triggeredCommands", new CommandBehaviour[] { open });
+            Serialized(mount, "_syncedAnimations", new AVSyncedAnimation[0]);
+        });
+        GameState game = StartNewGame();
+        Host.Step(30);
+
+        Host.Press("Interact");
+        Host.Step();
+        Animate("Base Layer.MountToPoint.360Mount.MOUNT_0_LF");
+        Assert.True(game.MainCharacterMotionSystem.MountMotionState.IsActive);
+        Animate("Base Layer.PullLever.PullLever", 0.1f);
+        Assert.Equal(new Vector3(0.5f, 0f, 0.5f), Hero.transform.position);
+        Assert.Equal(90f, Hero.transform.eulerAngles.y, 1);
+        Assert.True(game.TriggerSystem.IsKeySet("LEVER_GRABBED"));
+        Assert.False(game.TriggerSystem.IsKeySet("GATE_OPEN"));
+
+        Animate("Base Layer.PullLever.PullLever", 0.5f);
+        Assert.True(game.TriggerSystem.IsKeySet("GATE_OPEN"));
+        Animate("Base Layer.BasedSM.Idle");
+        Assert.Null(game.InteractableController.InteractingView);
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+    }
+}
