@@ -58,5 +58,11 @@ public struct GameStartPriority : IComparable<GameStartPriority> { private int p
     public int CompareTo(GameStartPriority other) {
         return priority.CompareTo(other.priority);
     }
+
+    /// <summary>
+    /// For subscribers that use what default-priority subscribers set up, e.g. the vehicle audio reads the controller
+    /// that SplineVehicleBehaviour builds; called after them.
+    /// </summary>
+    public static GameStartPriority mixedPriorities = 1500;
 }
 }
