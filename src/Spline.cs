@@ -371,16 +371,16 @@ public class Spline : ISpline
     // Numerical integration for arc length calculation
     private float IntegrateSegmentArcLength(int segment, float t)
     {
-        // Trapezoid rule over [0, t] with n intervals: the endpoints are added once and the
-        // interior samples are summed. The factor 1/2 on the endpoints is not applied here.
-        float arcLength = InterpolateSegmentSpeed(segment, 0);
+        // Trapezoid rule over [0, t] with n intervals: the endpoints are added at half weight and
+        // the interior samples are summed.
+        float arcLength = 0.5f * InterpolateSegmentSpeed(segment, 0);
         const int n = SEGMENT_SUBDIVISIONS;
         for (int i = 1; i < n; i++)
         {
             arcLength += InterpolateSegmentSpeed(segment, i * (t / n));
         }
 
-        arcLength += InterpolateSegmentSpeed(segment, t);
+        arcLength += 0.5f * InterpolateSegmentSpeed(segment, t);
         // Multiplies by the step width t/n. With t = 0 the result is 0.
         return t * arcLength / n;
     }

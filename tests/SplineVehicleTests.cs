@@ -1,0 +1,279 @@
+using System.Collections.Generic;
+using Dravotec.AV_Origin;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The level's tracks and carts, as a level holds them: splines built from their children, carts that ride them.</summary>
+public abstract class VehicleLevel : GameStart
+{
+    /// <summary>A Catmull-Rom spline through the given points, one child object each.</summary>
+    protected static SplineBehaviour Track(string name, params Vector3[] points)
+    {
+        GameObject track = new GameObject(name);
+        for (int i = 0; i < points.Length; i++)
+            new GameObject(name + "_" + i).transform.SetParent(track.transform, false);
+        for (int i = 0; i < points.Length; i++)
+            track.transform.GetChild(i).position = points[i];
+        return track.AddComponent<SplineBehaviour>();
+    }
+
+    /// <summary>A vehicle of the given type at its speed, with a seat and an exit beside it.</summary>
+    protected static SplineVehicleBehaviour Cart(string name, SplineVehicleBehaviour.EVehicleType type, float speed)
+    {
+        GameObject cart = new GameObject(name);
+        SplineVehicleBehaviour vehicle = cart.AddComponent<SplineVehicleBehaviour>();
+        Serialized(vehicle, "_vehicleType", type);
+        Serialized(vehicle, "_vehicleSpeed", speed);
+        GameObject seat = new GameObject(name + "_Seat");
+        seat.transform.SetParent(cart.transform, false);
+        seat.transform.localPosition = new Vector3(0f, 0.5f, 0f);
+        GameObject exit = new GameObject(name + "_Exit");
+        exit.transform.SetParent(cart.transform, false);
+        exit.transform.localPosition = new Vector3(1.5f, 0f, 0f);
+        Serialized(vehicle, "_vehicleMountPosition", seat.transform);
+        Serialized(vehicle, "_vehicleExitPosition", exit.transform);
+        return vehicle;
+    }
+
+    /// <summary>A command that puts the vehicle on the spline at the fraction.</summary>
+    protected static SetVehicleSplineCommandBehaviour OnTrack(SplineVehicleBehaviour vehicle, ISplineBehaviour spline, float fraction = 0f)
+    {
+        SetVehicleSplineCommandBehaviour command = new GameObject("SetSpline_" + vehicle.name).AddComponent<SetVehicleSplineCommandBehaviour>();
+        Serialized(command, "_vehicle", vehicle);
+        Serialized(command, "_spline", spline);
+        Serialized(command, "_splineFraction", fraction);
+        return command;
+    }
+
+    /// <summary>A command that seats the hero in the vehicle.</summary>
+    protected static EnterVehicleCommandBehaviour Board(SplineVehicleBehaviour vehicle)
+    {
+        EnterVehicleCommandBehaviour command = new GameObject("Enter_" + vehicle.name).AddComponent<EnterVehicleCommandBehaviour>();
+        Serialized(command, "_vehicle", vehicle);
+        return command;
+    }
+
+    /// <summary>An action that runs when a vehicle reaches the end of the spline.</summary>
+    protected static T AtEndOf<T>(ISplineBehaviour spline) where T : VehicleSplineCompletedAction
+    {
+        T action = new GameObject(typeof(T).Name).AddComponent<T>();
+        Serialized(action, "_spline", spline);
+        return action;
+    }
+}
+
+/// <summary>J123: the hero boards a mine cart through its interactable, rides its spline, crouches, and the cart's view widens the camera with speed; the spline's end lets the hero off.</summary>
+public class MineCartRideTests : VehicleLevel
+{
+    [Fact]
+    public void TheHeroBoardsRidesCrouchesAndExitsAtTheSplineEnd()
+    {
+        SplineVehicleBehaviour cart = null;
+        AddToLevel(() =>
+        {
+            SplineBehaviour track = Track("Track", new Vector3(0f, 0f, 2f), new Vector3(0f, 0f, 12f), new Vector3(5f, 0f, 22f));
+            cart = Cart("MineCart", SplineVehicleBehaviour.EVehicleType.MineCart, 6f);
+            cart.transform.position = new Vector3(0f, 0f, 2f);
+            InteractableEnterVehicleBehaviour board = new GameObject("BoardMineCart").AddComponent<InteractableEnterVehicleBehaviour>();
+            Serialized(board, "_interactableTransform", cart.transform);
+            Serialized(board, "_interactionCharacterPosition", Hero.transform);
+            Serialized(board, "_vehicleBehaviour", cart);
+            Serialized(board, "_spline", track);
+            Serialized(board, "_conditions", new List<Condition>());
+            Serialized(board, "_commands", new List<CommandBehaviour>());
+            Serialized(board, "_syncedAnimations", new AVSyncedAnimation[0]);
+            Serialized(board, "_maxInteractionRadius", 2f);
+            MineCartView view = cart.gameObject.AddComponent<MineCartView>();
+            Serialized(view, "_vehicleBehaviour", cart);
+            Serialized(view, "_swayHinge", new GameObject("SwayHinge").transform);
+            Serialized(view, "skinnedMeshRenderer", cart.gameObject.AddComponent<SkinnedMeshRenderer>());
+            AtEndOf<ExitVehicleSplineCompletedAction>(track);
+        });
+        GameState game = StartNewGame();
+        Host.Step(30);
+        Camera camera = game.ThirdPersonCamera.Camera;
+        float fov = camera.fieldOfView;
+
+        Host.Press("Interact");
+        Host.Step();
+        Assert.True(game.VehicleSystem.IsInVehicle);
+        Host.Step(30);
+        Assert.True(cart.transform.position.z > 6f);
+        Assert.Equal(cart.transform.position + new Vector3(0f, 0.5f, 0f), Hero.transform.position);
+        Assert.True(camera.fieldOfView > fov);
+
+        Host.Press("ToggleCrouch");
+        Host.Step();
+        Assert.True(((MineCartVehicle)cart.Vehicle).IsCrouched);
+        Assert.True(Hero.GetComponent<Animator>().GetBool(MotionSystemConfig.PARAM_IS_CROUCHING));
+
+        RunUntil(() => !game.VehicleSystem.IsInVehicle);
+        Assert.Equal(new Vector3(5f, 0f, 22f), cart.transform.position);
+        Assert.Equal(cart.transform.TransformPoint(new Vector3(1.5f, 0f, 0f)), Hero.transform.position);
+        Assert.Equal(fov, camera.fieldOfView);
+        Assert.False(Hero.GetComponent<Animator>().GetBool(MotionSystemConfig.PARAM_IS_CROUCHING));
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+    }
+}
+
+/// <summary>J33: the cart's start clip plays when the hero gets in, and its drive loop's pitch and volume follow its speed.</summary>
+public class VehicleAudioTests : VehicleLevel
+{
+    [Fact]
+    public void TheDriveLoopFollowsTheCartsSpeed()
+    {
+        SplineVehicleBehaviour cart = null;
+        SetVehicleSplineCommandBehaviour onTrack = null;
+        EnterVehicleCommandBehaviour board = null;
+        SetVehicleSpeedCommandBehaviour faster = null;
+        AudioSource main = null, loop = null;
+        AddToLevel(() =>
+        {
+            SplineBehaviour track = Track("Track", new Vector3(0f, 0f, 2f), new Vector3(0f, 0f, 32f), new Vector3(0f, 0f, 62f));
+            cart = Cart("MineCart", SplineVehicleBehaviour.EVehicleType.MineCart, 6f);
+            Serialized(cart, "_maxVelocity", 20f);
+            main = cart.gameObject.AddComponent<AudioSource>();
+            loop = Sound("DriveLoop", 2f);
+            loop.loop = true;
+            MinecartAudioBehaviour audio = cart.gameObject.AddComponent<MinecartAudioBehaviour>();
+            Serialized(audio, "vehicleBehaviour", cart);
+            Serialized(audio, "mainSource", main);
+            Serialized(audio, "driveLoopSource", loop);
+            Serialized(audio, "startClip", new AudioClip("CartStart", 1f));
+            Serialized(audio, "swayHingeSource", cart.gameObject.AddComponent<AudioSource>());
+            onTrack = OnTrack(cart, track);
+            board = Board(cart);
+            faster = new GameObject("Faster").AddComponent<SetVehicleSpeedCommandBehaviour>();
+            Serialized(faster, "_vehicle", cart);
+            Serialized(faster, "_speed", 12f);
+        });
+        StartNewGame();
+        Host.Step(10);
+        Assert.True(loop.isPlaying);
+        Assert.Equal(0f, loop.volume);
+
+        onTrack.Execute();
+        board.Execute();
+        Host.Step();
+        Assert.True(main.isPlaying);
+        Assert.Equal((0.7f, 1f), (loop.pitch, loop.volume));
+
+        faster.Execute();
+        Host.Step();
+        Assert.Equal(12f / 11f, loop.pitch, 3);
+        Assert.Equal(11f / 12.01f, loop.volume, 3);
+
+        RunUntil(() => !cart.Vehicle.IsMoving);
+        Host.Step();
+        Assert.True(loop.isPlaying);
+        Assert.Equal(0f, loop.volume);
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+    }
+}
+
+/// <summary>J124: a follower in a vehicle chain closes up to the chain distance behind the one ahead, and a chain distance command moves it back.</summary>
+public class VehicleChainTests : VehicleLevel
+{
+    [Fact]
+    public void TheFollowerKeepsTheChainDistance()
+    {
+        SplineVehicleBehaviour front = null, back = null;
+        SetVehicleSplineCommandBehaviour frontOnTrack = null, backOnTrack = null;
+        SetVehicleChainDistanceCommandBehaviour wider = null;
+        AddToLevel(() =>
+        {
+            SplineBehaviour track = Track("Track", new Vector3(20f, 0f, 0f), new Vector3(20f, 0f, 500f), new Vector3(20f, 0f, 1000f));
+            front = Cart("Front", SplineVehicleBehaviour.EVehicleType.Default, 5f);
+            back = Cart("Back", SplineVehicleBehaviour.EVehicleType.Default, 5f);
+            frontOnTrack = OnTrack(front, track, 0.01f);
+            backOnTrack = OnTrack(back, track);
+            SplineVehicleChainBehaviour chain = new GameObject("Chain").AddComponent<SplineVehicleChainBehaviour>();
+            Serialized(chain, "followerBehaviours", new List<SplineVehicleBehaviour> { front, back });
+            wider = new GameObject("Wider").AddComponent<SetVehicleChainDistanceCommandBehaviour>();
+            Serialized(wider, "vehicleChainBehaviour", chain);
+            Serialized(wider, "distance", 5f);
+        });
+        StartNewGame();
+        frontOnTrack.Execute();
+        backOnTrack.Execute();
+        Assert.Equal(10f, Vector3.Distance(front.transform.position, back.transform.position), 1);
+
+        Host.Step(30 * 90);
+        Assert.Equal(3f, Vector3.Distance(front.transform.position, back.transform.position), 0);
+        Assert.Equal(5f, front.Vehicle.Speed);
+
+        wider.Execute();
+        Host.Step(30 * 90);
+        Assert.Equal(5f, Vector3.Distance(front.transform.position, back.transform.position), 0);
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+    }
+}
+
+/// <summary>J125: at the end of its spline the cart goes on along the track that the rail split leads to; the switch command flips the split.</summary>
+public class RailSplitTests : VehicleLevel
+{
+    [Fact]
+    public void AFlippedSplitSendsTheCartOntoTheOtherSpline()
+    {
+        SplineVehicleBehaviour cart = null;
+        SetVehicleSplineCommandBehaviour onTrack = null;
+        SwitchMineRailTrackSplitCommandBehaviour flip = null;
+        AddToLevel(() =>
+        {
+            SplineBehaviour approach = Track("Approach", new Vector3(0f, 0f, 2f), new Vector3(0f, 0f, 6f), new Vector3(0f, 0f, 10f));
+            SplineBehaviour straight = Track("Straight", new Vector3(0f, 0f, 10f), new Vector3(0f, 0f, 20f));
+            SplineBehaviour branch = Track("Branch", new Vector3(0f, 0f, 10f), new Vector3(5f, 0f, 15f), new Vector3(10f, 0f, 20f));
+            MineRailSplitBehaviour split = new GameObject("RailSplit").AddComponent<MineRailSplitBehaviour>();
+            Serialized(split, "_straightSpline", straight);
+            Serialized(split, "_switchedSpline", branch);
+            Serialized(AtEndOf<NewSplineVehicleSplineCompletedAction>(approach), "_newSpline", split);
+            flip = new GameObject("Lever").AddComponent<SwitchMineRailTrackSplitCommandBehaviour>();
+            Serialized(flip, "_mineRailSplitBehaviour", split);
+            cart = Cart("MineCart", SplineVehicleBehaviour.EVehicleType.MineCart, 8f);
+            onTrack = OnTrack(cart, approach);
+        });
+        StartNewGame();
+        flip.Execute();
+        onTrack.Execute();
+        RunUntil(() => !cart.Vehicle.IsMoving);
+        Assert.Equal(new Vector3(10f, 0f, 20f), cart.transform.position);
+
+        flip.Execute();
+        onTrack.Execute();
+        RunUntil(() => !cart.Vehicle.IsMoving);
+        Assert.Equal(new Vector3(0f, 0f, 20f), cart.transform.position);
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+    }
+}
+
+/// <summary>J128: the set-black-smoke command places the level's black smoke on its spline at the fraction and speed it names.</summary>
+public class BlackSmokeTests : VehicleLevel
+{
+    [Fact]
+    public void TheBlackSmokeIsPlacedOnItsSpline()
+    {
+        SplineVehicleBehaviour smoke = null;
+        SetBlackSmokeSplineCommandBehaviour place = null;
+        AddToLevel(() =>
+        {
+            SplineBehaviour path = Track("SmokePath", new Vector3(-10f, 2f, 0f), new Vector3(-10f, 2f, 40f));
+            smoke = Cart("BlackSmoke", SplineVehicleBehaviour.EVehicleType.Default, 3f);
+            Serialized(smoke.gameObject.AddComponent<BlackSmokeBehaviour>(), "_vehicleBehaviour", smoke);
+            place = new GameObject("SetBlackSmoke").AddComponent<SetBlackSmokeSplineCommandBehaviour>();
+            Serialized(place, "_spline", path);
+            Serialized(place, "_splineFraction", 0.5f);
+            Serialized(place, "_useCustomSpeed", true);
+            Serialized(place, "_speed", 9f);
+        });
+        GameState game = StartNewGame();
+        Assert.Same(smoke, game.BlackSmokeBehaviour.VehicleBehaviour);
+
+        place.Execute();
+        Assert.Equal(0f, Vector3.Distance(new Vector3(-10f, 2f, 20f), smoke.transform.position), 1);
+        Host.Step(30);
+        Assert.Equal(9f, smoke.Vehicle.Speed);
+        Assert.Equal(29f, smoke.transform.position.z, 1);
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+    }
+}
