@@ -22,6 +22,7 @@ public class AchievementTests : GameStart
     public void FinishingTheLastLevelUnlocksTheEndAchievementAndRollsTheCredits()
     {
         SteamClient.Start(480, "english");
+        OnlyTheFirstLevel();
         StartNewGame();
         LoadNextLevelCommandBehaviour levelEnd = Place<LoadNextLevelCommandBehaviour>("LevelEnd");
         bool credits = false;

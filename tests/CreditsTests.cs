@@ -9,8 +9,7 @@ public class CreditsTests : GameStart
     [Fact]
     public void TheLastLevelsEndRollsTheCreditsAndBackReturnsToTheMenu()
     {
-        LevelsBehaviour levels = ((GameObject)Resources.Load("Game", typeof(GameObject))).GetComponent<LevelsBehaviour>();
-        Serialized(levels, "_levels", new[] { levels.GetLevel(0) });
+        OnlyTheFirstLevel();
         GameState game = StartNewGame();
         Host.Step(60);
         LoadNextLevelCommandBehaviour end = Place<LoadNextLevelCommandBehaviour>("LevelEnd");

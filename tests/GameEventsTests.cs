@@ -36,6 +36,7 @@ public class GameEventsTests : GameStart
     public void ASessionInTheLevelIsReportedFromStartThroughPauseToCompletion()
     {
         Recorder reporter = new Recorder();
+        OnlyTheFirstLevel();
         Launch();
         RunToTitle();
         GameEvents.SetGameEventsReporter(reporter);

@@ -140,6 +140,13 @@ public abstract class GameStart : TestScene
         Host.Step();
     }
 
+    /// <summary>Makes the first level the game's last, as a level list with one level has it.</summary>
+    protected static void OnlyTheFirstLevel()
+    {
+        LevelsBehaviour levels = ((GameObject)Resources.Load("Game", typeof(GameObject))).GetComponent<LevelsBehaviour>();
+        Serialized(levels, "_levels", new[] { levels.GetLevel(0) });
+    }
+
     /// <summary>Presses NavigationSelect, which the input module turns into a submit of the selected button on the next frame.</summary>
     protected static void Submit()
     {

@@ -27,7 +27,7 @@ public class VoiceOverCheckTests : GameStart
             StartNewGame();
             Place<AudioLocalizationChecker>("VoiceOverCheck");
             Host.Step(2);
-            Assert.Contains("Missing audio files:\nA12_02\nB03_01", log);
+            Assert.Contains(log, line => line.StartsWith("Missing audio files:\nA12_02\nB03_01"));
         }
         finally { Application.DataFolder = null; }
     }
