@@ -41,10 +41,20 @@ public abstract class TestScene : IDisposable
         return component;
     }
 
-    /// <summary>Sets a private [SerializeField] field, as the inspector does.</summary>
+    /// <summary>Sets a private [SerializeField] field, the class's own or a base class's, as the inspector does.</summary>
     protected static void Serialized(object component, string field, object value)
     {
-        component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(component, value);
+        Type type = component.GetType();
+        while (type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly) == null) type = type.BaseType;
+        type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly).SetValue(component, value);
+    }
+
+    /// <summary>An object with an AudioSource that holds a blank clip of the given length, as a scene holds a sound.</summary>
+    protected static AudioSource Sound(string name, float length = 1f)
+    {
+        AudioSource source = new GameObject(name).AddComponent<AudioSource>();
+        source.clip = new AudioClip(name, length);
+        return source;
     }
 
     public void Dispose()
