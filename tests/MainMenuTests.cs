@@ -27,7 +27,7 @@ public class MainMenuTests : GameStart
     }
 
     [Fact]
-    public void WithACheckpointNewGameAsksFirstAndContinueLoadsIt()
+    public void WithACheckpointNewGameAsksFirstAndNoKeepsTheMenu()
     {
         PlayerPrefs.SetString("AVAutoSave", SaveWithCheckpoint);
         Launch();
@@ -41,6 +41,17 @@ public class MainMenuTests : GameStart
         Assert.Contains("Start a new game? Your progress will be lost.", GameScenes.ScreenTexts());
         Assert.Equal((int)EGameStateId.MainMenu, Top.CurrentState.ID);
 
+        Host.Press("NavigationDown");
+        Host.Step();
+        Assert.Equal("No", EventSystem.current.currentSelectedGameObject.GetComponentInChildren<UnityEngine.UI.Text>().text);
+        Host.Press("NavigationSelect");
+        Host.Step();
+        Assert.False(Game.dialogController.IsOpen);
+        Assert.Equal((int)EGameStateId.MainMenu, Top.CurrentState.ID);
+        Assert.True(Game.CheckpointManager.HasLastCheckpoint);
+
+        Host.Press("NavigationSelect");
+        Host.Step(2);
         Host.Press("NavigationSelect");
         Host.Step();
         Assert.False(Game.dialogController.IsOpen);
