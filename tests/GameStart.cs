@@ -5,7 +5,6 @@ using Dravotec.AV_Origin;
 using Start;
 using StandIn;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>The game as the start runs it: the scenes and the "Game" prefab registered, the launch scene loaded.</summary>
@@ -93,12 +92,12 @@ public abstract class GameStart : TestScene
         return Game.GameState;
     }
 
-    /// <summary>Adds the job's own objects to the level scene, which then holds them on every load.</summary>
-    protected static void AddToLevel(Action objects)
+    /// <summary>Adds the job's own objects to the start's level: they are built with the level, before its objects wake.</summary>
+    protected static void AddToLevel(Action build)
     {
-        int index = Engine.SceneIndex(Start.GameScenes.FirstLevel);
+        int index = Engine.SceneIndex(GameScenes.FirstLevel);
         Action level = Engine.SceneBuilders[index].Value;
-        Engine.SceneBuilders[index] = new KeyValuePair<string, Action>(Start.GameScenes.FirstLevel, () => { level(); objects(); });
+        Engine.SceneBuilders[index] = new KeyValuePair<string, Action>(GameScenes.FirstLevel, () => { level(); build(); });
     }
 
     /// <summary>A trigger volume that the hero's collider sets off, as the level's checkpoint has it.</summary>
@@ -137,10 +136,10 @@ public abstract class GameStart : TestScene
         Host.Step();
     }
 
-    /// <summary>Submits the selected button, as the input module does on NavigationSelect.</summary>
+    /// <summary>Presses NavigationSelect, which the input module turns into a submit of the selected button on the next frame.</summary>
     protected static void Submit()
     {
-        ExecuteEvents.Execute(EventSystem.current.currentSelectedGameObject, new BaseEventData(EventSystem.current), ExecuteEvents.submitHandler);
+        Host.Press("NavigationSelect");
     }
 
     /// <summary>The hero, found as GameState finds it.</summary>
