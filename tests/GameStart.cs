@@ -5,6 +5,7 @@ using Dravotec.AV_Origin;
 using Start;
 using StandIn;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>The game as the start runs it: the scenes and the "Game" prefab registered, the launch scene loaded.</summary>

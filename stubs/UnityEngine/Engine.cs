@@ -248,12 +248,13 @@ namespace UnityEngine
             }
             RunMessage("FixedUpdate");
             Physics.UpdateTriggers();
+            Storage.StorageManager.RunCallbacks();
             RunMessage("Update");
             ResumeCoroutines(Coroutine.Phase.Update);
             RunMessage("LateUpdate");
             foreach (EventType type in Input.GuiEvents())
             {
-                Event.current = new Event { type = type };
+                Event.current = new Event { type = type, mousePosition = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y) };
                 RunMessage("OnGUI");
             }
             Event.current = null;
