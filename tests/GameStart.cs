@@ -6,6 +6,7 @@ using Start;
 using StandIn;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 /// <summary>The game as the start runs it: the scenes and the "Game" prefab registered, the launch scene loaded.</summary>
 public abstract class GameStart : TestScene
@@ -30,13 +31,17 @@ public abstract class GameStart : TestScene
         Launch();
     }
 
-    /// <summary>The game's static state as a new process has it: GameBehaviour's start-up queues and the input providers.</summary>
+    /// <summary>The game's static state as a new process has it: GameBehaviour's start-up queues, the input providers, the limited input's presses and puzzle input.</summary>
     static void NewProcess()
     {
         SetStatic(typeof(GameBehaviour), "gameStarted", false);
         SetStatic(typeof(GameBehaviour), "gameStateStartedEvents", new List<GameStartedEventContainer>());
         SetStatic(typeof(GameBehaviour), "gameBehaviourInitializedEvents", new List<GameBehaviourInitializedEventContainer>());
         SetStatic(typeof(InputCacher), "inputProviders", new List<IInputProvider>());
+        SetStatic(typeof(InputCacher), "eatAllInputFrame", -1);
+        ((System.Collections.IDictionary)typeof(LimitedInput).GetField("_buttonStates", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+        PuzzleInput.CanRecieveInput = false;
+        SetStatic(typeof(LocalizationManager), "languageProvider", null);
         LocalizationManager.RemoveAllLocalizationData();
     }
 
@@ -91,10 +96,61 @@ public abstract class GameStart : TestScene
         return Game.GameState;
     }
 
-    /// <summary>Submits the selected button, as the input module does on NavigationSelect.</summary>
+    /// <summary>Adds the job's own objects to the start's level: they are built with the level, before its objects wake.</summary>
+    protected static void AddToLevel(Action build)
+    {
+        int index = Engine.SceneIndex(GameScenes.FirstLevel);
+        Action level = Engine.SceneBuilders[index].Value;
+        Engine.SceneBuilders[index] = new KeyValuePair<string, Action>(GameScenes.FirstLevel, () => { level(); build(); });
+    }
+
+    /// <summary>A trigger volume that the hero's collider sets off, as the level's checkpoint has it.</summary>
+    protected static GameObject TriggerVolume(string name, Vector3 position)
+    {
+        GameObject volume = new GameObject(name);
+        volume.transform.position = position;
+        BoxCollider box = volume.AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.size = new Vector3(2f, 4f, 2f);
+        box.enabled = false;
+        Serialized(volume.AddComponent<MainCharacterColliderTriggerBehaviour>(), "_conditions", new List<Condition>());
+        return volume;
+    }
+
+    /// <summary>A checkpoint the hero reaches by walking into it, built as the level's checkpoint is.</summary>
+    protected static AVCheckpointBehaviour Checkpoint(string name, Vector3 position)
+    {
+        AVCheckpointBehaviour checkpoint = TriggerVolume(name, position).AddComponent<AVCheckpointBehaviour>();
+        Serialized(checkpoint, "_uniqueCheckpointName", name);
+        Serialized(checkpoint, "_aiSpawns", Array.CreateInstance(typeof(AVCheckpointBehaviour).GetField("_aiSpawns", BindingFlags.Instance | BindingFlags.NonPublic).FieldType.GetElementType(), 0));
+        Serialized(checkpoint, "_checkpointLoadCommands", new CommandBehaviour[0]);
+        return checkpoint;
+    }
+
+    /// <summary>Loads the last checkpoint from the pause menu, answering Yes, and runs until the level has loaded again.</summary>
+    protected void LoadCheckpointFromPauseMenu()
+    {
+        GameplayBehaviour before = Game.GameState.GameplayBehaviour;
+        Host.Press("OpenIngameMenu");
+        Host.Step(30);
+        GameObject.Find("MENU_LOAD_CHECKPOINT").GetComponent<Button>().onClick.Invoke();
+        Host.Step();
+        Array.Find(UnityEngine.Object.FindObjectsOfType<Text>(), t => t.text == "Yes").GetComponentInParent<Button>().onClick.Invoke();
+        RunUntil(() => Game.GameState.IsLoaded && (object)Game.GameState.GameplayBehaviour != before);
+        Host.Step();
+    }
+
+    /// <summary>Makes the first level the game's last, as a level list with one level has it.</summary>
+    protected static void OnlyTheFirstLevel()
+    {
+        LevelsBehaviour levels = ((GameObject)Resources.Load("Game", typeof(GameObject))).GetComponent<LevelsBehaviour>();
+        Serialized(levels, "_levels", new[] { levels.GetLevel(0) });
+    }
+
+    /// <summary>Presses NavigationSelect, which the input module turns into a submit of the selected button on the next frame.</summary>
     protected static void Submit()
     {
-        ExecuteEvents.Execute(EventSystem.current.currentSelectedGameObject, new BaseEventData(EventSystem.current), ExecuteEvents.submitHandler);
+        Host.Press("NavigationSelect");
     }
 
     /// <summary>The hero, found as GameState finds it.</summary>
