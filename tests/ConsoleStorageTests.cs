@@ -5,7 +5,7 @@ using Dravotec.AV_Origin;
 using StandIn;
 using Xunit;
 
-/// <summary>J131: on a started Xbox One console, the connected storage strategy saves, finds, loads and deletes a signed-in user's savegame, a sign-out cancels what waits, and the streaming installer moves the last level's chunk to the front once gameplay starts.</summary>
+/// <summary>J131: on a started Xbox One console, the systems manager boots and signs a user in through the account picker, the connected storage strategy saves, finds, loads and deletes the signed-in user's savegame, a sign-out cancels what waits, and the streaming installer moves the last level's chunk to the front once gameplay starts.</summary>
 public class ConsoleStorageTests : GameStart
 {
     XboxOneConnectedStorageStrategy Storage(int userId)
@@ -22,6 +22,43 @@ public class ConsoleStorageTests : GameStart
     static JsonFxStorableData<AchievementProgressTO> Progress(params int[] globes)
     {
         return new JsonFxStorableData<AchievementProgressTO> { Data = new AchievementProgressTO { spinnedGlobeIDs = new List<int>(globes) } };
+    }
+
+    [Fact]
+    public void TheSystemsManagerBootsSignsInThePickedUserAndLosesThemAtSignOut()
+    {
+        XboxOneConsole.Start("Adam", "Jane");
+        Launch();
+        Host.Step(3);
+        XboxOneConnectedStorageStrategy storage = Place<XboxOneConnectedStorageStrategy>("ConnectedStorage", s => s.saveGameDirName = "AVSaves");
+        storage.SetErrorHandler(new XboxOneConnectedStorageErrorHandler(Game.dialogController));
+        XboxOneSystemsManager xbox = Place<XboxOneSystemsManager>("XboxOne", m =>
+        {
+            m.rewiredDefaultPlayerName = "DefaultPlayer";
+            m.connectedDataStorageStrategy = storage;
+            m.dialogControllerBehaviour = Game.dialogController;
+        });
+        List<bool> logins = new List<bool>();
+        int loginRequests = 0;
+        xbox.UserLoginCompletedEvent += (sender, e) => logins.Add(e.Success);
+        xbox.RequestsUserLoginEvent += (sender, e) => loginRequests++;
+
+        xbox.Boot();
+        RunUntil(() => xbox.HasBooted);
+        xbox.SwitchUser();
+        Host.Step(2);
+        Assert.Equal(new[] { true }, logins);
+        Assert.Equal("Adam", xbox.ActiveUserName);
+        Assert.Equal("xuid-1", xbox.ActiveUserUID);
+        Assert.True(storage.IsReady);
+        Assert.Equal("menu", XboxOneConsole.Presence(1));
+
+        XboxOneConsole.SignOut(1);
+        Host.Step();
+        Assert.False(xbox.HasActiveUser);
+        Assert.False(storage.IsReady);
+        Assert.Equal(2, loginRequests);
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
     }
 
     [Fact]

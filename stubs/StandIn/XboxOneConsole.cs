@@ -11,6 +11,7 @@ namespace StandIn
         {
             XboxOne.XboxOnePlugins.consoleRunning = true;
             Storage.ConnectedStorage.Reset();
+            TextSystems.TextSystemsManager.Reset();
             Users.UsersManager.Users.Clear();
             Users.UsersManager.Users.AddRange(gamertags.Select((gamertag, index) => new Users.User(index + 1, "xuid-" + (index + 1), gamertag)));
         }
@@ -21,11 +22,14 @@ namespace StandIn
             StreamingInstall.StreamingInstallManager.Package(installedChunks, streamingChunks);
         }
 
+        /// <summary>The rich presence string the game set for the user, as the user's friends see it; null while none is set.</summary>
+        public static string Presence(int userId) { return TextSystems.TextSystemsManager.Presence(userId); }
+
         /// <summary>The user signs out: the user's connected storage tells its holders, and the user leaves the signed-in list.</summary>
         public static void SignOut(int userId)
         {
             Storage.ConnectedStorage.SignOut(userId);
-            Users.UsersManager.Users.RemoveAll(user => user.Id == userId);
+            Users.UsersManager.SignOut(userId);
         }
     }
 }

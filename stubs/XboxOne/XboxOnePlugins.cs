@@ -21,6 +21,7 @@ namespace XboxOne
             consoleRunning = false;
             Storage.StorageManager.Reset();
             Storage.ConnectedStorage.Reset();
+            TextSystems.TextSystemsManager.Reset();
             Users.UsersManager.Reset();
             StreamingInstall.StreamingInstallManager.Reset();
         }

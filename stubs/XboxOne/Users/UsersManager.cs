@@ -1,4 +1,6 @@
 // Stand-in for the Xbox One Users plugin's UsersManager: with no console no user is signed in, and a sign-in request fails at once.
+// On a console started by a test's own call, the users it was started with are signed in, and the account picker signs in
+// the first of them (or is cancelled when none is).
 using System;
 using System.Collections.Generic;
 
@@ -6,8 +8,8 @@ namespace Users
 {
     public static class UsersManager
     {
-        /// <summary>The sign-in result the callers treat as an error.</summary>
-        const int SignInError = 3;
+        /// <summary>The sign-in results: a user signed in, the picker was cancelled, or it failed (no console).</summary>
+        const int SignedIn = 1, SignInCanceled = 2, SignInError = 3;
 
         public static event Action<string, ulong, User, User> OnControllerPairingChanged;
         public static event Action<int> OnUserSignOut;
@@ -24,7 +26,16 @@ namespace Users
         public static void RequestSignIn(AccountPickerOptions options, ulong controllerId)
         {
             Action<int, int> handler = OnSignInComplete;
-            if (handler != null) handler(SignInError, -1);
+            if (handler == null) return;
+            if (!XboxOne.XboxOnePlugins.consoleRunning) handler(SignInError, -1);
+            else if (Users.Count == 0) handler(SignInCanceled, -1);
+            else handler(SignedIn, Users[0].Id);
+        }
+
+        internal static void SignOut(int userId)
+        {
+            Users.RemoveAll(user => user.Id == userId);
+            if (OnUserSignOut != null) OnUserSignOut(userId);
         }
 
         internal static void Reset()
