@@ -1,9 +1,10 @@
 using System.Collections.Generic;
 using Dravotec.AV_Origin;
 using StandIn;
+using UnityEngine;
 using Xunit;
 
-/// <summary>J133: the gameplay events (session, level start, pause, resume, completion and progress, level end) reach the reporter that a caller set on GameEvents.</summary>
+/// <summary>J133: the gameplay events (session, level start, pause, resume, completion and progress, level end) reach the reporter that a caller set on GameEvents; with the Xbox One achievement manager (J130) an unlock reaches it as an episode marker of the active level.</summary>
 public class GameEventsTests : GameStart
 {
     /// <summary>A caller's telemetry reporter: it keeps what it is told.</summary>
@@ -18,7 +19,7 @@ public class GameEventsTests : GameStart
         public void StartLevel(string levelId) { events.Add("StartLevel " + levelId); }
         public void EndLevel(string levelId) { events.Add("EndLevel " + levelId); }
         public void CompleteLevel(string levelId) { events.Add("CompleteLevel " + levelId); }
-        public void ReachedEpisodeMarker(int markerId, string levelId) { events.Add("ReachedEpisodeMarker " + markerId); }
+        public void ReachedEpisodeMarker(int markerId, string levelId) { events.Add("ReachedEpisodeMarker " + markerId + " " + levelId); }
         public void UpdateDistanceWalked(float distanceWalked) { events.Add("UpdateDistanceWalked"); }
         public void PlayerDeath(DeathTypes deathType, string levelId) { events.Add("PlayerDeath " + deathType); }
         public void StartObjective(string objectiveId, string levelId) { events.Add("StartObjective " + objectiveId); }
@@ -57,5 +58,20 @@ public class GameEventsTests : GameStart
         levelEnd.Execute();
         RunUntil(() => reporter.events.Count > 4);
         Assert.Equal(new[] { "CompleteLevel " + level, "SetGameProgress 100" }, reporter.events.GetRange(4, reporter.events.Count - 4));
+    }
+
+    [Fact]
+    public void OnXboxAnUnlockedAchievementIsReportedAsAnEpisodeMarkerOfTheActiveLevel()
+    {
+        Recorder reporter = new Recorder();
+        GameState game = StartNewGame();
+        GameEvents.SetGameEventsReporter(reporter);
+        TextAsset markers = new TextAsset(System.Text.Encoding.UTF8.GetBytes("{\"markerIdMappings\":[{\"achievementId\":\"ACH_END\",\"markerId\":7},{\"achievementId\":\"ACH_GLOBE\",\"markerId\":3}]}"));
+        Dravotec.Achievements.Achievements.SetAchievementManager(new Dravotec.Achievements.XboxOneAVAchievementManager(game.GameInfo, markers));
+
+        foreach (int globe in new[] { 1, 2, 3 })
+            new SpinGlobeAchievementProgressCommand(globe, Game.AchievementProgressSerializer).Execute();
+
+        Assert.Equal(new[] { "ReachedEpisodeMarker 3 " + Start.GameScenes.FirstLevel }, reporter.events);
     }
 }
