@@ -113,7 +113,7 @@ public class CachingAssetBundleDownloader : IAssetBundleDownloader
     /// </summary>
     public void Unload(string url)
     {
-        string assetBundleName = GetAssetBundleName(url);
+        string assetBundleName = GetAssetBundleName(GetVariantURL(url));
 
         LoadedBundle bundle = GetCachedBundle(assetBundleName);
 
@@ -243,9 +243,9 @@ public class CachingAssetBundleDownloader : IAssetBundleDownloader
     private void OnDoneStreaming(FileStreamer streamer, bool success, WWW streamingResult, string url)
     {
         // Runs through all pending requests for the streamed bundle name and returns a callback to each
-        string bundleName = GetAssetBundleName(bundleRequests[0].URL);
+        string bundleName = GetAssetBundleName(GetVariantURL(bundleRequests[0].URL));
         // Duplicate requests for the same name are all answered from this single download.
-        List<BundleRequest> requests = bundleRequests.FindAll(b => GetAssetBundleName(b.URL) == bundleName);
+        List<BundleRequest> requests = bundleRequests.FindAll(b => GetAssetBundleName(GetVariantURL(b.URL)) == bundleName);
 
         AssetBundle bundle = null;
 

@@ -1,6 +1,7 @@
 // The stand-in engine's host side: what the Unity player does around the game's code. It registers the scenes
 // (builders run on load) and prefabs, sets the folders, and steps frames with a fixed time step. Used by start/ and tests/.
 using System;
+using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -53,6 +54,18 @@ namespace StandIn
                 return prefab;
             }
             finally { Engine.BuildingAssets = outer; }
+        }
+
+        /// <summary>Registers what the asset bundle built under this file name holds, as the editor builds it: a download of the file gives these assets.</summary>
+        public static void RegisterAssetBundle(string fileName, params UnityEngine.Object[] assets) { Engine.BundleAssets[fileName] = assets; }
+
+        /// <summary>The manifest asset of a build's asset bundles: each bundle's dependencies, and the bundles that are variants (name.variant).</summary>
+        public static AssetBundleManifest AssetBundleManifest(Dictionary<string, string[]> dependencies, params string[] bundlesWithVariant)
+        {
+            AssetBundleManifest manifest = new AssetBundleManifest { name = "AssetBundleManifest" };
+            foreach (KeyValuePair<string, string[]> bundle in dependencies) manifest.dependencies[bundle.Key] = bundle.Value;
+            manifest.bundlesWithVariant = bundlesWithVariant;
+            return manifest;
         }
 
         /// <summary>The project's script execution order: the messages reach behaviours of a lower order first, and those of equal order as they were made.</summary>

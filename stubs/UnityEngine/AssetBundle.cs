@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.AssetBundle: plain; holds the assets something gave it (none when downloaded, as bundle files are not read here).
+// Stand-in for UnityEngine.AssetBundle: plain; holds the assets something gave it (when downloaded, those the host registered for its file
+// name, as bundle files are not read here).
 using System;
 using System.Collections.Generic;
 

@@ -12,6 +12,7 @@ namespace UnityEngine
     {
         internal static bool BuildingAssets;
         internal static readonly Dictionary<string, Object> Assets = new Dictionary<string, Object>();
+        internal static readonly Dictionary<string, Object[]> BundleAssets = new Dictionary<string, Object[]>(StringComparer.OrdinalIgnoreCase);
         internal static readonly List<KeyValuePair<string, Action>> SceneBuilders = new List<KeyValuePair<string, Action>>();
         internal static Scene ActiveScene = new Scene(1, "Untitled");
         internal static readonly Scene DontDestroyScene = new Scene(-1, "DontDestroyOnLoad");
@@ -47,6 +48,7 @@ namespace UnityEngine
             destroyQueue.Clear();
             sceneLoads.Clear();
             Assets.Clear();
+            BundleAssets.Clear();
             SceneBuilders.Clear();
             ExecutionOrder.Clear();
             suspended = 0;

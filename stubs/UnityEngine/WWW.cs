@@ -1,4 +1,5 @@
 // Stand-in for UnityEngine.WWW: a download, done at once; file:// URLs and plain paths read the file for real, any other URL ends in an error (no network here).
+// A downloaded asset bundle holds the assets the host registered for its file name.
 using System;
 using System.IO;
 using System.Text;
@@ -43,7 +44,11 @@ namespace UnityEngine
         {
             get
             {
-                if (bundle == null && error == null) bundle = new AssetBundle { name = Path.GetFileName(url) };
+                if (bundle != null || error != null) return bundle;
+                bundle = new AssetBundle { name = Path.GetFileName(url) };
+                Object[] held;
+                if (Engine.BundleAssets.TryGetValue(bundle.name, out held))
+                    foreach (Object asset in held) bundle.assets[asset.name] = asset;
                 return bundle;
             }
         }
