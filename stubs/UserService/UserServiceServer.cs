@@ -7,28 +7,23 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
-using System.Threading;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace StandIn
 {
-    public class UserServiceServer : IDisposable
+    public class UserServiceServer : LocalHttpServer
     {
         const string SessionName = "SESS";
 
-        readonly HttpListener listener = new HttpListener();
         readonly string serviceAuthorization;
         readonly List<JObject> users = new List<JObject>();
         readonly Dictionary<string, int> sessions = new Dictionary<string, int>();
 
         /// <summary>Listens on 127.0.0.1 at the port; the web-service classes sign in to the service itself with the given user and password.</summary>
-        public UserServiceServer(int port, string serviceUser, string servicePassword)
+        public UserServiceServer(int port, string serviceUser, string servicePassword) : base(port)
         {
             serviceAuthorization = "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(serviceUser + ":" + servicePassword));
-            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            listener.Start();
-            new Thread(Listen) { IsBackground = true }.Start();
         }
 
         /// <summary>The sessions' time runs out: a request that names one of them is refused.</summary>
@@ -37,26 +32,17 @@ namespace StandIn
             lock (users) sessions.Clear();
         }
 
-        public void Dispose() { listener.Close(); }
-
-        void Listen()
+        protected override void Answer(HttpListenerContext context)
         {
-            while (true)
-            {
-                HttpListenerContext context;
-                try { context = listener.GetContext(); }
-                catch (Exception) { return; }
-                string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
-                int status;
-                string reply;
-                lock (users) status = Answer(context.Request, body, out reply);
-                context.Response.StatusCode = status;
-                context.Response.StatusDescription = status == 200 ? "OK" : reply;
-                context.Response.ContentType = "application/json";
-                byte[] bytes = Encoding.UTF8.GetBytes(status == 200 ? reply : JsonConvert.SerializeObject(new[] { reply }));
-                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                context.Response.Close();
-            }
+            string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
+            int status;
+            string reply;
+            lock (users) status = Answer(context.Request, body, out reply);
+            context.Response.StatusCode = status;
+            context.Response.StatusDescription = status == 200 ? "OK" : reply;
+            context.Response.ContentType = "application/json";
+            byte[] bytes = Encoding.UTF8.GetBytes(status == 200 ? reply : JsonConvert.SerializeObject(new[] { reply }));
+            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
         }
 
         int Answer(HttpListenerRequest request, string body, out string reply)
