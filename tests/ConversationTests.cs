@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Dravotec.AV_Origin;
 using RootMotion.FinalIK;
 using Start;
@@ -18,6 +20,8 @@ public class ConversationTests : GameStart
     Light lamp;
     Transform seat;
     LookAtIK elderLook;
+    AICharacter elderCharacter;
+    GameObject book;
 
     void PlaceConversation()
     {
@@ -35,6 +39,19 @@ public class ConversationTests : GameStart
             DialogueHeadLookControllerBehaviour look = elder.AddComponent<DialogueHeadLookControllerBehaviour>();
             Serialized(look, "_actorName", "ELDER");
             Serialized(look, "_excludedActorNames", new List<string>());
+            elder.AddComponent<CharacterController>();
+            elder.AddComponent<NavMeshAgent>();
+            elder.AddComponent<Animator>();
+            elderCharacter = elder.AddComponent<NavMeshAICharacter>();
+            book = new GameObject("Book");
+            book.transform.SetParent(elder.transform);
+            SpecialIdleObjectViewBehaviour props = elder.AddComponent<SpecialIdleObjectViewBehaviour>();
+            Serialized(props, "_dialogueActor", actor);
+            Serialized(props, "_aiCharacter", elderCharacter);
+            Serialized(props, "_animator", elder.GetComponent<Animator>());
+            Settings(props, "_objectSettings", new Dictionary<string, object> { { "id", 2 }, { "objects", new[] { book } } });
+            Settings(props, "_boolSettings");
+            Settings(props, "_gestureSettings");
 
             lamp = new GameObject("Lamp").AddComponent<Light>();
             lamp.enabled = false;
@@ -66,6 +83,21 @@ public class ConversationTests : GameStart
     static DialogueBehaviour.TopicSettings Topic(string actor, string key, string audio)
     {
         return new DialogueBehaviour.TopicSettings { actorName = actor, lineKey = key, audioResourceName = audio };
+    }
+
+    /// <summary>Sets an inspector array of a private settings type: one entry with the given fields, or none.</summary>
+    static void Settings(Component component, string field, Dictionary<string, object> entry = null)
+    {
+        FieldInfo info = component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
+        Type type = info.FieldType.GetElementType();
+        Array settings = Array.CreateInstance(type, entry == null ? 0 : 1);
+        if (entry != null)
+        {
+            object setting = Activator.CreateInstance(type, true);
+            foreach (KeyValuePair<string, object> value in entry) type.GetField(value.Key).SetValue(setting, value.Value);
+            settings.SetValue(setting, 0);
+        }
+        info.SetValue(component, settings);
     }
 
     static bool OnScreen(string text) { return GameScenes.ScreenTexts().Contains(text); }
@@ -107,6 +139,23 @@ public class ConversationTests : GameStart
         bool shown = false;
         RunUntil(() => { shown |= GameScenes.ScreenTexts().Any(t => t.StartsWith("Adam:") || t.StartsWith("Elder:")); return !game.ConversationController.ConversationInProgress; });
         Assert.False(shown);
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+    }
+
+    [Fact]
+    public void TheElderPutsAwaySpecialIdlePropsOnlyWhileInTheConversation()
+    {
+        PlaceConversation();
+        elderCharacter.SetSpecialIdle(true, 2);
+        Host.Step();
+        Assert.True(book.activeSelf);
+
+        start.Execute();
+        Host.Step();
+        Assert.False(book.activeSelf);
+        RunUntil(() => !game.ConversationController.ConversationInProgress);
+        Host.Step();
+        Assert.True(book.activeSelf);
         Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
     }
 }

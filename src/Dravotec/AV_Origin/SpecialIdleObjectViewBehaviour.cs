@@ -91,7 +91,7 @@ namespace Dravotec.AV_Origin
         }
 
         [SerializeField]
-        private DialogueActor _dialogueActor;
+        private DialogueActorBehaviour _dialogueActor;
 
         [SerializeField]
         private AICharacter _aiCharacter;
@@ -137,7 +137,7 @@ namespace Dravotec.AV_Origin
             }
 
             // A missing dialogue actor counts as never in conversation.
-            var active = _dialogueActor == null || !_dialogueActor.IsInConversation;
+            var active = _dialogueActor == null || !_dialogueActor.DialogueActor.IsInConversation;
 
             for (int i = 0; i < _objectSettings.Length; ++i)
             {
