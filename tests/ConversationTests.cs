@@ -41,8 +41,14 @@ public class ConversationTests : GameStart
             Serialized(look, "_excludedActorNames", new List<string>());
             elder.AddComponent<CharacterController>();
             elder.AddComponent<NavMeshAgent>();
-            elder.AddComponent<Animator>();
+            elder.AddComponent<Animator>().runtimeAnimatorController = Host.AnimatorController("Elder", "Base Layer", "Conversation");
             elderCharacter = elder.AddComponent<NavMeshAICharacter>();
+            GameObject model = new GameObject("Model");
+            model.transform.SetParent(elder.transform);
+            DialogueAnimatorView talking = model.AddComponent<DialogueAnimatorView>();
+            Serialized(talking, "_animator", elder.GetComponent<Animator>());
+            Serialized(talking, "_actor", actor);
+            Serialized(talking, "_animatorConversationLayer", 1);
             book = new GameObject("Book");
             book.transform.SetParent(elder.transform);
             SpecialIdleObjectViewBehaviour props = elder.AddComponent<SpecialIdleObjectViewBehaviour>();
@@ -123,7 +129,13 @@ public class ConversationTests : GameStart
         Assert.True(elderLook.solver.IKPositionWeight > 0.9f);
         Assert.True(Vector3.Distance(elderLook.solver.target.position, Hero.transform.position + new Vector3(0f, 1.6f, 0.2f)) < 0.05f);
 
+        Animator elderAnimator = elderLook.GetComponent<Animator>();
+        Assert.False(elderAnimator.GetBool("IsTalking"));
+        Assert.True(elderAnimator.GetBool("IsInFixedConversation"));
+
         RunUntil(() => OnScreen("Elder: Wait for dawn."));
+        Host.Step();
+        Assert.True(elderAnimator.GetBool("IsTalking"));
         Assert.False(OnScreen("Adam: The door will not open."));
         Assert.Null(voice.clip);
         Assert.False(lamp.enabled);
