@@ -10,7 +10,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J109 dialogue actors, J110 conversations, J111 subtitles: a conversation between the hero and an
+/// J109 dialogue actors, J110 conversations, J111 subtitles (plain and timed sublines): a conversation between the hero and an
 /// elder, placed in the level and started by its command.
 /// </summary>
 public class ConversationTests : GameStart
@@ -168,6 +168,45 @@ public class ConversationTests : GameStart
         RunUntil(() => !game.ConversationController.ConversationInProgress);
         Host.Step();
         Assert.True(book.activeSelf);
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+    }
+
+    [Fact]
+    public void AVoicedTopicShowsItsSublinesAtTheirTimes()
+    {
+        PlaceConversation();
+        Host.Build(() =>
+        {
+            GameObject subtitles = new GameObject("TimedSubtitles");
+            subtitles.transform.SetParent(GameObject.Find("HUD").transform);
+            GameObject line = new GameObject("Line");
+            line.transform.SetParent(subtitles.transform);
+            line.AddComponent<UnityEngine.UI.Text>();
+            SubtitleDialogueViewBehaviour view = subtitles.AddComponent<SubtitleDialogueViewBehaviour>();
+            Serialized(view, "_subtitleRoot", line);
+            Serialized(view, "_subtitleText", line.AddComponent<LocalizedText>());
+            Type sublineType = typeof(SubtitleDialogueViewBehaviour).GetNestedType("MultilineSubtitleSubline", BindingFlags.NonPublic);
+            Array sublines = Array.CreateInstance(sublineType, 2);
+            for (int i = 0; i < 2; i++)
+            {
+                object subline = Activator.CreateInstance(sublineType, true);
+                sublineType.GetField("SubtitleKey").SetValue(subline, i == 0 ? "TEST_DOOR_1_A" : "TEST_DOOR_1_B");
+                sublineType.GetField("Timestamp").SetValue(subline, i * 1f);
+                sublines.SetValue(subline, i);
+            }
+            Settings(view, "_multilineTopicSettings", new Dictionary<string, object> { { "TopicKey", "TEST_DOOR_1" }, { "Sublines", sublines } });
+        });
+        Host.Step(2);
+
+        start.Execute();
+        RunUntil(() => OnScreen("Adam: The door..."));
+        Assert.True(OnScreen("Adam: The door will not open."));
+        Host.Step(15);
+        Assert.True(OnScreen("Adam: The door..."));
+        RunUntil(() => OnScreen("Adam: ...will not open."));
+        Assert.False(OnScreen("Adam: The door..."));
+        RunUntil(() => OnScreen("Elder: Wait for dawn."));
+        Assert.Equal(2, GameScenes.ScreenTexts().Count(t => t == "Elder: Wait for dawn."));
         Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
     }
 }
