@@ -10,7 +10,8 @@ using Xunit;
 
 /// <summary>
 /// J113 tutorials: a pause tutorial starts in its area, shows its layout with the platform's button
-/// sprite and completes when hidden; a state tutorial waits for it and completes on a jump.
+/// sprite and completes when hidden; a state tutorial waits for it and completes on a jump; a
+/// realtime tutorial fades in and out.
 /// </summary>
 public class TutorialTests : GameStart
 {
@@ -124,6 +125,37 @@ public class TutorialTests : GameStart
         Assert.True(Tutorial("TUTORIAL_TEST_JUMP").IsCompleted);
         Assert.False(Layout("State").activeSelf);
         Assert.False(OnScreen("Jump"));
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+    }
+
+    [Fact]
+    public void TheRealtimeTutorialFadesItsDescriptionInAndOutWhenItsTimeIsUp()
+    {
+        game = StartNewGame();
+        view = game.GameplayBehaviour.tutorialView;
+        Host.Build(() =>
+        {
+            GameObject torch = new GameObject("TorchTutorial");
+            TutorialBehaviour tutorial = torch.AddComponent<TutorialBehaviour>();
+            TimeSinceTutorialStartedCondition shown = torch.AddComponent<TimeSinceTutorialStartedCondition>();
+            Serialized(shown, "tutorialBehaviour", tutorial);
+            Serialized(shown, "timer", 3f);
+            Serialized(tutorial, "_tutorialID", "TUTORIAL_TEST_TORCH");
+            Serialized(tutorial, "_tutorialMessages", new TutorialSpriteStringContainer[0]);
+            Serialized(tutorial, "_tutorialStartConditions", new List<Condition>());
+            Serialized(tutorial, "_tutorialCompleteCondition", shown);
+            Serialized(tutorial, "_descriptionLocalizationKey", "TUTORIAL_TEST_TORCH_DESCRIPTION");
+            Serialized(tutorial, "_tutorialCompletedCommands", new CommandBehaviour[0]);
+        });
+        CanvasGroup realtime = Layout("Realtime").GetComponent<CanvasGroup>();
+        RunUntil(() => OnScreen("Light the torch to see in the dark."));
+        Assert.False(Layout("Pause").activeSelf);
+        Assert.False(game.GameplayBehaviour.playerController.IsPlayerInputBlocked);
+        RunUntil(() => realtime.alpha >= 1f);
+        Assert.True(Tutorial("TUTORIAL_TEST_TORCH").IsActive);
+
+        RunUntil(() => Tutorial("TUTORIAL_TEST_TORCH").IsCompleted);
+        RunUntil(() => realtime.alpha <= 0f);
         Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
     }
 }
