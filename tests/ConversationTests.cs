@@ -80,6 +80,15 @@ public class ConversationTests : GameStart
             Serialized(teleport, "_actorName", "ADAM");
             Serialized(teleport, "_target", seat);
 
+            GameObject elderCamera = new GameObject("ElderCamera");
+            elderCamera.transform.SetParent(door.transform);
+            elderCamera.transform.position = new Vector3(1f, 1.6f, 1f);
+            ChangeCameraTopicCommandModifierBehaviour closeUp = elderCamera.AddComponent<ChangeCameraTopicCommandModifierBehaviour>();
+            Serialized(closeUp, "_actorName", "ELDER");
+            Serialized(closeUp, "_camera", elderCamera.AddComponent<Camera>());
+            Serialized(closeUp, "_focus", elder.transform);
+            Serialized(closeUp, "_blendTime", 0.5f);
+
             start = new GameObject("StartDoorConversation").AddComponent<StartConversationCommandBehaviour>();
             Serialized(start, "_dialogue", dialogue);
         });
@@ -131,11 +140,13 @@ public class ConversationTests : GameStart
 
         Animator elderAnimator = elderLook.GetComponent<Animator>();
         Assert.False(elderAnimator.GetBool("IsTalking"));
+        Assert.False(game.GameplayBehaviour.cameraBlendSystem.HasCameraBlender);
         Assert.True(elderAnimator.GetBool("IsInFixedConversation"));
 
         RunUntil(() => OnScreen("Elder: Wait for dawn."));
         Host.Step();
         Assert.True(elderAnimator.GetBool("IsTalking"));
+        Assert.True(game.GameplayBehaviour.cameraBlendSystem.HasCameraBlender);
         Assert.False(OnScreen("Adam: The door will not open."));
         Assert.Null(voice.clip);
         Assert.False(lamp.enabled);
@@ -143,6 +154,7 @@ public class ConversationTests : GameStart
         RunUntil(() => !game.ConversationController.ConversationInProgress);
         Assert.True(lamp.enabled);
         Assert.False(OnScreen("Elder: Wait for dawn."));
+        Assert.False(game.GameplayBehaviour.cameraBlendSystem.HasCameraBlender);
         Assert.Equal(standing, Hero.transform.position);
         Assert.False(InputBlocked);
 
