@@ -22,6 +22,7 @@ public class ConversationTests : GameStart
     LookAtIK elderLook;
     AICharacter elderCharacter;
     GameObject book;
+    Condition inConversation;
 
     void PlaceConversation()
     {
@@ -89,6 +90,8 @@ public class ConversationTests : GameStart
             Serialized(closeUp, "_focus", elder.transform);
             Serialized(closeUp, "_blendTime", 0.5f);
 
+            inConversation = door.AddComponent<IsInConversationConditionBehaviour>();
+
             start = new GameObject("StartDoorConversation").AddComponent<StartConversationCommandBehaviour>();
             Serialized(start, "_dialogue", dialogue);
         });
@@ -125,6 +128,7 @@ public class ConversationTests : GameStart
         PlaceConversation();
         Vector3 standing = Hero.transform.position;
         Assert.False(InputBlocked);
+        Assert.False(inConversation.Passes);
 
         start.Execute();
         Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
@@ -132,6 +136,7 @@ public class ConversationTests : GameStart
         RunUntil(() => OnScreen("Adam: The door will not open."));
         Assert.Equal(seat.position, Hero.transform.position);
         Assert.True(InputBlocked);
+        Assert.True(inConversation.Passes);
         AudioSource voice = Hero.GetComponentsInChildren<AudioSource>().Single(s => s.clip != null && s.clip.name == "TEST_DOOR_1");
         Assert.True(voice.isPlaying);
         Host.Step(45);
@@ -157,6 +162,7 @@ public class ConversationTests : GameStart
         Assert.False(game.GameplayBehaviour.cameraBlendSystem.HasCameraBlender);
         Assert.Equal(standing, Hero.transform.position);
         Assert.False(InputBlocked);
+        Assert.False(inConversation.Passes);
 
         game.UserSettings.EnableSubtitles.CurrentValue = false;
         start.Execute();
