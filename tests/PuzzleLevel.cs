@@ -19,9 +19,9 @@ public abstract class PuzzleLevel : GameStart
 
     /// <summary>
     /// A puzzle host of type T with its camera, and an InteractableStartPuzzleBehaviour whose stand point is the hero's
-    /// spawn, in front of the gameplay camera.
+    /// spawn, or the given place, with the interactable in front of the gameplay camera.
     /// </summary>
-    protected static T PuzzleHost<T>(string id, Action<T> inspector) where T : PuzzleBehaviour
+    protected static T PuzzleHost<T>(string id, Action<T> inspector, Vector3 standAt = default(Vector3)) where T : PuzzleBehaviour
     {
         GameObject root = new GameObject(typeof(T).Name);
         Camera camera = new GameObject("PuzzleCamera").AddComponent<Camera>();
@@ -34,8 +34,9 @@ public abstract class PuzzleLevel : GameStart
 
         InteractableStartPuzzleBehaviour start = new GameObject("StartPuzzle").AddComponent<InteractableStartPuzzleBehaviour>();
         GameObject standPoint = new GameObject("StandPoint");
+        standPoint.transform.position = standAt;
         GameObject interactable = new GameObject("Interactable");
-        interactable.transform.position = new Vector3(0f, 1f, 2f);
+        interactable.transform.position = standAt + new Vector3(0f, 1f, 2f);
         Serialized(start, "_interactableTransform", interactable.transform);
         Serialized(start, "_interactionCharacterPosition", standPoint.transform);
         Serialized(start, "_puzzleToStart", puzzle);
