@@ -36,13 +36,12 @@ public class PuzzleFrameworkTests : PuzzleLevel
 
         Assert.Same(puzzle.Puzzle, game.PuzzleSystem.ActivePuzzle);
         Assert.True(game.GameplayBehaviour.playerController.IsPlayerInputBlocked);
-        Assert.True(game.GameplayBehaviour.cameraBlendSystem.HasCameraBlender);
-        Assert.Equal(1f, game.GameplayBehaviour.cameraBlendSystem.CurrentBlendFraction);
+        Assert.Equal(new Vector3(0f, 1.5f, 2f), Camera.main.transform.position);
 
         Press(45, "ExitPuzzle");
         Assert.Null(game.PuzzleSystem.ActivePuzzle);
-        Assert.False(game.GameplayBehaviour.cameraBlendSystem.HasCameraBlender);
         Assert.False(game.GameplayBehaviour.playerController.IsPlayerInputBlocked);
+        Assert.NotEqual(new Vector3(0f, 1.5f, 2f), Camera.main.transform.position);
         Press(5, "PuzzleInteract");
         Assert.False(puzzle.Puzzle.IsCompleted);
 
