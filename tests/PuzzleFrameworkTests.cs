@@ -7,13 +7,15 @@ using Xunit;
 /// <summary>
 /// J68: the puzzle framework through the game's own path: the hero interacts with an InteractableStartPuzzleBehaviour,
 /// the puzzle is entered with its camera and takes puzzle input, ExitPuzzle leaves it, completion passes the condition,
-/// fires the trigger and is saved at the next checkpoint, and a checkpoint load brings it back.
+/// fires the trigger and is saved at the next checkpoint, and a checkpoint load brings it back. The level's
+/// InPuzzleFadeRenderersBehaviour hides its renderers while the puzzle is entered.
 /// </summary>
 public class PuzzleFrameworkTests : PuzzleLevel
 {
     DummyPuzzleBehaviour puzzle;
     PuzzleCompletedConditionBehaviour completed;
     int triggered;
+    Renderer faded;
 
     /// <summary>A dummy puzzle that moves the hero into a checkpoint when completed; its condition and trigger.</summary>
     void BuildLevel()
@@ -25,6 +27,10 @@ public class PuzzleFrameworkTests : PuzzleLevel
         PuzzleCompletedTriggerBehaviour completedTrigger = new GameObject("CompletedTrigger").AddComponent<PuzzleCompletedTriggerBehaviour>();
         Serialized(completedTrigger, "_puzzleID", "PUZZLE_DUMMY");
         completedTrigger.OnTriggerEnterEvent += (sender, e) => triggered++;
+        InPuzzleFadeRenderersBehaviour fade = Part<BoxCollider>("Tree").gameObject.AddComponent<InPuzzleFadeRenderersBehaviour>();
+        fade.transform.position = new Vector3(0f, 0f, -20f);
+        Serialized(fade, "_visibleConditions", new Condition[0]);
+        faded = Part<MeshRenderer>("Leaves", fade.transform);
     }
 
     [Fact]
@@ -37,11 +43,13 @@ public class PuzzleFrameworkTests : PuzzleLevel
         Assert.Same(puzzle.Puzzle, game.PuzzleSystem.ActivePuzzle);
         Assert.True(game.GameplayBehaviour.playerController.IsPlayerInputBlocked);
         Assert.Equal(new Vector3(0f, 1.5f, 2f), Camera.main.transform.position);
+        Assert.False(faded.enabled);
 
         Press(45, "ExitPuzzle");
         Assert.Null(game.PuzzleSystem.ActivePuzzle);
         Assert.False(game.GameplayBehaviour.playerController.IsPlayerInputBlocked);
         Assert.NotEqual(new Vector3(0f, 1.5f, 2f), Camera.main.transform.position);
+        Assert.True(faded.enabled);
         Press(5, "PuzzleInteract");
         Assert.False(puzzle.Puzzle.IsCompleted);
 

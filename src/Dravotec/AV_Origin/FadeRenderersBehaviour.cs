@@ -77,7 +77,7 @@ namespace Dravotec.AV_Origin
 		}
 
 		// Use this for initialization
-		void Start()
+		protected virtual void Start()
 		{
 			GameBehaviour.SubscribeGameplayStartedEvent(gameState =>
 			{

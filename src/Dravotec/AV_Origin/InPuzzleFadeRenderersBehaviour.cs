@@ -15,11 +15,9 @@ namespace Dravotec.AV_Origin
 			}
 		}
 
-		/// <summary>
-		/// Hides the base Start, so base renderers are never collected unless base Start is called.
-		/// </summary>
-		void Start()
+		protected override void Start()
 		{
+			base.Start();
 			GameBehaviour.SubscribeGameplayStartedEvent(gameState =>
 			{
 				_puzzleSystem = gameState.PuzzleSystem;
