@@ -121,7 +121,7 @@ public class DynamitePipePuzzle : Puzzle
                     selectedPipe.SetSelected();
                     EventHelper.RaiseEvent(this, OnSelectPipe, System.EventArgs.Empty);
                 }
-                else if (selectID < 17)
+                else if (selectID < 12)
                 {
                     selectedPipe.UnsetSelected();
                     selectedPipe = pipes[selectID + 12];

@@ -5,8 +5,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J76: pipe pieces are turned and the handle is pulled to check them; a wrong pull leaves the puzzle open, a right one
-/// solves it, once, with its solve clip, however often the puzzle was entered.
+/// J76: on the grid of four rows of six, the selection skips a row of fixed pipes; pipe pieces are turned and the handle
+/// is pulled to check them; a wrong pull leaves the puzzle open, a right one solves it, once, with its solve clip,
+/// however often the puzzle was entered.
 /// </summary>
 public class DynamitePipePuzzleTests : PuzzleLevel
 {
@@ -14,12 +15,13 @@ public class DynamitePipePuzzleTests : PuzzleLevel
     public void TheHandleIsPulledOnceThePipeIsStraight()
     {
         DynamitePipe pipe = null;
+        List<DynamitePipeSelectable> grid = null;
         AudioSource audio = null;
         DynamitePipePuzzleBehaviour puzzle = Enter(() => PuzzleHost<DynamitePipePuzzleBehaviour>("PUZZLE_PIPES", p =>
         {
             DyanmitePipeHandle handle = Part<DyanmitePipeHandle>("Handle");
             List<DynamitePipeSelectable> pipes = new List<DynamitePipeSelectable>();
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < 24; i++)
             {
                 DynamitePipe piece = Part<MeshRenderer>("Pipe" + i).gameObject.AddComponent<DynamitePipe>();
                 piece.Rotatable = piece.Twoway = i == 1;
@@ -31,6 +33,7 @@ public class DynamitePipePuzzleTests : PuzzleLevel
                 pipes.Add(piece);
             }
             pipe = (DynamitePipe)pipes[1];
+            grid = pipes;
             handle.pipes = pipes;
             p.pipes = pipes;
             p.handle = handle;
@@ -44,6 +47,9 @@ public class DynamitePipePuzzleTests : PuzzleLevel
         pipes.OnPuzzleSolve += (sender, e) => solved++;
         pipes.OnExitedPuzzle += (sender, e) => exits++;
 
+        Press(5, "PuzzleDown");
+        Assert.StartsWith("Highlight", ((DynamitePipe)grid[13]).myRenderer.material.name);
+        Press(5, "PuzzleDown", "PuzzleUp");
         Press(30, "ExitPuzzle", "Interact");
         exits = 0;
         if (pipe.PipeState % 2 == 0) Press(20, "PuzzleInteract");
