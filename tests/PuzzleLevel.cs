@@ -9,14 +9,6 @@ using UnityEngine;
 /// <summary>Puzzles in the start's level: a puzzle host built with the level, as the level holds it, and the hero entering it.</summary>
 public abstract class PuzzleLevel : GameStart
 {
-    /// <summary>Adds objects to the level scene: they are built with it on every load of the level.</summary>
-    protected static void AddToLevel(Action build)
-    {
-        int index = Engine.SceneIndex(GameScenes.FirstLevel);
-        Action level = Engine.SceneBuilders[index].Value;
-        Engine.SceneBuilders[index] = new KeyValuePair<string, Action>(GameScenes.FirstLevel, () => { level(); build(); });
-    }
-
     /// <summary>
     /// A puzzle host of type T with its camera, and an InteractableStartPuzzleBehaviour whose stand point is the hero's
     /// spawn, or the given place, with the interactable in front of the gameplay camera.
