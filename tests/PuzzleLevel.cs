@@ -9,19 +9,11 @@ using UnityEngine;
 /// <summary>Puzzles in the start's level: a puzzle host built with the level, as the level holds it, and the hero entering it.</summary>
 public abstract class PuzzleLevel : GameStart
 {
-    /// <summary>Adds objects to the level scene: they are built with it on every load of the level.</summary>
-    protected static void AddToLevel(Action build)
-    {
-        int index = Engine.SceneIndex(GameScenes.FirstLevel);
-        Action level = Engine.SceneBuilders[index].Value;
-        Engine.SceneBuilders[index] = new KeyValuePair<string, Action>(GameScenes.FirstLevel, () => { level(); build(); });
-    }
-
     /// <summary>
     /// A puzzle host of type T with its camera, and an InteractableStartPuzzleBehaviour whose stand point is the hero's
-    /// spawn, in front of the gameplay camera.
+    /// spawn, or the given place, with the interactable in front of the gameplay camera.
     /// </summary>
-    protected static T PuzzleHost<T>(string id, Action<T> inspector) where T : PuzzleBehaviour
+    protected static T PuzzleHost<T>(string id, Action<T> inspector, Vector3 standAt = default(Vector3)) where T : PuzzleBehaviour
     {
         GameObject root = new GameObject(typeof(T).Name);
         Camera camera = new GameObject("PuzzleCamera").AddComponent<Camera>();
@@ -34,8 +26,9 @@ public abstract class PuzzleLevel : GameStart
 
         InteractableStartPuzzleBehaviour start = new GameObject("StartPuzzle").AddComponent<InteractableStartPuzzleBehaviour>();
         GameObject standPoint = new GameObject("StandPoint");
+        standPoint.transform.position = standAt;
         GameObject interactable = new GameObject("Interactable");
-        interactable.transform.position = new Vector3(0f, 1f, 2f);
+        interactable.transform.position = standAt + new Vector3(0f, 1f, 2f);
         Serialized(start, "_interactableTransform", interactable.transform);
         Serialized(start, "_interactionCharacterPosition", standPoint.transform);
         Serialized(start, "_puzzleToStart", puzzle);
