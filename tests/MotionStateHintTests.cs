@@ -1,4 +1,3 @@
-using System.Reflection;
 using Dravotec.AV_Origin;
 using Start;
 using StandIn;
@@ -6,10 +5,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>J114 motion-state tutorial hints: the hint for crouching shows while the hero crouches.</summary>
-public class MotionStateHintTests : GameStart
+public class MotionStateHintTests : HeroTest
 {
-    static FieldInfo BaseField(string name) { return typeof(SpriteStringView).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic); }
-
     [Fact]
     public void TheCrouchHintShowsOnEnteringCrouchAndHidesOnLeavingIt()
     {
@@ -23,8 +20,8 @@ public class MotionStateHintTests : GameStart
             root.transform.SetParent(hints.transform);
             root.SetActive(false);
             CharacterMotionStateTutorialViewBehaviour view = hints.AddComponent<CharacterMotionStateTutorialViewBehaviour>();
-            BaseField("_spriteStringPrefab").SetValue(view, ((GameObject)Resources.Load("TutorialItem")).GetComponent<SpriteStringViewItem>());
-            BaseField("_itemParent").SetValue(view, root.transform);
+            Serialized(view, "_spriteStringPrefab", ((GameObject)Resources.Load("TutorialItem")).GetComponent<SpriteStringViewItem>());
+            Serialized(view, "_itemParent", root.transform);
             Serialized(view, "_rootObject", root);
             CharacterMotionStateTutorialViewBehaviour.StateTutorial crouch = new CharacterMotionStateTutorialViewBehaviour.StateTutorial();
             Serialized(crouch, "_stateTypeName", typeof(CrouchCharacterMotionState).FullName);
@@ -41,9 +38,7 @@ public class MotionStateHintTests : GameStart
         Host.Step();
         Assert.True(animator.GetBool("Crouching"));
         Assert.False(root.activeSelf);
-        // The stand-in animator has no transitions: the state its controller moves to on Crouching.
-        animator.Play("Base Layer.BasedSM.CrouchIdle");
-        Host.Step(2);
+        Animate("Base Layer.BasedSM.CrouchIdle");
         Assert.True(root.activeSelf);
         Assert.Contains("Crouch", GameScenes.ScreenTexts());
         Assert.Equal("HideTutorial", root.GetComponentInChildren<TutorialImage>().GetComponent<UnityEngine.UI.Image>().sprite.name);
@@ -51,8 +46,7 @@ public class MotionStateHintTests : GameStart
         Host.Press("ToggleCrouch");
         Host.Step();
         Assert.False(animator.GetBool("Crouching"));
-        animator.Play("Base Layer.BasedSM.Idle");
-        Host.Step(2);
+        Animate("Base Layer.BasedSM.Idle");
         Assert.False(root.activeSelf);
         Assert.DoesNotContain("Crouch", GameScenes.ScreenTexts());
         Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));

@@ -1,6 +1,4 @@
-using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Dravotec.AV_Origin;
 using Start;
 using StandIn;
@@ -33,19 +31,8 @@ public class ObjectivesTests : GameStart
             complete = objective.AddComponent<CompleteObjectiveCommandBehaviour>();
             Serialized(complete, "_objectiveKey", "OBJECTIVE_TEST_GATE");
 
-            gate = new GameObject("Checkpoint_Gate");
-            gate.transform.position = Hero.transform.position;
-            BoxCollider trigger = gate.AddComponent<BoxCollider>();
-            trigger.isTrigger = true;
-            trigger.size = new Vector3(4f, 4f, 4f);
-            trigger.enabled = false;
+            gate = Checkpoint("CHECKPOINT_TEST_GATE", Hero.transform.position).gameObject;
             gate.SetActive(false);
-            Serialized(gate.AddComponent<MainCharacterColliderTriggerBehaviour>(), "_conditions", new List<Condition>());
-            AVCheckpointBehaviour checkpoint = gate.AddComponent<AVCheckpointBehaviour>();
-            Serialized(checkpoint, "_uniqueCheckpointName", "CHECKPOINT_TEST_GATE");
-            FieldInfo aiSpawns = typeof(AVCheckpointBehaviour).GetField("_aiSpawns", BindingFlags.Instance | BindingFlags.NonPublic);
-            aiSpawns.SetValue(checkpoint, System.Array.CreateInstance(aiSpawns.FieldType.GetElementType(), 0));
-            Serialized(checkpoint, "_checkpointLoadCommands", new CommandBehaviour[0]);
         });
         Host.Step(2);
 

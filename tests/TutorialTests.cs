@@ -25,13 +25,7 @@ public class TutorialTests : GameStart
         view = game.GameplayBehaviour.tutorialView;
         Host.Build(() =>
         {
-            GameObject area = new GameObject("LookTutorialArea");
-            area.transform.position = Hero.transform.position;
-            BoxCollider box = area.AddComponent<BoxCollider>();
-            box.isTrigger = true;
-            box.size = new Vector3(3f, 3f, 3f);
-            box.enabled = false;
-            Serialized(area.AddComponent<MainCharacterColliderTriggerBehaviour>(), "_conditions", new List<Condition>());
+            GameObject area = TriggerVolume("LookTutorialArea", Hero.transform.position);
             Condition inArea = area.AddComponent<MainCharacterColliderTriggerConditionBehaviour>();
 
             lamp = new GameObject("Lamp").AddComponent<Light>();
