@@ -277,3 +277,136 @@ public class BlackSmokeTests : VehicleLevel
         Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
     }
 }
+
+/// <summary>J126: speed heats the cart's wheels (glow, sparks), the cooling command at a track part's end cools them, and wheels held at full heat for a second slow the cart to a stop that kills the hero.</summary>
+public class WheelHeatingTests : VehicleLevel
+{
+    [Fact]
+    public void HeatRisesWithSpeedFallsInACoolingZoneAndOverheatingKills()
+    {
+        SplineVehicleBehaviour cart = null;
+        SetVehicleSplineCommandBehaviour onTrack = null;
+        EnterVehicleCommandBehaviour board = null;
+        Renderer wheel = null;
+        AddToLevel(() =>
+        {
+            SplineBehaviour track = Track("Track", new Vector3(0f, 0f, 2f), new Vector3(0f, 0f, 602f));
+            SplineBehaviour onward = Track("Onward", new Vector3(0f, 0f, 602f), new Vector3(0f, 0f, 4002f));
+            cart = Cart("MineCart", SplineVehicleBehaviour.EVehicleType.MineCart, 100f);
+            wheel = new GameObject("Wheel").AddComponent<MeshRenderer>();
+            wheel.transform.SetParent(cart.transform, false);
+            wheel.material = new Material("Wheel");
+            wheel.material.SetColor("_EmissionColor", new Color(0.01f, 0f, 0f, 1f));
+            Serialized(cart, "_wheelHeatingEnabled", true);
+            Serialized(cart, "_wheels", new[] { wheel.transform });
+            Serialized(cart, "_sparksParticleSystem", new GameObject("Sparks").AddComponent<ParticleSystem>());
+            Serialized(cart, "_smokeParticleSystem", new GameObject("Smoke").AddComponent<ParticleSystem>());
+            Serialized(cart, "_wheelHeatingCurve", AnimationCurve.Linear(0f, 0f, 1f, 1f));
+            Serialized(cart, "deathBehaviour", Hero.GetComponent<DeathBehaviour>());
+            onTrack = OnTrack(cart, track);
+            board = Board(cart);
+            EnableVehicleCoolingDownCommandBehaviour cool = new GameObject("Cool").AddComponent<EnableVehicleCoolingDownCommandBehaviour>();
+            Serialized(cool, "vehicleBehaviour", cart);
+            Serialized(AtEndOf<CommandsVehicleSplineCompletedAction>(track), "_commands", new List<CommandBehaviour> { cool });
+            Serialized(AtEndOf<NewSplineVehicleSplineCompletedAction>(track), "_newSpline", onward);
+        });
+        StartNewGame();
+        onTrack.Execute();
+        board.Execute();
+        ParticleSystem sparks = cart.GetComponentsInChildren<ParticleSystem>()[0];
+        Host.Step(30 * 5);
+        Assert.True(sparks.isPlaying);
+        Assert.Equal(0.01f * 50f / 160f * 160f, wheel.material.GetColor("_EmissionColor").r, 3);
+
+        RunUntil(() => !sparks.isPlaying);
+        Assert.InRange(cart.transform.position.z, 600f, 700f);
+
+        RunUntil(() => wheel.material.GetColor("_EmissionColor").r >= 0.01f * 160f);
+        int fullHeat = Time.frameCount;
+        RunUntil(() => cart.Vehicle.Speed < 100f);
+        Assert.InRange(Time.frameCount - fullHeat, 30, 32);
+        Assert.False(Hero.GetComponent<DeathBehaviour>().IsDead);
+        RunUntil(() => Hero.GetComponent<DeathBehaviour>().IsDead);
+        Assert.Equal(0f, cart.Vehicle.Speed);
+    }
+}
+
+/// <summary>J127: James, in the cart behind, throws dynamite that blows up where the hero's cart arrives, along the next track part too, and fires pistol bursts at it.</summary>
+public class MineCartChaseWeaponsTests : VehicleLevel
+{
+    [Fact]
+    public void JamesThrowsDynamiteAtTheCartsPredictedPosition()
+    {
+        SplineVehicleBehaviour james = null, cart = null;
+        SetVehicleSplineCommandBehaviour jamesOnTrack = null, cartOnTrack = null;
+        AudioSource pistolSound = null;
+        AddToLevel(() =>
+        {
+            SplineBehaviour first = Track("TrackPart1", new Vector3(0f, 0f, 2f), new Vector3(0f, 0f, 12f));
+            SplineBehaviour second = Track("TrackPart2", new Vector3(0f, 0f, 12f), new Vector3(0f, 0f, 400f));
+            SplineBehaviour behind = Track("JamesTrack", new Vector3(3f, 0f, -10f), new Vector3(3f, 0f, 400f));
+            cart = Cart("MineCart", SplineVehicleBehaviour.EVehicleType.MineCart, 4f);
+            james = Cart("JamesCart", SplineVehicleBehaviour.EVehicleType.MineCart, 4f);
+            Serialized(AtEndOf<NewSplineVehicleSplineCompletedAction>(first), "_newSpline", second);
+            AVTrackPartConnector connector = new GameObject("Track").AddComponent<AVTrackPartConnector>();
+            System.Type connection = typeof(AVTrackPartConnector).GetNestedType("Connection", System.Reflection.BindingFlags.NonPublic);
+            object link = System.Activator.CreateInstance(connection);
+            Serialized(link, "from", first);
+            Serialized(link, "to", second);
+            System.Array links = System.Array.CreateInstance(connection, 1);
+            links.SetValue(link, 0);
+            Serialized(connector, "_connections", links);
+
+            JamesMineCartWeaponryHelper weapons = james.gameObject.AddComponent<JamesMineCartWeaponryHelper>();
+            GameObject dynamite = new GameObject("Dynamite");
+            DynamiteBehaviour stick = dynamite.AddComponent<DynamiteBehaviour>();
+            Serialized(stick, "_explosion", new GameObject("Explosion").AddComponent<ParticleSystem>().gameObject);
+            Serialized(stick, "_heightCurve", AnimationCurve.Linear(0f, 0f, 1f, 0f));
+            Serialized(stick, "shakeScreenBehaviour", new GameObject("Shake").AddComponent<ShakeScreenCommandBehaviour>());
+            Serialized(stick, "audioSource", dynamite.AddComponent<AudioSource>());
+            Serialized(stick, "impactSound", new AudioClip("Boom", 1f));
+            dynamite.SetActive(false);
+            DynamiteThrowingBehaviour thrower = james.gameObject.AddComponent<DynamiteThrowingBehaviour>();
+            Serialized(thrower, "_timeBetweenThrowing", 0.5f);
+            Serialized(thrower, "_source", james.transform);
+            Serialized(thrower, "_target", cart.transform);
+            Serialized(thrower, "_weaponryHelper", weapons);
+            Serialized(thrower, "_dynamite", stick);
+            GameObject bullet = new GameObject("Bullet");
+            bullet.AddComponent<MeshRenderer>();
+            PistolBehaviour pistol = james.gameObject.AddComponent<PistolBehaviour>();
+            pistolSound = james.gameObject.AddComponent<AudioSource>();
+            Serialized(pistol, "_minNumberOfShots", 2);
+            Serialized(pistol, "_maxNumberOfShots", 4);
+            Serialized(pistol, "_maxShootingRange", 50f);
+            Serialized(pistol, "_source", james.transform);
+            Serialized(pistol, "_target", cart.transform);
+            Serialized(pistol, "_bullet", bullet.AddComponent<BulletBehaviour>());
+            Serialized(pistol, "_weaponryHelper", weapons);
+            Serialized(pistol, "fireSound", new AudioClip("Shot", 0.3f));
+            Serialized(pistol, "audioSource", pistolSound);
+            Serialized(weapons, "_track", connector);
+            Serialized(weapons, "_sourceVehicle", james);
+            Serialized(weapons, "_targetVehicle", cart);
+            Serialized(weapons, "pistolBehaviour", pistol);
+            Serialized(weapons, "dynamiteBehaviour", thrower);
+            jamesOnTrack = OnTrack(james, behind);
+            cartOnTrack = OnTrack(cart, first);
+        });
+        Random.seed = 16;
+        StartNewGame();
+        jamesOnTrack.Execute();
+        cartOnTrack.Execute();
+        ParticleSystem explosion = GameObject.Find("Explosion").GetComponent<ParticleSystem>();
+        RunUntil(() => System.Array.Exists(Object.FindObjectsOfType<DynamiteBehaviour>(), d => d.name == "Dynamite(Clone)"));
+        Assert.True(cart.transform.position.z < 6f);
+        RunUntil(() => explosion.isPlaying);
+        Host.Step(18);
+        Assert.Equal(0f, Vector3.Distance(explosion.transform.position, cart.transform.position), 0);
+        Assert.True(cart.transform.position.z > 12f);
+
+        RunUntil(() => pistolSound.isPlaying);
+        BulletBehaviour shot = System.Array.Find(Object.FindObjectsOfType<BulletBehaviour>(), b => b.GetComponent<Renderer>().enabled);
+        Assert.True(Vector3.Angle(shot.transform.forward, cart.transform.position - james.transform.position) < 15f);
+    }
+}
