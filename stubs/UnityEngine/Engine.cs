@@ -250,6 +250,7 @@ namespace UnityEngine
             Physics.UpdateTriggers();
             RunMessage("Update");
             ResumeCoroutines(Coroutine.Phase.Update);
+            NavMeshAgent.MoveAgents();
             RunMessage("LateUpdate");
             foreach (EventType type in Input.GuiEvents())
             {

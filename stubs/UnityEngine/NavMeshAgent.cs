@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine.NavMeshAgent (pre-5.5 namespace): plain, there is no navmesh and the agent does not move.
-// It keeps its settings and destination; remainingDistance and desiredVelocity are straight-line, from the position.
+// Stand-in for UnityEngine.NavMeshAgent (pre-5.5 namespace): there is no navmesh and no path finding; the whole world
+// counts as walkable. Once the frame's Updates have run, an enabled agent with a destination moves straight toward it
+// at its speed and stops there; a disabled agent loses its path; remainingDistance and desiredVelocity are straight-line, from the position.
 namespace UnityEngine
 {
     public class NavMeshAgent : Behaviour
@@ -18,7 +19,7 @@ namespace UnityEngine
 
         public Vector3 velocity { get; set; }
 
-        public bool isOnNavMesh { get; internal set; }
+        public bool isOnNavMesh { get { return isActiveAndEnabled; } }
 
         public bool hasPath { get; private set; }
 
@@ -38,5 +39,21 @@ namespace UnityEngine
         }
 
         public void ResetPath() { hasPath = false; }
+
+        internal static void MoveAgents()
+        {
+            foreach (GameObject go in Engine.LiveObjects())
+            foreach (NavMeshAgent agent in go.GetComponents<NavMeshAgent>())
+            {
+                if (!agent.isActiveAndEnabled) agent.hasPath = false;
+                if (!agent.hasPath || !agent.updatePosition) continue;
+                Vector3 position = agent.transform.position;
+                Vector3 toGo = agent.destination - position;
+                float stride = agent.speed * Time.deltaTime;
+                Vector3 step = toGo.magnitude <= stride ? toGo : toGo.normalized * stride;
+                agent.velocity = Time.deltaTime > 0f ? step / Time.deltaTime : Vector3.zero;
+                agent.transform.position = position + step;
+            }
+        }
     }
 }
