@@ -1,0 +1,45 @@
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J121: a grid of plankton spawned around the level's camera bobs about its cells, turns toward the camera, and is re-laid around the camera as it moves.</summary>
+public class PlanktonTests : GameStart
+{
+    [Fact]
+    public void ThePlanktonGridBobsAroundTheCameraAndFollowsIt()
+    {
+        Transform camera = null;
+        AddToLevel(() =>
+        {
+            camera = GameObject.Find("Camera").transform;
+            CameraBehaviour view = camera.gameObject.AddComponent<CameraBehaviour>();
+            GameObject mote = Host.RegisterPrefab("PlanktonMote", () => new GameObject("Mote").AddComponent<FloatAnimationTargetBehaviour>().gameObject);
+            GameObject root = Host.RegisterPrefab("PlanktonRoot", () => new GameObject("Root"));
+            GameObject grid = new GameObject("PlanktonGrid");
+            grid.SetActive(false);
+            grid.transform.SetParent(camera, false);
+            InfiniteSpawnBehaviour spawner = grid.AddComponent<InfiniteSpawnBehaviour>();
+            spawner.spawnObject = mote;
+            spawner.parentPrefab = root;
+            spawner.gridUnitSize = 4f;
+            DistributedFloatAnimationController floating = grid.AddComponent<DistributedFloatAnimationController>();
+            floating.infiniteSpawnBehaviour = spawner;
+            floating.cameraStrategy = view;
+            grid.SetActive(true);
+        });
+        StartNewGame();
+        Transform[] motes = GameObject.Find("Plankton").GetComponentsInChildren<FloatAnimationTargetBehaviour>().Select(m => m.transform).ToArray();
+        Assert.Equal(27, motes.Length);
+        Vector3[] rest = motes.Select(m => m.position).ToArray();
+        Host.Step(30);
+        Assert.Contains(motes, m => m.position != rest[System.Array.IndexOf(motes, m)]);
+        Assert.All(motes, m => Assert.True(Vector3.Distance(m.position, rest[System.Array.IndexOf(motes, m)]) <= Mathf.Sqrt(3f)));
+        Assert.All(motes, m => Assert.True(Vector3.Angle(m.forward, camera.position - m.position) < 2f));
+
+        camera.position += new Vector3(40f, 0f, 0f);
+        Host.Step();
+        Assert.All(motes, m => Assert.InRange(m.position.x - camera.position.x, -8f, 8f));
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+    }
+}
