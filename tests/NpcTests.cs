@@ -101,3 +101,66 @@ public class NavMeshWalkerTests : NpcLevel
         Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
     }
 }
+
+/// <summary>J119: the mount command lays an NPC in its bed mount (the sleeping idle, held at the mount, its route paused, the mount's commands run) and the dismount command gets it up to walk on.</summary>
+public class AIMountTests : NpcLevel
+{
+    [Fact]
+    public void AnNpcMountsItsBedAndDismounts()
+    {
+        NavMeshAICharacter oxford = null;
+        AIMount bed = null;
+        SetAICharacterMountedCommandBehaviour lieDown = null;
+        DismountMountCommandBehaviour getUp = null;
+        AddToLevel(() =>
+        {
+            GameObject route;
+            oxford = Npc("Oxford", false, out route);
+            Animator animator = oxford.gameObject.AddComponent<Animator>();
+            animator.runtimeAnimatorController = Host.AnimatorController("Oxford", "Base Layer");
+            CharacterMotionSystemBehaviour motion = oxford.gameObject.AddComponent<CharacterMotionSystemBehaviour>();
+            Serialized(motion, "_animatorWrapper", oxford.gameObject.AddComponent<AnimatorWrapper>());
+            Serialized(motion, "_characterController", oxford.GetComponent<CharacterController>());
+            Serialized(motion, "_relativeInputTransform", oxford.transform);
+            Serialized(motion, "_inputMethod", System.Enum.Parse(typeof(CharacterMotionSystemBehaviour).GetNestedType("EInputMethod", System.Reflection.BindingFlags.NonPublic), "NavMesh"));
+            foreach (string state in new[] { "_crateEnabled", "_grappleEnabled", "_ropeSwingEnabled", "_ziplineEnabled" })
+                Serialized(motion, state, false);
+            Action<MoveToCharacterActionBehaviour>(route, new Vector3(10f, 0f, -10f));
+            Action<MoveToCharacterActionBehaviour>(route, new Vector3(10f, 0f, -30f));
+
+            bed = new GameObject("Bed").AddComponent<AIMount>();
+            bed.transform.position = new Vector3(14f, 0.5f, -12f);
+            Serialized(bed, "_mountAnimations", System.Enum.Parse(typeof(AIMount).GetNestedType("MountAnimationType", System.Reflection.BindingFlags.NonPublic), "Oxford_Sleeping"));
+            Serialized(bed, "_mountedParent", bed.transform);
+            SetBoolTriggerCommandBehaviour asleep = new GameObject("Asleep").AddComponent<SetBoolTriggerCommandBehaviour>();
+            Serialized(asleep, "_triggerKey", "OXFORD_ASLEEP");
+            Serialized(bed, "_onMountedCommands", new CommandBehaviour[] { asleep });
+            SetBoolTriggerCommandBehaviour awake = new GameObject("Awake").AddComponent<SetBoolTriggerCommandBehaviour>();
+            Serialized(awake, "_triggerKey", "OXFORD_ASLEEP");
+            Serialized(awake, "_value", false);
+            Serialized(bed, "_onDismountedCommands", new CommandBehaviour[] { awake });
+            lieDown = new GameObject("LieDown").AddComponent<SetAICharacterMountedCommandBehaviour>();
+            Serialized(lieDown, "_characterName", "Oxford");
+            Serialized(lieDown, "_mount", bed);
+            getUp = new GameObject("GetUp").AddComponent<DismountMountCommandBehaviour>();
+            Serialized(getUp, "_mount", bed);
+            Serialized(getUp, "instant", true);
+        });
+        GameState game = StartNewGame();
+        Host.Step();
+        lieDown.Execute();
+        Host.Step(30);
+        Assert.True(bed.IsMounted);
+        Assert.True(game.TriggerSystem.IsKeySet("OXFORD_ASLEEP"));
+        Assert.True(oxford.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Base Layer.Sleeping.Sleeping"));
+        Assert.Equal(bed.transform.position, oxford.transform.position);
+
+        getUp.Execute();
+        Host.Step();
+        Assert.False(bed.IsMounted);
+        Assert.False(game.TriggerSystem.IsKeySet("OXFORD_ASLEEP"));
+        Assert.True(oxford.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Base Layer.BasedSM.Idle"));
+        RunUntil(() => Vector3.Distance(new Vector3(10f, 0f, -30f), oxford.transform.position) < 0.5f);
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+    }
+}
