@@ -172,7 +172,7 @@ public class VehicleAudioTests : VehicleLevel
     }
 }
 
-/// <summary>J124: a follower in a vehicle chain closes up to the chain distance behind the one ahead, and a chain distance command moves it back.</summary>
+/// <summary>J124: a follower in a vehicle chain closes up to the chain distance behind the one ahead, and a chain distance command moves it back, and one removed from the chain falls behind and is put away.</summary>
 public class VehicleChainTests : VehicleLevel
 {
     [Fact]
@@ -181,6 +181,7 @@ public class VehicleChainTests : VehicleLevel
         SplineVehicleBehaviour front = null, back = null;
         SetVehicleSplineCommandBehaviour frontOnTrack = null, backOnTrack = null;
         SetVehicleChainDistanceCommandBehaviour wider = null;
+        RemoveVehicleFromChainCommandBehaviour drop = null;
         AddToLevel(() =>
         {
             SplineBehaviour track = Track("Track", new Vector3(20f, 0f, 0f), new Vector3(20f, 0f, 500f), new Vector3(20f, 0f, 1000f));
@@ -193,6 +194,9 @@ public class VehicleChainTests : VehicleLevel
             wider = new GameObject("Wider").AddComponent<SetVehicleChainDistanceCommandBehaviour>();
             Serialized(wider, "vehicleChainBehaviour", chain);
             Serialized(wider, "distance", 5f);
+            drop = new GameObject("Drop").AddComponent<RemoveVehicleFromChainCommandBehaviour>();
+            Serialized(drop, "vehicleBehaviour", back);
+            Serialized(drop, "splineVehicleChainBehaviour", chain);
         });
         StartNewGame();
         frontOnTrack.Execute();
@@ -206,6 +210,12 @@ public class VehicleChainTests : VehicleLevel
         wider.Execute();
         Host.Step(30 * 90);
         Assert.Equal(5f, Vector3.Distance(front.transform.position, back.transform.position), 0);
+
+        drop.Execute();
+        Host.Step();
+        Assert.True(back.Vehicle.Speed < front.Vehicle.Speed);
+        RunUntil(() => !back.gameObject.activeSelf);
+        Assert.True(Vector3.Distance(front.transform.position, back.transform.position) > 10f);
         Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
     }
 }

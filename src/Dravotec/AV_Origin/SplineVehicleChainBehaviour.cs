@@ -102,6 +102,9 @@ namespace Dravotec.AV_Origin
 
                     _followers.Add(followerBehaviours[i].Vehicle);
                 }
+
+                // Without alignment no leader is named; the first in line leads, and removed vehicles fall back from it.
+                if (_leader == null && _followers.Count > 0) _leader = _followers[0];
             }
 
             isInitialized = true;
