@@ -220,6 +220,45 @@ public class VehicleChainTests : VehicleLevel
     }
 }
 
+/// <summary>J124: the speed ramp command speeds the current vehicle up or slows it down over its duration.</summary>
+public class VehicleSpeedRampTests : VehicleLevel
+{
+    [Fact]
+    public void ARampChangesTheSpeedOverItsDurationEitherWay()
+    {
+        SplineVehicleBehaviour cart = null;
+        SetVehicleSplineCommandBehaviour onTrack = null;
+        EnterVehicleCommandBehaviour board = null;
+        IncreaseCurrentVehicleSpeedCommandBehaviour faster = null, slower = null;
+        AddToLevel(() =>
+        {
+            cart = Cart("MineCart", SplineVehicleBehaviour.EVehicleType.MineCart, 6f);
+            onTrack = OnTrack(cart, Track("Track", new Vector3(0f, 0f, 2f), new Vector3(0f, 0f, 502f)));
+            board = Board(cart);
+            faster = new GameObject("Faster").AddComponent<IncreaseCurrentVehicleSpeedCommandBehaviour>();
+            Serialized(faster, "_speedChange", 3f);
+            Serialized(faster, "_speedChangeDuration", 1f);
+            slower = new GameObject("Slower").AddComponent<IncreaseCurrentVehicleSpeedCommandBehaviour>();
+            Serialized(slower, "_speedChange", -4f);
+            Serialized(slower, "_speedChangeDuration", 1f);
+        });
+        StartNewGame();
+        onTrack.Execute();
+        board.Execute();
+        faster.Execute();
+        Host.Step(15);
+        Assert.Equal(7.5f, cart.Vehicle.Speed, 1);
+        Host.Step(30);
+        Assert.Equal(9f, cart.Vehicle.Speed, 3);
+
+        slower.Execute();
+        Host.Step(15);
+        Assert.Equal(7f, cart.Vehicle.Speed, 1);
+        Host.Step(30);
+        Assert.Equal(5f, cart.Vehicle.Speed, 3);
+    }
+}
+
 /// <summary>J125: at the end of its spline the cart goes on along the track that the rail split leads to; the switch command flips the split.</summary>
 public class RailSplitTests : VehicleLevel
 {

@@ -49,16 +49,17 @@ namespace Dravotec.AV_Origin
                 }
                 if (vehicle != null)
                 {
-                    // With change 2 over 0.5s at 0.02s per frame, each frame adds 0.08.
-                    float deltaSpeed = (Time.deltaTime / _speedChangeDuration) * _speedChange;
+                    // With change 2 (or -2) over 0.5s at 0.02s per frame, each frame changes the
+                    // speed by 0.08.
+                    float deltaSpeed = (Time.deltaTime / _speedChangeDuration) * Mathf.Abs(_speedChange);
                     // Clamps the final step so the total applied never exceeds the magnitude of
                     // _speedChange.
-                    float deltaRest = Mathf.Min(Mathf.Abs(_speedChange) - _speedChanged, Mathf.Abs(deltaSpeed));
+                    float deltaRest = Mathf.Min(Mathf.Abs(_speedChange) - _speedChanged, deltaSpeed);
                     _speedChanged += deltaSpeed;
                     vehicle.AddSpeedChange(_speedChange < 0 ? -deltaRest : deltaRest);
                     // Also stops when the speed reaches zero, or when the duration or change is
-                    // not positive.
-                    if (deltaSpeed <= 0 || vehicle.Speed <= 0 || _speedChanged >= _speedChange)
+                    // zero or the duration negative.
+                    if (deltaSpeed <= 0 || vehicle.Speed <= 0 || _speedChanged >= Mathf.Abs(_speedChange))
                     {
                         _isChangingSpeed = false;
                     }
