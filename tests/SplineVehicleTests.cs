@@ -330,13 +330,47 @@ public class BlackSmokeTests : VehicleLevel
 /// <summary>J126: speed heats the cart's wheels (glow, sparks), the cooling command at a track part's end cools them, and wheels held at full heat for a second slow the cart to a stop that kills the hero.</summary>
 public class WheelHeatingTests : VehicleLevel
 {
+    SplineVehicleBehaviour cart;
+    SetVehicleSplineCommandBehaviour onTrack;
+    EnterVehicleCommandBehaviour board;
+    Renderer wheel;
+
     [Fact]
     public void HeatRisesWithSpeedFallsInACoolingZoneAndOverheatingKills()
     {
-        SplineVehicleBehaviour cart = null;
-        SetVehicleSplineCommandBehaviour onTrack = null;
-        EnterVehicleCommandBehaviour board = null;
-        Renderer wheel = null;
+        Ride(true);
+        ParticleSystem sparks = cart.GetComponentsInChildren<ParticleSystem>()[0];
+        Host.Step(30 * 5);
+        Assert.True(sparks.isPlaying);
+        Assert.Equal(0.01f * 50f / 160f * 160f, wheel.material.GetColor("_EmissionColor").r, 3);
+
+        RunUntil(() => !sparks.isPlaying);
+        Assert.InRange(cart.transform.position.z, 600f, 700f);
+
+        Assert.InRange(FramesAtFullHeatBeforeTheCartSlows(), 30, 32);
+        Assert.False(Hero.GetComponent<DeathBehaviour>().IsDead);
+        RunUntil(() => Hero.GetComponent<DeathBehaviour>().IsDead);
+        Assert.Equal(0f, cart.Vehicle.Speed);
+    }
+
+    [Fact]
+    public void TheFirstOverheatAlsoTakesASecondAtFullHeat()
+    {
+        Ride(false);
+        Assert.InRange(FramesAtFullHeatBeforeTheCartSlows(), 30, 32);
+    }
+
+    int FramesAtFullHeatBeforeTheCartSlows()
+    {
+        RunUntil(() => wheel.material.GetColor("_EmissionColor").r >= 0.01f * 160f);
+        int fullHeat = Time.frameCount;
+        RunUntil(() => cart.Vehicle.Speed < 100f);
+        return Time.frameCount - fullHeat;
+    }
+
+    /// <summary>The hero rides a heated cart at full speed; the first track part's end cools the wheels if asked.</summary>
+    void Ride(bool coolingAtFirstEnd)
+    {
         AddToLevel(() =>
         {
             SplineBehaviour track = Track("Track", new Vector3(0f, 0f, 2f), new Vector3(0f, 0f, 602f));
@@ -356,27 +390,12 @@ public class WheelHeatingTests : VehicleLevel
             board = Board(cart);
             EnableVehicleCoolingDownCommandBehaviour cool = new GameObject("Cool").AddComponent<EnableVehicleCoolingDownCommandBehaviour>();
             Serialized(cool, "vehicleBehaviour", cart);
-            Serialized(AtEndOf<CommandsVehicleSplineCompletedAction>(track), "_commands", new List<CommandBehaviour> { cool });
+            if (coolingAtFirstEnd) Serialized(AtEndOf<CommandsVehicleSplineCompletedAction>(track), "_commands", new List<CommandBehaviour> { cool });
             Serialized(AtEndOf<NewSplineVehicleSplineCompletedAction>(track), "_newSpline", onward);
         });
         StartNewGame();
         onTrack.Execute();
         board.Execute();
-        ParticleSystem sparks = cart.GetComponentsInChildren<ParticleSystem>()[0];
-        Host.Step(30 * 5);
-        Assert.True(sparks.isPlaying);
-        Assert.Equal(0.01f * 50f / 160f * 160f, wheel.material.GetColor("_EmissionColor").r, 3);
-
-        RunUntil(() => !sparks.isPlaying);
-        Assert.InRange(cart.transform.position.z, 600f, 700f);
-
-        RunUntil(() => wheel.material.GetColor("_EmissionColor").r >= 0.01f * 160f);
-        int fullHeat = Time.frameCount;
-        RunUntil(() => cart.Vehicle.Speed < 100f);
-        Assert.InRange(Time.frameCount - fullHeat, 30, 32);
-        Assert.False(Hero.GetComponent<DeathBehaviour>().IsDead);
-        RunUntil(() => Hero.GetComponent<DeathBehaviour>().IsDead);
-        Assert.Equal(0f, cart.Vehicle.Speed);
     }
 }
 

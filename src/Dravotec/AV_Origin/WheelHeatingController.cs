@@ -30,11 +30,7 @@ namespace Dravotec.AV_Origin
         private AnimationCurve _heatCurve;
 
         private float _currentHeat;
-        /// <summary>
-        /// Starting at the game-over time means that from the first overheat, only one more frame
-        /// at maximum heat is needed.
-        /// </summary>
-        private float _overheatTimer = _overheatGameoverTime;
+        private float _overheatTimer = 0f;
 
         public WheelHeatingController(Transform[] wheels, AnimationCurve heatCurve, ParticleSystem sparksParticleSystem, ParticleSystem smokeParticleSystem)
         {
@@ -73,8 +69,8 @@ namespace Dravotec.AV_Origin
                 _currentHeat = Mathf.Clamp(_currentHeat, 0, _overheatTrespass);
             }
 
-            // Cooling ends near zero heat and resets the overheat timer, so a later overheat needs
-            // a full second at maximum.
+            // Cooling ends near zero heat and resets the overheat timer, so a later overheat again
+            // needs a full second at maximum.
             if (IsCoolingDown == true && _currentHeat < 1.6f)
             {
                 IsCoolingDown = false;
