@@ -63,7 +63,7 @@ public abstract class VehicleLevel : GameStart
     }
 }
 
-/// <summary>J123: the hero boards a mine cart through its interactable, rides its spline, crouches, and the cart's view widens the camera with speed; the spline's end lets the hero off.</summary>
+/// <summary>J123: the hero boards a mine cart through its interactable, rides its spline, crouches, leans into the bend, and the cart's view widens the camera with speed; the spline's end lets the hero off.</summary>
 public class MineCartRideTests : VehicleLevel
 {
     [Fact]
@@ -107,6 +107,8 @@ public class MineCartRideTests : VehicleLevel
         Host.Step();
         Assert.True(((MineCartVehicle)cart.Vehicle).IsCrouched);
         Assert.True(Hero.GetComponent<Animator>().GetBool(MotionSystemConfig.PARAM_IS_CROUCHING));
+        RunUntil(() => Hero.GetComponent<Animator>().GetFloat("MineCartLeanDirection") > 0.1f);
+        Assert.True(game.VehicleSystem.IsInVehicle);
 
         RunUntil(() => !game.VehicleSystem.IsInVehicle);
         Assert.Equal(new Vector3(5f, 0f, 22f), cart.transform.position);
