@@ -102,6 +102,56 @@ public class NavMeshWalkerTests : NpcLevel
     }
 }
 
+/// <summary>J118: an ambient spawner sends walkers along its path, no more than its limit at once, and puts each away at the path's end.</summary>
+public class AmbientWalkerSpawnerTests : NpcLevel
+{
+    [Fact]
+    public void WalkersSpawnAlongThePathAndGoAwayAtItsEnd()
+    {
+        CharacterPathsSpawner spawner = null;
+        AddToLevel(() =>
+        {
+            GameObject walker = Host.RegisterPrefab("AmbientWalker", () =>
+            {
+                GameObject body = new GameObject("AmbientWalker");
+                body.AddComponent<CharacterController>();
+                body.AddComponent<NavMeshAgent>();
+                Serialized(body.AddComponent<NavMeshAICharacter>(), "_maxMovementSpeed", 3f);
+                return body;
+            });
+            GameObject model = Host.RegisterPrefab("VillagerModel", () => new GameObject("VillagerModel"));
+            GameObject street = new GameObject("Street");
+            Transform start = new GameObject("StreetStart").transform;
+            start.position = new Vector3(30f, 0f, 0f);
+            CharacterActionBehaviour[] walk = { Action<MoveToCharacterActionBehaviour>(street, new Vector3(30f, 0f, 10f)), Action<MoveToCharacterActionBehaviour>(street, new Vector3(40f, 0f, 10f)) };
+            CharacterAIPath path = new CharacterAIPath();
+            Serialized(path, "_characterSpawnLocation", start);
+            Serialized(path, "_characterActions", walk);
+            spawner = new GameObject("Spawner").AddComponent<CharacterPathsSpawner>();
+            Serialized(spawner, "_characterPaths", new[] { path });
+            Serialized(spawner, "_characterModels", new[] { model });
+            Serialized(spawner, "_aiPrefab", walker.GetComponent<NavMeshAICharacter>());
+            Serialized(spawner, "_minSpawnTime", 1f);
+            Serialized(spawner, "_maxSpawnTime", 1f);
+            Serialized(spawner, "_maxSpawnedCharacters", 2);
+        });
+        StartNewGame();
+        RunUntil(() => spawner.transform.childCount == 1);
+        Transform first = spawner.transform.GetChild(0);
+        Assert.Equal(0f, Vector3.Distance(new Vector3(30f, 0f, 0f), first.position), 1);
+        Assert.Equal("VillagerModel(Clone)", first.GetChild(0).name);
+        Host.Step(60);
+        Assert.Equal(2, spawner.transform.childCount);
+        Assert.True(first.position.z > 3f);
+        Host.Step(45);
+        Assert.Equal(2, spawner.transform.childCount);
+
+        RunUntil(() => first == null);
+        Assert.InRange(spawner.transform.childCount, 1, 2);
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+    }
+}
+
 /// <summary>J119: the mount command lays an NPC in its bed mount (the sleeping idle, held at the mount, its route paused, the mount's commands run) and the dismount command gets it up to walk on.</summary>
 public class AIMountTests : NpcLevel
 {
