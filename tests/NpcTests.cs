@@ -86,7 +86,7 @@ public class NavMeshWalkerTests : NpcLevel
             Action<MoveToCharacterActionBehaviour>(route, new Vector3(-20f, 0f, 20f));
             Action<MoveToCharacterActionBehaviour>(route, new Vector3(-20f, 0f, 40f));
         });
-        GameState game = StartNewGame();
+        StartNewGame();
         Host.Step(5);
         Assert.Equal(7f, agent.speed);
         Assert.True(agent.transform.position.z > 20f);
