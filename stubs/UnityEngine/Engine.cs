@@ -251,6 +251,7 @@ namespace UnityEngine
             Storage.StorageManager.RunCallbacks();
             RunMessage("Update");
             ResumeCoroutines(Coroutine.Phase.Update);
+            NavMeshAgent.MoveAgents();
             RunMessage("LateUpdate");
             foreach (EventType type in Input.GuiEvents())
             {
