@@ -253,6 +253,7 @@ namespace UnityEngine
             XboxOne.XboxOnePlugins.RunCallbacks();
             RunMessage("Update");
             ResumeCoroutines(Coroutine.Phase.Update);
+            NavMeshAgent.MoveAgents();
             RunMessage("LateUpdate");
             foreach (EventType type in Input.GuiEvents())
             {
