@@ -3,7 +3,7 @@ using StandIn;
 using Steamworks;
 using Xunit;
 
-/// <summary>J130: with Steam running, finishing the last level unlocks ACH_END and starts the credits, spinning three different globes unlocks ACH_GLOBE, and a stat command adds to the user's stat.</summary>
+/// <summary>J130: with Steam running, finishing the last level unlocks ACH_END and starts the credits, spinning three different globes unlocks ACH_GLOBE, a stat command adds to the user's stat, and the debug view's button resets them all.</summary>
 public class AchievementTests : GameStart
 {
     static bool Achieved(string name)
@@ -71,5 +71,26 @@ public class AchievementTests : GameStart
         int count;
         Assert.True(SteamUserStats.GetStat("STAT_WHIP_USED", out count));
         Assert.Equal(4, count);
+    }
+
+    [Fact]
+    public void TheDebugViewsButtonResetsTheAchievementsAndStats()
+    {
+        SteamClient.Start(480, "english");
+        Launch();
+        RunToTitle();
+        IncrementStatCommandBehaviour whipUsed = Place<IncrementStatCommandBehaviour>("WhipUsed", stat => stat.statName = "STAT_WHIP_USED");
+        Place<SteamAchievementsDebugView>("SteamAchievementsDebug");
+        Host.Step();
+        Dravotec.Achievements.Achievements.UnlockAchievement("ACH_GLOBE");
+        whipUsed.Execute();
+        Assert.True(Achieved("ACH_GLOBE"));
+
+        Host.Click(new UnityEngine.Vector2(200, 1080 - 20));
+        Host.Step(3);
+        int count;
+        Assert.False(Achieved("ACH_GLOBE"));
+        Assert.True(SteamUserStats.GetStat("STAT_WHIP_USED", out count));
+        Assert.Equal(0, count);
     }
 }
