@@ -49,8 +49,7 @@ public class SteamMachinePuzzle : Puzzle
         // Requires at least one button.
         selectedButton = Buttons[0];
         selectedButton.SetSelected();
-        // The handler removes itself when it runs, so the subscription lasts only until the first
-        // border hit.
+        // Removed again on exit, so the subscription lasts only while the puzzle is entered.
         steamMachineMeter.outofBorder += outofBorderHandler;
         steamMachineMeter.SetValue(startValue);
     }
@@ -122,7 +121,6 @@ public class SteamMachinePuzzle : Puzzle
     /// </summary>
     private void outofBorderHandler(object sender, System.EventArgs e)
     {
-        steamMachineMeter.outofBorder -= outofBorderHandler;
         if (selectedButton != null)
         {
             selectedButton.UnsetSelected();
@@ -134,6 +132,7 @@ public class SteamMachinePuzzle : Puzzle
 
     public override void ExitPuzzle()
     {
+        steamMachineMeter.outofBorder -= outofBorderHandler;
         steamMachineMeter.Stop();
         base.ExitPuzzle();
     }
