@@ -31,7 +31,10 @@ namespace Dravotec.AV_Origin
             if (state.frame != Time.frameCount)
             {
                 bool isPressed = InputCacher.GetButton(name) || Mathf.Abs(InputCacher.GetAxis(name)) > InputCacher.joystickDeadzone;
-                state.isNewPress = isPressed && !state.isPressed;
+                // Not asked last frame, the state kept is stale: the button still counts as held
+                // only if the input cache held it before this frame.
+                bool wasPressed = state.frame == Time.frameCount - 1 ? state.isPressed : InputCacher.GetButton(name) && !InputCacher.GetButtonDown(name);
+                state.isNewPress = isPressed && !wasPressed;
                 state.isPressed = isPressed;
                 state.frame = Time.frameCount;
             }
