@@ -1,0 +1,95 @@
+using System.Collections.Generic;
+using Dravotec.AV_Origin;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+/// <summary>J97: each pillar's lever lowers its light cage, which lights the pillar's oil; once every pillar burns under its lowered cage the throne room's commands run.</summary>
+public class ThroneRoomOilTests : HeroTest
+{
+    [Fact]
+    public void LoweringEveryCageLightsTheThroneRoom()
+    {
+        ThroneRoomOilIgnitePillarBehaviour[] pillars = new ThroneRoomOilIgnitePillarBehaviour[2];
+        Transform[] cages = new Transform[2];
+        AddToLevel(() =>
+        {
+            for (int i = 0; i < 2; i++)
+            {
+                Vector3 at = new Vector3(20f * i, 0f, 0f);
+                cages[i] = new GameObject("LightCage" + i).transform;
+                Transform up = new GameObject("CageUp").transform, down = new GameObject("CageDown").transform;
+                up.position = at + new Vector3(1f, 4f, 3f);
+                down.position = at + new Vector3(1f, 1f, 3f);
+                TransformBlender blender = cages[i].gameObject.AddComponent<TransformBlender>();
+                Serialized(blender, "_startTransform", up);
+                Serialized(blender, "_endTransform", down);
+                IgnitableBehaviour oil = Place<IgnitableBehaviour>("Oil" + i, o => Serialized(o, "_ignitedCommands", new List<CommandBehaviour>()));
+                Animator leverModel = new GameObject("LeverModel").AddComponent<Animator>();
+                pillars[i] = Place<ThroneRoomOilIgnitePillarBehaviour>("Pillar" + i, p =>
+                {
+                    Serialized(p, "_lightCageTransformBlender", blender);
+                    Serialized(p, "_ignitable", oil);
+                    Serialized(p, "_leverAnimator", leverModel);
+                });
+                ThroneRoomOilIgnitePillarBehaviour pillar = pillars[i];
+                SetLightCageDownCommandBehaviour lower = Place<SetLightCageDownCommandBehaviour>("LowerCage" + i, c =>
+                {
+                    Serialized(c, "_pillar", pillar);
+                    Serialized(c, "_setDown", true);
+                });
+                Lever("Lever" + i, at, lower);
+            }
+            SetBoolTriggerCommandBehaviour lit = Place<SetBoolTriggerCommandBehaviour>("RoomLit", c => Serialized(c, "_triggerKey", "THRONE_ROOM_LIT"));
+            Place<ThroneRoomOilIgniteBehaviour>("ThroneRoomOil", t =>
+            {
+                Serialized(t, "_pillars", pillars);
+                Serialized(t, "_condtions", new Condition[] { Place<IsLightCageDownCondition>("FirstCageDown", c => Serialized(c, "_oilPillar", pillars[0])) });
+                Serialized(t, "_completedCommands", new CommandBehaviour[] { lit });
+            });
+        });
+        GameState game = StartNewGame();
+        Host.Step(30);
+        Assert.False(pillars[0].IsIgnited);
+
+        PullLever();
+        Host.Step(100);
+        Assert.True(pillars[0].IsDown);
+        Assert.True(pillars[0].IsIgnited);
+        Assert.Equal(new Vector3(1f, 1f, 3f), cages[0].position);
+        Assert.False(game.TriggerSystem.IsKeySet("THRONE_ROOM_LIT"));
+
+        Hero.transform.position = new Vector3(20f, 0f, 0f);
+        Host.Step(30);
+        PullLever();
+        Assert.True(pillars[1].IsIgnited);
+        Assert.True(game.TriggerSystem.IsKeySet("THRONE_ROOM_LIT"));
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+    }
+
+    /// <summary>A lever the hero mounts and pulls, whose pull runs the command, as LeverMountTests builds one.</summary>
+    static void Lever(string name, Vector3 at, CommandBehaviour pulled)
+    {
+        GameObject lever = new GameObject(name);
+        lever.transform.position = at + new Vector3(1f, 1f, 1f);
+        GameObject spot = new GameObject(name + "Spot");
+        spot.transform.position = at + new Vector3(0.5f, 0f, 0.5f);
+        InteractableAnimationTriggerBehaviour mount = lever.AddComponent<InteractableAnimationTriggerBehaviour>();
+        Serialized(mount, "_interactableTransform", lever.transform);
+        Serialized(mount, "_interactionCharacterTransform", spot.transform);
+        Serialized(mount, "_conditions", new List<Condition>());
+        Serialized(mount, "_commands", new List<CommandBehaviour>());
+        Serialized(mount, "_mountType", InteractableAnimationTriggerBehaviour.MountAnimationType.Lever);
+        Serialized(mount, "_triggeredCommands", new CommandBehaviour[] { pulled });
+        Serialized(mount, "_syncedAnimations", new AVSyncedAnimation[0]);
+    }
+
+    static void PullLever()
+    {
+        Host.Press("Interact");
+        Host.Step();
+        Animate("Base Layer.MountToPoint.360Mount.MOUNT_0_LF");
+        Animate("Base Layer.PullLever.PullLever", 0.5f);
+        Animate("Base Layer.BasedSM.Idle");
+    }
+}
