@@ -1,0 +1,216 @@
+using Dravotec.AV_Origin;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The level's NPCs, as a level holds them: a controller object whose children are the NavMesh walker and its actions in order.</summary>
+public abstract class NpcLevel : GameStart
+{
+    /// <summary>A NavMesh walker (NavMeshAICharacter with its agent and controller) under a new AI controller.</summary>
+    protected static NavMeshAICharacter Npc(string name, bool loop, out GameObject route)
+    {
+        route = new GameObject(name + "_AI");
+        route.AddComponent<AIControllerBehaviour>();
+        GameObject body = new GameObject(name);
+        body.transform.SetParent(route.transform, false);
+        body.AddComponent<CharacterController>();
+        body.AddComponent<NavMeshAgent>();
+        NavMeshAICharacter character = body.AddComponent<NavMeshAICharacter>();
+        Serialized(character, "_loopActions", loop);
+        Serialized(character, "_addCharacter", true);
+        Serialized(character, "_characterName", name);
+        return character;
+    }
+
+    /// <summary>The next action of the route, at its place.</summary>
+    protected static T Action<T>(GameObject route, Vector3 position) where T : CharacterActionBehaviour
+    {
+        GameObject action = new GameObject(typeof(T).Name);
+        action.transform.SetParent(route.transform, false);
+        action.transform.position = position;
+        return action.AddComponent<T>();
+    }
+}
+
+/// <summary>J117, J118: an NPC runs its action list (walks to a point, looks at one, runs commands, walks on) on its NavMesh agent, and loops or stops.</summary>
+public class NpcActionListTests : NpcLevel
+{
+    [Fact]
+    public void AnNpcRunsItsActionsAndLoopsOrStops()
+    {
+        AddToLevel(() =>
+        {
+            foreach (bool loop in new[] { true, false })
+            {
+                GameObject route;
+                Npc(loop ? "Guard" : "Miner", loop, out route);
+                float x = loop ? 5f : -5f;
+                Serialized(Action<MoveToCharacterActionBehaviour>(route, new Vector3(x, 0f, 5f)), "_moveToSpeed", 2f);
+                Serialized(Action<LookAtCharacterActionBehaviour>(route, new Vector3(x, 0f, 10f)), "_lookAtTime", 1f);
+                SetBoolTriggerCommandBehaviour command = new GameObject("Rounds").AddComponent<SetBoolTriggerCommandBehaviour>();
+                Serialized(command, "_triggerKey", loop ? "GUARD_ROUNDS" : "MINER_ROUNDS");
+                Serialized(Action<ExecuteCommandsCharacterActionBehaviour>(route, new Vector3(x, 0f, 10f)), "_commands", new CommandBehaviour[] { command });
+                Serialized(Action<MoveToCharacterActionBehaviour>(route, new Vector3(x + 5f * Mathf.Sign(x), 0f, 5f)), "_moveToSpeed", 2f);
+            }
+        });
+        GameState game = StartNewGame();
+        Transform guard = game.GetAICharacter("Guard").transform, miner = game.GetAICharacter("Miner").transform;
+        Assert.Equal(0f, Vector3.Distance(new Vector3(5f, 0f, 5f), guard.position), 1);
+        Assert.True(Vector3.Angle(guard.forward, Vector3.forward) < 1f);
+        Assert.False(game.TriggerSystem.IsKeySet("GUARD_ROUNDS"));
+
+        RunUntil(() => game.TriggerSystem.IsKeySet("GUARD_ROUNDS"));
+        RunUntil(() => Vector3.Distance(new Vector3(10f, 0f, 5f), guard.position) < 0.5f);
+        Assert.Equal(0f, Vector3.Distance(new Vector3(-10f, 0f, 5f), miner.position), 0);
+        Assert.True(game.TriggerSystem.IsKeySet("MINER_ROUNDS"));
+
+        RunUntil(() => Vector3.Distance(new Vector3(5f, 0f, 5f), guard.position) < 0.5f);
+        Host.Step(30);
+        Assert.True(Vector3.Distance(new Vector3(-10f, 0f, 5f), miner.position) < 0.5f);
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+    }
+}
+
+/// <summary>J118: a NavMesh walker slows as it nears its target, and one hidden and shown again mid-walk walks on to its target.</summary>
+public class NavMeshWalkerTests : NpcLevel
+{
+    [Fact]
+    public void AWalkerSlowsNearItsTargetAndResumesAfterBeingHidden()
+    {
+        NavMeshAgent agent = null;
+        AddToLevel(() =>
+        {
+            GameObject route;
+            agent = Npc("Villager", false, out route).GetComponent<NavMeshAgent>();
+            agent.gameObject.AddComponent<NavMeshAgentDistanceBasedSpeed>();
+            Action<MoveToCharacterActionBehaviour>(route, new Vector3(-20f, 0f, 20f));
+            Action<MoveToCharacterActionBehaviour>(route, new Vector3(-20f, 0f, 40f));
+        });
+        StartNewGame();
+        Host.Step(5);
+        Assert.Equal(7f, agent.speed);
+        Assert.True(agent.transform.position.z > 20f);
+
+        agent.gameObject.SetActive(false);
+        Host.Step(2);
+        agent.gameObject.SetActive(true);
+        RunUntil(() => agent.hasPath && agent.remainingDistance < 2f);
+        Assert.Equal(1.5f, agent.speed);
+        Assert.Equal(-20f, agent.transform.position.x, 3);
+        RunUntil(() => Vector3.Distance(new Vector3(-20f, 0f, 40f), agent.transform.position) < 0.5f);
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+    }
+}
+
+/// <summary>J118: an ambient spawner sends walkers along its path, no more than its limit at once, and puts each away at the path's end.</summary>
+public class AmbientWalkerSpawnerTests : NpcLevel
+{
+    [Fact]
+    public void WalkersSpawnAlongThePathAndGoAwayAtItsEnd()
+    {
+        CharacterPathsSpawner spawner = null;
+        AddToLevel(() =>
+        {
+            GameObject walker = Host.RegisterPrefab("AmbientWalker", () =>
+            {
+                GameObject body = new GameObject("AmbientWalker");
+                body.AddComponent<CharacterController>();
+                body.AddComponent<NavMeshAgent>();
+                Serialized(body.AddComponent<NavMeshAICharacter>(), "_maxMovementSpeed", 3f);
+                return body;
+            });
+            GameObject model = Host.RegisterPrefab("VillagerModel", () => new GameObject("VillagerModel"));
+            GameObject street = new GameObject("Street");
+            Transform start = new GameObject("StreetStart").transform;
+            start.position = new Vector3(30f, 0f, 0f);
+            CharacterActionBehaviour[] walk = { Action<MoveToCharacterActionBehaviour>(street, new Vector3(30f, 0f, 10f)), Action<MoveToCharacterActionBehaviour>(street, new Vector3(40f, 0f, 10f)) };
+            CharacterAIPath path = new CharacterAIPath();
+            Serialized(path, "_characterSpawnLocation", start);
+            Serialized(path, "_characterActions", walk);
+            spawner = new GameObject("Spawner").AddComponent<CharacterPathsSpawner>();
+            Serialized(spawner, "_characterPaths", new[] { path });
+            Serialized(spawner, "_characterModels", new[] { model });
+            Serialized(spawner, "_aiPrefab", walker.GetComponent<NavMeshAICharacter>());
+            Serialized(spawner, "_minSpawnTime", 1f);
+            Serialized(spawner, "_maxSpawnTime", 1f);
+            Serialized(spawner, "_maxSpawnedCharacters", 2);
+        });
+        StartNewGame();
+        RunUntil(() => spawner.transform.childCount == 1);
+        Transform first = spawner.transform.GetChild(0);
+        Assert.Equal(0f, Vector3.Distance(new Vector3(30f, 0f, 0f), first.position), 1);
+        Assert.Equal("VillagerModel(Clone)", first.GetChild(0).name);
+        Host.Step(60);
+        Assert.Equal(2, spawner.transform.childCount);
+        Assert.True(first.position.z > 3f);
+        Host.Step(45);
+        Assert.Equal(2, spawner.transform.childCount);
+
+        RunUntil(() => first == null);
+        Assert.InRange(spawner.transform.childCount, 1, 2);
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+    }
+}
+
+/// <summary>J119: the mount command lays an NPC in its bed mount (the sleeping idle, held at the mount, its route paused, the mount's commands run) and the dismount command gets it up to walk on.</summary>
+public class AIMountTests : NpcLevel
+{
+    [Fact]
+    public void AnNpcMountsItsBedAndDismounts()
+    {
+        NavMeshAICharacter oxford = null;
+        AIMount bed = null;
+        SetAICharacterMountedCommandBehaviour lieDown = null;
+        DismountMountCommandBehaviour getUp = null;
+        AddToLevel(() =>
+        {
+            GameObject route;
+            oxford = Npc("Oxford", false, out route);
+            Animator animator = oxford.gameObject.AddComponent<Animator>();
+            animator.runtimeAnimatorController = Host.AnimatorController("Oxford", "Base Layer");
+            CharacterMotionSystemBehaviour motion = oxford.gameObject.AddComponent<CharacterMotionSystemBehaviour>();
+            Serialized(motion, "_animatorWrapper", oxford.gameObject.AddComponent<AnimatorWrapper>());
+            Serialized(motion, "_characterController", oxford.GetComponent<CharacterController>());
+            Serialized(motion, "_relativeInputTransform", oxford.transform);
+            Serialized(motion, "_inputMethod", System.Enum.Parse(typeof(CharacterMotionSystemBehaviour).GetNestedType("EInputMethod", System.Reflection.BindingFlags.NonPublic), "NavMesh"));
+            foreach (string state in new[] { "_crateEnabled", "_grappleEnabled", "_ropeSwingEnabled", "_ziplineEnabled" })
+                Serialized(motion, state, false);
+            Action<MoveToCharacterActionBehaviour>(route, new Vector3(10f, 0f, -10f));
+            Action<MoveToCharacterActionBehaviour>(route, new Vector3(10f, 0f, -30f));
+
+            bed = new GameObject("Bed").AddComponent<AIMount>();
+            bed.transform.position = new Vector3(14f, 0.5f, -12f);
+            Serialized(bed, "_mountAnimations", System.Enum.Parse(typeof(AIMount).GetNestedType("MountAnimationType", System.Reflection.BindingFlags.NonPublic), "Oxford_Sleeping"));
+            Serialized(bed, "_mountedParent", bed.transform);
+            SetBoolTriggerCommandBehaviour asleep = new GameObject("Asleep").AddComponent<SetBoolTriggerCommandBehaviour>();
+            Serialized(asleep, "_triggerKey", "OXFORD_ASLEEP");
+            Serialized(bed, "_onMountedCommands", new CommandBehaviour[] { asleep });
+            SetBoolTriggerCommandBehaviour awake = new GameObject("Awake").AddComponent<SetBoolTriggerCommandBehaviour>();
+            Serialized(awake, "_triggerKey", "OXFORD_ASLEEP");
+            Serialized(awake, "_value", false);
+            Serialized(bed, "_onDismountedCommands", new CommandBehaviour[] { awake });
+            lieDown = new GameObject("LieDown").AddComponent<SetAICharacterMountedCommandBehaviour>();
+            Serialized(lieDown, "_characterName", "Oxford");
+            Serialized(lieDown, "_mount", bed);
+            getUp = new GameObject("GetUp").AddComponent<DismountMountCommandBehaviour>();
+            Serialized(getUp, "_mount", bed);
+            Serialized(getUp, "instant", true);
+        });
+        GameState game = StartNewGame();
+        Host.Step();
+        lieDown.Execute();
+        Host.Step(30);
+        Assert.True(bed.IsMounted);
+        Assert.True(game.TriggerSystem.IsKeySet("OXFORD_ASLEEP"));
+        Assert.True(oxford.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Base Layer.Sleeping.Sleeping"));
+        Assert.Equal(bed.transform.position, oxford.transform.position);
+
+        getUp.Execute();
+        Host.Step();
+        Assert.False(bed.IsMounted);
+        Assert.False(game.TriggerSystem.IsKeySet("OXFORD_ASLEEP"));
+        Assert.True(oxford.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Base Layer.BasedSM.Idle"));
+        RunUntil(() => Vector3.Distance(new Vector3(10f, 0f, -30f), oxford.transform.position) < 0.5f);
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+    }
+}
