@@ -38,7 +38,7 @@ public class ChangeClothesBehaviour : MonoBehaviour
 		// Mapping clothes bones to target bones.
 		for (int i = 0; i < _replacementObjects.Length; i++)
 		{
-			SkinnedMeshRenderer[] skinnedRenderers = _replacementObjects[i].GetComponentsInChildren<SkinnedMeshRenderer>();
+			SkinnedMeshRenderer[] skinnedRenderers = _replacementObjects[i].GetComponentsInChildren<SkinnedMeshRenderer>(true);
 
 			for (int j = 0; j < skinnedRenderers.Length; j++)
 			{
