@@ -83,8 +83,8 @@ public class InteractableModel
 
     public void Update()
     {
-        // Only commands still running are updated; the list is empty when idle. A command finishing
-        // during Update removes itself from the busy list, so the loop walks a copy.
+        // Only commands still running are updated; the list is empty when idle. A command that
+        // finishes during its update removes itself from the busy list, so the loop walks a copy.
         new List<ILatentCommand>(busyInteractionCommands).ForEach(c => c.Update());
     }
 

@@ -89,6 +89,12 @@ namespace StandIn
             Input.PressButton(action);
         }
 
+        /// <summary>Sets the screen: its current mode and the modes the monitor offers.</summary>
+        public static void SetScreen(int width, int height, bool fullscreen, params Resolution[] modes)
+        {
+            Screen.SetScreen(width, height, fullscreen, modes);
+        }
+
         /// <summary>Defines an axis of the legacy Input Manager, as the project settings do: a negative and a positive button (or action).</summary>
         public static void DefineAxis(string axis, string negativeButton, string positiveButton)
         {
@@ -100,6 +106,13 @@ namespace StandIn
         {
             Rewired.ReInput.SetAxis(action, value);
             Input.SetAxis(action, value);
+        }
+
+        /// <summary>Clicks the left mouse button at a screen position (origin at the bottom left): down on the next frame, up on the one after.</summary>
+        public static void Click(Vector2 screenPosition)
+        {
+            Input.mousePosition = screenPosition;
+            Input.PressMouseButton(0);
         }
 
         public static void Step(int frames = 1)
