@@ -33,6 +33,7 @@ public class ZiplineTests : GameStart
         Assert.True(game.ZiplineBehaviour.ZiplineController.IsOnZipline);
         float attachedAt = game.ZiplineBehaviour.ZiplineController.AvatarZiplineFraction;
         Assert.InRange(attachedAt, 0.15f, 0.3f);
+        Host.Step(10);
         Assert.True(game.MainCharacterMotionSystem.ZiplineMotionState.IsActive);
         Host.Step(30);
         Assert.True(game.ZiplineBehaviour.ZiplineController.AvatarZiplineFraction > attachedAt);
