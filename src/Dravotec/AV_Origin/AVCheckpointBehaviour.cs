@@ -877,7 +877,7 @@ namespace Dravotec.AV_Origin
 				);
 			}
 
-			pullableController.AddPullBlocker(IsBlockingPull);
+			pullableController.RemovePullBlocker(IsBlockingPull);
 		}
 
 		public override void OnUpdate()
