@@ -67,6 +67,12 @@ namespace StandIn
             return new RuntimeAnimatorController(name, layers);
         }
 
+        /// <summary>The root motion of a state's clip in an animator controller asset: the velocity at which it moves the root, in the animator's space.</summary>
+        public static void RootMotion(RuntimeAnimatorController controller, string statePath, Vector3 velocity)
+        {
+            controller.SetRootVelocity(statePath, velocity);
+        }
+
         /// <summary>Blank art: a sprite of a blank texture of one pixel.</summary>
         public static Sprite BlankSprite(string name)
         {

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Animator: plays no motion. Real: parameters (a value set is the value read), layer weights,
 // the current state of each layer set by Play/CrossFade (its normalized time runs on with Time.time and speed when the
-// controller gives the state a length), target matching, StringToHash (CRC32). No transitions; the rest is plain.
+// controller gives the state a length), root motion (the base layer state's clip moves the root at the velocity the
+// controller gives it, in the animator's space), target matching, StringToHash (CRC32). No transitions; the rest is plain.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -183,6 +184,15 @@ namespace UnityEngine
             State state;
             if (!states.TryGetValue(layerIndex, out state)) return new AnimatorStateInfo();
             return new AnimatorStateInfo(state.fullPathHash, state.shortNameHash, NormalizedTime(state), state.length);
+        }
+
+        internal void MoveRoot(float deltaTime)
+        {
+            State state;
+            Vector3 velocity = Vector3.zero;
+            if (states.TryGetValue(0, out state)) runtimeAnimatorController.rootVelocities.TryGetValue(state.fullPathHash, out velocity);
+            deltaPosition = transform.rotation * velocity * deltaTime * speedValue;
+            deltaRotation = Quaternion.identity;
         }
 
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(); }

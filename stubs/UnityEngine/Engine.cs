@@ -251,6 +251,7 @@ namespace UnityEngine
             Storage.StorageManager.RunCallbacks();
             RunMessage("Update");
             ResumeCoroutines(Coroutine.Phase.Update);
+            MoveAnimators(deltaTime);
             RunMessage("LateUpdate");
             foreach (EventType type in Input.GuiEvents())
             {
@@ -264,6 +265,21 @@ namespace UnityEngine
             foreach (Object obj in destroying) DestroyNow(obj);
             Input.EndFrame();
             Rewired.ReInput.EndFrame();
+        }
+
+        // The animators' root motion: each animator with a controller moves its root by its base layer state's clip,
+        // and the behaviours on its object that take OnAnimatorMove get it, as Unity calls them after Update.
+        static void MoveAnimators(float deltaTime)
+        {
+            HashSet<Animator> moved = new HashSet<Animator>();
+            foreach (MonoBehaviour mb in behaviours.ToArray())
+            {
+                if (!mb.started || !Runs(mb) || FindMethod(mb.GetType(), "OnAnimatorMove") == null) continue;
+                Animator animator = mb.GetComponent<Animator>();
+                if (animator == null || !animator.isInitialized) continue;
+                if (moved.Add(animator)) animator.MoveRoot(deltaTime);
+                Call(mb, "OnAnimatorMove");
+            }
         }
 
         static void RunMessage(string message)

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.RuntimeAnimatorController: plain; made by the host with its layer names, the lengths of
-// its states and its state machine behaviours.
+// its states, the root velocities of their clips and its state machine behaviours.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,6 +8,7 @@ namespace UnityEngine
     {
         internal readonly List<string> layers = new List<string>();
         internal readonly Dictionary<int, float> stateLengths = new Dictionary<int, float>();
+        internal readonly Dictionary<int, Vector3> rootVelocities = new Dictionary<int, Vector3>();
         internal readonly List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
 
         internal RuntimeAnimatorController(string name, params string[] layerNames)
@@ -17,5 +18,7 @@ namespace UnityEngine
         }
 
         internal void SetStateLength(string statePath, float length) { stateLengths[Animator.StringToHash(statePath)] = length; }
+
+        internal void SetRootVelocity(string statePath, Vector3 velocity) { rootVelocities[Animator.StringToHash(statePath)] = velocity; }
     }
 }

@@ -114,7 +114,7 @@ namespace Dravotec.AV_Origin
             else
             {
                 // _timeRecievedNoInput is exactly 0 only on the first frame after input stops.
-                if (!TurnInPlace && _timeRecievedNoInput == 0f && _timeRecievedInput < 0f)
+                if (!TurnInPlace && _timeRecievedNoInput == 0f && _timeRecievedInput > 0f)
                 {
                     TurnInPlace = true;
                 }
