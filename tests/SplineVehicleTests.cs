@@ -63,7 +63,7 @@ public abstract class VehicleLevel : GameStart
     }
 }
 
-/// <summary>J123: the hero boards a mine cart through its interactable, rides its spline, crouches, leans into the bend, and the cart's view widens the camera with speed; the spline's end lets the hero off.</summary>
+/// <summary>J123: the hero boards a mine cart through its interactable, rides its spline, crouches, leans into the bend, and the cart's view widens the camera with speed; the spline's end lets the hero off. A car speeds up and brakes before the spline's end.</summary>
 public class MineCartRideTests : VehicleLevel
 {
     [Fact]
@@ -115,6 +115,39 @@ public class MineCartRideTests : VehicleLevel
         Assert.Equal(cart.transform.TransformPoint(new Vector3(1.5f, 0f, 0f)), Hero.transform.position);
         Assert.Equal(fov, camera.fieldOfView);
         Assert.False(Hero.GetComponent<Animator>().GetBool(MotionSystemConfig.PARAM_IS_CROUCHING));
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+    }
+
+    [Fact]
+    public void ACarSpeedsUpThenBrakesToItsSlowestAtTheSplineEnd()
+    {
+        SplineVehicleBehaviour car = null;
+        SetVehicleSplineCommandBehaviour onTrack = null;
+        EnterVehicleCommandBehaviour board = null;
+        AddToLevel(() =>
+        {
+            SplineBehaviour road = Track("Road", new Vector3(0f, 0f, 2f), new Vector3(0f, 0f, 52f), new Vector3(0f, 0f, 102f));
+            car = Cart("Car", SplineVehicleBehaviour.EVehicleType.Car, 2f);
+            Serialized(car, "_carAcceleration", 4f);
+            Serialized(car, "_carBreakDistance", 10f);
+            onTrack = OnTrack(car, road);
+            board = Board(car);
+            AtEndOf<ExitVehicleSplineCompletedAction>(road);
+        });
+        GameState game = StartNewGame();
+        onTrack.Execute();
+        board.Execute();
+        Host.Step(30);
+        Assert.Equal(6f, car.Vehicle.Speed, 1);
+
+        RunUntil(() => car.transform.position.z > 92f);
+        float braking = car.Vehicle.Speed;
+        RunUntil(() => car.transform.position.z > 97f);
+        Assert.InRange(car.Vehicle.Speed, braking * 0.5f, braking * 0.6f);
+        RunUntil(() => !game.VehicleSystem.IsInVehicle);
+        Assert.Equal(1f, car.Vehicle.Speed);
+        Assert.Equal(new Vector3(0f, 0f, 102f), car.transform.position);
+        Assert.Equal(car.transform.TransformPoint(new Vector3(1.5f, 0f, 0f)), Hero.transform.position);
         Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
     }
 }
