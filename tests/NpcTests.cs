@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The level's NPCs, as a level holds them: a controller object whose children are the NavMesh walker and its actions in order.</summary>
-public abstract class NpcLevel : GameStart
+public abstract class NpcLevel : HeroTest
 {
     /// <summary>A NavMesh walker (NavMeshAICharacter with its agent and controller) under a new AI controller.</summary>
     protected static NavMeshAICharacter Npc(string name, bool loop, out GameObject route)
@@ -22,6 +22,27 @@ public abstract class NpcLevel : GameStart
         return character;
     }
 
+    /// <summary>The NPC with an animator and the motion system on NavMesh input, as an animated NPC has them.</summary>
+    protected static NavMeshAICharacter Animated(NavMeshAICharacter npc)
+    {
+        npc.gameObject.AddComponent<Animator>().runtimeAnimatorController = Host.AnimatorController(npc.name, "Base Layer");
+        CharacterMotionSystemBehaviour motion = npc.gameObject.AddComponent<CharacterMotionSystemBehaviour>();
+        Serialized(motion, "_animatorWrapper", npc.gameObject.AddComponent<AnimatorWrapper>());
+        Serialized(motion, "_characterController", npc.GetComponent<CharacterController>());
+        Serialized(motion, "_relativeInputTransform", npc.transform);
+        Serialized(motion, "_inputMethod", System.Enum.Parse(typeof(CharacterMotionSystemBehaviour).GetNestedType("EInputMethod", System.Reflection.BindingFlags.NonPublic), "NavMesh"));
+        foreach (string state in new[] { "_crateEnabled", "_grappleEnabled", "_ropeSwingEnabled", "_ziplineEnabled" })
+            Serialized(motion, state, false);
+        return npc;
+    }
+
+    /// <summary>Plays a state of the NPC's animator controller, as its transitions would, and runs a few frames.</summary>
+    protected static void Animate(Component npc, string state)
+    {
+        npc.GetComponent<Animator>().Play(Animator.StringToHash(state), 0, 0f);
+        Host.Step(10);
+    }
+
     /// <summary>The next action of the route, at its place.</summary>
     protected static T Action<T>(GameObject route, Vector3 position) where T : CharacterActionBehaviour
     {
@@ -32,7 +53,7 @@ public abstract class NpcLevel : GameStart
     }
 }
 
-/// <summary>J117, J118: an NPC runs its action list (walks to a point, looks at one, runs commands, walks on) on its NavMesh agent, and loops or stops.</summary>
+/// <summary>J117, J118: an NPC runs its action list (walks to a point, looks at one, runs commands, walks on) on its NavMesh agent, and loops or stops; one that follows Adam walks after him and, hidden and shown again, walks on toward him (SLIPS c-52); one picks up an item at its mount point, which runs the pickup's commands, and walks on.</summary>
 public class NpcActionListTests : NpcLevel
 {
     [Fact]
@@ -67,6 +88,69 @@ public class NpcActionListTests : NpcLevel
         RunUntil(() => Vector3.Distance(new Vector3(5f, 0f, 5f), guard.position) < 0.5f);
         Host.Step(30);
         Assert.True(Vector3.Distance(new Vector3(-10f, 0f, 5f), miner.position) < 0.5f);
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+    }
+
+    [Fact]
+    public void AnNpcFollowsAdamAndWalksOnToHimAfterBeingHidden()
+    {
+        NavMeshAICharacter follower = null;
+        AddToLevel(() =>
+        {
+            GameObject route;
+            follower = Npc("Follower", false, out route);
+            follower.transform.position = new Vector3(0f, 0f, -5f);
+            Action<FollowAdamCharacterActionBehaviour>(route, Vector3.zero);
+        });
+        StartNewGame();
+        Host.RootMotion(Hero.GetComponent<Animator>().runtimeAnimatorController, "Base Layer.BasedSM.Walking", new Vector3(0f, 0f, 3f));
+        Host.Step(30);
+        Host.SetAxis("MovementZ", 1f);
+        Host.Step(2);
+        Animate("Base Layer.BasedSM.Walking");
+        RunUntil(() => Hero.transform.position.z > 12f);
+        Host.SetAxis("MovementZ", 0f);
+        Animate("Base Layer.BasedSM.Idle");
+        Assert.True(follower.transform.position.z > 5f);
+
+        RunUntil(() => Vector3.Distance(Hero.transform.position, follower.transform.position) < 3.5f);
+        follower.gameObject.SetActive(false);
+        Host.Step();
+        follower.gameObject.SetActive(true);
+        for (int i = 0; i < 60; i++)
+        {
+            Host.Step();
+            Assert.True(Vector3.Distance(Hero.transform.position, follower.transform.position) < 3.5f);
+        }
+        Assert.InRange(Vector3.Distance(Hero.transform.position, follower.transform.position), 1.5f, 2.5f);
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+    }
+
+    [Fact]
+    public void AnNpcPicksUpAnItemAndWalksOn()
+    {
+        NavMeshAICharacter miner = null;
+        AddToLevel(() =>
+        {
+            GameObject route;
+            miner = Animated(Npc("Miner", false, out route));
+            Action<MoveToCharacterActionBehaviour>(route, new Vector3(-6f, 0f, 2f));
+            Action<MoveToCharacterActionBehaviour>(route, new Vector3(-6f, 0f, -4f));
+            SetBoolTriggerCommandBehaviour taken = new GameObject("Taken").AddComponent<SetBoolTriggerCommandBehaviour>();
+            Serialized(taken, "_triggerKey", "PICKAXE_TAKEN");
+            Serialized(Action<PickUpCharacterActionBehaviour>(route, new Vector3(-6f, 0f, -5f)), "_onMountCommands", new CommandBehaviour[] { taken });
+            Action<MoveToCharacterActionBehaviour>(route, new Vector3(-6f, 0f, -15f));
+        });
+        GameState game = StartNewGame();
+        Animator animator = miner.GetComponent<Animator>();
+        RunUntil(() => animator.GetBool(MotionSystemConfig.PARAM_START_MOUNT_TO_POINT));
+        Assert.Equal(-4f, miner.transform.position.z, 0);
+        Animate(miner, "Base Layer.MountToPoint.360Mount.MOUNT_0_LF");
+        Assert.False(game.TriggerSystem.IsKeySet("PICKAXE_TAKEN"));
+        Animate(miner, "Base Layer.Interactions.PickupMid");
+        Assert.True(game.TriggerSystem.IsKeySet("PICKAXE_TAKEN"));
+        Assert.True(miner.transform.position.z < -5f);
+        RunUntil(() => Vector3.Distance(new Vector3(-6f, 0f, -15f), miner.transform.position) < 0.5f);
         Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
     }
 }
@@ -165,16 +249,7 @@ public class AIMountTests : NpcLevel
         AddToLevel(() =>
         {
             GameObject route;
-            oxford = Npc("Oxford", false, out route);
-            Animator animator = oxford.gameObject.AddComponent<Animator>();
-            animator.runtimeAnimatorController = Host.AnimatorController("Oxford", "Base Layer");
-            CharacterMotionSystemBehaviour motion = oxford.gameObject.AddComponent<CharacterMotionSystemBehaviour>();
-            Serialized(motion, "_animatorWrapper", oxford.gameObject.AddComponent<AnimatorWrapper>());
-            Serialized(motion, "_characterController", oxford.GetComponent<CharacterController>());
-            Serialized(motion, "_relativeInputTransform", oxford.transform);
-            Serialized(motion, "_inputMethod", System.Enum.Parse(typeof(CharacterMotionSystemBehaviour).GetNestedType("EInputMethod", System.Reflection.BindingFlags.NonPublic), "NavMesh"));
-            foreach (string state in new[] { "_crateEnabled", "_grappleEnabled", "_ropeSwingEnabled", "_ziplineEnabled" })
-                Serialized(motion, state, false);
+            oxford = Animated(Npc("Oxford", false, out route));
             Action<MoveToCharacterActionBehaviour>(route, new Vector3(10f, 0f, -10f));
             Action<MoveToCharacterActionBehaviour>(route, new Vector3(10f, 0f, -30f));
 

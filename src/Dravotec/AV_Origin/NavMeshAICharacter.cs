@@ -66,13 +66,12 @@ namespace Dravotec.AV_Origin
         }
 
         /// <summary>
-        /// On re-enable, a move that was in progress is restarted, aimed at the world origin.
+        /// On re-enable, a move that was in progress is restarted toward its target.
         /// </summary>
         private void OnEnable()
         {
             if (_isMoving && _navMeshAgent != null)
             {
-                _targetLocation = Vector3.zero;
                 MoveTo(_targetLocation, _navMeshAgent.stoppingDistance);
             }
         }
