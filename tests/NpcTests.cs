@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Dravotec.AV_Origin;
 using StandIn;
 using UnityEngine;
@@ -53,7 +54,7 @@ public abstract class NpcLevel : HeroTest
     }
 }
 
-/// <summary>J117, J118: an NPC runs its action list (walks to a point, looks at one, runs commands, walks on) on its NavMesh agent, and loops or stops; one that follows Adam walks after him and, hidden and shown again, walks on toward him (SLIPS c-52); one picks up an item at its mount point, which runs the pickup's commands, and walks on.</summary>
+/// <summary>J117, J118: an NPC runs its action list (walks to a point, looks at one, runs commands, walks on) on its NavMesh agent, and loops or stops; one that follows Adam walks after him and, hidden and shown again, walks on toward him (SLIPS c-52); one picks up an item at its mount point, which runs the pickup's commands, and walks on; one rides a zipline and walks on from its end; one climbs a ladder, its agent off while on the rungs, and walks on from the top.</summary>
 public class NpcActionListTests : NpcLevel
 {
     [Fact]
@@ -151,6 +152,75 @@ public class NpcActionListTests : NpcLevel
         Assert.True(game.TriggerSystem.IsKeySet("PICKAXE_TAKEN"));
         Assert.True(miner.transform.position.z < -5f);
         RunUntil(() => Vector3.Distance(new Vector3(-6f, 0f, -15f), miner.transform.position) < 0.5f);
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+    }
+
+    [Fact]
+    public void AnNpcRidesAZiplineAndWalksOnFromItsEnd()
+    {
+        NavMeshAICharacter scout = null;
+        AddToLevel(() =>
+        {
+            GameObject route;
+            scout = Npc("Scout", false, out route);
+            Dravotec.Common.Zipline.ZiplineBehaviour hanger = scout.gameObject.AddComponent<Dravotec.Common.Zipline.ZiplineBehaviour>();
+            Serialized(hanger, "_avatarRoot", scout.transform);
+            GameObject start = new GameObject("ZiplineStart");
+            start.transform.position = new Vector3(8f, 3f, 0f);
+            GameObject end = new GameObject("ZiplineEnd");
+            end.transform.position = new Vector3(8f, 0.5f, 20f);
+            InteractableAttachZiplineBehaviour zipline = new GameObject("Zipline").AddComponent<InteractableAttachZiplineBehaviour>();
+            Serialized(zipline, "_ziplineStart", start.transform);
+            Serialized(zipline, "_ziplineEnd", end.transform);
+            Serialized(zipline, "_conditions", new Condition[0]);
+            Action<MoveToCharacterActionBehaviour>(route, new Vector3(8f, 0f, -4f));
+            Action<MoveToCharacterActionBehaviour>(route, new Vector3(8f, 0f, -1f));
+            AttachZiplineCharacterActionBehaviour ride = Action<AttachZiplineCharacterActionBehaviour>(route, new Vector3(8f, 0f, 0f));
+            Serialized(ride, "_ziplineBehaviour", hanger);
+            Serialized(ride, "_zipline", zipline);
+            Action<MoveToCharacterActionBehaviour>(route, new Vector3(12f, 0f, 24f));
+        });
+        StartNewGame();
+        RunUntil(() => scout.transform.position.y > 1f);
+        Assert.Equal(8f, scout.transform.position.x, 3);
+        RunUntil(() => scout.transform.position.z > 10f);
+        Assert.True(scout.transform.position.y > 0.5f);
+        RunUntil(() => Vector3.Distance(new Vector3(12f, 0f, 24f), scout.transform.position) < 0.5f);
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+    }
+
+    [Fact]
+    public void AnNpcClimbsALadderAndWalksOnFromItsTop()
+    {
+        NavMeshAICharacter climber = null;
+        AddToLevel(() =>
+        {
+            GameObject route;
+            climber = Animated(Npc("Climber", false, out route));
+            climber.GetComponent<Animator>().runtimeAnimatorController.behaviours.Add(new AnimationControllerBehaviour_Ladder());
+            GameObject ladder = new GameObject("Ladder");
+            GameObject bottom = new GameObject("LadderBottom");
+            bottom.transform.position = new Vector3(-8f, 0f, 10f);
+            InteractableLadderBehaviour interactable = ladder.AddComponent<InteractableLadderBehaviour>();
+            Serialized(interactable, "_ladderBottom", bottom.transform);
+            Serialized(interactable, "_conditions", new List<Condition>());
+            Action<MoveToCharacterActionBehaviour>(route, new Vector3(-8f, 0f, 4f));
+            Serialized(Action<ClimbLadderCharacterActionBehaviour>(route, Vector3.zero), "_ladder", interactable);
+            Action<MoveToCharacterActionBehaviour>(route, new Vector3(-8f, 4f, 14f));
+        });
+        StartNewGame();
+        Animator animator = climber.GetComponent<Animator>();
+        Host.RootMotion(animator.runtimeAnimatorController, "Base Layer.Ladders.LadderUpRU", new Vector3(0f, 2f, 0f));
+        RunUntil(() => animator.GetBool(MotionSystemConfig.PARAM_START_MOUNT_TO_POINT));
+        Assert.True(Vector3.Distance(new Vector3(-8f, 0f, 9.5f), climber.transform.position) < 0.5f);
+        Animate(climber, "Base Layer.MountToPoint.360Mount.MOUNT_0_LF");
+        Animate(climber, "Base Layer.Ladders.LadderUpRU");
+        Assert.False(climber.GetComponent<NavMeshAgent>().enabled);
+        RunUntil(() => climber.transform.position.y > 4f);
+        Animate(climber, "Base Layer.Ladders.LadderUpToPlatformRU");
+        Assert.False(climber.GetComponent<NavMeshAgent>().enabled);
+        Animate(climber, "Base Layer.BasedSM.Idle");
+        RunUntil(() => Vector3.Distance(new Vector3(-8f, 4f, 14f), climber.transform.position) < 0.5f);
         Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
     }
 }
