@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J122: the legacy motion-controller motions on the level's hero. Their host, the motion controller, is not rebuilt, so the
+/// J122: the legacy motion-controller motions on the level's hero (stealth detected, crouch, ladder, adventure forward on the player's input). Their host, the motion controller, is not rebuilt, so the
 /// test does its part: it asks a motion whether it starts, starts it, ends its activation frame and updates it, and reads what the motion did.
 /// </summary>
 public class LegacyMotionTests : GameStart
@@ -52,6 +52,127 @@ public class LegacyMotionTests : GameStart
         Host.Step();
         crouch.UpdateMotion();
         Assert.Equal(MotionControllerStance.NONE, controller.Stance);
+    }
+
+    [Fact]
+    public void ClimbLadderMountsAtTheBottomKeepsTheHeroOnTheRungsAndDismountsAtTheTop()
+    {
+        MotionController controller = null;
+        Dravotec.AV_Origin.ootiiMotionController.ClimbLadder climb = null;
+        InteractableLadderBehaviour ladder = null;
+        AddToLevel(() =>
+        {
+            controller = Hero.AddComponent<MotionController>();
+            climb = Layered(new Dravotec.AV_Origin.ootiiMotionController.ClimbLadder(controller));
+            Serialized(climb, "mBottomMountLadderPositionOffset", new Vector3(0f, 0f, -0.5f));
+            Serialized(climb, "mOnLadderPositionOffset", new Vector3(0f, 0f, -0.3f));
+            GameObject bottom = new GameObject("LadderBottom");
+            bottom.transform.position = new Vector3(0f, 0f, 3f);
+            ladder = new GameObject("Ladder").AddComponent<InteractableLadderBehaviour>();
+            Serialized(ladder, "_ladderBottom", bottom.transform);
+            Serialized(ladder, "_conditions", new System.Collections.Generic.List<Condition>());
+            Serialized(ladder, "_ladderHeight", 5);
+        });
+        StartNewGame();
+        Host.Step(30);
+        climb.LoadAnimatorData();
+        Assert.False(climb.TestActivate());
+        climb.MountLadder(ladder);
+        Assert.True(climb.TestActivate());
+        Vector3 start = Hero.transform.position;
+        climb.Activate(null);
+        Assert.Equal(Dravotec.AV_Origin.ootiiMotionController.ClimbLadder.PHASE_MOUNT_BOTTOM, controller.GetAnimatorMotionPhase(0));
+        int mount = Enter(climb, 0, "Base Layer.Ladder.Mount.MountBottom", 0.25f);
+        climb.UpdateMotion();
+        Assert.Equal(Vector3.Lerp(start, new Vector3(0f, 0f, 2.5f), 0.5f), Hero.transform.position);
+
+        int idle = Enter(climb, mount, "Base Layer.Ladder.OnLadder.IdleLeft");
+        Assert.Equal(new Vector3(0f, 0f, 2.7f), Hero.transform.position);
+        Vector3 rootMotion = new Vector3(0.2f, 3.5f, 0.3f);
+        Quaternion turn = Quaternion.Euler(0f, 30f, 0f);
+        climb.CleanRootMotion(ref rootMotion, ref turn);
+        Hero.transform.position += rootMotion;
+        climb.LateUpdateMotion();
+        Assert.Equal(new Vector3(0f, 3.5f, 2.7f), Hero.transform.position);
+
+        bool dismounted = false;
+        climb.OnDismountedEvent += (sender, e) => dismounted = true;
+        int up = Enter(climb, idle, "Base Layer.Ladder.OnLadder.UpLeft");
+        Assert.Equal(Dravotec.AV_Origin.ootiiMotionController.ClimbLadder.PHASE_DISMOUNT_TOP, controller.GetAnimatorMotionPhase(0));
+        Enter(climb, up, "Base Layer.Ladder.Dismount.DismountTop", 0.95f);
+        Assert.False(dismounted);
+        climb.UpdateMotion();
+        Assert.True(dismounted);
+        Assert.False(climb.TestActivate());
+    }
+
+    [Fact]
+    public void AdventureForwardTurnsTheHeroTowardTheCameraRelativeInputUntilItIsLetGo()
+    {
+        MotionController controller = null;
+        AdventureForward forward = null;
+        AddToLevel(() =>
+        {
+            controller = Hero.AddComponent<MotionController>();
+            forward = Layered(new AdventureForward(controller));
+        });
+        GameState game = StartNewGame();
+        Host.Step(30);
+        controller.CameraTransform = game.ThirdPersonCamera.CameraTransform;
+        controller.RotationSpeed = 360f;
+        forward.LoadAnimatorData();
+        IMotionControllerInputStrategy input = new MotionControllerPlayerInputStrategy(controller);
+        com.ootii.Input.ootiiInputStub.MovementX = 1f;
+        ControllerState state = Input(controller, input);
+        Vector3 right = controller.CameraTransform.right;
+        Assert.Equal(90f, state.InputFromCameraAngle, 1);
+        Assert.Equal(Mathf.DeltaAngle(Heading(Hero.transform.forward), Heading(right)), state.InputFromAvatarAngle, 1);
+        Assert.True(forward.TestActivate());
+
+        forward.Activate(null);
+        Assert.Equal(AdventureForward.PHASE_START, controller.GetAnimatorMotionPhase(0));
+        Hero.GetComponent<Animator>().Play(Animator.StringToHash("Base Layer.AdventureForward-SM.Forward"), 0, 0f);
+        Serialized(forward, "mIsActivatedFrame", false);
+        forward.UpdateMotion();
+        Assert.Equal(state.InputFromAvatarAngle * 4f, Read<Vector3>(forward, "mAngularVelocity").y, 1);
+        Vector3 rootMotion = new Vector3(0.3f, 0f, -0.2f);
+        Quaternion turn = Quaternion.Euler(0f, 30f, 0f);
+        forward.CleanRootMotion(ref rootMotion, ref turn);
+        Assert.Equal((Vector3.zero, Quaternion.identity), (rootMotion, turn));
+
+        com.ootii.Input.ootiiInputStub.MovementX = 0f;
+        for (int i = 0; i < 10; i++)
+        {
+            Input(controller, input);
+            forward.UpdateMotion();
+        }
+        Assert.False(Read<bool>(forward, "mIsActive"));
+        Assert.False(forward.TestActivate());
+    }
+
+    /// <summary>The controller's input step: the strategy writes the frame's input into the controller's state.</summary>
+    static ControllerState Input(MotionController controller, IMotionControllerInputStrategy strategy)
+    {
+        ControllerState state = controller.State;
+        strategy.ProcessInput(ref state);
+        controller.State = state;
+        return state;
+    }
+
+    static float Heading(Vector3 v) { return Mathf.Atan2(v.x, v.z) * Mathf.Rad2Deg; }
+
+    static T Read<T>(object motion, string field)
+    {
+        return (T)typeof(MotionControllerMotion).GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(motion);
+    }
+
+    /// <summary>The hero's animator enters the state at the normalized time, and the controller tells the motion the state changed; gives the state's id.</summary>
+    static int Enter(MotionControllerMotion motion, int previous, string state, float normalizedTime = 0f)
+    {
+        int id = Animator.StringToHash(state);
+        Hero.GetComponent<Animator>().Play(id, 0, normalizedTime);
+        motion.OnAnimatorStateChange(previous, id);
+        return id;
     }
 
     /// <summary>The motion on the controller's first layer, as the controller's motion list sets it.</summary>
