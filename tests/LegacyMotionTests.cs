@@ -5,10 +5,10 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J122: the legacy motion-controller motions on the level's hero (stealth detected, crouch, ladder, adventure forward on the player's input). Their host, the motion controller, is not rebuilt, so the
+/// J122: the legacy motion-controller motions on the level's hero (stealth detected, crouch, ladder, adventure forward on the player's input) and the input strategy of an NPC on its NavMesh agent. Their host, the motion controller, is not rebuilt, so the
 /// test does its part: it asks a motion whether it starts, starts it, ends its activation frame and updates it, and reads what the motion did.
 /// </summary>
-public class LegacyMotionTests : GameStart
+public class LegacyMotionTests : NpcLevel
 {
     [Fact]
     public void StealthDetectedPlaysWhileTheKeyIsSetAndCrouchTogglesTheStance()
@@ -148,6 +148,35 @@ public class LegacyMotionTests : GameStart
         }
         Assert.False(Read<bool>(forward, "mIsActive"));
         Assert.False(forward.TestActivate());
+    }
+
+    [Fact]
+    public void TheNavMeshInputStrategySteersAnNpcAlongItsAgentsWalkAndGivesNoMovementOnceItStops()
+    {
+        NavMeshAICharacter walker = null;
+        MotionController controller = null;
+        AddToLevel(() =>
+        {
+            GameObject route;
+            walker = Npc("Walker", false, out route);
+            controller = walker.gameObject.AddComponent<MotionController>();
+            controller.MaxSpeed = 4f;
+            Action<MoveToCharacterActionBehaviour>(route, new Vector3(6f, 0f, -6f));
+            Action<MoveToCharacterActionBehaviour>(route, new Vector3(12f, 0f, -6f));
+        });
+        StartNewGame();
+        NavMeshAgent agent = walker.GetComponent<NavMeshAgent>();
+        IMotionControllerInputStrategy input = new MotionControllerNavMeshAIInputStrategy(controller, walker, agent);
+        Host.Step(5);
+        ControllerState state = Input(controller, input);
+        Assert.Equal(0.5f, controller.TargetNormalizedSpeed, 3);
+        Assert.Equal(Mathf.DeltaAngle(Heading(walker.transform.forward), 90f), state.InputFromAvatarAngle, 1);
+        Assert.Equal(0.5f, state.InputMagnitudeTrend.Value, 3);
+        Assert.Equal(0f, Vector3.Distance(new Vector3(0.5f, 0f, 0f), state.InputForward), 3);
+
+        RunUntil(() => !walker.IsMoving);
+        state = Input(controller, input);
+        Assert.Equal((0f, 0f, Vector3.zero), (state.InputMagnitudeTrend.Value, state.InputFromAvatarAngle, state.InputForward));
     }
 
     /// <summary>The controller's input step: the strategy writes the frame's input into the controller's state.</summary>
