@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J122: the legacy motion-controller motions on the level's hero (stealth detected, crouch, ladder, adventure forward on the player's input) and the input strategy of an NPC on its NavMesh agent. Their host, the motion controller, is not rebuilt, so the
+/// J122: the legacy motion-controller motions on the level's hero (stealth detected, crouch, ladder, adventure forward on the player's input) and the input strategies: an NPC's on its NavMesh agent, simulated input toward the controller's target, no input. Their host, the motion controller, is not rebuilt, so the
 /// test does its part: it asks a motion whether it starts, starts it, ends its activation frame and updates it, and reads what the motion did.
 /// </summary>
 public class LegacyMotionTests : NpcLevel
@@ -177,6 +177,37 @@ public class LegacyMotionTests : NpcLevel
         RunUntil(() => !walker.IsMoving);
         state = Input(controller, input);
         Assert.Equal((0f, 0f, Vector3.zero), (state.InputMagnitudeTrend.Value, state.InputFromAvatarAngle, state.InputForward));
+    }
+
+    [Fact]
+    public void SimulatedInputHeadsForTheControllersTargetAndNoInputHoldsStill()
+    {
+        MotionController controller = null;
+        AddToLevel(() => controller = Hero.AddComponent<MotionController>());
+        StartNewGame();
+        Host.Step(30);
+        controller.MaxSpeed = 4f;
+        IMotionControllerInputStrategy simulated = new MotionControllerSimulateInputStrategy(controller);
+        Assert.Equal(0f, Input(controller, simulated).InputMagnitudeTrend.Value);
+
+        controller.TargetVelocity = new Vector3(-2f, 0f, 0f);
+        ControllerState state = Input(controller, simulated);
+        Assert.Equal(0.5f, state.InputMagnitudeTrend.Value, 3);
+        Assert.Equal(Mathf.DeltaAngle(Heading(Hero.transform.forward), -90f), state.InputFromAvatarAngle, 1);
+
+        controller.TargetVelocity = Vector3.zero;
+        controller.TargetPosition = Hero.transform.position + new Vector3(3f, 0f, 3f);
+        controller.TargetRotation = Quaternion.Euler(0f, 45f, 0f);
+        controller.IsTargetRotationSet = true;
+        float facing = Heading(Hero.transform.forward);
+        state = Input(controller, simulated);
+        Assert.Equal(Mathf.DeltaAngle(facing, 45f), state.InputFromAvatarAngle, 1);
+        Assert.Equal(45f, Hero.transform.eulerAngles.y, 1);
+        Assert.False(controller.IsTargetRotationSet);
+
+        state = Input(controller, new MotionControllerNoInputStrategy());
+        Assert.Equal((0f, 0f, Vector3.zero), (state.InputMagnitudeTrend.Value, state.InputFromAvatarAngle, state.InputForward));
+        Assert.True(float.IsNaN(com.ootii.Input.ootiiInputStub.InputFromAvatarAngle));
     }
 
     /// <summary>The controller's input step: the strategy writes the frame's input into the controller's state.</summary>
