@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J122: the legacy motion-controller motions on the level's hero (stealth detected, crouch, ladder, adventure forward on the player's input) and the input strategies: an NPC's on its NavMesh agent, simulated input toward the controller's target, no input. Their host, the motion controller, is not rebuilt, so the
+/// J122: the legacy motion-controller motions on the level's hero (stealth detected, crouch, ladder, adventure forward on the player's input) and the input strategies: an NPC's on its NavMesh agent, simulated input toward the controller's target, no input; and the root motion that moves a character while its controller is off. Their host, the motion controller, is not rebuilt, so the
 /// test does its part: it asks a motion whether it starts, starts it, ends its activation frame and updates it, and reads what the motion did.
 /// </summary>
 public class LegacyMotionTests : NpcLevel
@@ -208,6 +208,32 @@ public class LegacyMotionTests : NpcLevel
         state = Input(controller, new MotionControllerNoInputStrategy());
         Assert.Equal((0f, 0f, Vector3.zero), (state.InputMagnitudeTrend.Value, state.InputFromAvatarAngle, state.InputForward));
         Assert.True(float.IsNaN(com.ootii.Input.ootiiInputStub.InputFromAvatarAngle));
+    }
+
+    [Fact]
+    public void RootMotionMovesACharacterOnlyWhileItsMotionControllerIsOff()
+    {
+        GameObject guide = null;
+        MotionController controller = null;
+        AddToLevel(() =>
+        {
+            guide = new GameObject("Guide");
+            guide.transform.position = new Vector3(-4f, 0f, 8f);
+            guide.AddComponent<CharacterController>();
+            Animator animator = guide.AddComponent<Animator>();
+            animator.runtimeAnimatorController = Host.AnimatorController("Guide", "Base Layer");
+            Host.RootMotion(animator.runtimeAnimatorController, "Base Layer.Walk", new Vector3(0f, 0f, 1.5f));
+            controller = guide.AddComponent<MotionController>();
+            guide.AddComponent<MotionControllerRootMotion>();
+        });
+        StartNewGame();
+        guide.GetComponent<Animator>().Play("Base Layer.Walk", 0);
+        Host.Step(30);
+        Assert.Equal(new Vector3(-4f, 0f, 8f), guide.transform.position);
+
+        controller.enabled = false;
+        Host.Step(30);
+        Assert.Equal(9.5f, guide.transform.position.z, 1);
     }
 
     /// <summary>The controller's input step: the strategy writes the frame's input into the controller's state.</summary>
