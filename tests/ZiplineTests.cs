@@ -7,21 +7,28 @@ using Xunit;
 /// <summary>J58: the hero attaches to a zipline at the point of the line nearest to it, slides down the slope and is left at the line's end.</summary>
 public class ZiplineTests : GameStart
 {
+    /// <summary>A zipline from one point to the other, as a level holds it.</summary>
+    internal static InteractableAttachZiplineBehaviour Zipline(Vector3 from, Vector3 to)
+    {
+        GameObject start = new GameObject("ZiplineStart");
+        start.transform.position = from;
+        GameObject end = new GameObject("ZiplineEnd");
+        end.transform.position = to;
+        InteractableAttachZiplineBehaviour zipline = new GameObject("Zipline").AddComponent<InteractableAttachZiplineBehaviour>();
+        Serialized(zipline, "_ziplineStart", start.transform);
+        Serialized(zipline, "_ziplineEnd", end.transform);
+        Serialized(zipline, "_conditions", new Condition[0]);
+        return zipline;
+    }
+
     [Fact]
     public void TheHeroAttachesAnywhereOnTheLineSlidesDownAndLeavesItAtTheEnd()
     {
         AddToLevel(() =>
         {
-            GameObject start = new GameObject("ZiplineStart");
-            start.transform.position = new Vector3(0f, 3f, 0f);
-            GameObject end = new GameObject("ZiplineEnd");
-            end.transform.position = new Vector3(0f, 0.5f, 20f);
-            InteractableAttachZiplineBehaviour zipline = new GameObject("Zipline").AddComponent<InteractableAttachZiplineBehaviour>();
-            Serialized(zipline, "_ziplineStart", start.transform);
-            Serialized(zipline, "_ziplineEnd", end.transform);
+            InteractableAttachZiplineBehaviour zipline = Zipline(new Vector3(0f, 3f, 0f), new Vector3(0f, 0.5f, 20f));
             Serialized(zipline, "_ziplineStartTension", 2f);
             Serialized(zipline, "_ziplineEndTension", 2f);
-            Serialized(zipline, "_conditions", new Condition[0]);
         });
         GameState game = StartNewGame();
         Host.Step(30);
