@@ -3,28 +3,11 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J121: the scare-birds command tells the flock's landing spot controller to scare all its birds.</summary>
+/// <summary>J121: the scare-birds command, run at start as the scene sets it, tells the flock's landing spot controller to scare all its birds.</summary>
 public class ScareBirdsTests : TestScene
 {
     [Fact]
     public void ScareCommandSendsScareAllToTheLandingSpotController()
-    {
-        GameObject landingSpots = null;
-        ScareBirdsCommandBehaviour scare = null;
-        Host.Build(() =>
-        {
-            landingSpots = new GameObject("LandingSpotController");
-            landingSpots.AddComponent<FlockReceiver>();
-            scare = Place<ScareBirdsCommandBehaviour>("Scare", c => Serialized(c, "landingSpotController", landingSpots));
-        });
-        Host.Step();
-
-        scare.Execute();
-        Assert.Equal(new List<string> { "ScareAll" }, landingSpots.GetComponent<FlockReceiver>().messages);
-    }
-
-    [Fact]
-    public void ScareCommandRunAtStartScaresTheBirds()
     {
         GameObject landingSpots = null;
         Host.Build(() =>
