@@ -3,13 +3,14 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J121: a grid of plankton spawned around the level's camera bobs about its cells, turns toward the camera, and is re-laid around the camera as it moves.</summary>
+/// <summary>J121: a grid of plankton spawned around the level's camera, once however often its animation controller is enabled, bobs about its cells, turns toward the camera, and is re-laid around the camera as it moves.</summary>
 public class PlanktonTests : GameStart
 {
     [Fact]
     public void ThePlanktonGridBobsAroundTheCameraAndFollowsIt()
     {
         Transform camera = null;
+        DistributedFloatAnimationController floating = null;
         AddToLevel(() =>
         {
             camera = GameObject.Find("Camera").transform;
@@ -23,12 +24,16 @@ public class PlanktonTests : GameStart
             spawner.spawnObject = mote;
             spawner.parentPrefab = root;
             spawner.gridUnitSize = 4f;
-            DistributedFloatAnimationController floating = grid.AddComponent<DistributedFloatAnimationController>();
+            floating = grid.AddComponent<DistributedFloatAnimationController>();
             floating.infiniteSpawnBehaviour = spawner;
             floating.cameraStrategy = view;
             grid.SetActive(true);
         });
         StartNewGame();
+        floating.enabled = false;
+        floating.enabled = true;
+        Host.Step();
+        Assert.Equal(27, Object.FindObjectsOfType<FloatAnimationTargetBehaviour>().Length);
         Transform[] motes = GameObject.Find("Plankton").GetComponentsInChildren<FloatAnimationTargetBehaviour>().Select(m => m.transform).ToArray();
         Assert.Equal(27, motes.Length);
         Vector3[] rest = motes.Select(m => m.position).ToArray();
