@@ -57,7 +57,7 @@ namespace UnityEngine
             return axes.TryGetValue(axisName, out value) ? value : 0f;
         }
 
-        public static float GetAxisRaw(string axisName)
+        internal static float GetAxisRaw(string axisName)
         {
             KeyValuePair<string, string> buttons;
             if (!buttonAxes.TryGetValue(axisName, out buttons)) return GetAxis(axisName) == 0f ? 0f : Mathf.Sign(GetAxis(axisName));

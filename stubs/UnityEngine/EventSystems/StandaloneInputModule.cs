@@ -5,19 +5,15 @@ namespace UnityEngine.EventSystems
 {
     public class StandaloneInputModule : BaseInputModule
     {
+        const string horizontalAxis = "Horizontal";
+        const string verticalAxis = "Vertical";
+        const string submitButton = "Submit";
+        const float inputActionsPerSecond = 10f;
+        const float repeatDelay = 0.5f;
+
         Vector2 lastMove;
         int consecutiveMoves;
         float lastMoveTime;
-
-        public string horizontalAxis { get; set; } = "Horizontal";
-
-        public string verticalAxis { get; set; } = "Vertical";
-
-        public string submitButton { get; set; } = "Submit";
-
-        public float inputActionsPerSecond { get; set; } = 10f;
-
-        public float repeatDelay { get; set; } = 0.5f;
 
         public override void Process()
         {

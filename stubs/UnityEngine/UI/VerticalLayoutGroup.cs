@@ -4,7 +4,7 @@ namespace UnityEngine.UI
 {
     public class VerticalLayoutGroup : MonoBehaviour
     {
-        public float spacing { get; set; } = 50f;
+        const float spacing = 50f;
 
         void LateUpdate()
         {
