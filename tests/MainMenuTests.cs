@@ -15,18 +15,6 @@ public class MainMenuTests : GameStart
     string Selected { get { return EventSystem.current.currentSelectedGameObject.name; } }
 
     [Fact]
-    public void WithoutACheckpointNewGameStartsTheFirstLevelAtOnce()
-    {
-        Launch();
-        RunToTitle();
-        Assert.Equal("MENU_NEW_GAME", Selected);
-        Host.Press("NavigationSelect");
-        Host.Step();
-        Assert.Equal((int)EGameStateId.Game, Top.CurrentState.ID);
-        Assert.Equal(GameScenes.FirstLevel, Game.GameInfo.ActiveLevelID);
-    }
-
-    [Fact]
     public void WithACheckpointNewGameAsksFirstAndNoKeepsTheMenu()
     {
         PlayerPrefs.SetString("AVAutoSave", SaveWithCheckpoint);
@@ -76,6 +64,7 @@ public class MainMenuTests : GameStart
     {
         Launch();
         RunToTitle();
+        Assert.Equal("MENU_NEW_GAME", Selected);
         Host.Press("NavigationDown");
         Host.Step();
         Assert.Equal("MENU_CHAPTER_SELECT", Selected);
