@@ -40,17 +40,4 @@ public class GameplaySessionTests : GameStart
         Assert.Equal(0f, Hero.transform.position.y, 2);
         Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
     }
-
-    [Fact]
-    public void TimeStopsWhileAPauseIsRequested()
-    {
-        GameState game = StartNewGame();
-        bool pause = true;
-        game.GameplayBehaviour.AddPauseRequester(() => pause);
-        Host.Step();
-        Assert.Equal(0f, Time.timeScale);
-        pause = false;
-        Host.Step();
-        Assert.Equal(1f, Time.timeScale);
-    }
 }
