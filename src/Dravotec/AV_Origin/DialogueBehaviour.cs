@@ -38,9 +38,6 @@ namespace Dravotec.AV_Origin
         [SerializeField]
         private bool _isRadioConversation;
 
-        [SerializeField]
-        private float _maxResourceLoadTime = 1f;
-
         private GameState _gameState;
 
         public IConversation Conversation { get; private set; }
@@ -100,7 +97,7 @@ namespace Dravotec.AV_Origin
                 }
 
                 IString line = new LocalizedString(_topics[i].lineKey, AVLocalization.dialoguesLocalizationCategory);
-                nextTopic = new Topic(actor, _topics[i].lineKey, line, topicStartCommands, topicEndCommands, topicResources, nextTopic, _maxResourceLoadTime);
+                nextTopic = new Topic(actor, _topics[i].lineKey, line, topicStartCommands, topicEndCommands, topicResources, nextTopic);
             }
 
             return new Conversation(actors, nextTopic, startCommands, endCommands, _blocksInput, _isRadioConversation);
