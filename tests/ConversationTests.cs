@@ -118,8 +118,6 @@ public class ConversationTests : GameStart
         info.SetValue(component, settings);
     }
 
-    static bool OnScreen(string text) { return GameScenes.ScreenTexts().Contains(text); }
-
     bool InputBlocked { get { return game.GameplayBehaviour.playerController.IsPlayerInputBlocked; } }
 
     [Fact]

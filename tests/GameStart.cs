@@ -104,29 +104,6 @@ public abstract class GameStart : TestScene
         Engine.SceneBuilders[index] = new KeyValuePair<string, Action>(GameScenes.FirstLevel, () => { level(); build(); });
     }
 
-    /// <summary>A trigger volume that the hero's collider sets off, as the level's checkpoint has it.</summary>
-    protected static GameObject TriggerVolume(string name, Vector3 position)
-    {
-        GameObject volume = new GameObject(name);
-        volume.transform.position = position;
-        BoxCollider box = volume.AddComponent<BoxCollider>();
-        box.isTrigger = true;
-        box.size = new Vector3(2f, 4f, 2f);
-        box.enabled = false;
-        Serialized(volume.AddComponent<MainCharacterColliderTriggerBehaviour>(), "_conditions", new List<Condition>());
-        return volume;
-    }
-
-    /// <summary>A checkpoint the hero reaches by walking into it, built as the level's checkpoint is.</summary>
-    protected static AVCheckpointBehaviour Checkpoint(string name, Vector3 position)
-    {
-        AVCheckpointBehaviour checkpoint = TriggerVolume(name, position).AddComponent<AVCheckpointBehaviour>();
-        Serialized(checkpoint, "_uniqueCheckpointName", name);
-        Serialized(checkpoint, "_aiSpawns", Array.CreateInstance(typeof(AVCheckpointBehaviour).GetField("_aiSpawns", BindingFlags.Instance | BindingFlags.NonPublic).FieldType.GetElementType(), 0));
-        Serialized(checkpoint, "_checkpointLoadCommands", new CommandBehaviour[0]);
-        return checkpoint;
-    }
-
     /// <summary>Loads the last checkpoint from the pause menu, answering Yes, and runs until the level has loaded again.</summary>
     protected void LoadCheckpointFromPauseMenu()
     {
@@ -138,6 +115,12 @@ public abstract class GameStart : TestScene
         Array.Find(UnityEngine.Object.FindObjectsOfType<Text>(), t => t.text == "Yes").GetComponentInParent<Button>().onClick.Invoke();
         RunUntil(() => Game.GameState.IsLoaded && (object)Game.GameState.GameplayBehaviour != before);
         Host.Step();
+    }
+
+    /// <summary>Whether the player sees the text on screen.</summary>
+    protected static bool OnScreen(string text)
+    {
+        return GameScenes.ScreenTexts().Contains(text);
     }
 
     /// <summary>Makes the first level the game's last, as a level list with one level has it.</summary>

@@ -21,7 +21,7 @@ public class MusicPuzzleTests : PuzzleLevel
         Animator[] models = new Animator[2];
         AddToLevel(() =>
         {
-            GameObject room = TriggerVolume("MusicRoom", new Vector3(0f, 0f, 8f));
+            GameObject room = Start.GameScenes.HeroTrigger("MusicRoom", new Vector3(0f, 0f, 8f));
             room.GetComponent<BoxCollider>().size = new Vector3(8f, 4f, 8f);
             Condition inRoom = room.AddComponent<MainCharacterColliderTriggerConditionBehaviour>();
             for (int i = 0; i < 2; i++)

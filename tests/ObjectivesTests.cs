@@ -11,8 +11,6 @@ public class ObjectivesTests : GameStart
 {
     const string Gate = "Find a way through the gate";
 
-    static bool OnScreen(string text) { return GameScenes.ScreenTexts().Contains(text); }
-
     static CanvasGroup Item { get { return GameObject.Find("Objectives").GetComponentsInChildren<ObjectiveItemView>().Single().GetComponent<CanvasGroup>(); } }
 
     [Fact]
@@ -31,7 +29,7 @@ public class ObjectivesTests : GameStart
             complete = objective.AddComponent<CompleteObjectiveCommandBehaviour>();
             Serialized(complete, "_objectiveKey", "OBJECTIVE_TEST_GATE");
 
-            gate = Checkpoint("CHECKPOINT_TEST_GATE", Hero.transform.position).gameObject;
+            gate = Start.GameScenes.Checkpoint("CHECKPOINT_TEST_GATE", Hero.transform.position, Hero.transform.position).gameObject;
             gate.SetActive(false);
         });
         Host.Step(2);

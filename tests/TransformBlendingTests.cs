@@ -75,7 +75,7 @@ public class TransformBlendingTests : GameStart
                 Serialized(c, "_transformBlender", blender);
                 Serialized(c, "_target", 1f);
             });
-            Checkpoint("CHECKPOINT_LEVEL_01_HATCH", new Vector3(0f, 0f, 12f));
+            Start.GameScenes.Checkpoint("CHECKPOINT_LEVEL_01_HATCH", new Vector3(0f, 0f, 12f), new Vector3(0f, 0f, 12f));
         });
         StartNewGame();
         Host.Step(30);

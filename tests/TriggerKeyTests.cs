@@ -17,12 +17,12 @@ public class TriggerKeyTests : GameStart
             gate = new GameObject("Gate");
             SetBoolTriggerCommandBehaviour setKey = Place<SetBoolTriggerCommandBehaviour>("OpenGateKey", c => Serialized(c, "_triggerKey", "GATE_OPEN"));
             CommandSetActive hideGate = Place<CommandSetActive>("HideGate", c => { c.Target = gate; c.Active = false; });
-            ExecuteCommandsTriggeredBehaviour commands = TriggerVolume("GateTrigger", new Vector3(0f, 0f, 6f)).AddComponent<ExecuteCommandsTriggeredBehaviour>();
+            ExecuteCommandsTriggeredBehaviour commands = Start.GameScenes.HeroTrigger("GateTrigger", new Vector3(0f, 0f, 6f)).AddComponent<ExecuteCommandsTriggeredBehaviour>();
             Serialized(commands, "_triggerEnterCommandsToExecute", new List<CommandBehaviour> { setKey, hideGate });
             Serialized(commands, "_triggerExitCommandsToExecute", new List<CommandBehaviour>());
             gateOpen = Place<TriggerKeyValueCondition>("GateOpen", c => Serialized(c, "_triggerKey", "GATE_OPEN"));
 
-            Checkpoint("CHECKPOINT_LEVEL_01_GATE", new Vector3(0f, 0f, 12f));
+            Start.GameScenes.Checkpoint("CHECKPOINT_LEVEL_01_GATE", new Vector3(0f, 0f, 12f), new Vector3(0f, 0f, 12f));
         });
         GameState game = StartNewGame();
         Host.Step(30);

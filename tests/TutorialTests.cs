@@ -25,7 +25,7 @@ public class TutorialTests : GameStart
         view = game.GameplayBehaviour.tutorialView;
         Host.Build(() =>
         {
-            GameObject area = TriggerVolume("LookTutorialArea", Hero.transform.position);
+            GameObject area = Start.GameScenes.HeroTrigger("LookTutorialArea", Hero.transform.position);
             Condition inArea = area.AddComponent<MainCharacterColliderTriggerConditionBehaviour>();
 
             lamp = new GameObject("Lamp").AddComponent<Light>();
@@ -61,8 +61,6 @@ public class TutorialTests : GameStart
         Serialized(message, "_textKey", textKey);
         return message;
     }
-
-    static bool OnScreen(string text) { return GameScenes.ScreenTexts().Contains(text); }
 
     GameObject Layout(string name) { return view.transform.Find(name).gameObject; }
 
