@@ -1,10 +1,11 @@
 using System.Collections.Generic;
+using System.Linq;
 using Dravotec;
 using Dravotec.AV_Origin;
 using StandIn;
 using Xunit;
 
-/// <summary>J131: on a started Xbox One console, the connected storage strategy saves, finds, loads and deletes a signed-in user's savegame, and a sign-out cancels what waits.</summary>
+/// <summary>J131: on a started Xbox One console, the systems manager boots and signs a user in through the account picker, the connected storage strategy saves, finds, loads and deletes the signed-in user's savegame, a sign-out cancels what waits, and the streaming installer moves the last level's chunk to the front once gameplay starts.</summary>
 public class ConsoleStorageTests : GameStart
 {
     XboxOneConnectedStorageStrategy Storage(int userId)
@@ -21,6 +22,43 @@ public class ConsoleStorageTests : GameStart
     static JsonFxStorableData<AchievementProgressTO> Progress(params int[] globes)
     {
         return new JsonFxStorableData<AchievementProgressTO> { Data = new AchievementProgressTO { spinnedGlobeIDs = new List<int>(globes) } };
+    }
+
+    [Fact]
+    public void TheSystemsManagerBootsSignsInThePickedUserAndLosesThemAtSignOut()
+    {
+        XboxOneConsole.Start("Adam", "Jane");
+        Launch();
+        Host.Step(3);
+        XboxOneConnectedStorageStrategy storage = Place<XboxOneConnectedStorageStrategy>("ConnectedStorage", s => s.saveGameDirName = "AVSaves");
+        storage.SetErrorHandler(new XboxOneConnectedStorageErrorHandler(Game.dialogController));
+        XboxOneSystemsManager xbox = Place<XboxOneSystemsManager>("XboxOne", m =>
+        {
+            m.rewiredDefaultPlayerName = "DefaultPlayer";
+            m.connectedDataStorageStrategy = storage;
+            m.dialogControllerBehaviour = Game.dialogController;
+        });
+        List<bool> logins = new List<bool>();
+        int loginRequests = 0;
+        xbox.UserLoginCompletedEvent += (sender, e) => logins.Add(e.Success);
+        xbox.RequestsUserLoginEvent += (sender, e) => loginRequests++;
+
+        xbox.Boot();
+        RunUntil(() => xbox.HasBooted);
+        xbox.SwitchUser();
+        Host.Step(2);
+        Assert.Equal(new[] { true }, logins);
+        Assert.Equal("Adam", xbox.ActiveUserName);
+        Assert.Equal("xuid-1", xbox.ActiveUserUID);
+        Assert.True(storage.IsReady);
+        Assert.Equal("menu", XboxOneConsole.Presence(1));
+
+        XboxOneConsole.SignOut(1);
+        Host.Step();
+        Assert.False(xbox.HasActiveUser);
+        Assert.False(storage.IsReady);
+        Assert.Equal(2, loginRequests);
+        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
     }
 
     [Fact]
@@ -71,5 +109,30 @@ public class ConsoleStorageTests : GameStart
         storage.Save("AVAutoSave", "Autosave", waiting, ok => results.Add("for Jane " + ok));
         Host.Step(3);
         Assert.Equal(new[] { "waiting False", "first True", "for Jane True" }, results);
+    }
+
+    [Fact]
+    public void OnceGameplayStartsTheLastLevelsChunkInstallsNext()
+    {
+        XboxOneConsole.Start("Adam");
+        Launch();
+        RunToTitle();
+        string config = "{\"chunkMappings\":[{\"levelID\":\"Level_01\",\"chunkID\":1001},{\"levelID\":\"Level_02\",\"chunkID\":1002},"
+            + "{\"levelID\":\"Level_03\",\"chunkID\":1003},{\"levelID\":\"Level_04\",\"chunkID\":1004},{\"levelID\":\"The_End\",\"chunkID\":1005}]}";
+        XboxOneConsole.StreamInstall(new uint[] { 1001 }, 1002, 1003, 1004, 1005);
+        List<uint> installed = new List<uint>();
+        StreamingInstall.StreamingInstallManager.OnChunkInstalled += installed.Add;
+        using (XboxOneStreamingInstaller installer = new XboxOneStreamingInstaller(new UnityEngine.TextAsset(System.Text.Encoding.UTF8.GetBytes(config))))
+        {
+            Assert.True(installer.isLevelInstalled("Level_01"));
+            Assert.False(installer.isLevelInstalled("The_End"));
+            Submit();
+            RunUntil(() => Game.GameState.IsLoaded);
+            int before = installed.Count;
+            RunUntil(() => installer.IsPackageFullyInstalled);
+            Assert.Equal(1005u, installed[before]);
+            Assert.Equal(new uint[] { 1002, 1003, 1004, 1005 }, installed.OrderBy(chunk => chunk));
+            Assert.Equal(100, installer.StreamInstallProgress);
+        }
     }
 }

@@ -9,11 +9,19 @@ namespace XboxOne
         /// <summary>Whether a test's own call has started the stand-in console (StandIn.XboxOneConsole).</summary>
         internal static bool consoleRunning;
 
+        /// <summary>What the plugins answer on a frame: the storage calls' completions, and the next chunk of a streaming install.</summary>
+        internal static void RunCallbacks()
+        {
+            Storage.StorageManager.RunCallbacks();
+            if (consoleRunning) StreamingInstall.StreamingInstallManager.InstallNext();
+        }
+
         internal static void Reset()
         {
             consoleRunning = false;
             Storage.StorageManager.Reset();
             Storage.ConnectedStorage.Reset();
+            TextSystems.TextSystemsManager.Reset();
             Users.UsersManager.Reset();
             StreamingInstall.StreamingInstallManager.Reset();
         }
