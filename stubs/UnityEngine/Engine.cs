@@ -249,6 +249,7 @@ namespace UnityEngine
                 if (result is IEnumerator) StartCoroutine(mb, (IEnumerator)result, "Start");
             }
             RunMessage("FixedUpdate");
+            Physics.MoveBodies(deltaTime);
             Physics.UpdateTriggers();
             XboxOne.XboxOnePlugins.RunCallbacks();
             RunMessage("Update");

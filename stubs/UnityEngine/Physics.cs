@@ -174,6 +174,18 @@ namespace UnityEngine
             return false;
         }
 
+        // ---- bodies ----
+
+        // A body that is not kinematic moves by its velocity; gravity and collisions are not simulated.
+        internal static void MoveBodies(float deltaTime)
+        {
+            foreach (Object found in Engine.FindObjects(typeof(Rigidbody)))
+            {
+                Rigidbody body = (Rigidbody)found;
+                if (!body.isKinematic) body.transform.position += body.velocity * deltaTime;
+            }
+        }
+
         // ---- triggers ----
 
         // Unity's rule: at least one of the pair is a trigger and one of them moves (a Rigidbody or a CharacterController).

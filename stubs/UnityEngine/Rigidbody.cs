@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Rigidbody: plain, nothing is simulated. Forces change the velocity as Unity reads them
-// (mass is Unity's default 1); the pose is the transform's.
+// Stand-in for UnityEngine.Rigidbody: forces change the velocity as Unity reads them (mass is Unity's default 1), and
+// a body that is not kinematic moves by its velocity; gravity and collisions are not simulated. The pose is the transform's.
 namespace UnityEngine
 {
     public class Rigidbody : Component
