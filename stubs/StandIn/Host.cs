@@ -86,6 +86,14 @@ namespace StandIn
             controller.SetRootVelocity(statePath, velocity);
         }
 
+        /// <summary>A state machine behaviour that an animator controller asset holds on its states.</summary>
+        public static T AnimatorBehaviour<T>(RuntimeAnimatorController controller) where T : StateMachineBehaviour, new()
+        {
+            T behaviour = new T();
+            controller.AddBehaviour(behaviour);
+            return behaviour;
+        }
+
         /// <summary>Blank art: a sprite of a blank texture of one pixel.</summary>
         public static Sprite BlankSprite(string name)
         {

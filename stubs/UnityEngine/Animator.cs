@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Animator: plays no motion. Real: parameters (a value set is the value read), layer weights,
 // the current state of each layer set by Play/CrossFade (its normalized time runs on with Time.time and speed when the
 // controller gives the state a length), root motion (the base layer state's clip moves the root at the velocity the
-// controller gives it, in the animator's space), target matching, StringToHash (CRC32). No transitions; the rest is plain.
+// controller gives it, in the animator's space), the controller's state machine behaviours told of each state entered
+// and left, target matching, StringToHash (CRC32). No transitions; the rest is plain.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -161,6 +162,12 @@ namespace UnityEngine
             state.normalizedTime = !float.IsNegativeInfinity(normalizedTime) ? normalizedTime : same ? NormalizedTime(current) : 0f;
             if (runtimeAnimatorController != null) runtimeAnimatorController.stateLengths.TryGetValue(state.fullPathHash, out state.length);
             states[layer] = state;
+            if (same || runtimeAnimatorController == null) return;
+            foreach (StateMachineBehaviour behaviour in runtimeAnimatorController.behaviours.ToArray())
+            {
+                if (current != null) behaviour.OnStateExit(this, new AnimatorStateInfo(current.fullPathHash, current.shortNameHash, NormalizedTime(current), current.length), layer);
+                behaviour.OnStateEnter(this, GetCurrentAnimatorStateInfo(layer), layer);
+            }
         }
 
         public void CrossFade(string stateName, float normalizedTransitionDuration)

@@ -19,6 +19,8 @@ namespace UnityEngine
 
         internal void SetStateLength(string statePath, float length) { stateLengths[Animator.StringToHash(statePath)] = length; }
 
+        internal void AddBehaviour(StateMachineBehaviour behaviour) { behaviours.Add(behaviour); }
+
         internal void SetRootVelocity(string statePath, Vector3 velocity) { rootVelocities[Animator.StringToHash(statePath)] = velocity; }
     }
 }

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.StateMachineBehaviour: a script on an animator state; the stand-in Animator does not call it.
+// Stand-in for UnityEngine.StateMachineBehaviour: a script on an animator controller's states; the stand-in Animator tells
+// it of each state that Play enters and leaves, on every state of the controller.
 namespace UnityEngine
 {
     public class StateMachineBehaviour : Object
