@@ -115,7 +115,7 @@ namespace Dravotec.AV_Origin
 			// call this for the same jump, and the flag set at the end makes the second call
 			// return early.
 			JumpPrediction.PredictJumpHit(
-				MotionSystem.CharacterControllerTransform.position, _jumpVelocity, MotionSystem.Gravity,
+				MotionSystem.CharacterControllerTransform.position, MotionSystem.CharacterControllerTransform.TransformDirection(_jumpVelocity), MotionSystem.Gravity,
 				PREDICTION_TIME_STEP, PREDICTION_MAX_STEPS, OnPredictionCheckCollision
 			);
 			// These parameters are set before the velocity, so the animator can pick a landing or
