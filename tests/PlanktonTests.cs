@@ -40,7 +40,14 @@ public class PlanktonTests : GameStart
         Host.Step(30);
         Assert.Contains(motes, m => m.position != rest[System.Array.IndexOf(motes, m)]);
         Assert.All(motes, m => Assert.True(Vector3.Distance(m.position, rest[System.Array.IndexOf(motes, m)]) <= Mathf.Sqrt(3f)));
-        Assert.All(motes, m => Assert.True(Vector3.Angle(m.forward, camera.position - m.position) < 2f));
+        // Each mote turns toward the camera on its animator's rotation step, every 0.2 s, and bobs in between.
+        float[] nearest = motes.Select(m => 180f).ToArray();
+        for (int frame = 0; frame < 15; frame++)
+        {
+            Host.Step();
+            for (int i = 0; i < motes.Length; i++) nearest[i] = Mathf.Min(nearest[i], Vector3.Angle(motes[i].forward, camera.position - motes[i].position));
+        }
+        Assert.All(nearest, angle => Assert.True(angle < 2f));
 
         camera.position += new Vector3(40f, 0f, 0f);
         Host.Step();
