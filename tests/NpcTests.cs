@@ -189,7 +189,7 @@ public class NpcActionListTests : NpcLevel
         {
             GameObject route;
             climber = Animated(Npc("Climber", false, out route));
-            climber.GetComponent<Animator>().runtimeAnimatorController.behaviours.Add(new AnimationControllerBehaviour_Ladder());
+            Host.AnimatorBehaviour<AnimationControllerBehaviour_Ladder>(climber.GetComponent<Animator>().runtimeAnimatorController);
             GameObject ladder = new GameObject("Ladder");
             GameObject bottom = new GameObject("LadderBottom");
             bottom.transform.position = new Vector3(-8f, 0f, 10f);
