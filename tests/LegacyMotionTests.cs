@@ -245,8 +245,6 @@ public class LegacyMotionTests : NpcLevel
         return state;
     }
 
-    static float Heading(Vector3 v) { return Mathf.Atan2(v.x, v.z) * Mathf.Rad2Deg; }
-
     static T Read<T>(object motion, string field)
     {
         return (T)typeof(MotionControllerMotion).GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(motion);

@@ -6,8 +6,6 @@ using Xunit;
 /// <summary>J51: a held move axis turns the hero toward the camera-relative direction and the walk clip's root motion carries it there; the run button runs, faster; letting go turns in place.</summary>
 public class LocomotionTests : HeroTest
 {
-    static float Heading(Vector3 v) { return Mathf.Atan2(v.x, v.z) * Mathf.Rad2Deg; }
-
     [Fact]
     public void AHeldMoveAxisWalksTheHeroRelativeToTheCameraAndRunIsFaster()
     {

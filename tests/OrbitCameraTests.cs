@@ -10,8 +10,6 @@ public class OrbitCameraTests : GameStart
 
     Vector3 FromPivot { get { return camera.position - (Hero.transform.position + new Vector3(0f, 1.5f, 0f)); } }
 
-    static float Heading(Vector3 v) { return Mathf.Atan2(v.x, v.z) * Mathf.Rad2Deg; }
-
     void Play()
     {
         camera = StartNewGame().ThirdPersonCamera.CameraTransform;

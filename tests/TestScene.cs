@@ -59,6 +59,9 @@ public abstract class TestScene : IDisposable
         type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly).SetValue(component, value);
     }
 
+    /// <summary>The compass heading of a direction in degrees, clockwise from world forward (z) about the up axis.</summary>
+    protected static float Heading(Vector3 v) { return Mathf.Atan2(v.x, v.z) * Mathf.Rad2Deg; }
+
     /// <summary>An object with an AudioSource that holds a blank clip of the given length, as a scene holds a sound.</summary>
     protected static AudioSource Sound(string name, float length = 1f)
     {
