@@ -7,6 +7,5 @@ namespace Steamworks
         public EResult m_eResult;
         public bool m_bVotedUp;
         public bool m_bVotedDown;
-        public bool m_bVoteSkipped;
     }
 }

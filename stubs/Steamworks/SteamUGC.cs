@@ -167,8 +167,7 @@ namespace Steamworks
                 m_nPublishedFileId = nPublishedFileID,
                 m_eResult = found ? EResult.k_EResultOK : EResult.k_EResultFileNotFound,
                 m_bVotedUp = found && item.votedUp == true,
-                m_bVotedDown = found && item.votedUp == false,
-                m_bVoteSkipped = found && item.votedUp == null
+                m_bVotedDown = found && item.votedUp == false
             });
             return call;
         }
@@ -226,7 +225,6 @@ namespace Steamworks
                 m_eResult = EResult.k_EResultOK,
                 m_eFileType = item.type,
                 m_rgchTitle = item.title,
-                m_rgchDescription = item.description,
                 m_eVisibility = item.visibility,
                 m_bAcceptedForUse = true
             };

@@ -7,7 +7,6 @@ namespace Steamworks
         public EResult m_eResult;
         public EWorkshopFileType m_eFileType;
         public string m_rgchTitle;
-        public string m_rgchDescription;
         public ERemoteStoragePublishedFileVisibility m_eVisibility;
         public bool m_bAcceptedForUse;
     }
