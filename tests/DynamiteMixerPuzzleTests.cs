@@ -1,5 +1,3 @@
-using System;
-using System.Reflection;
 using Dravotec.AV_Origin;
 using StandIn;
 using UnityEngine;
@@ -8,21 +6,6 @@ using Xunit;
 /// <summary>J75: buckets are turned, driving their cogwheels; the lever is pulled and 6 s later the mix is checked.</summary>
 public class DynamiteMixerPuzzleTests : PuzzleLevel
 {
-    /// <summary>One of the host's private inspector config classes, its fields set.</summary>
-    static object Config(string type, params object[] fields)
-    {
-        object config = Activator.CreateInstance(typeof(DynamiteMixerPuzzleBehaviour).GetNestedType(type, BindingFlags.NonPublic), true);
-        for (int i = 0; i < fields.Length; i += 2) Serialized(config, (string)fields[i], fields[i + 1]);
-        return config;
-    }
-
-    static Array Configs(string type, params object[] configs)
-    {
-        Array array = Array.CreateInstance(typeof(DynamiteMixerPuzzleBehaviour).GetNestedType(type, BindingFlags.NonPublic), configs.Length);
-        for (int i = 0; i < configs.Length; i++) array.SetValue(configs[i], i);
-        return array;
-    }
-
     [Fact]
     public void TheMixIsCheckedAfterTheLeverIsPulled()
     {
@@ -37,11 +20,11 @@ public class DynamiteMixerPuzzleTests : PuzzleLevel
             cog.SetParent(mixer);
             particles = Part<Animator>("Particles");
             Serialized(p, "_childObjectFinder", mixer.gameObject.AddComponent<ChildObjectFinderBehaviour>());
-            Serialized(p, "_buckets", Configs("BucketConfig",
-                Config("BucketConfig", "bucketObjectName", "Bucket0", "correctState", DynamiteMixerBucket.DynamiteBucketState.Quarter),
-                Config("BucketConfig", "bucketObjectName", "Bucket1"),
-                Config("BucketConfig", "bucketObjectName", "Bucket2")));
-            Serialized(p, "_cogConfigs", Configs("CogWheelConfig", Config("CogWheelConfig", "cogObjectName", "Cog0", "rotationAngle", 90f, "bucketIndex", 0)));
+            Serialized(p, "_buckets", Configs(p, "BucketConfig",
+                Config(p, "BucketConfig", "bucketObjectName", "Bucket0", "correctState", DynamiteMixerBucket.DynamiteBucketState.Quarter),
+                Config(p, "BucketConfig", "bucketObjectName", "Bucket1"),
+                Config(p, "BucketConfig", "bucketObjectName", "Bucket2")));
+            Serialized(p, "_cogConfigs", Configs(p, "CogWheelConfig", Config(p, "CogWheelConfig", "cogObjectName", "Cog0", "rotationAngle", 90f, "bucketIndex", 0)));
             Serialized(p, "_selectedMaterial", Mat("Selected"));
             Serialized(p, "_solutionLeverObjectName", "Lever");
             Serialized(p, "_leverCurve", AnimationCurve.Linear(0f, 0f, 1f, 1f));

@@ -1,5 +1,3 @@
-using System;
-using System.Reflection;
 using Dravotec.AV_Origin;
 using StandIn;
 using UnityEngine;
@@ -75,16 +73,10 @@ public class LabyrinthPuzzleTests : PuzzleLevel
             Serialized(config, "_puzzleCompletedCommands", new CommandBehaviour[] { SetKey("LABYRINTH_SOLVED") });
 
             labyrinth = Part<LabyrinthPuzzle>("LabyrinthPuzzle");
-            Type conditioned = typeof(LabyrinthPuzzle).GetNestedType("ConditionedPuzzleConfig", BindingFlags.NonPublic);
-            object configuration = Activator.CreateInstance(conditioned, true);
-            Serialized(configuration, "_conditions", new Condition[0]);
-            Serialized(configuration, "puzzleConfig", config);
-            Array configurations = Array.CreateInstance(conditioned, 1);
-            configurations.SetValue(configuration, 0);
             ResetLabyrinthPuzzleCommandBehaviour reset = Part<ResetLabyrinthPuzzleCommandBehaviour>("Reset");
             Serialized(reset, "_labyrinthPuzzle", labyrinth);
             Serialized(labyrinth, "_tilesManager", tiles);
-            Serialized(labyrinth, "_puzzleConfigurations", configurations);
+            Serialized(labyrinth, "_puzzleConfigurations", Configs(labyrinth, "ConditionedPuzzleConfig", Config(labyrinth, "ConditionedPuzzleConfig", "_conditions", new Condition[0], "puzzleConfig", config)));
             Serialized(labyrinth, "_stuckCommands", new CommandBehaviour[] { reset });
             Serialized(labyrinth, "_onTargetReachedCommands", new CommandBehaviour[] { SetKey("LABYRINTH_TARGET") });
             Serialized(labyrinth, "_onTargetReachedResetCommands", new CommandBehaviour[0]);

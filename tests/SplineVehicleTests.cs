@@ -452,13 +452,7 @@ public class MineCartChaseWeaponsTests : VehicleLevel
             james = Cart("JamesCart", SplineVehicleBehaviour.EVehicleType.MineCart, 4f);
             Serialized(AtEndOf<NewSplineVehicleSplineCompletedAction>(first), "_newSpline", second);
             AVTrackPartConnector connector = new GameObject("Track").AddComponent<AVTrackPartConnector>();
-            System.Type connection = typeof(AVTrackPartConnector).GetNestedType("Connection", System.Reflection.BindingFlags.NonPublic);
-            object link = System.Activator.CreateInstance(connection);
-            Serialized(link, "from", first);
-            Serialized(link, "to", second);
-            System.Array links = System.Array.CreateInstance(connection, 1);
-            links.SetValue(link, 0);
-            Serialized(connector, "_connections", links);
+            Serialized(connector, "_connections", Configs(connector, "Connection", Config(connector, "Connection", "from", first, "to", second)));
 
             JamesMineCartWeaponryHelper weapons = james.gameObject.AddComponent<JamesMineCartWeaponryHelper>();
             GameObject dynamite = new GameObject("Dynamite");

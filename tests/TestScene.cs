@@ -59,6 +59,22 @@ public abstract class TestScene : IDisposable
         type.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly).SetValue(component, value);
     }
 
+    /// <summary>An object of one of the host's private serializable settings classes, its fields set, as the inspector holds it.</summary>
+    protected static object Config(object host, string type, params object[] fields)
+    {
+        object config = Activator.CreateInstance(host.GetType().GetNestedType(type, BindingFlags.NonPublic), true);
+        for (int i = 0; i < fields.Length; i += 2) Serialized(config, (string)fields[i], fields[i + 1]);
+        return config;
+    }
+
+    /// <summary>An array of one of the host's private settings classes, holding the given objects.</summary>
+    protected static Array Configs(object host, string type, params object[] configs)
+    {
+        Array array = Array.CreateInstance(host.GetType().GetNestedType(type, BindingFlags.NonPublic), configs.Length);
+        for (int i = 0; i < configs.Length; i++) array.SetValue(configs[i], i);
+        return array;
+    }
+
     /// <summary>The compass heading of a direction in degrees, clockwise from world forward (z) about the up axis.</summary>
     protected static float Heading(Vector3 v) { return Mathf.Atan2(v.x, v.z) * Mathf.Rad2Deg; }
 

@@ -1,5 +1,3 @@
-using System;
-using System.Reflection;
 using Dravotec.AV_Origin;
 using StandIn;
 using UnityEngine;
@@ -18,8 +16,8 @@ public class WindmillPuzzleTests : PuzzleLevel
         WindmillPuzzleBehaviour puzzle = Enter(() => PuzzleHost<WindmillPuzzleBehaviour>("PUZZLE_WINDMILL", p =>
         {
             // A 2×2 grid: 1 2 over 3 4, left by the right of its lower row at 8 volts.
-            Serialized(p, "_puzzleConfigs", Array(p, "WindmillPuzzleConfig", Config(p, "WindmillPuzzleConfig", "grids",
-                Array(p, "WindmillPuzzleGridConfig", Config(p, "WindmillPuzzleGridConfig", "gridWidth", 2, "gridHeight", 2, "gridVoltages", new[] { 1, 2, 3, 4 }, "exitVoltage", 8)))));
+            Serialized(p, "_puzzleConfigs", Configs(p, "WindmillPuzzleConfig", Config(p, "WindmillPuzzleConfig", "grids",
+                Configs(p, "WindmillPuzzleGridConfig", Config(p, "WindmillPuzzleGridConfig", "gridWidth", 2, "gridHeight", 2, "gridVoltages", new[] { 1, 2, 3, 4 }, "exitVoltage", 8)))));
             Serialized(p, "_numberObjects", new[] { new GameObject("Numbers0") });
 
             WindmillConnectorView down = Part<MeshRenderer>("WireDown").gameObject.AddComponent<WindmillConnectorView>();
@@ -27,7 +25,7 @@ public class WindmillPuzzleTests : PuzzleLevel
             Serialized(down, "_defaultMaterial", Mat("Wire"));
             Serialized(down, "_connectedMaterial", Mat("Live"));
             Serialized(down, "_node2Y", 1);
-            Serialized(p, "_connectorViewsPerGrid", Array(p, "WindmillConnectorConfig", Config(p, "WindmillConnectorConfig", "views", new[] { down })));
+            Serialized(p, "_connectorViewsPerGrid", Configs(p, "WindmillConnectorConfig", Config(p, "WindmillConnectorConfig", "views", new[] { down })));
 
             WindmillGridView view = Part<WindmillGridView>("GridView");
             bulb = Part<Light>("Bulb");
@@ -64,25 +62,5 @@ public class WindmillPuzzleTests : PuzzleLevel
         Assert.True(puzzle.Puzzle.IsCompleted);
         Assert.True(windmill.GetBool("Turning"));
         Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
-    }
-
-    static Type Nested(object host, string type)
-    {
-        return host.GetType().GetNestedType(type, BindingFlags.NonPublic);
-    }
-
-    /// <summary>One of the behaviour's private serializable settings classes, with its fields set.</summary>
-    static object Config(object host, string type, params object[] fields)
-    {
-        object config = Activator.CreateInstance(Nested(host, type), true);
-        for (int i = 0; i < fields.Length; i += 2) config.GetType().GetField((string)fields[i]).SetValue(config, fields[i + 1]);
-        return config;
-    }
-
-    static Array Array(object host, string type, params object[] items)
-    {
-        Array array = System.Array.CreateInstance(Nested(host, type), items.Length);
-        for (int i = 0; i < items.Length; i++) array.SetValue(items[i], i);
-        return array;
     }
 }
