@@ -60,16 +60,6 @@ public abstract class GameStart : TestScene
         Game.MenuState.MenuSubStateMachine.stateChangedEvent += (sender, e) => { if (e.CurrentState != null) menuStates.Add(e.CurrentState.ID); };
     }
 
-    /// <summary>Runs frames until the condition holds; fails after a minute of game time.</summary>
-    protected void RunUntil(Func<bool> condition)
-    {
-        for (int frame = 0; !condition(); frame++)
-        {
-            if (frame > 1800) throw new TimeoutException("the condition never held");
-            Host.Step();
-        }
-    }
-
     /// <summary>Adds locked levels after the first one to the "Game" prefab's level list.</summary>
     protected static void AddLockedLevels(params string[] ids)
     {

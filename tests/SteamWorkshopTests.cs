@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using Dravotec;
@@ -18,15 +17,6 @@ public class SteamWorkshopTests : TestScene
         Host.Build(() => { bool starting = SteamManager.Initialized; });
         Assert.True(SteamManager.Initialized);
         workshop = new SteamUGCManager();
-    }
-
-    static void RunUntil(Func<bool> done)
-    {
-        for (int frame = 0; !done(); frame++)
-        {
-            if (frame > 600) throw new TimeoutException("no answer");
-            Host.Step();
-        }
     }
 
     PublishedFileId_t Create(string title, string content)

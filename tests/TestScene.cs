@@ -41,6 +41,16 @@ public abstract class TestScene : IDisposable
         return component;
     }
 
+    /// <summary>Runs frames until the condition holds; fails after a minute of game time.</summary>
+    protected static void RunUntil(Func<bool> condition)
+    {
+        for (int frame = 0; !condition(); frame++)
+        {
+            if (frame > 1800) throw new TimeoutException("the condition never held");
+            Host.Step();
+        }
+    }
+
     /// <summary>A port on this machine that no server listens on, for a test's own stand-in server.</summary>
     protected static int FreePort()
     {
