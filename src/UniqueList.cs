@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// List that holds each item at most once: adding an item it already holds does nothing.
+/// List that holds each item at most once.
 /// </summary>
 public class UniqueList<T>
 {
@@ -15,26 +15,5 @@ public class UniqueList<T>
     public T this[int index]
     {
         get { return items[index]; }
-    }
-
-    public bool Add(T item)
-    {
-        if (items.Contains(item))
-        {
-            return false;
-        }
-
-        items.Add(item);
-        return true;
-    }
-
-    public bool Remove(T item)
-    {
-        return items.Remove(item);
-    }
-
-    public bool Contains(T item)
-    {
-        return items.Contains(item);
     }
 }
