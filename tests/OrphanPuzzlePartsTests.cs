@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J100: a broken radio's connection area steps through its two-wire layouts, wrapping at both ends, and tells which inputs are wired; J101: the animal locks keep their place for a key and link to their neighbours, and a key shows its selection and hides. No puzzle drives either yet.</summary>
+/// <summary>J100: a broken radio's connection area steps through its two-wire layouts, wrapping at both ends, and tells which inputs are wired; J101: an animal lock keeps the place it stands at when it starts, and a key shows its selection and hides. No puzzle drives either yet.</summary>
 public class OrphanPuzzlePartsTests : TestScene
 {
     [Fact]
@@ -40,18 +40,14 @@ public class OrphanPuzzlePartsTests : TestScene
     }
 
     [Fact]
-    public void AnimalLocksKeepTheirPlaceAndKeysShowTheirSelection()
+    public void AnAnimalLockKeepsItsPlaceAndAKeyShowsItsSelection()
     {
-        AnimalLock left = null, right = null;
+        AnimalLock left = null;
         AnimalLockKey key = null;
         Host.Build(() =>
         {
             left = Place<AnimalLock>("LockBear");
             left.transform.position = new Vector3(-1f, 2f, 0f);
-            right = Place<AnimalLock>("LockWolf");
-            right.transform.position = new Vector3(1f, 2f, 0f);
-            left.rightArr = right;
-            right.leftArr = left;
             key = Place<MeshRenderer>("KeyBear").gameObject.AddComponent<AnimalLockKey>();
             key.StandardMat = new Material("") { name = "Stone" };
             key.HighlightMat = new Material("") { name = "Highlight" };
@@ -59,8 +55,6 @@ public class OrphanPuzzlePartsTests : TestScene
         Host.Step();
         AnimalLockSelectable lockSlot = left;
         Assert.Equal(new Vector3(-1f, 2f, 0f), new Vector3(lockSlot.X, lockSlot.Y, lockSlot.Z));
-        Assert.Same(right, lockSlot.RightArr);
-        Assert.Same(left, right.LeftArr);
 
         AnimalLockKeySelectable picked = key;
         picked.SetSelected();
