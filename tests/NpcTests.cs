@@ -37,13 +37,6 @@ public abstract class NpcLevel : HeroTest
         return npc;
     }
 
-    /// <summary>Plays a state of the NPC's animator controller, as its transitions would, and runs a few frames.</summary>
-    protected static void Animate(Component npc, string state)
-    {
-        npc.GetComponent<Animator>().Play(Animator.StringToHash(state), 0, 0f);
-        Host.Step(10);
-    }
-
     /// <summary>The next action of the route, at its place.</summary>
     protected static T Action<T>(GameObject route, Vector3 position) where T : CharacterActionBehaviour
     {
