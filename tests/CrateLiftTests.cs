@@ -23,8 +23,7 @@ public class CrateLiftTests : GameStart
             {
                 Serialized(m, "_enterLocation", new GameObject("GripSpot").transform);
                 Serialized(m, "_enterLookAt", crate);
-                System.Reflection.FieldInfo type = typeof(AIMount).GetField("_mountAnimations", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-                type.SetValue(m, System.Enum.Parse(type.FieldType, "CrateDragging"));
+                MountAnimations(m, "CrateDragging");
                 Serialized(m, "_onMountedCommands", new CommandBehaviour[0]);
                 Serialized(m, "_onDismountedCommands", new CommandBehaviour[0]);
             });

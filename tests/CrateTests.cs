@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Dravotec.AV_Origin;
 using Dravotec.Common.Pushables;
@@ -28,7 +27,7 @@ public class CrateTests : HeroTest
             Serialized(hold, "_enterLocation", grip);
             Serialized(hold, "_enterLookAt", box.transform);
             Serialized(hold, "_mountedParent", grip);
-            Serialized(hold, "_mountAnimations", Enum.Parse(typeof(AIMount).GetNestedType("MountAnimationType", System.Reflection.BindingFlags.NonPublic), "CrateDragging"));
+            MountAnimations(hold, "CrateDragging");
             Serialized(hold, "_onMountedCommands", new CommandBehaviour[0]);
             Serialized(hold, "_onDismountedCommands", new CommandBehaviour[0]);
             AVPushableMountBehaviour mount = box.AddComponent<AVPushableMountBehaviour>();

@@ -107,6 +107,12 @@ public abstract class GameStart : TestScene
         Host.Step();
     }
 
+    /// <summary>Sets the animations an AI mount plays, a value of its private MountAnimationType, as the inspector does.</summary>
+    protected static void MountAnimations(AIMount mount, string animations)
+    {
+        Serialized(mount, "_mountAnimations", Enum.Parse(typeof(AIMount).GetNestedType("MountAnimationType", BindingFlags.NonPublic), animations));
+    }
+
     /// <summary>Whether the player sees the text on screen.</summary>
     protected static bool OnScreen(string text)
     {

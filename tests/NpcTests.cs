@@ -310,7 +310,7 @@ public class AIMountTests : NpcLevel
 
             bed = new GameObject("Bed").AddComponent<AIMount>();
             bed.transform.position = new Vector3(14f, 0.5f, -12f);
-            Serialized(bed, "_mountAnimations", System.Enum.Parse(typeof(AIMount).GetNestedType("MountAnimationType", System.Reflection.BindingFlags.NonPublic), "Oxford_Sleeping"));
+            MountAnimations(bed, "Oxford_Sleeping");
             Serialized(bed, "_mountedParent", bed.transform);
             SetBoolTriggerCommandBehaviour asleep = new GameObject("Asleep").AddComponent<SetBoolTriggerCommandBehaviour>();
             Serialized(asleep, "_triggerKey", "OXFORD_ASLEEP");
