@@ -107,6 +107,15 @@ public abstract class GameStart : TestScene
         Host.Step();
     }
 
+    /// <summary>A command that sets the trigger key to the value, as a level holds it.</summary>
+    protected static SetBoolTriggerCommandBehaviour SetKey(string key, bool value = true)
+    {
+        SetBoolTriggerCommandBehaviour command = new GameObject(key).AddComponent<SetBoolTriggerCommandBehaviour>();
+        Serialized(command, "_triggerKey", key);
+        Serialized(command, "_value", value);
+        return command;
+    }
+
     /// <summary>Sets the animations an AI mount plays, a value of its private MountAnimationType, as the inspector does.</summary>
     protected static void MountAnimations(AIMount mount, string animations)
     {

@@ -9,13 +9,6 @@ using Xunit;
 /// </summary>
 public class LabyrinthPuzzleTests : PuzzleLevel
 {
-    static SetBoolTriggerCommandBehaviour SetKey(string key)
-    {
-        SetBoolTriggerCommandBehaviour command = Part<SetBoolTriggerCommandBehaviour>(key);
-        Serialized(command, "_triggerKey", key);
-        return command;
-    }
-
     static GameObject TilePrefab()
     {
         GameObject gatePrefab = Host.RegisterPrefab("LabyrinthGate", () =>

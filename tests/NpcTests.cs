@@ -62,9 +62,7 @@ public class NpcActionListTests : NpcLevel
                 float x = loop ? 5f : -5f;
                 Serialized(Action<MoveToCharacterActionBehaviour>(route, new Vector3(x, 0f, 5f)), "_moveToSpeed", 2f);
                 Serialized(Action<LookAtCharacterActionBehaviour>(route, new Vector3(x, 0f, 10f)), "_lookAtTime", 1f);
-                SetBoolTriggerCommandBehaviour command = new GameObject("Rounds").AddComponent<SetBoolTriggerCommandBehaviour>();
-                Serialized(command, "_triggerKey", loop ? "GUARD_ROUNDS" : "MINER_ROUNDS");
-                Serialized(Action<ExecuteCommandsCharacterActionBehaviour>(route, new Vector3(x, 0f, 10f)), "_commands", new CommandBehaviour[] { command });
+                Serialized(Action<ExecuteCommandsCharacterActionBehaviour>(route, new Vector3(x, 0f, 10f)), "_commands", new CommandBehaviour[] { SetKey(loop ? "GUARD_ROUNDS" : "MINER_ROUNDS") });
                 Serialized(Action<MoveToCharacterActionBehaviour>(route, new Vector3(x + 5f * Mathf.Sign(x), 0f, 5f)), "_moveToSpeed", 2f);
             }
         });
@@ -130,9 +128,7 @@ public class NpcActionListTests : NpcLevel
             miner = Animated(Npc("Miner", false, out route));
             Action<MoveToCharacterActionBehaviour>(route, new Vector3(-6f, 0f, 2f));
             Action<MoveToCharacterActionBehaviour>(route, new Vector3(-6f, 0f, -4f));
-            SetBoolTriggerCommandBehaviour taken = new GameObject("Taken").AddComponent<SetBoolTriggerCommandBehaviour>();
-            Serialized(taken, "_triggerKey", "PICKAXE_TAKEN");
-            Serialized(Action<PickUpCharacterActionBehaviour>(route, new Vector3(-6f, 0f, -5f)), "_onMountCommands", new CommandBehaviour[] { taken });
+            Serialized(Action<PickUpCharacterActionBehaviour>(route, new Vector3(-6f, 0f, -5f)), "_onMountCommands", new CommandBehaviour[] { SetKey("PICKAXE_TAKEN") });
             Action<MoveToCharacterActionBehaviour>(route, new Vector3(-6f, 0f, -15f));
         });
         GameState game = StartNewGame();
@@ -312,13 +308,8 @@ public class AIMountTests : NpcLevel
             bed.transform.position = new Vector3(14f, 0.5f, -12f);
             MountAnimations(bed, "Oxford_Sleeping");
             Serialized(bed, "_mountedParent", bed.transform);
-            SetBoolTriggerCommandBehaviour asleep = new GameObject("Asleep").AddComponent<SetBoolTriggerCommandBehaviour>();
-            Serialized(asleep, "_triggerKey", "OXFORD_ASLEEP");
-            Serialized(bed, "_onMountedCommands", new CommandBehaviour[] { asleep });
-            SetBoolTriggerCommandBehaviour awake = new GameObject("Awake").AddComponent<SetBoolTriggerCommandBehaviour>();
-            Serialized(awake, "_triggerKey", "OXFORD_ASLEEP");
-            Serialized(awake, "_value", false);
-            Serialized(bed, "_onDismountedCommands", new CommandBehaviour[] { awake });
+            Serialized(bed, "_onMountedCommands", new CommandBehaviour[] { SetKey("OXFORD_ASLEEP") });
+            Serialized(bed, "_onDismountedCommands", new CommandBehaviour[] { SetKey("OXFORD_ASLEEP", false) });
             lieDown = new GameObject("LieDown").AddComponent<SetAICharacterMountedCommandBehaviour>();
             Serialized(lieDown, "_characterName", "Oxford");
             Serialized(lieDown, "_mount", bed);

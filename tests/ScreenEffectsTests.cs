@@ -63,10 +63,8 @@ public class ScreenEffectsTests : GameStart
         FadeOutInCommandBehaviour fade = null;
         Host.Build(() =>
         {
-            SetBoolTriggerCommandBehaviour halfWay = new GameObject("AtBlack").AddComponent<SetBoolTriggerCommandBehaviour>();
-            Serialized(halfWay, "_triggerKey", "FADED");
             fade = new GameObject("Fade").AddComponent<FadeOutInCommandBehaviour>();
-            Serialized(fade, "_halfWayCommands", new List<CommandBehaviour> { halfWay });
+            Serialized(fade, "_halfWayCommands", new List<CommandBehaviour> { SetKey("FADED") });
         });
         Host.Step();
 

@@ -30,9 +30,9 @@ public class StealthTests : GameStart
             GameObject caught = new GameObject("Caught");
             Serialized(caught.AddComponent<StealthDetectedTriggerBehaviour>(), "_conditions", new List<Condition>());
             ExecuteCommandsTriggeredBehaviour reaction = caught.AddComponent<ExecuteCommandsTriggeredBehaviour>();
-            Serialized(reaction, "_triggerEnterCommandsToExecute", new List<CommandBehaviour> { Key("STEALTH_IS_DETECTED", true), Key("STEALTH_IS_DETECTED_TRIGGERED", true) });
+            Serialized(reaction, "_triggerEnterCommandsToExecute", new List<CommandBehaviour> { SetKey("STEALTH_IS_DETECTED"), SetKey("STEALTH_IS_DETECTED_TRIGGERED") });
             Serialized(reaction, "_triggerExitCommandsToExecute", new List<CommandBehaviour>());
-            clear = Key("STEALTH_IS_DETECTED_TRIGGERED", false);
+            clear = SetKey("STEALTH_IS_DETECTED_TRIGGERED", false);
             Serialized(Hero.AddComponent<StealthAnimatorView>(), "_animator", Hero.GetComponent<Animator>());
 
             Start.GameScenes.Checkpoint("CHECKPOINT_DARK", new Vector3(-10f, 0f, 10f), new Vector3(-10f, 0f, 10f));
@@ -55,13 +55,5 @@ public class StealthTests : GameStart
         Host.Step(2);
         Assert.True(game.TriggerSystem.IsKeySet("CHECKPOINT_LATER"));
         Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
-    }
-
-    static SetBoolTriggerCommandBehaviour Key(string key, bool value)
-    {
-        SetBoolTriggerCommandBehaviour command = new GameObject(key).AddComponent<SetBoolTriggerCommandBehaviour>();
-        Serialized(command, "_triggerKey", key);
-        Serialized(command, "_value", value);
-        return command;
     }
 }
