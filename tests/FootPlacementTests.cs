@@ -30,7 +30,7 @@ public class FootPlacementTests : HeroTest
         FullBodyBipedIK body = null;
         AddToLevel(() =>
         {
-            GameObject hero = GameObject.Find("Character_Adam");
+            GameObject hero = Hero;
             FootPlacementControllerBehaviour feet = hero.AddComponent<FootPlacementControllerBehaviour>();
             Serialized(feet, "_settings", Settings(typeof(BasedCharacterMotionState), 0.3f));
             hero.AddComponent<BipedIKWeightControllerBehaviour>();

@@ -16,7 +16,7 @@ public class FootstepTests : GameStart
         AudioSource left = null, right = null;
         AddToLevel(() =>
         {
-            GameObject hero = GameObject.Find("Character_Adam");
+            GameObject hero = Hero;
             GameObject dust = Host.RegisterPrefab("StoneDust", () => new GameObject("StoneDust").AddComponent<ParticleSystem>().gameObject);
             Serialized(GameObject.Find("Gameplay").GetComponent<GameplayBehaviour>().footstepSurfaceSettings, "_footstepsPerSurface", Surfaces(
                 ("Stone", stoneStep, dust.GetComponent<ParticleSystem>()), ("Grass", grassStep, null)));

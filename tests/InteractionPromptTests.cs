@@ -15,7 +15,7 @@ public class InteractionPromptTests : GameStart
         Serialized(add, "_inventoryItemKey", item);
         InteractableInspectBehaviour inspect = go.AddComponent<InteractableInspectBehaviour>();
         Serialized(inspect, "_interactableTransform", go.transform);
-        Serialized(inspect, "_interactionCharacterPosition", GameObject.Find("Character_Adam").transform);
+        Serialized(inspect, "_interactionCharacterPosition", Hero.transform);
         Serialized(inspect, "_conditions", new List<Condition>());
         Serialized(inspect, "_commandsToExecute", new List<CommandBehaviour> { add });
         return inspect;

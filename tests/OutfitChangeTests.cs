@@ -21,7 +21,7 @@ public class OutfitChangeTests : GameStart
         ChangeClothesCommandBehaviour change = null;
         AddToLevel(() =>
         {
-            GameObject hero = GameObject.Find("Character_Adam");
+            GameObject hero = Hero;
             Transform hips = Bone("Hips", hero.transform);
             Bone("Chest", hips);
             oldBody = Bone("Explorer", hero.transform).gameObject;

@@ -15,7 +15,7 @@ public class RadioTests : GameStart
         StartConversationCommandBehaviour start = null;
         AddToLevel(() =>
         {
-            GameObject hero = GameObject.Find("Character_Adam");
+            GameObject hero = Hero;
             hand = hero.transform.Find("Hand_R");
             radio = new GameObject("Radio");
             RadioBehaviour radioBehaviour = hero.AddComponent<RadioBehaviour>();

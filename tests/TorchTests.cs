@@ -13,7 +13,7 @@ public class TorchTests : HeroTest
         Light light = null;
         AddToLevel(() =>
         {
-            GameObject hero = GameObject.Find("Character_Adam");
+            GameObject hero = Hero;
             GameObject flame = new GameObject("TorchLight");
             flame.transform.SetParent(hero.transform.Find("TorchRoot/Torch"), false);
             light = flame.AddComponent<Light>();
