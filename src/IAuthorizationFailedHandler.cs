@@ -3,5 +3,4 @@
 /// </summary>
 public interface IAuthorizationFailedHandler
 {
-	void OnWebServiceAuthorizationFailed(WebService.DisconnectedCause cause);
 }
