@@ -4,7 +4,6 @@ namespace Steamworks
     public enum ERemoteStoragePublishedFileVisibility
     {
         k_ERemoteStoragePublishedFileVisibilityPublic = 0,
-        k_ERemoteStoragePublishedFileVisibilityFriendsOnly = 1,
         k_ERemoteStoragePublishedFileVisibilityPrivate = 2,
     }
 }
