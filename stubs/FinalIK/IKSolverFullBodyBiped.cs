@@ -7,10 +7,7 @@ namespace RootMotion.FinalIK
         public IKEffector leftHandEffector = new IKEffector();
         public float IKPositionWeight = 1f;
 
-        private readonly IKConstraintBend[] _bendConstraints =
-        {
-            new IKConstraintBend(), new IKConstraintBend(), new IKConstraintBend(), new IKConstraintBend()
-        };
+        private readonly IKConstraintBend[] _bendConstraints = { new IKConstraintBend() };
 
         public void SetIKPositionWeight(float weight)
         {
