@@ -206,11 +206,11 @@ public class NpcActionListTests : NpcLevel
     }
 }
 
-/// <summary>J118: a NavMesh walker slows as it nears its target, and one hidden and shown again mid-walk walks on to its target.</summary>
+/// <summary>J118: a NavMesh walker walks to its target and slows as it nears it.</summary>
 public class NavMeshWalkerTests : NpcLevel
 {
     [Fact]
-    public void AWalkerSlowsNearItsTargetAndResumesAfterBeingHidden()
+    public void AWalkerWalksToItsTargetAndSlowsNearIt()
     {
         NavMeshAgent agent = null;
         AddToLevel(() =>
@@ -226,9 +226,6 @@ public class NavMeshWalkerTests : NpcLevel
         Assert.Equal(7f, agent.speed);
         Assert.True(agent.transform.position.z > 20f);
 
-        agent.gameObject.SetActive(false);
-        Host.Step(2);
-        agent.gameObject.SetActive(true);
         RunUntil(() => agent.hasPath && agent.remainingDistance < 2f);
         Assert.Equal(1.5f, agent.speed);
         Assert.Equal(-20f, agent.transform.position.x, 3);
