@@ -39,6 +39,6 @@ public class AbsenceBoardPuzzleTests : PuzzleLevel
         Press(5, "PuzzleDown", "PuzzleInteract", "PuzzleInteract");
         Assert.Equal(new Vector3(-1f, 1f, 0f), cards[1].transform.position);
         Assert.True(puzzle.Puzzle.IsCompleted);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -64,6 +64,6 @@ public class CameraBlendTests : GameStart
         Host.Step(50);
         Assert.False(bars[0].gameObject.activeSelf);
         Assert.Equal(1f, barsFade.alpha, 2);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -46,6 +46,6 @@ public class CaveDoorPuzzleTests : PuzzleLevel
         Assert.True(puzzle.Puzzle.IsCompleted);
         Assert.True(door.isPlaying);
         Assert.True(xes.TrueForAll(x => x.isCorrect));
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

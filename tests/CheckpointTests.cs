@@ -36,7 +36,7 @@ public class CheckpointTests : GameStart
         Assert.Equal(new[] { "FIND_THE_DOOR" }, objectives.ToArray());
         Assert.True(game.TriggerSystem.IsKeySet("DOOR_OPEN"));
         Assert.False(Game.CheckpointManager.IsLoading);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 
     [Fact]

@@ -35,6 +35,6 @@ public class ChurchBellPuzzleTests : PuzzleLevel
         Host.Step(30);
         Press(5, "PuzzleRight", "PuzzleRight", "PuzzleInteract", "PuzzleLeft", "PuzzleLeft", "PuzzleInteract");
         Assert.True(puzzle.Puzzle.IsCompleted);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

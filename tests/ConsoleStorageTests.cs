@@ -58,7 +58,7 @@ public class ConsoleStorageTests : GameStart
         Assert.False(xbox.HasActiveUser);
         Assert.False(storage.IsReady);
         Assert.Equal(2, loginRequests);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 
     [Fact]

@@ -129,7 +129,7 @@ public class ConversationTests : GameStart
         Assert.False(inConversation.Passes);
 
         start.Execute();
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
         Assert.True(game.ConversationController.ConversationInProgress);
         RunUntil(() => OnScreen("Adam: The door will not open."));
         Assert.Equal(seat.position, Hero.transform.position);
@@ -167,7 +167,7 @@ public class ConversationTests : GameStart
         bool shown = false;
         RunUntil(() => { shown |= GameScenes.ScreenTexts().Any(t => t.StartsWith("Adam:") || t.StartsWith("Elder:")); return !game.ConversationController.ConversationInProgress; });
         Assert.False(shown);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 
     [Fact]
@@ -184,7 +184,7 @@ public class ConversationTests : GameStart
         RunUntil(() => !game.ConversationController.ConversationInProgress);
         Host.Step();
         Assert.True(book.activeSelf);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 
     [Fact]
@@ -223,6 +223,6 @@ public class ConversationTests : GameStart
         Assert.False(OnScreen("Adam: The door..."));
         RunUntil(() => OnScreen("Elder: Wait for dawn."));
         Assert.Equal(2, GameScenes.ScreenTexts().Count(t => t == "Elder: Wait for dawn."));
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

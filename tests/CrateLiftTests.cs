@@ -72,6 +72,6 @@ public class CrateLiftTests : GameStart
         Host.Step(10);
         Assert.Equal(new Vector3(0f, 3f, 5.8f), crate.position);
         Assert.False(game.TriggerSystem.IsKeySet("LIFT_RAISED"));
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -72,6 +72,6 @@ public class CrateTests : HeroTest
         start = crate.position;
         Host.Step(10);
         Assert.Equal(start, crate.position);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -27,6 +27,6 @@ public class CreditsTests : GameStart
         RunUntil(() => Game.MenuState.IsLoaded && Game.MenuState.MenuSubStateMachine.CurrentState != null && MenuState == StateID.MainMenuState);
         Assert.False(Game.creditsBehaviour.gameObject.activeInHierarchy);
         Assert.True(Game.isActiveAndEnabled);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

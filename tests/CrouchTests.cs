@@ -46,6 +46,6 @@ public class CrouchTests : HeroTest
         Assert.False(game.MainCharacterMotionSystem.CrouchMotionState.IsActive);
         Assert.Equal(height, controller.height, 3);
         Assert.False(crouched.Passes);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -56,6 +56,6 @@ public class DPPuzzleTests : PuzzleLevel
         Assert.False(puzzle.Puzzle.IsCompleted);
         Host.Step(60);
         Assert.True(puzzle.Puzzle.IsCompleted);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -29,7 +29,7 @@ public class DeathTests : GameStart
         Assert.False(game.GameplayBehaviour.deathBehaviour.IsDead);
         Assert.Equal((int)EInGameState.Playing, game.SubStateMachine.CurrentState.ID);
         Assert.Equal(Start.GameScenes.SpawnPoint, Hero.transform.position);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 
     [Fact]

@@ -34,6 +34,6 @@ public class DiamondDiskPuzzleTests : PuzzleLevel
         Press(5, "PuzzleRight", "PuzzleRight", "PuzzleInteract", "PuzzleInteract");
         Assert.True(puzzle.Puzzle.IsCompleted);
         Assert.True(disks[2].Diamonds[2].activeSelf);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -44,6 +44,6 @@ public class DynamiteMixerPuzzleTests : PuzzleLevel
         Assert.False(puzzle.Puzzle.IsCompleted);
         Host.Step(45);
         Assert.True(puzzle.Puzzle.IsCompleted);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -62,6 +62,6 @@ public class DynamitePipePuzzleTests : PuzzleLevel
         Assert.Equal(1, solved);
         Assert.Equal(1, exits);
         Assert.True(audio.isPlaying);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

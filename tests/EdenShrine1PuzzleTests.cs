@@ -35,6 +35,6 @@ public class EdenShrine1PuzzleTests : PuzzleLevel
         Host.Step(160);
         Assert.True(centre.Passes);
         Assert.Equal(-0.4f, centre.transform.localPosition.y, 3);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

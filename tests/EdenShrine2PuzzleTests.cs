@@ -31,6 +31,6 @@ public class EdenShrine2PuzzleTests : PuzzleLevel
         Press(5, "PuzzleRight");
         Assert.True(puzzle.Puzzle.IsCompleted);
         Assert.True(parts[3].IsCorrect && parts[4].IsCorrect);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -53,6 +53,6 @@ public class FamilyTreePuzzleTests : PuzzleLevel
         Assert.False(wrong.gameObject.activeSelf);
         Assert.True(right.gameObject.activeSelf);
         Assert.True(puzzle.Puzzle.IsCompleted);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -64,6 +64,6 @@ public class FamilyTreeSidePuzzleTests : PuzzleLevel
         EnterAndPick(leftStand, "PuzzleDown", "PuzzleInteract");
         Assert.True(left.IsCorrect);
         Assert.True(Game.GameState.TriggerSystem.IsKeySet("SIDES_SOLVED"));
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

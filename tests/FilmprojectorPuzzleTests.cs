@@ -49,6 +49,6 @@ public class FilmprojectorPuzzleTests : PuzzleLevel
         Assert.True(lamp.activeSelf);
         Assert.True(puzzle.Puzzle.IsCompleted);
         Assert.StartsWith("ProjectorOn", screen.material.name);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

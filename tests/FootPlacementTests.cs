@@ -51,6 +51,6 @@ public class FootPlacementTests : HeroTest
         Animate("Base Layer.BasedSM.CrouchIdle");
         Assert.Equal(0f, grounder.weight);
         Assert.Equal(0f, body.solver.IKPositionWeight);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -51,7 +51,7 @@ public class FootstepTests : GameStart
         Host.Step(15);
         Assert.False(left.isPlaying);
         Assert.True(right.isPlaying);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 
     /// <summary>The surface settings' inspector list: a surface name, its footstep clips and its dust prefab.</summary>

@@ -38,6 +38,6 @@ public class GameplaySessionTests : GameStart
         Host.Step(60);
         Assert.False(game.GameplayBehaviour.fadeBehaviour.Fader.IsFading);
         Assert.Equal(0f, Hero.transform.position.y, 2);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

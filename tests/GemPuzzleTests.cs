@@ -47,6 +47,6 @@ public class GemPuzzleTests : PuzzleLevel
         Press(45, "PuzzleInteract");
         Assert.True(System.Array.TrueForAll(pivots, pivot => pivot.IsCorrect));
         Assert.True(puzzle.Puzzle.IsCompleted);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

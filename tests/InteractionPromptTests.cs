@@ -40,6 +40,6 @@ public class InteractionPromptTests : GameStart
         Host.Step(5);
         Assert.Equal(1, game.Inventory.ItemCount("MAP"));
         Assert.Equal(0, game.Inventory.ItemCount("SIDE_NOTE"));
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

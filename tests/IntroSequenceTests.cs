@@ -17,6 +17,6 @@ public class IntroSequenceTests : GameStart
         Relaunch();
         RunToTitle();
         Assert.Equal(new[] { StateID.IntroSaveState, StateID.IntroPressStartState, StateID.MainMenuState }, menuStates.ToArray());
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -66,6 +66,6 @@ public class InventoryPickupTests : HeroTest
         Host.Step(5);
         Assert.Equal(1, Game.GameState.Inventory.ItemCount("IDOL"));
         Assert.False(idol.activeSelf);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -54,7 +54,7 @@ public class JumpHangTests : HeroTest
         Assert.True(flown.x > 0.6f);
         Assert.True(flown.y > 0.2f);
         Assert.Equal(0f, flown.z, 2);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 
     [Fact]
@@ -89,6 +89,6 @@ public class JumpHangTests : HeroTest
         Assert.False(game.MainCharacterMotionSystem.HangMotionState.IsActive);
         Assert.Equal(2.2f, Hero.transform.position.y, 1);
         Assert.True(Hero.transform.position.x > 2.4f);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

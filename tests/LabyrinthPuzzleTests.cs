@@ -102,7 +102,7 @@ public class LabyrinthPuzzleTests : PuzzleLevel
         Step(new Vector3(-5f, 0f, 13.6f));
         Assert.True(game.TriggerSystem.IsKeySet("LABYRINTH_SOLVED"));
         Assert.False(labyrinth.IsPuzzleActive);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 
     /// <summary>The hero steps onto the place.</summary>

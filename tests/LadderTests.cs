@@ -45,6 +45,6 @@ public class LadderTests : HeroTest
         Animate("Base Layer.Ladders.LadderUpToPlatformRU");
         Animate("Base Layer.BasedSM.Idle");
         Assert.False(game.MainCharacterMotionSystem.LadderMotionState.IsActive);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -44,6 +44,6 @@ public class LatentCommandTests : GameStart
         Assert.True(candle.activeSelf);
         Assert.Equal(1, ended);
         Assert.False(view.InteractableModel.IsInteracting);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

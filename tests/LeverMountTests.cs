@@ -47,6 +47,6 @@ public class LeverMountTests : HeroTest
         Assert.True(game.TriggerSystem.IsKeySet("GATE_OPEN"));
         Animate("Base Layer.BasedSM.Idle");
         Assert.Null(game.InteractableController.InteractingView);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

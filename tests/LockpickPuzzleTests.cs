@@ -39,6 +39,6 @@ public class LockpickPuzzleTests : PuzzleLevel
 
         Press(20, "PuzzleInteract", "PuzzleLeft", "PuzzleInteract");
         Assert.True(puzzle.Puzzle.IsCompleted);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -55,6 +55,6 @@ public class LocomotionTests : HeroTest
         }
         Assert.True(turnedInPlace);
         Assert.False(animator.GetBool(MotionSystemConfig.PARAM_INPUT_MOVEMENT));
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

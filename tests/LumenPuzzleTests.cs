@@ -44,6 +44,6 @@ public class LumenPuzzleTests : PuzzleLevel
         Host.Step(40);
         Assert.True(puzzle.Puzzle.IsCompleted);
         Assert.Equal(0.1f, locks.localPosition.x, 3);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -47,6 +47,6 @@ public class MapPuzzleTests : PuzzleLevel
         Assert.Same(disks[0], slots[1].Stuffed);
         Assert.Equal(new Vector3(1f, 1f, 3f), disks[0].transform.position);
         Assert.True(puzzle.Puzzle.IsCompleted);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -36,6 +36,6 @@ public class MathPuzzleTests : PuzzleLevel
         Assert.False(tiles[0].IsConfirmed);
         Assert.True(tiles[6].IsConfirmed);
         Assert.True(puzzle.Puzzle.IsCompleted);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -49,6 +49,6 @@ public class MotionStateHintTests : HeroTest
         Animate("Base Layer.BasedSM.Idle");
         Assert.False(root.activeSelf);
         Assert.DoesNotContain("Crouch", GameScenes.ScreenTexts());
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

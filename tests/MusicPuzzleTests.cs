@@ -77,6 +77,6 @@ public class MusicPuzzleTests : PuzzleLevel
         Assert.True(spouts[1].correct.isPlaying);
         Assert.True(models[1].GetBool("PlayCorrect"));
         Assert.True(game.TriggerSystem.IsKeySet("MUSIC_SOLVED"));
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

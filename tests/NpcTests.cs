@@ -80,7 +80,7 @@ public class NpcActionListTests : NpcLevel
         RunUntil(() => Vector3.Distance(new Vector3(5f, 0f, 5f), guard.position) < 0.5f);
         Host.Step(30);
         Assert.True(Vector3.Distance(new Vector3(-10f, 0f, 5f), miner.position) < 0.5f);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 
     [Fact]
@@ -115,7 +115,7 @@ public class NpcActionListTests : NpcLevel
             Assert.True(Vector3.Distance(Hero.transform.position, follower.transform.position) < 3.5f);
         }
         Assert.InRange(Vector3.Distance(Hero.transform.position, follower.transform.position), 1.5f, 2.5f);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 
     [Fact]
@@ -141,7 +141,7 @@ public class NpcActionListTests : NpcLevel
         Assert.True(game.TriggerSystem.IsKeySet("PICKAXE_TAKEN"));
         Assert.True(miner.transform.position.z < -5f);
         RunUntil(() => Vector3.Distance(new Vector3(-6f, 0f, -15f), miner.transform.position) < 0.5f);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 
     [Fact]
@@ -167,7 +167,7 @@ public class NpcActionListTests : NpcLevel
         RunUntil(() => scout.transform.position.z > 10f);
         Assert.True(scout.transform.position.y > 0.5f);
         RunUntil(() => Vector3.Distance(new Vector3(12f, 0f, 24f), scout.transform.position) < 0.5f);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 
     [Fact]
@@ -202,7 +202,7 @@ public class NpcActionListTests : NpcLevel
         Assert.False(climber.GetComponent<NavMeshAgent>().enabled);
         Animate(climber, "Base Layer.BasedSM.Idle");
         RunUntil(() => Vector3.Distance(new Vector3(-8f, 4f, 14f), climber.transform.position) < 0.5f);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }
 
@@ -230,7 +230,7 @@ public class NavMeshWalkerTests : NpcLevel
         Assert.Equal(1.5f, agent.speed);
         Assert.Equal(-20f, agent.transform.position.x, 3);
         RunUntil(() => Vector3.Distance(new Vector3(-20f, 0f, 40f), agent.transform.position) < 0.5f);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }
 
@@ -280,7 +280,7 @@ public class AmbientWalkerSpawnerTests : NpcLevel
 
         RunUntil(() => first == null);
         Assert.InRange(spawner.transform.childCount, 1, 2);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }
 
@@ -329,6 +329,6 @@ public class AIMountTests : NpcLevel
         Assert.False(game.TriggerSystem.IsKeySet("OXFORD_ASLEEP"));
         Assert.True(oxford.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Base Layer.BasedSM.Idle"));
         RunUntil(() => Vector3.Distance(new Vector3(10f, 0f, -30f), oxford.transform.position) < 0.5f);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

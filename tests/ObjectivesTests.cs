@@ -53,6 +53,6 @@ public class ObjectivesTests : GameStart
         RunToTitle();
         GameObject.Find("MENU_CONTINUE").GetComponent<Button>().onClick.Invoke();
         RunUntil(() => Game.GameState.IsLoaded && OnScreen(Gate));
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -38,7 +38,7 @@ public class OrbitCameraTests : GameStart
         Host.Step(10);
         Assert.True(Mathf.Abs(FromPivot.y - start.y) > 0.5f);
         Assert.Equal(3.5f, FromPivot.magnitude, 1);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 
     [Fact]
@@ -70,6 +70,6 @@ public class OrbitCameraTests : GameStart
         Host.Step(60);
         Assert.Equal(Vector3.zero, Hero.transform.position);
         Assert.Equal(3.5f, FromPivot.magnitude, 1);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

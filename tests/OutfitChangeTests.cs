@@ -61,6 +61,6 @@ public class OutfitChangeTests : GameStart
         Host.Step();
         Assert.False(oldBody.activeSelf);
         Assert.True(newBody.activeSelf);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -49,6 +49,6 @@ public class PaintingPuzzleTests : PuzzleLevel
         Host.Step(50);
         Assert.True(puzzle.Puzzle.IsCompleted);
         Assert.Equal(1f, letters[4].alpha);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -29,7 +29,7 @@ public class PauseMenuTests : GameStart
         Assert.Equal((int)EInGameState.Playing, game.SubStateMachine.CurrentState.ID);
         Assert.Equal(1f, Time.timeScale);
         Assert.False(game.GameplayBehaviour.playerController.IsPlayerInputBlocked);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 
     [Fact]

@@ -52,6 +52,6 @@ public class PlanktonTests : GameStart
         camera.position += new Vector3(40f, 0f, 0f);
         Host.Step();
         Assert.All(motes, m => Assert.InRange(m.position.x - camera.position.x, -8f, 8f));
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -84,6 +84,6 @@ public class PullableTests : HeroTest
         Host.Step(5);
         Pull(game, second);
         Assert.True(game.TriggerSystem.IsKeySet("LEVER_B_PULLED"));
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -68,6 +68,6 @@ public class PuzzleFrameworkTests : PuzzleLevel
         Assert.True(puzzle.Puzzle.IsCompleted);
         Assert.True(completed.Passes);
         Assert.Equal(1, triggered);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -52,6 +52,6 @@ public class RadioTests : GameStart
         Assert.False(radio.activeSelf);
         Assert.False(player.IsPuzzleInputBlocked);
         Assert.False(player.IsAdvancedMovementBlocked);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

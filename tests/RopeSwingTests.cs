@@ -55,6 +55,6 @@ public class RopeSwingTests : HeroTest
         moved.y = 0f;
         Assert.True(Vector3.Dot(moved, swing.normalized) > swing.magnitude * 3f * Host.FrameTime);
         RunUntil(() => game.WhipBehaviour.WhipController.IsReturned);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -43,6 +43,6 @@ public class RotatorDiskPuzzleTests : PuzzleLevel
         Press(50, "PuzzleRight", "PuzzleDown", "PuzzleLeft", "PuzzleInteract");
         Assert.Equal(RotatorDisk.DISK_STATE.THIRD, wheels[2].DiskStatus);
         Assert.True(puzzle.Puzzle.IsCompleted);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -51,7 +51,7 @@ public class ScreenEffectsTests : GameStart
         Host.Step(30);
         Assert.Equal(0f, game.ScreenShakeSystem.Intensity);
         Assert.Equal(rest, camera.localPosition);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 
     [Fact]

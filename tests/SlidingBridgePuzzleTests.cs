@@ -50,6 +50,6 @@ public class SlidingBridgePuzzleTests : PuzzleLevel
         Press(40, "PuzzleRight", "PuzzleInteract", "PuzzleInteract");
         Assert.Equal(new Vector3(4f, 0f, 6f), sections[1].transform.localPosition);
         Assert.Equal(new Vector3(4f, 0f, 4f), sections[0].transform.localPosition);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -115,7 +115,7 @@ public class MineCartRideTests : VehicleLevel
         Assert.Equal(cart.transform.TransformPoint(new Vector3(1.5f, 0f, 0f)), Hero.transform.position);
         Assert.Equal(fov, camera.fieldOfView);
         Assert.False(Hero.GetComponent<Animator>().GetBool(MotionSystemConfig.PARAM_IS_CROUCHING));
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 
     [Fact]
@@ -148,7 +148,7 @@ public class MineCartRideTests : VehicleLevel
         Assert.Equal(1f, car.Vehicle.Speed);
         Assert.Equal(new Vector3(0f, 0f, 102f), car.transform.position);
         Assert.Equal(car.transform.TransformPoint(new Vector3(1.5f, 0f, 0f)), Hero.transform.position);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }
 
@@ -203,7 +203,7 @@ public class VehicleAudioTests : VehicleLevel
         Host.Step();
         Assert.True(loop.isPlaying);
         Assert.Equal(0f, loop.volume);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }
 
@@ -251,7 +251,7 @@ public class VehicleChainTests : VehicleLevel
         Assert.True(back.Vehicle.Speed < front.Vehicle.Speed);
         RunUntil(() => !back.gameObject.activeSelf);
         Assert.True(Vector3.Distance(front.transform.position, back.transform.position) > 10f);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }
 
@@ -327,7 +327,7 @@ public class RailSplitTests : VehicleLevel
         onTrack.Execute();
         RunUntil(() => !cart.Vehicle.IsMoving);
         Assert.Equal(new Vector3(0f, 0f, 20f), cart.transform.position);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }
 
@@ -358,7 +358,7 @@ public class BlackSmokeTests : VehicleLevel
         Host.Step(30);
         Assert.Equal(9f, smoke.Vehicle.Speed);
         Assert.Equal(29f, smoke.transform.position.z, 1);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }
 

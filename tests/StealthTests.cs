@@ -54,6 +54,6 @@ public class StealthTests : GameStart
         Hero.transform.position = new Vector3(-20f, 0f, 10f);
         Host.Step(2);
         Assert.True(game.TriggerSystem.IsKeySet("CHECKPOINT_LATER"));
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

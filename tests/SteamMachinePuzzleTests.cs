@@ -52,6 +52,6 @@ public class SteamMachinePuzzleTests : PuzzleLevel
         Assert.Equal(35, meter.MeterValue);
         Assert.True(puzzle.Puzzle.IsCompleted);
         Assert.Equal(3, exits);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

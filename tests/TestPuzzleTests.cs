@@ -21,7 +21,7 @@ public class TestPuzzleTests : PuzzleLevel
         Assert.True(puzzle.Puzzle.IsCompleted);
         Assert.Null(Game.GameState.PuzzleSystem.ActivePuzzle);
         Assert.Equal(new Vector3(3f, 0f, 4f), Hero.transform.position);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 
     [Fact]
@@ -36,6 +36,6 @@ public class TestPuzzleTests : PuzzleLevel
         Assert.Same(puzzle.Puzzle, Game.GameState.PuzzleSystem.ActivePuzzle);
         Press(40, "ExitPuzzle");
         Assert.Null(Game.GameState.PuzzleSystem.ActivePuzzle);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -29,6 +29,12 @@ public abstract class TestScene : IDisposable
         };
     }
 
+    /// <summary>The errors the log received, less the "Failed to ..." ones that GameBehaviour logs when no Steam client runs.</summary>
+    protected List<string> UnexpectedErrors()
+    {
+        return errors.FindAll(e => !e.StartsWith("Failed to"));
+    }
+
     /// <summary>Adds a component to a new object, sets its inspector fields, as a scene holds it.</summary>
     protected static T Place<T>(string name, Action<T> inspector = null) where T : Component
     {

@@ -35,6 +35,6 @@ public class ThroneMathPuzzleTests : PuzzleLevel
         Assert.Equal(-2 * 0.864f, numerals[0].transform.localPosition.y, 3);
         Assert.Equal(-3 * 0.864f, numerals[1].transform.localPosition.y, 3);
         Assert.True(puzzle.Puzzle.IsCompleted);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -64,7 +64,7 @@ public class ThroneRoomOilTests : HeroTest
         PullLever();
         Assert.True(pillars[1].IsIgnited);
         Assert.True(game.TriggerSystem.IsKeySet("THRONE_ROOM_LIT"));
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 
     /// <summary>A lever the hero mounts and pulls, whose pull runs the command, as LeverMountTests builds one.</summary>

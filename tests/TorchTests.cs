@@ -49,6 +49,6 @@ public class TorchTests : HeroTest
         Assert.False(torch.IsIgnited);
         Host.Step(30);
         Assert.False(light.enabled);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -55,7 +55,7 @@ public class TowerLadderPuzzleTests : PuzzleLevel
         RunUntil(() => puzzle.Puzzle.IsCompleted);
         Assert.Same(final.transform, ball.parent);
         Assert.True(ladder.GetBool("Solved"));
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 
     /// <summary>A socket whose ball runs along a short groove of two points.</summary>

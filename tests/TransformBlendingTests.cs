@@ -89,7 +89,7 @@ public class TransformBlendingTests : GameStart
         Assert.InRange(hatchAfterLoad.position.y, 0.9f, 1.5f);
         Host.Step(120);
         Assert.Equal(4f, hatchAfterLoad.position.y);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 
     [Fact]

@@ -42,6 +42,6 @@ public class TriggerKeyTests : GameStart
         Assert.True(game.TriggerSystem.IsKeySet("GATE_OPEN"));
         Assert.True(Object.FindObjectOfType<TriggerKeyValueCondition>().Passes);
         Assert.Equal(12f, Hero.transform.position.z, 1);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -94,7 +94,7 @@ public class TutorialTests : GameStart
         Assert.True(Tutorial("TUTORIAL_TEST_LOOK").IsCompleted);
         Assert.True(lamp.enabled);
         Assert.False(game.GameplayBehaviour.playerController.IsPlayerInputBlocked);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 
     [Fact]
@@ -117,7 +117,7 @@ public class TutorialTests : GameStart
         Assert.True(Tutorial("TUTORIAL_TEST_JUMP").IsCompleted);
         Assert.False(Layout("State").activeSelf);
         Assert.False(OnScreen("Jump"));
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 
     [Fact]
@@ -148,6 +148,6 @@ public class TutorialTests : GameStart
 
         RunUntil(() => Tutorial("TUTORIAL_TEST_TORCH").IsCompleted);
         RunUntil(() => realtime.alpha <= 0f);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -40,6 +40,6 @@ public class WaterDiskPuzzleTests : PuzzleLevel
         Host.Step(80);
         Assert.Equal(0f, disks[0].transform.localPosition.y, 3);
         Assert.Equal(0f, disks[1].transform.localPosition.y, 3);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -61,6 +61,6 @@ public class WindmillPuzzleTests : PuzzleLevel
         Assert.True(bulb.enabled);
         Assert.True(puzzle.Puzzle.IsCompleted);
         Assert.True(windmill.GetBool("Turning"));
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }

@@ -50,6 +50,6 @@ public class ZiplineTests : GameStart
         Assert.Equal(20f, Hero.transform.position.z, 0);
         Host.Step(30);
         Assert.False(game.MainCharacterMotionSystem.ZiplineMotionState.IsActive);
-        Assert.Empty(errors.FindAll(e => !e.StartsWith("Failed to")));
+        Assert.Empty(UnexpectedErrors());
     }
 }
