@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J79: coloured disks are set so that the mixed beam hits the right target.</summary>
+/// <summary>J79: coloured disks are set so that the mixed beam hits the right target; a press is judged once the disks it turns with have stepped.</summary>
 public class FamilyTreePuzzleTests : PuzzleLevel
 {
     static FamilyTreePuzzleDisk Disk(string name, params FamilyTreePuzzleDisk.LightSetting[] settings)
@@ -16,6 +16,26 @@ public class FamilyTreePuzzleTests : PuzzleLevel
         Serialized(disk, "_lightModifierSettings", settings);
         Serialized(disk, "_connectedDisksToRotation", new FamilyTreePuzzleDisk[0]);
         return disk;
+    }
+
+    /// <summary>The beam over the puzzle's disks; the solution is the given colours on the right target.</summary>
+    static void Light(FamilyTreePuzzleBehaviour puzzle, FamilyTreePuzzleDisk[] disks, Transform[] beams, Transform right, params string[] solution)
+    {
+        FamilyTreePuzzleLightBehaviour light = Part<FamilyTreePuzzleLightBehaviour>("Light");
+        Serialized(light, "_lightEnabledConditions", new Condition[0]);
+        Serialized(light, "_innerLightBeams", new Transform[0]);
+        Serialized(light, "_lightBeams", beams);
+        foreach (string colourName in new[] { "_redMat", "_blueMat", "_greenMat", "_yellowMat", "_magentaMat" }) Serialized(light, colourName, Mat(colourName));
+        Serialized(light, "_disks", disks);
+        Serialized(light, "_correctTarget", right);
+        foreach (string colour in solution) Serialized(light, "_solution" + colour + "Enabled", true);
+        Serialized(puzzle, "_disks", disks);
+        Serialized(puzzle, "_light", light);
+    }
+
+    static FamilyTreePuzzleDisk.LightSetting Colour(FamilyTreePuzzleDisk.LightColorModifier colour)
+    {
+        return new FamilyTreePuzzleDisk.LightSetting { colorModifier = colour };
     }
 
     [Fact]
@@ -32,16 +52,7 @@ public class FamilyTreePuzzleTests : PuzzleLevel
             FamilyTreePuzzleDisk aim = Disk("Aim",
                 new FamilyTreePuzzleDisk.LightSetting { targetModifier = wrong },
                 new FamilyTreePuzzleDisk.LightSetting { targetModifier = right });
-            FamilyTreePuzzleLightBehaviour light = Part<FamilyTreePuzzleLightBehaviour>("Light");
-            Serialized(light, "_lightEnabledConditions", new Condition[0]);
-            Serialized(light, "_innerLightBeams", new Transform[0]);
-            Serialized(light, "_lightBeams", new[] { wrong, right });
-            foreach (string colourName in new[] { "_redMat", "_blueMat", "_greenMat", "_yellowMat", "_magentaMat" }) Serialized(light, colourName, Mat(colourName));
-            Serialized(light, "_disks", new[] { colour, aim });
-            Serialized(light, "_correctTarget", right);
-            Serialized(light, "_solutionRedEnabled", true);
-            Serialized(p, "_disks", new[] { colour, aim });
-            Serialized(p, "_light", light);
+            Light(p, new[] { colour, aim }, new[] { wrong, right }, right, "Red");
         }));
 
         Press(5, "PuzzleInteract");
@@ -53,6 +64,26 @@ public class FamilyTreePuzzleTests : PuzzleLevel
         Assert.False(wrong.gameObject.activeSelf);
         Assert.True(right.gameObject.activeSelf);
         Assert.True(puzzle.Puzzle.IsCompleted);
+        Assert.Empty(UnexpectedErrors());
+    }
+
+    [Fact]
+    public void APressWhoseInBetweenBeamIsTheSolutionLeavesThePuzzleOpen()
+    {
+        Transform right = null;
+        FamilyTreePuzzleBehaviour puzzle = Enter(() => PuzzleHost<FamilyTreePuzzleBehaviour>("PUZZLE_FAMILY_TREE", p =>
+        {
+            right = Part<MeshRenderer>("TargetRight").transform;
+            FamilyTreePuzzleDisk blue = Disk("Blue", Colour(FamilyTreePuzzleDisk.LightColorModifier.None), Colour(FamilyTreePuzzleDisk.LightColorModifier.Blue));
+            FamilyTreePuzzleDisk yellow = Disk("Yellow", Colour(FamilyTreePuzzleDisk.LightColorModifier.Yellow), Colour(FamilyTreePuzzleDisk.LightColorModifier.None));
+            Serialized(blue, "_connectedDisksToRotation", new[] { yellow });
+            FamilyTreePuzzleDisk aim = Disk("Aim", new FamilyTreePuzzleDisk.LightSetting { targetModifier = right });
+            Light(p, new[] { blue, yellow, aim }, new[] { right }, right, "Blue", "Yellow");
+        }));
+
+        Press(5, "PuzzleInteract");
+        Assert.StartsWith("_blueMat", right.GetComponent<Renderer>().material.name);
+        Assert.False(puzzle.Puzzle.IsCompleted);
         Assert.Empty(UnexpectedErrors());
     }
 }

@@ -5,7 +5,8 @@ using Xunit;
 
 /// <summary>
 /// J83: the labyrinth floor: stepping on the entrance sets the tiles' gates; a tile the hero steps on sinks and turns or
-/// inverts its gates; a tile that leaves no way on resets the labyrinth; the target tile, then the exit, completes it.
+/// inverts its gates; a tile that leaves no way on resets the labyrinth and
+/// rises, and sinks again when stepped on after the entrance; the target tile, then the exit, completes it.
 /// </summary>
 public class LabyrinthPuzzleTests : PuzzleLevel
 {
@@ -88,6 +89,11 @@ public class LabyrinthPuzzleTests : PuzzleLevel
         Step(inverting.transform.position);
         Assert.False(labyrinth.IsPuzzleActive);
         Assert.True(turning.TopGate.IsOpen);
+        Assert.False(inverting.IsActivated);
+        Assert.Equal(0f, inverting.transform.Find("View").localPosition.y, 3);
+        Step(new Vector3(-5f, 0f, 0f));
+        Step(inverting.transform.position);
+        Assert.False(labyrinth.IsPuzzleActive);
 
         Step(new Vector3(-5f, 0f, 0f));
         Step(turning.transform.position);

@@ -5,14 +5,15 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J6, J16: the in-game sub-states and the pause menu: OpenIngameMenu pauses and blocks the player's input, Back resumes, load checkpoint asks first.</summary>
-public class PauseMenuTests : GameStart
+/// <summary>J6, J16: the in-game sub-states and the pause menu: OpenIngameMenu pauses and blocks the player's input, Back resumes where the hero stood, load checkpoint asks first.</summary>
+public class PauseMenuTests : HeroTest
 {
     [Fact]
     public void OpenIngameMenuPausesAndBackResumesOnce()
     {
         GameState game = StartNewGame();
         Host.Step(60);
+        Vector3 stood = Hero.transform.position;
         int resumes = 0;
         game.GameplayBehaviour.inGameMenuMainWindowBehaviour.OnGameResumeEvent += (sender, e) => resumes++;
 
@@ -29,6 +30,14 @@ public class PauseMenuTests : GameStart
         Assert.Equal((int)EInGameState.Playing, game.SubStateMachine.CurrentState.ID);
         Assert.Equal(1f, Time.timeScale);
         Assert.False(game.GameplayBehaviour.playerController.IsPlayerInputBlocked);
+        Assert.Equal(0f, Vector3.Distance(stood, Hero.transform.position), 3);
+
+        Host.RootMotion(Hero.GetComponent<Animator>().runtimeAnimatorController, "Base Layer.BasedSM.Walking", new Vector3(0f, 0f, 1.5f));
+        Host.SetAxis("MovementZ", 1f);
+        Host.Step(2);
+        Animate("Base Layer.BasedSM.Walking");
+        Host.Step(30);
+        Assert.True(Vector3.Distance(stood, Hero.transform.position) > 1f);
         Assert.Empty(UnexpectedErrors());
     }
 

@@ -207,7 +207,7 @@ public class VehicleAudioTests : VehicleLevel
     }
 }
 
-/// <summary>J124: a follower in a vehicle chain closes up to the chain distance behind the one ahead, and a chain distance command moves it back, and one removed from the chain falls behind and is put away.</summary>
+/// <summary>J124: a follower in a vehicle chain closes up to the chain distance behind the one ahead, and a chain distance command moves it back, and one removed from the chain falls behind and is put away; with alignment turned on, the first follower paces the chain's leader.</summary>
 public class VehicleChainTests : VehicleLevel
 {
     [Fact]
@@ -251,6 +251,40 @@ public class VehicleChainTests : VehicleLevel
         Assert.True(back.Vehicle.Speed < front.Vehicle.Speed);
         RunUntil(() => !back.gameObject.activeSelf);
         Assert.True(Vector3.Distance(front.transform.position, back.transform.position) > 10f);
+        Assert.Empty(UnexpectedErrors());
+    }
+
+    [Fact]
+    public void TheAlignmentCommandHasTheFollowerPaceTheLeaderPlusTheCurve()
+    {
+        SplineVehicleBehaviour leader = null, follower = null;
+        SetVehicleSplineCommandBehaviour leaderOnTrack = null, followerOnTrack = null;
+        SetVehicleAlignmentCommandBehaviour align = null;
+        AddToLevel(() =>
+        {
+            SplineBehaviour track = Track("Track", new Vector3(20f, 0f, 0f), new Vector3(20f, 0f, 500f), new Vector3(20f, 0f, 1000f));
+            leader = Cart("Leader", SplineVehicleBehaviour.EVehicleType.Default, 5f);
+            follower = Cart("Follower", SplineVehicleBehaviour.EVehicleType.Default, 5f);
+            leaderOnTrack = OnTrack(leader, track, 0.012f);
+            followerOnTrack = OnTrack(follower, track, 0.006f);
+            SplineVehicleChainBehaviour chain = new GameObject("Chain").AddComponent<SplineVehicleChainBehaviour>();
+            Serialized(chain, "leaderBehaviour", leader);
+            Serialized(chain, "followerBehaviours", new List<SplineVehicleBehaviour> { follower });
+            Serialized(chain, "overhaulCurve", AnimationCurve.Linear(0f, 0f, 1f, 1f));
+            align = new GameObject("Align").AddComponent<SetVehicleAlignmentCommandBehaviour>();
+            Serialized(align, "splineVehicleChainBehaviour", chain);
+            Serialized(align, "forceAlignment", true);
+        });
+        StartNewGame();
+        leaderOnTrack.Execute();
+        followerOnTrack.Execute();
+        Host.Step(30);
+        Assert.Equal(6f, Vector3.Distance(leader.transform.position, follower.transform.position), 1);
+
+        align.Execute();
+        Host.Step(30 * 3);
+        Assert.Equal(6f, follower.Vehicle.Speed, 3);
+        Assert.Equal(3f, Vector3.Distance(leader.transform.position, follower.transform.position), 0);
         Assert.Empty(UnexpectedErrors());
     }
 }

@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J93: up and down slide the selected numeral between its six slots; the puzzle is solved once every numeral rests on its solution.</summary>
+/// <summary>J93: left and right select a numeral, the last one too, and up and down slide it between its six slots; the puzzle is solved once every numeral rests on its solution.</summary>
 public class ThroneMathPuzzleTests : PuzzleLevel
 {
     [Fact]
@@ -20,7 +20,7 @@ public class ThroneMathPuzzleTests : PuzzleLevel
             }
             Serialized(p, "_numeralObjects", numerals);
             Serialized(p, "_selectedMaterial", Mat("Selected"));
-            Serialized(p, "_startPosition", new[] { 2, 4, 1 });
+            Serialized(p, "_startPosition", new[] { 2, 4, 3 });
             Serialized(p, "_solutions", new[] { 3, 2, 1 });
         }));
 
@@ -34,6 +34,10 @@ public class ThroneMathPuzzleTests : PuzzleLevel
         Assert.StartsWith("Stone", numerals[0].GetComponent<Renderer>().sharedMaterials[0].name);
         Assert.Equal(-2 * 0.864f, numerals[0].transform.localPosition.y, 3);
         Assert.Equal(-3 * 0.864f, numerals[1].transform.localPosition.y, 3);
+        Assert.False(puzzle.Puzzle.IsCompleted);
+
+        Press(40, "PuzzleRight", "PuzzleDown", "PuzzleDown");
+        Assert.Equal(-4 * 0.864f, numerals[2].transform.localPosition.y, 3);
         Assert.True(puzzle.Puzzle.IsCompleted);
         Assert.Empty(UnexpectedErrors());
     }

@@ -295,7 +295,7 @@ namespace Dravotec.AV_Origin
 
         public void OnLateUpdate()
         {
-            if (ActiveState == null)
+            if (ActiveState == null || Time.deltaTime == 0f)
                 return;
 
             // Carries the character along when the ground it stood on has moved since last frame,

@@ -112,8 +112,6 @@ namespace Dravotec.AV_Origin
 				IsRotating = true;
 				_rotationProgress = 0f;
 			}
-			else
-                EventHelper.RaiseEvent(this, OnDiskValueChangedEvent);
 
             // Connected disks step on every rotation; a chain that loops back to this disk would
             // recurse without end.
@@ -121,6 +119,9 @@ namespace Dravotec.AV_Origin
 			{
 				_connectedDisksToRotation[i].Rotate();
 			}
+
+			if (!_rotate)
+                EventHelper.RaiseEvent(this, OnDiskValueChangedEvent);
 		}
 
 		private void Update()

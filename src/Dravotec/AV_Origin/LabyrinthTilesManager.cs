@@ -200,8 +200,8 @@ namespace Dravotec.AV_Origin
                     _lastActivatedTile.Deactivate();
                 }
 
-                tile.Activate();
                 _lastActivatedTile = tile;
+                tile.Activate();
             }
         }
 

@@ -56,6 +56,7 @@ namespace Dravotec.AV_Origin
 
         private void SetAlignmentVelocity()
         {
+            _leader = leaderBehaviour.Vehicle;
             // Direction runs from the last follower to the leader; its projection on the leader's
             // forward gives a sign of +1 or -1.
             var dir = leaderBehaviour.transform.position - followerBehaviours[followerBehaviours.Count - 1].transform.position;

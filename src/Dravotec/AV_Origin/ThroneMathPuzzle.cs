@@ -61,9 +61,7 @@ namespace Dravotec.AV_Origin
 		{
 			if (PuzzleInput.IsLimitedPuzzleRight())
 			{
-				// Stops one short of the end, so the last numeral can never be selected with right
-				// input, e.g. with 4 numerals only indices 0 to 2 are reachable.
-				if (_selectedIndex < _numerals.Length - 2)
+				if (_selectedIndex < _numerals.Length - 1)
 				{
 					Select(_selectedIndex + 1);
 					EventHelper.RaiseEvent(this, OnSelectionChanged, EventArgs.Empty);
