@@ -47,7 +47,7 @@ public class AnimationControllerBehaviour_CustomMatchTarget : StateMachineBehavi
         }
         else
         {
-            _targetRotation = Mathf.Clamp(_targetRotation + _rotationInAnimation, 0, 180);
+            _targetRotation = Mathf.Clamp(_targetRotation - _rotationInAnimation, 0, 180);
         }
 
         _rotationLeft = Mathf.Abs(_targetRotation);
