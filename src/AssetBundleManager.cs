@@ -126,8 +126,8 @@ public class AssetBundleManager : MonoBehaviour
                     yield return null;
                 }
 
-                // A WWW removed by StopLoadingAllAssetBundles was disposed, so its result is
-                // skipped here.
+                // A WWW removed by StopLoadingAllAssetBundles was disposed; the load ends there,
+                // parts already loaded are unloaded and no event is raised.
                 if(downloadingWWWs.Contains(www))
                 {
                     downloadingWWWs.Remove(www);
@@ -141,10 +141,23 @@ public class AssetBundleManager : MonoBehaviour
                         error = www.error;
                         Debug.LogError(string.Format("[AssetBundleManager] Unable to load asset bundle {0} version {1} from {2} error: \n{3}", 
                             assetBundleName, version, AssetBundlePath(assetBundleName, i), error));
-                        // The first failing part ends the load; no bundle is registered and the
-                        // event reports failure.
+                        // The first failing part ends the load; parts already loaded are unloaded,
+                        // no bundle is registered and the event reports failure.
+                        foreach (AssetBundle loadedPart in assetBundles)
+                        {
+                            loadedPart.Unload(false);
+                        }
+                        assetBundles.Clear();
                         break;
                     }
+                }
+                else
+                {
+                    foreach (AssetBundle loadedPart in assetBundles)
+                    {
+                        loadedPart.Unload(false);
+                    }
+                    yield break;
                 }
             }
         }
@@ -179,8 +192,6 @@ public class AssetBundleManager : MonoBehaviour
     
     public void StopLoadingAllAssetBundles()
     {
-        // Stopping by name only reaches coroutines started with that string.
-        StopCoroutine("LoadFromCacheOrDownloadRoutine");
         foreach(WWW www in downloadingWWWs)
         {
             www.Dispose();
