@@ -30,6 +30,7 @@ public class AudioLoopBehaviour : MonoBehaviour
 
 	void OnEnable()
 	{
+		bool firstEnable = audioSource == null;
 		audioSource = GetComponent<AudioSource>();
 		if (audioSource == null)
 		{
@@ -37,7 +38,10 @@ public class AudioLoopBehaviour : MonoBehaviour
 		}
 
 		// The inspector volume becomes the fade ceiling; the source starts silent and fades in.
-		defaultVolume = audioSource.volume;
+		if (firstEnable)
+		{
+			defaultVolume = audioSource.volume;
+		}
 		audioSource.volume = 0;
 	}
 
