@@ -217,7 +217,7 @@ public class CategoryView
 		categories.Insert(index, categoryName);
 		if (categoriesAbove)
 		{
-			SelectCategory(selectedIndex+1, false);
+			selectedIndex++;
 		}
 	}
 	
@@ -233,13 +233,12 @@ public class CategoryView
 		categories.RemoveAt(index);
 		if (removingSelected)
 		{
-			// While animating, SelectCategory returns early, so this correction is lost and the
-			// index can then point at the wrong category or past the end.
-			SelectCategory(0, false);
+			// The index is set directly so the correction also holds while animating.
+			selectedIndex = 0;
 		}
 		else if (categoriesAbove)
 		{
-			SelectCategory(selectedIndex-1, false);
+			selectedIndex--;
 		}
 	}
 	
