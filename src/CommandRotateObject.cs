@@ -44,9 +44,11 @@ public class CommandRotateObject : ILatentCommand
             Mathf.Abs(RotatedDegrees.z - startDegrees.z)
         });
 
-        // If no axis changes the duration is 0, Update does nothing and doneEvent is never raised.
+        // If no axis changes the duration is 0 and the command completes at once.
         rotationSeconds = longestPathWithinAxis / degreesPerSecond;
         rotationSecondsLeft = rotationSeconds;
+        if (rotationSeconds <= 0)
+            Stop();
     }
 
     public void Update()
