@@ -55,7 +55,7 @@ public class DPWireConnector : DPConnectorSelectable {
                 Unnail();
                 dpPuzzle.ThrowActivateNailEvent();
             }
-            else if (!isNailed && dpPuzzle.nailCount > 0) {
+            else if (!isNailed && isNailable && dpPuzzle.nailCount > 0) {
                 Nail();
                 dpPuzzle.ThrowActivateNailEvent();
             }
