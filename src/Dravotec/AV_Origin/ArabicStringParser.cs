@@ -33,8 +33,9 @@ namespace Dravotec.AV_Origin
             foreach (int nn in n) {
                 // Each span up to a newline is reversed in place, and the newline itself is
                 // skipped. The text after the last newline is reversed after the loop.
-                Array.Reverse(c, ss, nn - ss);
-                ss = nn + newLine.Length;
+                int e = nn - counterComp;
+                Array.Reverse(c, ss, Math.Max(e, ss) - ss);
+                ss = e + newLine.Length;
             }
             Array.Reverse(c, ss, c.Length - ss);
             return new string(c);
