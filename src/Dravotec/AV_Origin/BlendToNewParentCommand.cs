@@ -41,6 +41,7 @@ namespace Dravotec.AV_Origin {
         public bool IsExecuting { get; private set; }
 
         public void Execute() {
+            IsExecuting = true;
             _currentBlendProgress = 0f;
             // Reparenting comes first, so the starting local pose is measured in the new parent's
             // space.
@@ -76,6 +77,7 @@ namespace Dravotec.AV_Origin {
 
             if(_currentBlendProgress >= 1f) {
                 // Done is raised on every update once progress reaches 1, not just once.
+                IsExecuting = false;
                 EventHelper.RaiseEvent( this, doneEvent );
             }
         }
