@@ -23,8 +23,8 @@ namespace Dravotec.AV_Origin
         {
             RaycastHit hit = default(RaycastHit);
             var ray = GetSelectionRay();
-            // layerMask is not passed to the raycast, so the ray tests every layer's default set.
-            collider = ray != null && Physics.Raycast(ray.Value, out hit) ? hit.collider : null;
+            // The raycast only tests colliders on layers included in layerMask.
+            collider = ray != null && Physics.Raycast(ray.Value, out hit, Mathf.Infinity, layerMask) ? hit.collider : null;
             // NOTE: Implicit convertion from Collider to bool checks if not null.
             hitPosition = collider ? hit.point : Vector3.zero;
             selectionPosition = collider ? hitPosition : ray?.GetPoint(noHitSelectedPositionOffset) ?? Vector3.zero;
