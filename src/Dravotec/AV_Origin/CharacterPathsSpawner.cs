@@ -106,7 +106,7 @@ namespace Dravotec.AV_Origin {
             {
                 return;
             }
-            if (path.CharacterActions == null || path.CharacterActions.Length == 0)
+            if (path.CharacterActions == null || path.CharacterActions.Length == 0 || !Array.Exists(path.CharacterActions, a => a != null))
             {
                 return;
             }
@@ -124,13 +124,16 @@ namespace Dravotec.AV_Origin {
             characterModel.transform.localPosition = Vector3.zero;
             characterModel.transform.localRotation = Quaternion.identity;
 
-            ICharacterAction[] actions = new ICharacterAction[path.CharacterActions.Length];
-            for (int i = 0; i < actions.Length; ++i)
+            List<ICharacterAction> actions = new List<ICharacterAction>(path.CharacterActions.Length);
+            for (int i = 0; i < path.CharacterActions.Length; ++i)
             {
-                actions[i] = path.CharacterActions[i].GetCharacterAction(character);
+                if (path.CharacterActions[i] != null)
+                {
+                    actions.Add(path.CharacterActions[i].GetCharacterAction(character));
+                }
             }
 
-            character.Initialize(path.CharacterSpawnLocation.position, path.CharacterSpawnLocation.rotation, actions);
+            character.Initialize(path.CharacterSpawnLocation.position, path.CharacterSpawnLocation.rotation, actions.ToArray());
             _spawnedCharacters.Add(character);
 
             if (_destroyAtEnd)
