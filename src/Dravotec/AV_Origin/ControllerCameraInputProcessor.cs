@@ -34,8 +34,8 @@ namespace Dravotec.AV_Origin
 
 			// Squaring the normalized input makes the response finer near the centre while the
 			// sign is kept; with maxInput 1, an input of 0.5 becomes 0.25.
-			var targetYaw = yawX * yawX * _maxInput * Mathf.Sign(dYaw);
-			var targetPitch = pitchX * pitchX * _maxInput * Mathf.Sign(dPitch);
+			var targetYaw = yawX * yawX * Mathf.Sign(dYaw);
+			var targetPitch = pitchX * pitchX * Mathf.Sign(dPitch);
 
 			if (ShouldBlend(_yawLerper, targetYaw))
 			{
