@@ -42,12 +42,13 @@ namespace Dravotec.AV_Origin {
                 return;
             }
 
-            if (_headLookController.DialogueActor == null)
+            if (_headLookController.DialogueActor == null || !_headLookController.IsInConversation)
             {
-                return;
-            }
-            if (!_headLookController.IsInConversation)
-            {
+                if (_wasActive)
+                {
+                    OnBecameInactive();
+                    _wasActive = false;
+                }
                 return;
             }
 
