@@ -86,4 +86,30 @@ public class FamilyTreePuzzleTests : PuzzleLevel
         Assert.False(puzzle.Puzzle.IsCompleted);
         Assert.Empty(UnexpectedErrors());
     }
+
+    [Fact]
+    public void TheBeamShowsAgainWhenTheLightIsSwitchedBackOn()
+    {
+        Transform wrong = null;
+        Enter(() => PuzzleHost<FamilyTreePuzzleBehaviour>("PUZZLE_FAMILY_TREE", p =>
+        {
+            wrong = Part<MeshRenderer>("TargetWrong").transform;
+            FamilyTreePuzzleDisk aim = Disk("Aim", new FamilyTreePuzzleDisk.LightSetting { targetModifier = wrong });
+            Light(p, new[] { aim }, new[] { wrong }, Part<MeshRenderer>("TargetRight").transform, "Red");
+            TriggerKeyValueCondition lit = Part<TriggerKeyValueCondition>("Lit");
+            Serialized(lit, "_triggerKey", "TREE_LIT");
+            Serialized(Object.FindObjectOfType<FamilyTreePuzzleLightBehaviour>(), "_lightEnabledConditions", new Condition[] { lit });
+        }));
+
+        Game.GameState.TriggerSystem.SetKey("TREE_LIT", true);
+        Host.Step();
+        Assert.True(wrong.gameObject.activeSelf);
+        Game.GameState.TriggerSystem.SetKey("TREE_LIT", false);
+        Host.Step();
+        Assert.False(wrong.gameObject.activeSelf);
+        Game.GameState.TriggerSystem.SetKey("TREE_LIT", true);
+        Host.Step();
+        Assert.True(wrong.gameObject.activeSelf);
+        Assert.Empty(UnexpectedErrors());
+    }
 }

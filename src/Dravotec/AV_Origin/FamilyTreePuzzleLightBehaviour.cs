@@ -79,6 +79,7 @@ namespace Dravotec.AV_Origin
 			_lightBeamStrength = Mathf.Clamp01(_lightBeamStrength + Time.deltaTime / 2f * ((lightEnabled && _solvedTime + 3f > Time.time) ? 1 : -1));
 			if (!LightEnabled)
 			{
+				_lightWasEnabled = false;
 				for (int i = 0; i < _lightBeams.Length; i++)
 				{
 					_lightBeams[i].gameObject.SetActive(false);
@@ -86,7 +87,7 @@ namespace Dravotec.AV_Origin
 			}
 			else
 			{
-				// The beam is refreshed the first time the conditions pass, because disk changes
+				// The beam is refreshed each time the conditions start to pass, because disk changes
 				// may have come in while it was off.
 				if (!_lightWasEnabled)
 				{
