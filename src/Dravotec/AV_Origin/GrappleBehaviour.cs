@@ -165,8 +165,12 @@ namespace Dravotec.AV_Origin {
             // Only the whip pose decides the box hand mesh; the zipline pose has no effect on it.
             var useHandHookMesh = _whipEquippable.IsEquipped;
 
-            if(useHandHookMesh != _boxHandMeshObject.activeSelf) {
-                _boxHandMeshObject.SetActive(useHandHookMesh);
+            if(useHandHookMesh == _boxHandMeshObject.activeSelf) {
+                _boxHandMeshObject.SetActive(!useHandHookMesh);
+            }
+
+            if(useHandHookMesh != _handHookMeshObject.activeSelf) {
+                _handHookMeshObject.SetActive(useHandHookMesh);
             }
         }
 
