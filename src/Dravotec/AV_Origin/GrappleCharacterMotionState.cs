@@ -97,7 +97,7 @@ namespace Dravotec.AV_Origin
 
         public override bool TestDeactivate()
         {
-            return !m_IsThrowing;
+            return !TestActivate();
         }
 
         public override void Activate()
@@ -126,11 +126,11 @@ namespace Dravotec.AV_Origin
                     normalizedDirection.y = 0;
                     var rotDelta = MotionSystem.CharacterControllerTransform.rotation;
                     // Turns at most 360 degrees per second; at 60 fps that is 6 degrees per frame.
-                    rotDelta *=  Quaternion.RotateTowards(MotionSystem.CharacterControllerTransform.rotation, 
+                    rotDelta =  Quaternion.RotateTowards(MotionSystem.CharacterControllerTransform.rotation, 
                         Quaternion.LookRotation(normalizedDirection),
                         Time.deltaTime * 360f);
                     rotDelta *= Quaternion.Inverse(MotionSystem.CharacterControllerTransform.rotation);
-                    MotionSystem.CharacterControllerTransform.rotation = rotDelta;
+                    MotionSystem.CharacterControllerTransform.rotation = rotDelta * MotionSystem.CharacterControllerTransform.rotation;
                 }
            
             }
