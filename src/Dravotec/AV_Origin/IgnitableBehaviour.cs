@@ -47,8 +47,8 @@ namespace Dravotec.AV_Origin
             SetIgnited(_startIgnited);
             for(int i = 0; i < _startDisableObjects.Length; i++ )
             {
-                // These objects are shown only while lit; at start they follow the start state.
-                _startDisableObjects[i].SetActive(_isIgnited);
+                // These objects are hidden at start, whatever the start state.
+                _startDisableObjects[i].SetActive(false);
             }
             for(int i = 0; i < _lights.Length; i++)
             {
