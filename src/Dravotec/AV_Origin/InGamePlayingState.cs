@@ -119,6 +119,7 @@ namespace Dravotec.AV_Origin
 			// Unsubscribed again in OnUnload; without that the handler would keep this state alive
 			// and keep updating IsControllerLost.
 			_userProvider.HasLostControllerChangedEvent += HandleHasLostControllerChangedEvent;
+			IsControllerLost = _userProvider.HasLostController;
 
 			_audioMixerController.TransitionToInGame();
 
