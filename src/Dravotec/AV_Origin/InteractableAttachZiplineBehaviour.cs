@@ -66,13 +66,14 @@ namespace Dravotec.AV_Origin
             _zipline = GetZipline();
 
             // One sample per unit of length covered. Example: length 10 and area 0.5 gives 6
-            // samples at fractions 0, 0.1 ... 0.5. With a single sample the fraction divides by
-            // zero.
+            // samples at fractions 0, 0.1 ... 0.5. With a single sample the fraction is zero.
             var numberOfInteractions = (int)(_zipline.ZiplineLenght * _attachArea) + 1;
             _interactionLocations = new InteractableAttachZiplineLocation[numberOfInteractions];
             for (int i = 0; i < numberOfInteractions; ++i)
             {
-                var fraction = (float)i / ((float)numberOfInteractions - 1.0f) * _attachArea;
+                var fraction = numberOfInteractions > 1
+                    ? (float)i / ((float)numberOfInteractions - 1.0f) * _attachArea
+                    : 0.0f;
                 var interactionLocation = new InteractableAttachZiplineLocation()
                 {
                     t = Mathf.Clamp01(fraction + (1.0f / _zipline.ZiplineLenght)),
