@@ -108,7 +108,7 @@ namespace Dravotec.AV_Origin
             // Carries the leftover distance onto each following spline; e.g. 12 units on a 10-unit
             // spline continues 2 units into the next. Any spline missing from the connection table
             // falls back to the current position.
-            while (distanceTillTarget >= startSpline.Length)
+            while (startSpline == null || distanceTillTarget >= startSpline.Length)
             {
                 if (startSpline == null || !_track.SplineConnections.ContainsKey(startSpline))
                 {
