@@ -196,6 +196,7 @@ namespace Dravotec.AV_Origin
                 // Clearing the config before telling the manager makes the grid inactive, so
                 // further tile entries are ignored until the entrance is used again.
                 _activeConfig = null;
+                SetTargetReached(false);
 
                 for (int i = 0; i < _stuckCommands.Length; i++)
                 {
