@@ -44,4 +44,29 @@ public class TriggerKeyTests : GameStart
         Assert.Equal(12f, Hero.transform.position.z, 1);
         Assert.Empty(UnexpectedErrors());
     }
+
+    [Fact]
+    public void HeroLeavingATriggerWhoseConditionFailedInsideIsNoLongerInIt()
+    {
+        Condition inArea = null;
+        AddToLevel(() =>
+        {
+            GameObject area = Start.GameScenes.HeroTrigger("LitArea", new Vector3(0f, 0f, 6f));
+            TriggerKeyValueCondition lit = Place<TriggerKeyValueCondition>("Lit", c => Serialized(c, "_triggerKey", "AREA_LIT"));
+            Serialized(area.GetComponent<MainCharacterColliderTriggerBehaviour>(), "_conditions", new List<Condition> { lit });
+            inArea = area.AddComponent<MainCharacterColliderTriggerConditionBehaviour>();
+        });
+        GameState game = StartNewGame();
+        game.TriggerSystem.SetKey("AREA_LIT", true);
+        Host.Step(30);
+
+        Hero.transform.position = new Vector3(0f, 0f, 6f);
+        Host.Step(5);
+        Assert.True(inArea.Passes);
+        game.TriggerSystem.SetKey("AREA_LIT", false);
+        Hero.transform.position = new Vector3(0f, 0f, 12f);
+        Host.Step(5);
+        Assert.False(inArea.Passes);
+        Assert.Empty(UnexpectedErrors());
+    }
 }

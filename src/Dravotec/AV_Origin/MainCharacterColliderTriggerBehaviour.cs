@@ -92,11 +92,10 @@ namespace Dravotec.AV_Origin
 				return;
 
 			//if the character is the triggering object
-			if (other == _targetCollider && ConditionsMet())
+			if (other == _targetCollider && _enterCount > 0)
 			{
-				// Conditions are checked on exit as well, so a condition that fails while the
-				// character is inside skips both the event and the decrement, and the count stays
-				// raised.
+				// Conditions are not checked on exit, so every counted enter is paired with an
+				// exit even if a condition fails while the character is inside.
 				if (_enterCount == 1)
 				{
 					//raise the Trigger event
