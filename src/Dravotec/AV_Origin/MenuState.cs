@@ -185,8 +185,7 @@ namespace Dravotec.AV_Origin
 		/// </summary>
 		protected override void OnLoad(State previousState)
 		{
-			// An empty current level is treated as the menu already being present. On this path
-			// doneLoadingEvent is never raised, only menuLoadedEvent from StartMenuState.
+			// An empty current level is treated as the menu already being present.
 			if (string.IsNullOrEmpty(levelLoader.CurrentLoadedLevel) || levelLoader.CurrentLoadedLevel == menuLevelName)
 			{
 				// The main menu is already loaded, so we can immediately start the menu.
@@ -194,6 +193,7 @@ namespace Dravotec.AV_Origin
 				// Set after StartMenuState, so IsLoaded is still false while the sub-states are
 				// being built.
 				this.isLoaded = true;
+				EventHelper.RaiseEvent(this, doneLoadingEvent);
 			}
 			else
 			{
@@ -311,12 +311,12 @@ namespace Dravotec.AV_Origin
 		/// </summary>
 		private void StartMenuState()
 		{
-			// The menu scene must contain a root object named exactly like the loaded level, which
+			// The menu scene must contain a root object named exactly like the menu level, which
 			// carries the MenuBehaviour.
-			GameObject levelObject = GameObject.Find(this.levelLoader.CurrentLoadedLevel);
+			GameObject levelObject = GameObject.Find(this.menuLevelName);
 			if (levelObject == null)
 			{
-				throw new System.ArgumentNullException(string.Format("No object \"{0}\" found in the menu scene!", this.levelLoader.CurrentLoadedLevel));
+				throw new System.ArgumentNullException(string.Format("No object \"{0}\" found in the menu scene!", this.menuLevelName));
 			}
 
 			this.MenuBehaviour = levelObject.GetComponent<MenuBehaviour>();
@@ -350,8 +350,11 @@ namespace Dravotec.AV_Origin
 			this.AddMenuSubState(new MenuSubState(StateID.UserState, "User", this.MenuBehaviour.userWindow));
 			this.AddMenuSubState(new MenuSubState(StateID.ControlsState, "Controls", this.MenuBehaviour.controlsWindow));
 			
-			// These window events are subscribed on every start, and nothing shown here
-			// unsubscribes them.
+			// These window events are detached and subscribed again on every start, so a reused
+			// window holds each handler only once.
+			this.MenuBehaviour.mainMenuWindow.OnStartNewGameEvent -= HandleStartNewGameEvent;
+			this.MenuBehaviour.mainMenuWindow.OnLoadGameEvent -= HandleLoadGameEvent;
+			this.MenuBehaviour.levelSelectWindow.OnStartNewGameEvent -= HandleStartNewGameEvent;
 			this.MenuBehaviour.mainMenuWindow.OnStartNewGameEvent += HandleStartNewGameEvent;
 			this.MenuBehaviour.mainMenuWindow.OnLoadGameEvent += HandleLoadGameEvent;
 			this.MenuBehaviour.levelSelectWindow.OnStartNewGameEvent += HandleStartNewGameEvent;
