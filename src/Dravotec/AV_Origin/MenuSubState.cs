@@ -144,6 +144,7 @@ namespace Dravotec.AV_Origin
 			// that is not open.
 			this.menuWindow.Open();
 			this.isLoaded = true;
+			EventHelper.RaiseEvent(this, this.doneLoadingEvent);
 		}
 
 		/// <summary>
