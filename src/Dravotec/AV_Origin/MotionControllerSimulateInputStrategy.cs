@@ -50,7 +50,7 @@ namespace Dravotec.AV_Origin
                 _motionController.TargetNormalizedSpeed = Mathf.Clamp01(lTargetMovement.magnitude / _motionController.MaxSpeed);
                 lInputHorizontalAngle = NumberHelper.GetHorizontalAngle(_motionController.transform.forward, lTargetMovement.normalized);
             }
-            else
+            else if (_motionController.TargetPosition.sqrMagnitude > 0f)
             {
                 NumberHelper.GetHorizontalDifference(_motionController.transform.position, _motionController.TargetPosition, ref lTargetMovement);
                 lInputHorizontalAngle = NumberHelper.GetHorizontalAngle(_motionController.transform.forward, lTargetMovement.normalized);
