@@ -123,8 +123,10 @@ namespace Dravotec.AV_Origin
 		/// </summary>
 		public void Stop()
 		{
-			// Stop leaves the finished-mount handler attached and the post-mount commands running.
-			// It only clears the flag and notifies listeners.
+			// Stop detaches the finished-mount handler and leaves the post-mount commands running.
+			// It clears the flags and notifies listeners.
+			_mountState.OnFinishedMountingToPointEvent -= HandleFinishedMountingEvent;
+			_isMounting = false;
 			IsExecuting = false;
 			EventHelper.RaiseEvent(this, doneEvent);
 		}
