@@ -39,12 +39,14 @@ namespace Dravotec.AV_Origin
 
 		public void Execute()
 		{
+			IsExecuting = true;
+			
 			// The handler is subscribed before Mount in case the controller reports a dismount
 			// from inside Mount.
 			_pushableController.OnDismountedEvent += HandleDismountedEvent;
 			
 			// The command stays pending until the dismount event arrives, which is why it counts
-			// as blocking, even though IsExecuting is never set to true here.
+			// as blocking.
 			_pushableController.Mount(_mount, _pushable);
 		}
 		
@@ -54,6 +56,7 @@ namespace Dravotec.AV_Origin
 		
 		public void Stop()
 		{
+			_pushableController.OnDismountedEvent -= HandleDismountedEvent;
 			IsExecuting = false;
 			EventHelper.RaiseEvent(this, doneEvent);
 		}
