@@ -116,7 +116,7 @@ namespace Dravotec.AV_Origin
             {
                 if (_aiCharacter.HasRotationalTarget)
                 {
-                    RelativeInputDirectionAngle = (_aiCharacter.TargetRotation * Vector3.forward).GetHorizontalAngle(_aiCharacter.Rotation * Vector3.forward);
+                    RelativeInputDirectionAngle = (_aiCharacter.Rotation * Vector3.forward).GetHorizontalAngle(_aiCharacter.TargetRotation * Vector3.forward);
                 }
                 else
                 {
