@@ -52,8 +52,9 @@ namespace Dravotec.AV_Origin
 		}
 		public void Stop()
 		{
-			// Stopping early leaves the pickup subscription in place. A later pickup event can
-			// still run the command.
+			// Stopping early removes the pickup subscription, so a later pickup event does not
+			// run the command.
+			_animatorWrapper.OnPickupEvent -= HandlePickupEvent;
 			IsExecuting = false;
 			EventHelper.RaiseEvent(this, doneEvent);
 		}
