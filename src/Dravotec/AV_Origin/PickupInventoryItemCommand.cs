@@ -65,6 +65,7 @@ namespace Dravotec.AV_Origin
 		}
 		public void Stop()
 		{
+			_animatorWrapper.OnPickupEvent -= HandlePickupEvent;
 			IsExecuting = false;
 			EventHelper.RaiseEvent(this, doneEvent);
 		}
