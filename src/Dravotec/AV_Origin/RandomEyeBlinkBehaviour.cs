@@ -21,7 +21,7 @@ namespace Dravotec.AV_Origin
             public void Initialize(GameObject root)
             {
                 _transform = root.transform.FindChildRecursive(_eyeLidName);
-                _defaultRotation = Quaternion.Euler(_transform.localEulerAngles);
+                _defaultRotation = _transform != null ? Quaternion.Euler(_transform.localEulerAngles) : Quaternion.identity;
                 _closedQuaternion = Quaternion.Euler(_closedRotation);
             }
 
