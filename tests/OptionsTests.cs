@@ -81,6 +81,18 @@ public class OptionsTests : GameStart
     }
 
     [Fact]
+    public void AResolutionListedTwiceStillStepsToTheNextSize()
+    {
+        Host.SetScreen(1280, 720, true, new Resolution { width = 1280, height = 720 }, new Resolution { width = 1280, height = 720 }, new Resolution { width = 1920, height = 1080 });
+        Launch();
+        OpenOptions();
+        Press("NavigationDown", 2);
+        Press("NavigationSelect");
+        Press("NavigationRight");
+        Assert.Equal(1920, Game.UserSettings.Resolution.CurrentWidth);
+    }
+
+    [Fact]
     public void AQualityChangeTellsOfARestart()
     {
         Launch();

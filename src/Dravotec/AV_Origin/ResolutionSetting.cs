@@ -175,7 +175,8 @@ namespace Dravotec.AV_Origin
                 // Rebuilt from Screen.resolutions on every access; callers that index into it
                 // several times each rebuild the list.
                 foreach (var res in Screen.resolutions) {
-                    if (res.width >= minResolutionWidth && res.height >= minResolutionHeight) {
+                    if (res.width >= minResolutionWidth && res.height >= minResolutionHeight
+                        && ! availableResolutions.Contains(new ResolutionSettingValue(res.width, res.height))) {
                         availableResolutions.Add(new ResolutionSettingValue(res.width, res.height));
                     }
                 }
