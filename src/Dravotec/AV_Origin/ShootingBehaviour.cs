@@ -101,6 +101,10 @@ namespace Dravotec.AV_Origin {
                     // again on the next frame.
                     _numberOfShots = Random.Range(_minNumberOfShots, _maxNumberOfShots);
                 }
+                if (_numberOfShots == 0)
+                {
+                    return;
+                }
                 if(_timeTillNextShot == 0)
                 {
                     _timeTillNextShot = Random.Range(0.1f, 0.5f);
