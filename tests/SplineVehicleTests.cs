@@ -287,6 +287,32 @@ public class VehicleChainTests : VehicleLevel
         Assert.Equal(3f, Vector3.Distance(leader.transform.position, follower.transform.position), 0);
         Assert.Empty(UnexpectedErrors());
     }
+
+    [Fact]
+    public void AFollowerShownAfterTheStartJoinsTheChain()
+    {
+        SplineVehicleBehaviour front = null, back = null;
+        SetVehicleSplineCommandBehaviour frontOnTrack = null, backOnTrack = null;
+        AddToLevel(() =>
+        {
+            SplineBehaviour track = Track("Track", new Vector3(20f, 0f, 0f), new Vector3(20f, 0f, 500f), new Vector3(20f, 0f, 1000f));
+            front = Cart("Front", SplineVehicleBehaviour.EVehicleType.Default, 5f);
+            back = Cart("Back", SplineVehicleBehaviour.EVehicleType.Default, 5f);
+            back.gameObject.SetActive(false);
+            frontOnTrack = OnTrack(front, track, 0.01f);
+            backOnTrack = OnTrack(back, track);
+            SplineVehicleChainBehaviour chain = new GameObject("Chain").AddComponent<SplineVehicleChainBehaviour>();
+            Serialized(chain, "followerBehaviours", new List<SplineVehicleBehaviour> { front, back });
+        });
+        StartNewGame();
+        frontOnTrack.Execute();
+        back.gameObject.SetActive(true);
+        Host.Step(2);
+        backOnTrack.Execute();
+        Host.Step(30 * 90);
+        Assert.Equal(3f, Vector3.Distance(front.transform.position, back.transform.position), 0);
+        Assert.Empty(UnexpectedErrors());
+    }
 }
 
 /// <summary>J124: the speed ramp command speeds the current vehicle up or slows it down over its duration.</summary>

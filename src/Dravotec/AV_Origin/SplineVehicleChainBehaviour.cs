@@ -47,6 +47,7 @@ namespace Dravotec.AV_Origin
 
         private void Update()
         {
+            if (!isInitialized) Initialize();
             if (!isInitialized || !enabled) return;
             if (ForceAlignment) SetAlignmentVelocity();
 
@@ -96,9 +97,10 @@ namespace Dravotec.AV_Origin
                 {
                     if (followerBehaviours[i].Vehicle == null)
                     {
-                        // Clearing on a null vehicle drops the followers gathered so far, so the
-                        // list can end up shorter than followerBehaviours.
+                        // A null vehicle drops the followers gathered so far and leaves the chain
+                        // uninitialized; Update tries again until every vehicle exists.
                         _followers.Clear();
+                        return;
                     }
 
                     _followers.Add(followerBehaviours[i].Vehicle);
@@ -123,7 +125,7 @@ namespace Dravotec.AV_Origin
 
                 // Keeps a removed vehicle below the leader's speed so it falls back; otherwise it
                 // loses 0.05 per frame.
-                if (vehicle.Speed >= _leader.Speed)
+                if (_leader != null && vehicle.Speed >= _leader.Speed)
                 {
                     vehicle.SetSpeed(_leader.Speed - 1);
                 }
