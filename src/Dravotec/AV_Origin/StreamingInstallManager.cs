@@ -160,7 +160,7 @@ namespace Dravotec.AV_Origin
 				Debug.Log("Index: " + index);
 			}
 			Debug.Log("New chunk order: " + order);
-			bool didUpdate = StreamingInstallManager.UpdateInstallOrder(order, amountOfChunks);
+			bool didUpdate = StreamingInstallManager.UpdateInstallOrder(order, index);
 			Debug.Log("Reordering Streaming Install was " + (didUpdate ? "succesfull" : "unsuccessfull"));
 			return didUpdate;
 		}
