@@ -423,8 +423,8 @@ namespace Dravotec.AV_Origin
         }
 
         /// <summary>
-        /// The follow cam factor lerper is never ticked here, so its blends do not progress. Only
-        /// SetValue in Reset changes it.
+        /// Ticks the state lerpers, including the follow cam factor lerper, so their blends
+        /// progress each frame.
         /// </summary>
         private void UpdateStateValues()
         {
@@ -433,6 +433,7 @@ namespace Dravotec.AV_Origin
             _camDistanceLerper.OnUpdate(deltaTime);
             _camAttachOffsetLerper.OnUpdate(deltaTime);
             _camOffsetLerper.OnUpdate(deltaTime);
+            _followCamFactorLerper.OnUpdate(deltaTime);
             _ySmoothingLerper.OnUpdate(deltaTime);
             _attachYSmoothDamp.OnUpdate();
             _yawLerper.OnUpdate(deltaTime);
