@@ -61,6 +61,7 @@ namespace Dravotec.AV_Origin
 		
 		public void Stop()
 		{
+			_whipController.Model.OnThrowCompletedEvent -= HandleThrowCompletedEvent;
 			IsExecuting = false;
 			EventHelper.RaiseEvent(this, doneEvent);
 		}
