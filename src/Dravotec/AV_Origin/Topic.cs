@@ -204,6 +204,7 @@ namespace Dravotec.AV_Origin
             // Setting progress to 1 makes CurrentTopicTime report the full line time after a stop.
             _noAudioTopicProgress = 1f;
             IsStarted = false;
+            IsPlaying = false;
 
             if (Actor.IsExecutingTopic)
             {
