@@ -91,8 +91,8 @@ namespace Dravotec.AV_Origin
 
         private void DisableParticles()
         {
-            // When the system is not playing, a pending delayed start is left running, so
-            // particles can still appear after the torch goes out.
+            // When the system is not playing, a pending delayed start is cancelled, so
+            // particles cannot appear after the torch goes out.
             if (_particleSystem.isPlaying)
             {
                 if (_stopDelay > 0.0f)
@@ -109,6 +109,11 @@ namespace Dravotec.AV_Origin
                 {
                     _particleSystem.Stop();
                 }
+            }
+            else if (_delayedCoroutine != null && _isDelayedEnable)
+            {
+                StopCoroutine(_delayedCoroutine);
+                _isDelayedEnable = false;
             }
         }
 
