@@ -31,10 +31,10 @@ namespace Dravotec
 		public string languageMappingResourceName;
 
 		/// <summary>
-		/// Both caches start as "english", so if the system language is English no change event is
-		/// raised in Awake and cachedLanguage stays "english" without the mapping being applied.
+		/// cachedSystemLanguage starts as null, so the first UpdateLanguage call in Awake always
+		/// applies the mapping to cachedLanguage and raises the change event.
 		/// </summary>
-		string cachedSystemLanguage = "english";
+		string cachedSystemLanguage = null;
 		string cachedLanguage = "english";
 		Dictionary<string, string> languageMappings = new Dictionary<string, string>();
 
