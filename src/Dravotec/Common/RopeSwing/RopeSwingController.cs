@@ -106,7 +106,7 @@ namespace Dravotec.Common.RopeSwing {
                 float smashFactor = 0f;
                 // Braking only applies while moving upward, and it grows as the avatar climbs
                 // toward the height of the tether point.
-                if (velocity2.y > 0) {
+                if (velocity2.y > 0 && HeightBreakCurve != null) {
                     // Gives 0 at half a unit below the tether and 1 at a full rope length below
                     // it. For example, with a rope of 5 and the avatar 3 below the tether, this is
                     // (3 - 0.5) / 5 = 0.5.
