@@ -115,7 +115,15 @@ namespace Dravotec {
             var fullPathFromFile = FullPath(dataName);
 
             // Read the data from file
-            var dataString = File.ReadAllText(fullPathFromFile, encoding);
+            string dataString;
+            try {
+                dataString = File.ReadAllText(fullPathFromFile, encoding);
+            } catch (Exception e) {
+                Debug.LogError(String.Format("Failed reading data from {0}, error: {1}", fullPathFromFile, e.Message));
+                data.IsLoading = false;
+                resultCallback(false, false);
+                return;
+            }
 
             // An empty file reports no data but a successful load, and leaves the current data
             // unchanged.
