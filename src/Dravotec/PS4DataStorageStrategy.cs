@@ -686,6 +686,7 @@ namespace Dravotec
 			}
 			else
 			{
+				Sony.PS4.SavedGame.SaveLoad.OnGameDeleted -= OnGameDeleted;
 				Debug.LogWarning( "[PS4DataStorageStrategy.OnSavedGameDeleted] Failed Savegame Delete. No save-data was found" );
 				errorHandler.HandleDeleteError( PS4DeleteErrorTypes.FailedNoData, 1401, delegate(PS4DeleteErrorHandleTypes handleType) {
 
