@@ -33,7 +33,7 @@ namespace Dravotec.Skyworld {
                 float sqrDist = Mathf.Max(0, (p1 - p2).sqrMagnitude);
                 // Works on squares, like the other distance fractions. Example: max 10 and a
                 // distance of 10 give 1.
-                float sqrFract = (sqrDist - (minDistance*minDistance)) / Mathf.Max(0, (maxDistance*maxDistance));
+                float sqrFract = (sqrDist - (minDistance*minDistance)) / Mathf.Max(0, (maxDistance*maxDistance) - (minDistance*minDistance));
                 return Mathf.Clamp01(sqrFract);
             }
         }
