@@ -209,14 +209,14 @@ namespace Dravotec.UI
 					// The text below the button is given the button width plus the padding as its
 					// width; the position it reports is not used here.
 					buttonPressed = GUIHelper.IconIndicatorButtonTextBelow(area, out textPosition,
-						Icon, Text.Text, new RectOffset(), BackgroundStyle, TextStyle, IndicatorStyle,
+						Icon, (Text != null ? Text.Text : null), new RectOffset(), BackgroundStyle, TextStyle, IndicatorStyle,
 						IndicatorAnchor, new Vector2(IndicatorSizeFract, IndicatorSizeFract),
 						new Vector2(IndicatorOffsetFract, IndicatorOffsetFract), IndicatorText, IsRepeatButton,
 						0f, Dimensions.x + ButtonTextBelowPadding, 0f);
 				}
 				else
 				{
-					buttonPressed = GUIHelper.IconIndicatorButton(area, Icon, Text.Text,
+					buttonPressed = GUIHelper.IconIndicatorButton(area, Icon, (Text != null ? Text.Text : null),
 						new RectOffset(), BackgroundStyle, TextStyle, IndicatorStyle,
 						IndicatorAnchor, new Vector2(IndicatorSizeFract, IndicatorSizeFract),
 						new Vector2(IndicatorOffsetFract, IndicatorOffsetFract), IndicatorText,
@@ -229,13 +229,13 @@ namespace Dravotec.UI
 				{
 					// The text position output is required by the helper but not needed here.
 					Vector2 textPosition;
-					buttonPressed = GUIHelper.IconButtonTextBelow(area, out textPosition, Icon, Text.Text,
+					buttonPressed = GUIHelper.IconButtonTextBelow(area, out textPosition, Icon, (Text != null ? Text.Text : null),
 						new RectOffset(), BackgroundStyle, TextStyle, IsRepeatButton,
 						0f, Dimensions.x + ButtonTextBelowPadding, 0f);
 				}
 				else
 				{
-					buttonPressed = GUIHelper.IconButton(area, Icon, Text.Text,
+					buttonPressed = GUIHelper.IconButton(area, Icon, (Text != null ? Text.Text : null),
 						new RectOffset(), BackgroundStyle, TextStyle, IsRepeatButton);
 				}
 			}
