@@ -37,7 +37,7 @@ public class Fader {
         get {
             // fadeTime 0 gives NaN here. Once a fade is done, fadeTimeLeft is 0, so Alpha is 0
             // after a fade-in and 1 after a fade-out.
-            var alpha = this.fadeTimeLeft / this.fadeTime;
+            var alpha = this.delayTimeLeft > 0f ? 1f : this.fadeTimeLeft / this.fadeTime;
             return this.fadingIn ? alpha : 1f - alpha;
         }
     }
@@ -121,7 +121,7 @@ public class Fader {
                 // Only the fade-out half chains into the fade-in half. The halfway event fires
                 // after FadeIn is set up, so handlers see the second half already queued.
                 if (this.fadingOutIn && !this.fadingIn) {
-                    this.FadeIn(this.fadeTime*0.5f, this.blackTime);
+                    this.FadeIn(this.fadeTime, this.blackTime);
                     // Set again after FadeIn, because FadeIn clears the flag.
                     this.fadingOutIn = true;
                     EventHelper.RaiseEvent(this, fadeOutInHalfWayEvent);
