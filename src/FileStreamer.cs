@@ -62,7 +62,7 @@ public class FileStreamer {
 	public void StreamFileByURL( string url, DoneStreaming callback, bool fromCache=false, int version = 0) {
 		string host = url;
 		if( url.Contains( "://" ) )
-			host = url.SubstringAfter( "://" ).SubstringBefore( '/' );
+			host = url.Substring( 0, url.IndexOf( "://" ) + 3 ) + url.SubstringAfter( "://" ).SubstringBefore( '/' );
 		else
 			host = host.SubstringBefore( '/' );
 		string path = url.SubstringAfter( host );
@@ -80,7 +80,7 @@ public class FileStreamer {
                 host = host.Substring(7);
             }
         } else {
-            if(!host.StartsWith("http://")) {
+            if(!host.Contains("://")) {
                 host = "http://" + host;
             }
         }
@@ -131,14 +131,14 @@ public class FileStreamer {
 
 			// This WWW is handed to the callback before any dispose, so the callback must read
 			// what it needs before returning when ShouldDisposeWWW is set.
-			callback( this, success, this.www, this.www.url );
+			WWW doneWWW = this.www;
+			this.fileNameWithExtension = string.Empty;
+			callback( this, success, doneWWW, doneWWW.url );
 
 			if(shouldDisposeWWW) {
-				this.www.Dispose();
-				this.www = null;
+				doneWWW.Dispose();
+				if(this.www == doneWWW) this.www = null;
 			}
-
-			this.fileNameWithExtension = string.Empty;
 
 		}
 		else {
@@ -154,15 +154,16 @@ public class FileStreamer {
 			{
 				// The WWW is already disposed and null here, so failed callbacks get a null result
 				// and only the URL.
-				callback( this, success, this.www, url );
+				DoneStreaming doneCallback = this.callback;
 				this.callback = null;
 				this.fileNameWithExtension = string.Empty;
+				doneCallback( this, success, this.www, url );
 			}
 			else
 			{
 				this.finalStream = true;
 				// Second and final attempt; its failure goes to the callback.
-				this.Stream(IPhoneUtils.GetDeviceDocumentPath() + "Resources/" + this.fileNameWithExtension, shouldDisposeWWW, callback);
+				this.Stream("file://" + (IPhoneUtils.GetDeviceDocumentPath() + "Resources/" + this.fileNameWithExtension).Replace(" ", "%20"), shouldDisposeWWW, callback);
 			}
 		}
 	}

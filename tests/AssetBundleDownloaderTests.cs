@@ -40,4 +40,22 @@ public class AssetBundleDownloaderTests : TestScene
         downloader.Unload(Path.Combine(folder, "level"));
         Assert.True(hdLogo == null);
     }
+
+    [Fact]
+    public void ABundleThatFailsToLoadDoesNotHoldUpTheNextRequest()
+    {
+        string folder = Path.Combine(Host.PersistentDataPath, "bundles");
+        Directory.CreateDirectory(folder);
+        foreach (string file in new[] { "bundles", "level" }) File.WriteAllText(Path.Combine(folder, file), file);
+        Host.RegisterAssetBundle("bundles", Host.AssetBundleManifest(new Dictionary<string, string[]>()));
+        Place<UpdateActionPump>("Updates");
+        CachingAssetBundleDownloader downloader = new CachingAssetBundleDownloader(Path.Combine(folder, "bundles"), true);
+        List<bool> results = new List<bool>();
+
+        downloader.LoadFromFile(Path.Combine(folder, "missing"), (ok, bundle) => results.Add(ok));
+        downloader.LoadFromFile(Path.Combine(folder, "level"), (ok, bundle) => results.Add(ok));
+        Host.Step(10);
+
+        Assert.Equal(new[] { false, true }, results);
+    }
 }
