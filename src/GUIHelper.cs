@@ -117,12 +117,12 @@ public class GUIHelper {
             Vector2 size;
             do {
                 // Clamped at 0, so an ellipsis wider than the line ends with just the addition. If
-                // even that does not fit, the loop keeps re-measuring a zero-length prefix.
+                // even that does not fit, the loop stops at a zero-length prefix.
                 numChars = Mathf.Max(0, numChars - 1);
                 result = text.Substring(0, numChars) + shortenAddition;
                 measure.text = result;
                 size = style.CalcSize(measure);
-            } while (size.x > lineMaxWidth);
+            } while (size.x > lineMaxWidth && numChars > 0);
         }// Increase the length of the string until we don't fit on one line anymore
         else {
             Vector2 size;
