@@ -32,7 +32,7 @@ public class GUIShakeBehaviour {
             if (currentShake <= NumberOfShakes) {
                 // A half sine per shake keeps the offset on one side of zero, because the sign of
                 // shakeAmountFract is fixed.
-                this.currentShakeOffset = Mathf.Sin(currentTime / currentShakeTime * Mathf.PI) * currentShakeAmount;
+                this.currentShakeOffset = Mathf.Sin(Mathf.Clamp01(currentTime / currentShakeTime) * Mathf.PI) * currentShakeAmount;
                 if (currentTime > this.currentShakeTime) {
                     currentTime            -= this.currentShakeTime;
                     currentShake          += 1f;
