@@ -150,7 +150,7 @@ public class InputController : MonoBehaviour
 	private bool HasMouseKeyboardInput ()
 	{
 		// key input
-		if( Event.current != null && ( Event.current.isKey || Event.current.isMouse ) ) {
+		if( Input.anyKey && !HasControllerInput() ) {
 			return true;
 		}
 

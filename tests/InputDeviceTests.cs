@@ -46,4 +46,19 @@ public class InputDeviceTests : GameStart
         Assert.Same(key, icon.sprite);
         Assert.Equal(new[] { InputController.EInputState.GamePad, InputController.EInputState.MouseKeyboard }, changes);
     }
+
+    [Fact]
+    public void AKeyPressSwitchesBackFromTheGamepad()
+    {
+        Launch();
+        RunToTitle();
+        Input.PressKey(KeyCode.JoystickButton0);
+        Host.Step(2);
+        Assert.True(InputController.GamePadActive);
+
+        Input.PressKey(KeyCode.A);
+        Host.Step(2);
+        Assert.False(InputController.GamePadActive);
+        Assert.True(Cursor.visible);
+    }
 }
