@@ -97,6 +97,7 @@ public class InputIconButton : MonoBehaviour
 
 		float buttonMarginSize = textMarginFraction * area.height;
 		Rect runningContentRect = new Rect( area.x, area.y, area.width, area.height );
+		float textRight = area.xMax;
 
 		if( showIcon ) {
 			Texture2D actionIcon = icons.GetIconByActionName( inputActionName );
@@ -120,6 +121,7 @@ public class InputIconButton : MonoBehaviour
 
 				// For a left icon the text starts after the icon; for a right icon it starts back
 				// at the button's left edge.
+				if( iconPosition == IconPosition.Right ) textRight = runningContentRect.x;
 				runningContentRect.x = iconPosition == IconPosition.Left ? runningContentRect.xMax : area.x;
 			}
 		}
@@ -129,7 +131,7 @@ public class InputIconButton : MonoBehaviour
 		
 		// The text rect is inset by the margin on both sides; its width can go negative if the
 		// margin passes the remaining space.
-		runningContentRect.Set( runningContentRect.x + buttonMarginSize, area.y, Mathf.Max( 0, area.xMax - buttonMarginSize ) - ( runningContentRect.x + buttonMarginSize ), area.height );
+		runningContentRect.Set( runningContentRect.x + buttonMarginSize, area.y, Mathf.Max( 0, textRight - buttonMarginSize ) - ( runningContentRect.x + buttonMarginSize ), area.height );
 		GUI.Label( runningContentRect, content, textStyle );
 		
 		// The action check runs only during Repaint so it fires once per frame, not once for each
