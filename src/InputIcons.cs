@@ -36,9 +36,10 @@ public class InputIcons : MonoBehaviour
 			retIcon = actionIcon != null ? actionIcon.icon : null;
 		}
 		else {
-			// Only the first connected joystick's name is matched; with no joystick names this
-			// throws an index error.
-			JoystickInputIcon joystickIcon = joystickIcons.Find( actionIcon => actionIcon.joystickName == Input.GetJoystickNames()[0] && actionIcon.actionName == actionName );
+			// Only the first connected joystick's name is matched; with no joystick names the
+			// generic joystick icon is used.
+			string[] joystickNames = Input.GetJoystickNames();
+			JoystickInputIcon joystickIcon = joystickNames.Length > 0 ? joystickIcons.Find( actionIcon => actionIcon.joystickName == joystickNames[0] && actionIcon.actionName == actionName ) : null;
 			retIcon = joystickIcon != null ? joystickIcon.icon : null;
 			
 			// When no icon is set for that joystick model, the generic joystick icon is used.
