@@ -58,8 +58,16 @@ public class IntegerGrid2DElement<T>
 
     public override int GetHashCode()
     {
-        // Keeps the reference hash, so two elements that are equal here can still hash differently
+        // Built from the rectangle, so two elements that are equal here hash the same
         // in dictionaries and sets.
-        return base.GetHashCode();
+        unchecked
+        {
+            int hash = 17;
+            hash = hash * 31 + X;
+            hash = hash * 31 + Y;
+            hash = hash * 31 + Width;
+            hash = hash * 31 + Height;
+            return hash;
+        }
     }
 }
