@@ -174,9 +174,9 @@ public class InteractableController
             {
                 string interactionName = selectedView.InteractableModel.InteractionNames[i];
 
-                // If two interaction names fire in the same frame, the second Interact throws
-                // because the model is already interacting.
-                if (InputCacher.GetButtonDown(interactionName, true))
+                // CanInteract is checked again per name because an earlier Interact in this loop
+                // may have started an interaction, which would make a second Interact throw.
+                if (selectedView.InteractableModel.CanInteract && InputCacher.GetButtonDown(interactionName, true))
                 {
                     selectedView.InteractableModel.Interact();
                 }
