@@ -27,7 +27,7 @@ public static class JSonLoader
         }
         catch (System.Exception e)
         {
-            Debug.LogWarning("[JSonLoader] Error deserializing file: " + jsonFile.name + " (" + e + ")");
+            Debug.LogWarning("[JSonLoader] Error deserializing file: " + (jsonFile != null ? jsonFile.name : "null") + " (" + e + ")");
         }
 
         return default(T);
