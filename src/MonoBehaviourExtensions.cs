@@ -96,9 +96,9 @@ public static class MonoBehaviourExtensions
         Behaviour result = destination.AddComponent(type) as Behaviour;
 
         // FlattenHierarchy applies only to static members; private fields declared in base classes
-        // are not returned by GetFields here.
+        // are collected separately from each base type.
         BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy;
-        FieldInfo[] fields = type.GetFields(flags);
+        FieldInfo[] fields = GetFieldsInHierarchy(type, flags);
 
         foreach (FieldInfo field in fields)
         {
@@ -132,10 +132,13 @@ public static class MonoBehaviourExtensions
     /// <returns>A list of UnitySerializedField objects that were found in the object</returns>
     public static List<UnitySerializedField> GetUnitySerializedFieldsOfType(this object component, System.Type type, bool recursive = true)
     {
-        List<UnitySerializedField> result = new List<UnitySerializedField>();
-
         // Keep track of discovered components to avoid infinite loops
-        List<object> discoveredObjects = new List<object>();
+        return GetUnitySerializedFieldsOfType(component, type, recursive, new List<object>());
+    }
+
+    private static List<UnitySerializedField> GetUnitySerializedFieldsOfType(object component, System.Type type, bool recursive, List<object> discoveredObjects)
+    {
+        List<UnitySerializedField> result = new List<UnitySerializedField>();
 
         if (component == null)
         {
@@ -179,9 +182,9 @@ public static class MonoBehaviourExtensions
                 // If this is a recursive search also search in members who have children
                 if (recursive && !field.FieldType.IsPrimitive && !field.FieldType.IsEnum)
                 {
-                    // The recursive call uses its default recursive=true, regardless of the value
+                    // The recursive call always passes recursive=true, regardless of the value
                     // passed to this call.
-                    result.AddRange(GetUnitySerializedFieldsOfType(fieldObject, type));
+                    result.AddRange(GetUnitySerializedFieldsOfType(fieldObject, type, true, discoveredObjects));
                 }
             }
         }
@@ -239,6 +242,11 @@ public static class MonoBehaviourExtensions
 
         foreach (FieldInfo field in fields)
         {
+            if (field.IsLiteral)
+            {
+                continue;
+            }
+
             field.SetValue(clonedBehaviour, field.GetValue(component));
         }
 
@@ -278,4 +286,22 @@ public static class MonoBehaviourExtensions
     }
 
     #endregion
+
+    private static FieldInfo[] GetFieldsInHierarchy(System.Type type, BindingFlags flags)
+    {
+        List<FieldInfo> result = new List<FieldInfo>(type.GetFields(flags));
+
+        for (System.Type baseType = type.BaseType; baseType != null && baseType != typeof(Behaviour); baseType = baseType.BaseType)
+        {
+            foreach (FieldInfo field in baseType.GetFields(flags | BindingFlags.DeclaredOnly))
+            {
+                if (field.IsPrivate)
+                {
+                    result.Add(field);
+                }
+            }
+        }
+
+        return result.ToArray();
+    }
 }
