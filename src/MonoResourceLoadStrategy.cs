@@ -59,11 +59,11 @@ public class MonoResourceLoadStrategy : IResourceLoadStrategy
 
             string assetName = resource.FileNameWithExtension;
 
-            // Keeps the text after the first slash only, so a path with several folders still
-            // contains slashes after this step.
+            // Keeps the text after the last slash only, so a path with several folders is
+            // reduced to its file name.
             if (assetName.Contains("/"))
             {
-                assetName = assetName.SubstringAfter("/");
+                assetName = assetName.Substring(assetName.LastIndexOf('/') + 1);
             }
 
             // Unity object names carry no extension, e.g. "ui/logo.png" becomes "logo".
