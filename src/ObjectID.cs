@@ -63,8 +63,12 @@ public class ObjectID : MonoBehaviour
 
     private void OnDestroy()
     {
-        // Removes by ID only; this relies on this instance being the one registered under that ID.
-        objectIDs.Remove(id);
+        // Removes by ID only when this instance is the one registered under that ID.
+        ObjectID registered;
+        if (objectIDs.TryGetValue(id, out registered) && ReferenceEquals(registered, this))
+        {
+            objectIDs.Remove(id);
+        }
     }
 
     #endregion
