@@ -41,10 +41,10 @@ public class ProgressBar
             new Rect(-currentProgressFraction * progressTilingAnimationSpeed, 0.0f, area.width / backgroundImage.width, area.height / backgroundImage.height));
 
         foregroundImage.wrapMode = TextureWrapMode.Repeat;
-        // Uses the full area's UV scale on the narrower fill rect, so the tiling stays aligned
-        // with the background.
+        // Scales the UVs to the fill rect's own width, so the tiles keep their native size and
+        // stay aligned with the background.
         GUI.DrawTextureWithTexCoords(progressFillArea, foregroundImage,
-            new Rect(-currentProgressFraction * progressTilingAnimationSpeed, 0.0f, area.width / foregroundImage.width, area.height / foregroundImage.height));
+            new Rect(-currentProgressFraction * progressTilingAnimationSpeed, 0.0f, progressFillArea.width / foregroundImage.width, area.height / foregroundImage.height));
 
         GUI.color = oldColor;
     }
