@@ -217,7 +217,7 @@ public class RotatableHorizontalPlane : MonoBehaviour
 
 		// A queued side starts the next flip straight away, so RotationEndedEvent fires only after
 		// the last flip in a chain.
-		if ( HasQueuedSide ) 
+		if ( HasQueuedSide && queuedSide != CurrentTopside ) 
 		{
 			GameObject gameObject = queuedSide;
 			queuedSide = null;
@@ -226,6 +226,7 @@ public class RotatableHorizontalPlane : MonoBehaviour
 		}
 		else 
 		{
+			queuedSide = null;
             EventHelper.RaiseEvent( this, RotationEndedEvent );
 		}
 	}
