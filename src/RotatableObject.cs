@@ -48,10 +48,14 @@ public class RotatableObject : MonoBehaviour
 		// 340°, which takes 3.78 s at 90°/s.
 		float maxDistance = Mathf.Max( new float[] { Mathf.Abs( TargetDegrees.x - startDegrees.x ), Mathf.Abs( TargetDegrees.y - startDegrees.y ), Mathf.Abs( TargetDegrees.z - startDegrees.z ) } );
 
-		// A target equal to the start gives 0 s, so Update never runs the turn and doneEvent is
-		// not raised.
+		// A target equal to the start gives 0 s, so Update never runs the turn and it is
+		// finished here at once.
 		rotationSeconds = maxDistance / degreesPerSecond;
 		rotationSecondsLeft = rotationSeconds;
+		if ( rotationSecondsLeft <= 0 )
+		{
+			FinishRotating();
+		}
 	}
 	
 	
