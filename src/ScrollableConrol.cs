@@ -236,14 +236,14 @@ public class ScrollableConrol
     #region Setter for various scroll positions
     public void SetHorizontalScrollbarPosition(float scrollbarPosition)
     {
-        // The other axis is read back as a relative value, so it inherits the NaN of an axis with
-        // no scrollable distance.
-        SetScrollbarPosition(new Vector2(scrollbarPosition, CurrentScrollbarPosition.y));
+        // The other axis keeps its absolute value, so an axis with no scrollable distance stays
+        // finite.
+        SetAbsoluteHorizontalScrollbarPosition(ScrollableDistance.x * scrollbarPosition);
     }
 
     public void SetVerticalScrollbarPosition(float scrollbarPosition)
     {
-        SetScrollbarPosition(new Vector2(CurrentScrollbarPosition.x, scrollbarPosition));
+        SetAbsoluteVerticalScrollbarPosition(ScrollableDistance.y * scrollbarPosition);
     }
 
     public void SetScrollbarPosition(Vector2 scrollbarPosition)
