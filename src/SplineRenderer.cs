@@ -82,7 +82,10 @@ public class SplineRenderer : MonoBehaviour
 
         // Must run after the arrow branch above, because triangleRenderer is used there whenever
         // arrowAtEnd is set.
-        triangleRenderer.gameObject.SetActive(arrowAtEnd);
+        if (triangleRenderer != null)
+        {
+            triangleRenderer.gameObject.SetActive(arrowAtEnd);
+        }
         splineMeshGenerator.Width = Width;
         splineMeshGenerator.Segments = Segments;
         splineMeshGenerator.GenerateMesh();

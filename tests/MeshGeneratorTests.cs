@@ -39,4 +39,27 @@ public class MeshGeneratorTests : TestScene
         Assert.Equal(new[] { new Vector3(-1f, 0f, 0f), new Vector3(0f, 0f, 1f), new Vector3(1f, 0f, 0f) }, arrow.GetComponent<MeshFilter>().mesh.vertices);
         Assert.Empty(errors);
     }
+
+    [Fact]
+    public void SplineRendererWithoutAnArrowBuildsItsRibbon()
+    {
+        SplineRenderer path = null;
+        Host.Build(() =>
+        {
+            SplineBehaviour spline = Place<SplineBehaviour>("Path");
+            foreach (float z in new[] { 0f, 10f })
+            {
+                Transform node = new GameObject("Node").transform;
+                node.parent = spline.transform;
+                node.position = new Vector3(0f, 0f, z);
+            }
+            path = spline.gameObject.AddComponent<SplineRenderer>();
+            path.SplineBehaviour = spline;
+            path.Segments = 2;
+        });
+        Host.Step();
+
+        Assert.Equal(6, path.GetComponent<MeshFilter>().mesh.vertices.Length);
+        Assert.Empty(errors);
+    }
 }
