@@ -104,13 +104,14 @@ public class SteamUGCManager {
 	/// <param name="callback">Callback which takes two arguments: success (a bool indicating if the operation succeeded) and fileID (the ID of the created item).</param>
 	/// </summary>
 	public void CreateItem(string title, string description, string metadata, string content, ERemoteStoragePublishedFileVisibility visibility, EWorkshopFileType type, Action<bool, PublishedFileId_t> callback) {
-		SteamAPICall_t call = SteamUGC.CreateItem(SteamManager.appId, type);
 		string contentFolderName;
 		contentFolderName = SaveToTemporaryFolder(content);
 		if(string.IsNullOrEmpty(contentFolderName)) {
 			// SaveToTemporaryFolder logged an error already.
 			callback(false, new PublishedFileId_t());
+			return;
 		}
+		SteamAPICall_t call = SteamUGC.CreateItem(SteamManager.appId, type);
 
 		// The item must exist before StartItemUpdate can target its ID, so the title, content and
 		// other fields are set only in this result handler.
@@ -198,6 +199,7 @@ public class SteamUGCManager {
 		if(string.IsNullOrEmpty(contentFolderName)) {
 			// SaveToTemporaryFolder logged an error already.
 			callback(false);
+			return;
 		}
 
 		UGCUpdateHandle_t updateHandle = SteamUGC.StartItemUpdate(SteamManager.appId, fileID);
