@@ -18,7 +18,7 @@ namespace Steamworks
         public CSteamID m_steamIDUser;
     }
 
-    [StructLayout(LayoutKind.Sequential, Pack = 4)]
+    [StructLayout(LayoutKind.Sequential, Pack = 8)]
     [CallbackIdentity(143)]
     public struct ValidateAuthTicketResponse_t
     {
