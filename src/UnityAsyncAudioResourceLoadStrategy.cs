@@ -53,8 +53,8 @@ public class UnityAsyncAudioResourceLoadStrategy : IResourceLoadStrategy
         }
         else
         {
-            // The path is passed with its extension, as it is stored in FileNameWithExtension.
-            resourceRequest = Resources.LoadAsync<AudioClip>(resource.FileNameWithExtension);
+            // The path is passed without its extension, as Resources.LoadAsync requires.
+            resourceRequest = Resources.LoadAsync<AudioClip>(System.IO.Path.ChangeExtension(resource.FileNameWithExtension, null));
 
             UpdateAction.AddAction(() =>
             {
