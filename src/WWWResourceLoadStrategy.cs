@@ -83,7 +83,11 @@ public class WWWResourceLoadStrategy : IResourceLoadStrategy
                     else
                     {
                         texture = new Texture2D(4, 4, TextureFormat.DXT1, false);
-                        streamingResult.LoadImageIntoTexture(texture);
+                        if (!texture.LoadImage(streamingResult.bytes))
+                        {
+                            Object.Destroy(texture);
+                            texture = null;
+                        }
                     }
 
                     // On the mipmapped path the plain texture is null here, so audio and text are

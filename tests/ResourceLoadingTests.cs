@@ -24,6 +24,26 @@ public class ResourceLoadingTests : TestScene
     }
 
     [Fact]
+    public void AVoiceLineLoadsThroughTheWWWStrategy()
+    {
+        Application.DataFolder = Path.Combine(Host.PersistentDataPath, "App", "Data");
+        try
+        {
+            Directory.CreateDirectory(Path.Combine(Host.PersistentDataPath, "Documents"));
+            File.WriteAllBytes(Path.Combine(Host.PersistentDataPath, "Documents", "A12_01.wav"), new byte[44]);
+            Place<UpdateActionPump>("Updates");
+            List<bool> results = new List<bool>();
+            AudioResource line = new AudioResource("A12_01.wav", new IResourceLoadStrategy[] { new WWWResourceLoadStrategy() });
+            line.Load((resource, success) => results.Add(success));
+            Host.Step(2);
+
+            Assert.Equal(new[] { true }, results);
+            Assert.Equal("A12_01", line.Audio.name);
+        }
+        finally { Application.DataFolder = null; }
+    }
+
+    [Fact]
     public void ALocalBundleLoadsAllItsPartsAndOneWithAMissingPartFails()
     {
         string storage = Path.Combine(Host.PersistentDataPath, "bundles");
