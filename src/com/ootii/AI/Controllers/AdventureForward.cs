@@ -296,7 +296,7 @@ namespace com.ootii.AI.Controllers
                 float lAngle = Vector3.Angle(mController.State.ForwardPathBlockNormal, mController.transform.forward);
                 float lBumperAngle = 180f - lAngle;
 
-                float lMagnitude = mController.State.InputMagnitudeTrend.Value * (lBumperAngle / mController.ForwardBumperBlendAngle);
+                float lMagnitude = mController.State.InputMagnitudeTrend.Value * Mathf.Min(1f, lBumperAngle / mController.ForwardBumperBlendAngle);
                 mController.State.InputMagnitudeTrend.Replace(lMagnitude);
             }
 
