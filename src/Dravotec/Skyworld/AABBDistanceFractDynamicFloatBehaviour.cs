@@ -35,11 +35,11 @@ namespace Dravotec.Skyworld {
                 // A target whose transform is missing counts as standing at the world origin.
                 Vector3 p = target.Value == null ? Vector3.zero : target.Value.position;
                 float sqrDist = Mathf.Max(0, volume.DistanceSqr(p));
-                // Squared distance mapped onto the range from 0 to the squared maxDistance, offset
-                // by the squared minDistance. Example: min 0, max 10 and a distance of 5 give 25 /
-                // 100 = 0.25, not 0.5. With maxDistance 0 the division gives infinity or NaN
-                // before the clamp.
-                float sqrFract = (sqrDist - (minDistance*minDistance)) / Mathf.Max(0, (maxDistance*maxDistance));
+                // Squared distance mapped onto the range from the squared minDistance to the
+                // squared maxDistance. Example: min 0, max 10 and a distance of 5 give 25 / 100 =
+                // 0.25, not 0.5. With maxDistance not above minDistance the division gives
+                // infinity or NaN before the clamp.
+                float sqrFract = (sqrDist - (minDistance*minDistance)) / Mathf.Max(0, (maxDistance*maxDistance) - (minDistance*minDistance));
                 return Mathf.Clamp01(sqrFract);
             }
         }

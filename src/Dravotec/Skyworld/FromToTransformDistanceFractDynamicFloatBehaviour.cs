@@ -37,7 +37,7 @@ namespace Dravotec.Skyworld {
                 float sqrDist = Mathf.Max(0, (p1-p2).sqrMagnitude);
                 // The fraction is taken on squared distances. Example: min 0, max 10 and a
                 // distance of 5 give 0.25.
-                float sqrFract = (sqrDist - (minDistance*minDistance)) / Mathf.Max(0, (maxDistance*maxDistance));
+                float sqrFract = (sqrDist - (minDistance*minDistance)) / Mathf.Max(0, (maxDistance*maxDistance) - (minDistance*minDistance));
                 return Mathf.Clamp01(sqrFract);
             }
         }
