@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J73: the absence board: cards are placed into slots; solved when every card is in its own slot.</summary>
+/// <summary>The absence board: cards are placed into slots; solved when every card is in its own slot.</summary>
 public class AbsenceBoardPuzzleTests : PuzzleLevel
 {
     [Fact]

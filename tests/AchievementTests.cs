@@ -3,7 +3,7 @@ using StandIn;
 using Steamworks;
 using Xunit;
 
-/// <summary>J130: with Steam running, finishing the last level unlocks ACH_END and starts the credits, spinning three different globes unlocks ACH_GLOBE, a stat command adds to the user's stat, and the debug view's button resets them all.</summary>
+/// <summary>With Steam running, finishing the last level unlocks ACH_END and starts the credits, spinning three different globes unlocks ACH_GLOBE, a stat command adds to the user's stat, and the debug view's button resets them all.</summary>
 public class AchievementTests : GameStart
 {
     static bool Achieved(string name)

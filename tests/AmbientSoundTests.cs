@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J30: a random-interval player re-triggers a weighted random source after each interval, counting only while nothing plays.</summary>
+/// <summary>A random-interval player re-triggers a weighted random source after each interval, counting only while nothing plays.</summary>
 public class AmbientSoundTests : TestScene
 {
     [Fact]

@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J134: manifest-driven asset bundles; the caching downloader picks the preferred variant, loads a bundle once for a dependent bundle and direct requests, and unloads it when its last reference, the dependent's, goes.</summary>
+/// <summary>Manifest-driven asset bundles; the caching downloader picks the preferred variant, loads a bundle once for a dependent bundle and direct requests, and unloads it when its last reference, the dependent's, goes.</summary>
 public class AssetBundleDownloaderTests : TestScene
 {
     [Fact]

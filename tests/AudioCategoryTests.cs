@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J28: a source's volume is its own × its group's × its category's, and it follows the group's mute and bypass.</summary>
+/// <summary>A source's volume is its own × its group's × its category's, and it follows the group's mute and bypass.</summary>
 public class AudioCategoryTests : TestScene
 {
     [Fact]

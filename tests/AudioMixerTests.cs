@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J29: the settings' volumes reach the mixer's exposed parameters in dB, and the menu and game mixes fade their groups in and out.</summary>
+/// <summary>The settings' volumes reach the mixer's exposed parameters in dB, and the menu and game mixes fade their groups in and out.</summary>
 public class AudioMixerTests : GameStart
 {
     Dictionary<string, float> Mixer { get { return Game.audioMixer.parameters; } }

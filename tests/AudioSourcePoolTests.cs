@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J34: the 2D source pool plays on an idle source, and hands a busy one only to a more important request (a lower priority number).</summary>
+/// <summary>The 2D source pool plays on an idle source, and hands a busy one only to a more important request (a lower priority number).</summary>
 public class AudioSourcePoolTests : TestScene
 {
     [Fact]

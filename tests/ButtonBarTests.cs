@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The legacy IMGUI toolkit (survey §18): a button bar lays out its sections' buttons side by side, and a click on a button runs that button's action.</summary>
+/// <summary>The legacy IMGUI toolkit: a button bar lays out its sections' buttons side by side, and a click on a button runs that button's action.</summary>
 public class ButtonBarTests : TestScene
 {
     /// <summary>A caller that shows a toolbar along the bottom of the screen, as an IMGUI screen does.</summary>

@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J44: a blend command moves the level's camera to a shot and back, with the black bars in and out, input blocked and the camera turned to its focus point.</summary>
+/// <summary>A blend command moves the level's camera to a shot and back, with the black bars in and out, input blocked and the camera turned to its focus point.</summary>
 public class CameraBlendTests : GameStart
 {
     [Fact]

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
 
-/// <summary>J46: a composite duplicator copies the camera features under its base object (components, a conditional FoV, a conditionally active component) onto another camera.</summary>
+/// <summary>A composite duplicator copies the camera features under its base object (components, a conditional FoV, a conditionally active component) onto another camera.</summary>
 public class CameraDuplicatorTests : TestScene
 {
     [Fact]

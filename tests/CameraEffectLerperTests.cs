@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
 
-/// <summary>J45: the factory picks the lerper for a behaviour's type, and the lerper sets the target's values at a fraction between two captured states.</summary>
+/// <summary>The factory picks the lerper for a behaviour's type, and the lerper sets the target's values at a fraction between two captured states.</summary>
 public class CameraEffectLerperTests : TestScene
 {
     static T[] Three<T>(Action<T> from, Action<T> to) where T : Behaviour

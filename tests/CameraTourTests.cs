@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J50: a camera tour plays its registered shots in ID order, each camera on only for its shot, and loops or ends.</summary>
+/// <summary>A camera tour plays its registered shots in ID order, each camera on only for its shot, and loops or ends.</summary>
 public class CameraTourTests : TestScene
 {
     TourController tour;

@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J69: the cave door's numeral lock: every row and column of I–IX must add up to 10; X markers slide in for the right lines and the door opens.</summary>
+/// <summary>The cave door's numeral lock: every row and column of I–IX must add up to 10; X markers slide in for the right lines and the door opens.</summary>
 public class CaveDoorPuzzleTests : PuzzleLevel
 {
     [Fact]

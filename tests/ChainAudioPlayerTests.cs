@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J32: the play command starts the chain player, which plays its clips in order; its condition passes while it plays.</summary>
+/// <summary>The play command starts the chain player, which plays its clips in order; its condition passes while it plays.</summary>
 public class ChainAudioPlayerTests : TestScene
 {
     [Fact]

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J11: the chapter select shows each chapter's title and its locked or unlocked picture; only an unlocked chapter starts, after a Yes.</summary>
+/// <summary>The chapter select shows each chapter's title and its locked or unlocked picture; only an unlocked chapter starts, after a Yes.</summary>
 public class ChapterSelectTests : GameStart
 {
     [Fact]

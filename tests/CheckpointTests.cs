@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J20: entering a checkpoint saves the spawn pose, the inventory, the objectives and the trigger keys; Continue restores them.</summary>
+/// <summary>Entering a checkpoint saves the spawn pose, the inventory, the objectives and the trigger keys; Continue restores them.</summary>
 public class CheckpointTests : GameStart
 {
     [Fact]

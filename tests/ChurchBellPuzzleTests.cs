@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J74: the bells are rung in the right order; a wrong bell resets the progress.</summary>
+/// <summary>The bells are rung in the right order; a wrong bell resets the progress.</summary>
 public class ChurchBellPuzzleTests : PuzzleLevel
 {
     [Fact]

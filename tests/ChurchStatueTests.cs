@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J98: a command turns the church statue one step over the blend time; a step asked for mid-turn is dropped.</summary>
+/// <summary>A command turns the church statue one step over the blend time; a step asked for mid-turn is dropped.</summary>
 public class ChurchStatueTests : TestScene
 {
     [Fact]

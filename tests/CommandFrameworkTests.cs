@@ -2,7 +2,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J102: scene commands run, delayed, once, in sequence and behind conditions.</summary>
+/// <summary>Scene commands run, delayed, once, in sequence and behind conditions.</summary>
 public class CommandFrameworkTests : TestScene
 {
     [Fact]

@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J104: condition blocks placed on game objects and combined.</summary>
+/// <summary>Condition blocks placed on game objects and combined.</summary>
 public class ConditionTests : TestScene
 {
     [Fact]

@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J105: scene state switched by conditions: a bridge's renderers and colliders, and a gate object, follow a lever's condition.</summary>
+/// <summary>Scene state switched by conditions: a bridge's renderers and colliders, and a gate object, follow a lever's condition.</summary>
 public class ConditionalSceneStateTests : TestScene
 {
     [Fact]

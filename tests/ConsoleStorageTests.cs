@@ -5,7 +5,7 @@ using Dravotec.AV_Origin;
 using StandIn;
 using Xunit;
 
-/// <summary>J131: on a started Xbox One console, the systems manager boots and signs a user in through the account picker, the connected storage strategy saves, finds, loads and deletes the signed-in user's savegame, a sign-out cancels what waits, and the streaming installer moves the last level's chunk to the front once gameplay starts.</summary>
+/// <summary>On a started Xbox One console, the systems manager boots and signs a user in through the account picker, the connected storage strategy saves, finds, loads and deletes the signed-in user's savegame, a sign-out cancels what waits, and the streaming installer moves the last level's chunk to the front once gameplay starts.</summary>
 public class ConsoleStorageTests : GameStart
 {
     XboxOneConnectedStorageStrategy Storage(int userId)

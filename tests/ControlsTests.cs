@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J14: the controls screen, opened from the options, shows the PC picture while the keyboard is used and the gamepad picture once a gamepad is.</summary>
+/// <summary>The controls screen, opened from the options, shows the PC picture while the keyboard is used and the gamepad picture once a gamepad is.</summary>
 public class ControlsTests : GameStart
 {
     [Fact]

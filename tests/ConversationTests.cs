@@ -10,7 +10,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J109 dialogue actors, J110 conversations, J111 subtitles (plain and timed sublines): a
+/// Dialogue actors, conversations, subtitles (plain and timed sublines): a
 /// conversation between the hero and an elder, placed in the level and started by its command.
 /// </summary>
 public class ConversationTests : GameStart

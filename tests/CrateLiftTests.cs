@@ -5,7 +5,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J90: a crate pushed onto the lift makes the hero let go, rides on the lift and runs the lift's commands once.</summary>
+/// <summary>A crate pushed onto the lift makes the hero let go, rides on the lift and runs the lift's commands once.</summary>
 public class CrateLiftTests : GameStart
 {
     [Fact]

@@ -5,7 +5,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J59: the hero grabs a crate, the push input (relative to the camera) drives the push animation whose root motion moves the crate with the hero holding on, and the dismount lets it go.</summary>
+/// <summary>The hero grabs a crate, the push input (relative to the camera) drives the push animation whose root motion moves the crate with the hero holding on, and the dismount lets it go.</summary>
 public class CrateTests : HeroTest
 {
     [Fact]

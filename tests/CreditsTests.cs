@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J18: the last level's next-level command rolls the credits; NavigationBack ends them and the game goes back to the menu.</summary>
+/// <summary>The last level's next-level command rolls the credits; NavigationBack ends them and the game goes back to the menu.</summary>
 public class CreditsTests : GameStart
 {
     [Fact]

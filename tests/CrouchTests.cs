@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J52: the crouch button crouches the hero on a shorter controller; under a low ceiling the press to stand is refused.</summary>
+/// <summary>The crouch button crouches the hero on a shorter controller; under a low ceiling the press to stand is refused.</summary>
 public class CrouchTests : HeroTest
 {
     [Fact]

@@ -5,7 +5,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J49: a cut scene blends to its first shot, holds each shot for its time, returns to the gameplay camera and reports its end; any key skips it.</summary>
+/// <summary>A cut scene blends to its first shot, holds each shot for its time, returns to the gameplay camera and reports its end; any key skips it.</summary>
 public class CutSceneTests : TestScene
 {
     Camera gameplay, first, second;

@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J72: loose nails break the circuit's wires; when the answer lamp loses power the puzzle completes 2 s later.</summary>
+/// <summary>Loose nails break the circuit's wires; when the answer lamp loses power the puzzle completes 2 s later.</summary>
 public class DPPuzzleTests : PuzzleLevel
 {
     static T Connector<T>(string name) where T : DPWireConnector

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J17: a death trigger or the fall speed kills the hero; the camera stops following, the death window offers load checkpoint and quit, and load checkpoint restores the checkpoint.</summary>
+/// <summary>A death trigger or the fall speed kills the hero; the camera stops following, the death window offers load checkpoint and quit, and load checkpoint restores the checkpoint.</summary>
 public class DeathTests : GameStart
 {
     [Fact]

@@ -6,7 +6,7 @@ using StandIn;
 using UnityEngine.EventSystems;
 using Xunit;
 
-/// <summary>J112: the "Game" prefab's dialog controller shows a message with its buttons, queues a dialog asked for while one is open, and tells when each opens and closes.</summary>
+/// <summary>The "Game" prefab's dialog controller shows a message with its buttons, queues a dialog asked for while one is open, and tells when each opens and closes.</summary>
 public class DialogTests : GameStart
 {
     [Fact]

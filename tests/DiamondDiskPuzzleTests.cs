@@ -3,7 +3,7 @@ using Dravotec.AV_Origin;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J71: three disks each cycle six diamonds; the puzzle completes when every disk shows its diamond.</summary>
+/// <summary>Three disks each cycle six diamonds; the puzzle completes when every disk shows its diamond.</summary>
 public class DiamondDiskPuzzleTests : PuzzleLevel
 {
     [Fact]

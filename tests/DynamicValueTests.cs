@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J107: the dynamic values graph: the hero's distance fraction from a waterfall's box, inverted, drives the waterfall's audio volume; a wheel's turn drives a volume all the way round.</summary>
+/// <summary>The dynamic values graph: the hero's distance fraction from a waterfall's box, inverted, drives the waterfall's audio volume; a wheel's turn drives a volume all the way round.</summary>
 public class DynamicValueTests : TestScene
 {
     [Fact]

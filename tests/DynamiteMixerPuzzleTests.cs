@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J75: buckets are turned, driving their cogwheels; the lever is pulled and 6 s later the mix is checked.</summary>
+/// <summary>Buckets are turned, driving their cogwheels; the lever is pulled and 6 s later the mix is checked.</summary>
 public class DynamiteMixerPuzzleTests : PuzzleLevel
 {
     [Fact]

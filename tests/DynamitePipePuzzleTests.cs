@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J76: on the grid of four rows of six, the selection skips a row of fixed pipes; pipe pieces are turned and the handle
+/// On the grid of four rows of six, the selection skips a row of fixed pipes; pipe pieces are turned and the handle
 /// is pulled to check them; a wrong pull leaves the puzzle open, a right one solves it, once, with its solve clip,
 /// however often the puzzle was entered.
 /// </summary>

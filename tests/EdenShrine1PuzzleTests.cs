@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J77: the rings are turned into place; the centre then sinks and spins, and passes as a Condition.</summary>
+/// <summary>The rings are turned into place; the centre then sinks and spins, and passes as a Condition.</summary>
 public class EdenShrine1PuzzleTests : PuzzleLevel
 {
     [Fact]

@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J78: the parts are placed around the ring of seven, then swapped until each is in its slot.</summary>
+/// <summary>The parts are placed around the ring of seven, then swapped until each is in its slot.</summary>
 public class EdenShrine2PuzzleTests : PuzzleLevel
 {
     [Fact]

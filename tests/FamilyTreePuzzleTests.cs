@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J79: coloured disks are set so that the mixed beam hits the right target; a press is judged once the disks it turns with have stepped.</summary>
+/// <summary>Coloured disks are set so that the mixed beam hits the right target; a press is judged once the disks it turns with have stepped.</summary>
 public class FamilyTreePuzzleTests : PuzzleLevel
 {
     static FamilyTreePuzzleDisk Disk(string name, params FamilyTreePuzzleDisk.LightSetting[] settings)

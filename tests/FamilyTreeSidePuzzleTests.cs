@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J80: an option is picked on each side panel; once every panel shows its right option, the commands run.</summary>
+/// <summary>An option is picked on each side panel; once every panel shows its right option, the commands run.</summary>
 public class FamilyTreeSidePuzzleTests : PuzzleLevel
 {
     static FamilyTreeSidePuzzleBehaviour Panel(string id, int correctIndex, Vector3 standAt)

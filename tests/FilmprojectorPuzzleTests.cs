@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J81: fuses are cycled until every answer list is solved; its lamp lights and the projector screen turns on.</summary>
+/// <summary>Fuses are cycled until every answer list is solved; its lamp lights and the projector screen turns on.</summary>
 public class FilmprojectorPuzzleTests : PuzzleLevel
 {
     [Fact]

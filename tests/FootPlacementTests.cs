@@ -8,7 +8,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J64: the hero's foot placement blends in for the motion states it has settings for, with their step height, and out for the others; the body IK follows it on and off.</summary>
+/// <summary>The hero's foot placement blends in for the motion states it has settings for, with their step height, and out for the others; the body IK follows it on and off.</summary>
 public class FootPlacementTests : HeroTest
 {
     /// <summary>The inspector's list of foot placement settings: one motion state with its step height.</summary>

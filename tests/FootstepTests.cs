@@ -6,7 +6,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J31: the hero's foot-down animation events play the clip and the dust of the tagged surface under that foot.</summary>
+/// <summary>The hero's foot-down animation events play the clip and the dust of the tagged surface under that foot.</summary>
 public class FootstepTests : GameStart
 {
     [Fact]

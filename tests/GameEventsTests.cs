@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J133: the gameplay events (session, level start, pause, resume, completion and progress, level end) reach the reporter that a caller set on GameEvents; with the Xbox One achievement manager (J130) an unlock reaches it as an episode marker of the active level.</summary>
+/// <summary>The gameplay events (session, level start, pause, resume, completion and progress, level end) reach the reporter that a caller set on GameEvents; with the Xbox One achievement manager an unlock reaches it as an episode marker of the active level.</summary>
 public class GameEventsTests : GameStart
 {
     /// <summary>A caller's telemetry reporter: it keeps what it is told.</summary>

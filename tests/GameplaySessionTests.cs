@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>J5: New game starts a gameplay session in the level; GameState builds its systems from the level's objects.</summary>
+/// <summary>New game starts a gameplay session in the level; GameState builds its systems from the level's objects.</summary>
 public class GameplaySessionTests : GameStart
 {
     [Fact]

@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J9: the gamma screen's slider follows left and right and sets UserSettings.Gamma, which the camera's gamma correction applies.</summary>
+/// <summary>The gamma screen's slider follows left and right and sets UserSettings.Gamma, which the camera's gamma correction applies.</summary>
 public class GammaTests : GameStart
 {
     [Fact]

@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J40: the gaze module points at what the main camera looks at and submits "Interact" to it on release; the reticle sits where the gaze hits.</summary>
+/// <summary>The gaze module points at what the main camera looks at and submits "Interact" to it on release; the reticle sits where the gaze hits.</summary>
 public class GazeInputTests : GameStart
 {
     [Fact]

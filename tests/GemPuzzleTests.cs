@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J82: pivots turn their gems; the centre borrows one gem from each neighbour; solved when every pivot shows its colour.</summary>
+/// <summary>Pivots turn their gems; the centre borrows one gem from each neighbour; solved when every pivot shows its colour.</summary>
 public class GemPuzzleTests : PuzzleLevel
 {
     [Fact]

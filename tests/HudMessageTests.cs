@@ -5,7 +5,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The IMGUI HUD's message parts (survey §18): a message box opens and closes on the HUD, and a message sent to the in-game console shows in its view.</summary>
+/// <summary>The IMGUI HUD's message parts: a message box opens and closes on the HUD, and a message sent to the in-game console shows in its view.</summary>
 public class HudMessageTests : TestScene
 {
     readonly HUD hud;

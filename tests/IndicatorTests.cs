@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The legacy IMGUI toolkit's indicators (survey §18): an indicator centres on its target on screen and stays inside the safe area at the edge.</summary>
+/// <summary>The legacy IMGUI toolkit's indicators: an indicator centres on its target on screen and stays inside the safe area at the edge.</summary>
 public class IndicatorTests : TestScene
 {
     [Fact]

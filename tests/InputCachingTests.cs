@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using StandIn;
 using Xunit;
 
-/// <summary>J36: the game's input cacher hands a press to the most important request only, and a press eaten by one reader is not seen by the rest.</summary>
+/// <summary>The game's input cacher hands a press to the most important request only, and a press eaten by one reader is not seen by the rest.</summary>
 public class InputCachingTests : GameStart
 {
     [Fact]

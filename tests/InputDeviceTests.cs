@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J37: a gamepad press switches the game to gamepad input, locks and hides the cursor and shows the pad's button image; moving the mouse switches back.</summary>
+/// <summary>A gamepad press switches the game to gamepad input, locks and hides the cursor and shows the pad's button image; moving the mouse switches back.</summary>
 public class InputDeviceTests : GameStart
 {
     [Fact]

@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J41: the IMGUI icon button shows the current device's icon for its action, and its action's press clicks it and is eaten.</summary>
+/// <summary>The IMGUI icon button shows the current device's icon for its action, and its action's press clicks it and is eaten.</summary>
 public class InputIconWidgetTests : GameStart
 {
     [Fact]

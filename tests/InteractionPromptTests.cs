@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J66: of the interactables in reach, the one nearest the screen centre gets the HUD prompt, and the interact press runs its commands.</summary>
+/// <summary>Of the interactables in reach, the one nearest the screen centre gets the HUD prompt, and the interact press runs its commands.</summary>
 public class InteractionPromptTests : GameStart
 {
     static InteractableInspectBehaviour Inspectable(string name, Vector3 position, string item)

@@ -3,7 +3,7 @@ using Start;
 using StandIn;
 using Xunit;
 
-/// <summary>J8: the intro goes logos, saving notice, press start, then language select on a first run, else the title.</summary>
+/// <summary>The intro goes logos, saving notice, press start, then language select on a first run, else the title.</summary>
 public class IntroSequenceTests : GameStart
 {
     [Fact]

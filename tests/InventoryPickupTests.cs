@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J67 (and the pickup mount of J56): the hero picks up an item at the pickup animation's event, the inventory counts it, a condition on it passes, and a checkpoint keeps it picked up.</summary>
+/// <summary>The hero picks up an item at the pickup animation's event, the inventory counts it, a condition on it passes, and a checkpoint keeps it picked up.</summary>
 public class InventoryPickupTests : HeroTest
 {
     GameObject idol;

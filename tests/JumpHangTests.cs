@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J53 and J54: the jump button starts a jump; at take-off the arc the hero will fly is predicted, and a hangable ledge on
+/// The jump button starts a jump; at take-off the arc the hero will fly is predicted, and a hangable ledge on
 /// it picks the hang animation, whichever way the hero faces. The hero flies the arc, catches the ledge in the air and
 /// hangs under it; the shimmy clips carry it along the ledge; the climb button, with room above, climbs it onto the top.
 /// </summary>

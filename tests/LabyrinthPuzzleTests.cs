@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J83: the labyrinth floor: stepping on the entrance sets the tiles' gates; a tile the hero steps on sinks and turns or
+/// The labyrinth floor: stepping on the entrance sets the tiles' gates; a tile the hero steps on sinks and turns or
 /// inverts its gates; a tile that leaves no way on resets the labyrinth and
 /// rises, and sinks again when stepped on after the entrance; the target tile, then the exit, completes it.
 /// </summary>

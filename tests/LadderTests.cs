@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J55: the hero mounts a ladder at its bottom, climbs it step by step with the climb clips' root motion until the controller is told it reached the top, and leaves it over the top.</summary>
+/// <summary>The hero mounts a ladder at its bottom, climbs it step by step with the climb clips' root motion until the controller is told it reached the top, and leaves it over the top.</summary>
 public class LadderTests : HeroTest
 {
     [Fact]

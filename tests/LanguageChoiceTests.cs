@@ -3,7 +3,7 @@ using Start;
 using StandIn;
 using Xunit;
 
-/// <summary>J13: left and right cycle the languages on the first-run screen and in the options' language row; the choice is applied and saved.</summary>
+/// <summary>Left and right cycle the languages on the first-run screen and in the options' language row; the choice is applied and saved.</summary>
 public class LanguageChoiceTests : GameStart
 {
     [Fact]

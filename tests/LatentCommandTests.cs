@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J103: latent commands: an inspect interaction runs its commands through latent adapters and ends when each has reported done.</summary>
+/// <summary>Latent commands: an inspect interaction runs its commands through latent adapters and ends when each has reported done.</summary>
 public class LatentCommandTests : GameStart
 {
     [Fact]

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J122: the legacy motion-controller motions on the level's hero (stealth detected, crouch, ladder, adventure forward on the player's input) and the input strategies: an NPC's on its NavMesh agent, simulated input toward the controller's target, no input; and the root motion that moves a character while its controller is off. Their host, the motion controller, is not rebuilt, so the
+/// The legacy motion-controller motions on the level's hero (stealth detected, crouch, ladder, adventure forward on the player's input) and the input strategies: an NPC's on its NavMesh agent, simulated input toward the controller's target, no input; and the root motion that moves a character while its controller is off. Their host, the motion controller, is not rebuilt, so the
 /// test does its part: it asks a motion whether it starts, starts it, ends its activation frame and updates it, and reads what the motion did.
 /// </summary>
 public class LegacyMotionTests : NpcLevel

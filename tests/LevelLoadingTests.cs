@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>J4: a level loads through the empty scene while the loading view shows.</summary>
+/// <summary>A level loads through the empty scene while the loading view shows.</summary>
 public class LevelLoadingTests : GameStart
 {
     [Fact]

@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J56: a lever mounts the hero at its spot, and the lever animation runs the lever's commands as it starts and its triggered commands as it pulls.</summary>
+/// <summary>A lever mounts the hero at its spot, and the lever animation runs the lever's commands as it starts and its triggered commands as it pulls.</summary>
 public class LeverMountTests : HeroTest
 {
     [Fact]

@@ -6,7 +6,7 @@ using StandIn;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J23 (localized text), J24 (the language provider) and J25 (right-to-left text).</summary>
+/// <summary>Localized text, the language provider and right-to-left text.</summary>
 public class LocalizationTests : GameStart
 {
     [Fact]

@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J26: a localized texture gives the current language's texture; a localized material texture puts it on its material and gives the old one back when it goes.</summary>
+/// <summary>A localized texture gives the current language's texture; a localized material texture puts it on its material and gives the old one back when it goes.</summary>
 public class LocalizedTextureTests : GameStart
 {
     readonly Texture english = new Texture2D(2, 2, TextureFormat.RGB24, false) { name = "sign_english" };

@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J84: the pick moves along the pins, lifts each, and the lock opens once every pin is up.</summary>
+/// <summary>The pick moves along the pins, lifts each, and the lock opens once every pin is up.</summary>
 public class LockpickPuzzleTests : PuzzleLevel
 {
     [Fact]

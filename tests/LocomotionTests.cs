@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J51: a held move axis turns the hero toward the camera-relative direction and the walk clip's root motion carries it there; the run button runs, faster; letting go turns in place.</summary>
+/// <summary>A held move axis turns the hero toward the camera-relative direction and the walk clip's root motion carries it there; the run button runs, faster; letting go turns in place.</summary>
 public class LocomotionTests : HeroTest
 {
     [Fact]

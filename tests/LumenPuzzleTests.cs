@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J85: turning a ring turns every ring by its steps; when all rings show their letters the lock slides open.</summary>
+/// <summary>Turning a ring turns every ring by its steps; when all rings show their letters the lock slides open.</summary>
 public class LumenPuzzleTests : PuzzleLevel
 {
     [Fact]

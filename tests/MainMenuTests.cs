@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
 
-/// <summary>J10: the main menu's continue, new game (asking first over a checkpoint), chapters, options and quit, chosen by navigation input.</summary>
+/// <summary>The main menu's continue, new game (asking first over a checkpoint), chapters, options and quit, chosen by navigation input.</summary>
 public class MainMenuTests : GameStart
 {
     const string SaveWithCheckpoint = "{\"version\":1,\"LastCheckpoint\":{\"uniqueCheckpointName\":\"Start\",\"levelID\":\"Level_01\",\"isNewLevelCheckpoint\":true}}";

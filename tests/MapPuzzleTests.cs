@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J86: a disk put into a slot sits there until it is taken back out; the map is done when each disk sits in its slot.</summary>
+/// <summary>A disk put into a slot sits there until it is taken back out; the map is done when each disk sits in its slot.</summary>
 public class MapPuzzleTests : PuzzleLevel
 {
     [Fact]

@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J87: interact marks or unmarks the selected tile of the 2×4 grid; the grid is solved when exactly the diamond tiles are marked.</summary>
+/// <summary>Interact marks or unmarks the selected tile of the 2×4 grid; the grid is solved when exactly the diamond tiles are marked.</summary>
 public class MathPuzzleTests : PuzzleLevel
 {
     [Fact]

@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J114 motion-state tutorial hints: the hint for crouching shows while the hero crouches.</summary>
+/// <summary>Motion-state tutorial hints: the hint for crouching shows while the hero crouches.</summary>
 public class MotionStateHintTests : HeroTest
 {
     [Fact]

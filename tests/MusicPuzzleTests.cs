@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J89: while the hero is in the music room the spouts blow every few seconds; each sounds correct, wrong or empty by the instrument on it, and the room's commands run once every spout holds its own instrument.</summary>
+/// <summary>While the hero is in the music room the spouts blow every few seconds; each sounds correct, wrong or empty by the instrument on it, and the room's commands run once every spout holds its own instrument.</summary>
 public class MusicPuzzleTests : PuzzleLevel
 {
     class Spout

@@ -47,7 +47,7 @@ public abstract class NpcLevel : HeroTest
     }
 }
 
-/// <summary>J117, J118: an NPC runs its action list (walks to a point, looks at one, runs commands, walks on) on its NavMesh agent, and loops or stops; one that follows Adam walks after him and, hidden and shown again, walks on toward him (SLIPS c-52); one picks up an item at its mount point, which runs the pickup's commands, and walks on; one rides a zipline and walks on from its end; one climbs a ladder, its agent off while on the rungs, and walks on from the top.</summary>
+/// <summary>An NPC runs its action list (walks to a point, looks at one, runs commands, walks on) on its NavMesh agent, and loops or stops; one that follows Adam walks after him and, hidden and shown again, walks on toward him (SLIPS c-52); one picks up an item at its mount point, which runs the pickup's commands, and walks on; one rides a zipline and walks on from its end; one climbs a ladder, its agent off while on the rungs, and walks on from the top.</summary>
 public class NpcActionListTests : NpcLevel
 {
     [Fact]
@@ -206,7 +206,7 @@ public class NpcActionListTests : NpcLevel
     }
 }
 
-/// <summary>J118: a NavMesh walker walks to its target and slows as it nears it.</summary>
+/// <summary>A NavMesh walker walks to its target and slows as it nears it.</summary>
 public class NavMeshWalkerTests : NpcLevel
 {
     [Fact]
@@ -234,7 +234,7 @@ public class NavMeshWalkerTests : NpcLevel
     }
 }
 
-/// <summary>J118: an ambient spawner sends walkers along its path, no more than its limit at once, and puts each away at the path's end.</summary>
+/// <summary>An ambient spawner sends walkers along its path, no more than its limit at once, and puts each away at the path's end.</summary>
 public class AmbientWalkerSpawnerTests : NpcLevel
 {
     [Fact]
@@ -284,7 +284,7 @@ public class AmbientWalkerSpawnerTests : NpcLevel
     }
 }
 
-/// <summary>J119: the mount command lays an NPC in its bed mount (the sleeping idle, held at the mount, its route paused, the mount's commands run) and the dismount command gets it up to walk on.</summary>
+/// <summary>The mount command lays an NPC in its bed mount (the sleeping idle, held at the mount, its route paused, the mount's commands run) and the dismount command gets it up to walk on.</summary>
 public class AIMountTests : NpcLevel
 {
     [Fact]

@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J134: streamed scene objects; the streaming service loads a streamed scene and hands its root object, placed where it was asked, to every request for it.</summary>
+/// <summary>Streamed scene objects; the streaming service loads a streamed scene and hands its root object, placed where it was asked, to every request for it.</summary>
 public class ObjectStreamingTests : TestScene
 {
     [Fact]

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J115 objectives HUD: an objective added by its command shows, completes and comes back from the checkpoint.</summary>
+/// <summary>Objectives HUD: an objective added by its command shows, completes and comes back from the checkpoint.</summary>
 public class ObjectivesTests : GameStart
 {
     const string Gate = "Find a way through the gate";

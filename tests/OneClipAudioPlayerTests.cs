@@ -2,7 +2,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J35: the one-clip player plays a delayed looped source on the game clock, repeats it after its loop delay, and fades it out before the next source starts.</summary>
+/// <summary>The one-clip player plays a delayed looped source on the game clock, repeats it after its loop delay, and fades it out before the next source starts.</summary>
 public class OneClipAudioPlayerTests : TestScene
 {
     [Fact]

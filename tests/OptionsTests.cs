@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J12: the options window's categories and rows change the settings by navigation input; a category closes by saving them as "AVUserSettings", confirming a new resolution first and telling of a restart after a quality change.</summary>
+/// <summary>The options window's categories and rows change the settings by navigation input; a category closes by saving them as "AVUserSettings", confirming a new resolution first and telling of a restart after a quality change.</summary>
 public class OptionsTests : GameStart
 {
     void Press(string action, int times = 1)

@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J43: the level's third-person camera orbits the hero with yaw and pitch input, and a higher-priority camera state (the vehicle's) sets its distance while it is active.</summary>
+/// <summary>The level's third-person camera orbits the hero with yaw and pitch input, and a higher-priority camera state (the vehicle's) sets its distance while it is active.</summary>
 public class OrbitCameraTests : GameStart
 {
     Transform camera;

@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J100: a broken radio's connection area steps through its two-wire layouts, wrapping at both ends, and tells which inputs are wired; J101: an animal lock keeps the place it stands at when it starts, and a key shows its selection and hides. No puzzle drives either yet.</summary>
+/// <summary>A broken radio's connection area steps through its two-wire layouts, wrapping at both ends, and tells which inputs are wired; an animal lock keeps the place it stands at when it starts, and a key shows its selection and hides. No puzzle drives either yet.</summary>
 public class OrphanPuzzlePartsTests : TestScene
 {
     [Fact]

@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J65: a change of clothes binds the replacement meshes to the hero's own bones by name and swaps the outfits when its command runs.</summary>
+/// <summary>A change of clothes binds the replacement meshes to the hero's own bones by name and swaps the outfits when its command runs.</summary>
 public class OutfitChangeTests : GameStart
 {
     static Transform Bone(string name, Transform parent)

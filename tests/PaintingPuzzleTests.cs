@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J88: a carried painting swaps places with the next socket's; once every painting hangs in its own socket the letters fade in and the puzzle is solved.</summary>
+/// <summary>A carried painting swaps places with the next socket's; once every painting hangs in its own socket the letters fade in and the puzzle is solved.</summary>
 public class PaintingPuzzleTests : PuzzleLevel
 {
     [Fact]

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J6, J16: the in-game sub-states and the pause menu: OpenIngameMenu pauses and blocks the player's input, Back resumes where the hero stood, load checkpoint asks first.</summary>
+/// <summary>The in-game sub-states and the pause menu: OpenIngameMenu pauses and blocks the player's input, Back resumes where the hero stood, load checkpoint asks first.</summary>
 public class PauseMenuTests : HeroTest
 {
     [Fact]

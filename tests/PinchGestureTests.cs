@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J42: the pinch helper starts a pinch on two touches, reports how far the fingers moved apart, and stops when one lifts.</summary>
+/// <summary>The pinch helper starts a pinch on two touches, reports how far the fingers moved apart, and stops when one lifts.</summary>
 public class PinchGestureTests : TestScene
 {
     [Fact]

@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J121: a grid of plankton spawned around the level's camera, once however often its animation controller is enabled, bobs about its cells, turns toward the camera, and is re-laid around the camera as it moves.</summary>
+/// <summary>A grid of plankton spawned around the level's camera, once however often its animation controller is enabled, bobs about its cells, turns toward the camera, and is re-laid around the camera as it moves.</summary>
 public class PlanktonTests : GameStart
 {
     [Fact]

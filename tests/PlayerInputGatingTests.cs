@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J38: the player controller gates the hero's motion, camera and whip input by its blockers, and hands the look settings to the camera.</summary>
+/// <summary>The player controller gates the hero's motion, camera and whip input by its blockers, and hands the look settings to the camera.</summary>
 public class PlayerInputGatingTests : GameStart
 {
     [Fact]

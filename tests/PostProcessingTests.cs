@@ -5,7 +5,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J12 in the level: the pause menu's options change anti-aliasing and image effects, which the camera's post-processing settings apply to SMAA, SSAO Pro and Scion's depth of field; Back returns to the pause menu.</summary>
+/// <summary>In the level: the pause menu's options change anti-aliasing and image effects, which the camera's post-processing settings apply to SMAA, SSAO Pro and Scion's depth of field; Back returns to the pause menu.</summary>
 public class PostProcessingTests : GameStart
 {
     [Fact]

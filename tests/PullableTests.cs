@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J61: the whip catches a pullable lever, the pull presses pull it to its end, its condition passes and its commands run; once the pull is over, the pull input is no longer blocked, and a second lever is pulled the same way.</summary>
+/// <summary>The whip catches a pullable lever, the pull presses pull it to its end, its condition passes and its commands run; once the pull is over, the pull input is no longer blocked, and a second lever is pulled the same way.</summary>
 public class PullableTests : HeroTest
 {
     static PullableBehaviour Lever(string id, Vector3 position)

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J68: the puzzle framework through the game's own path: the hero interacts with an InteractableStartPuzzleBehaviour,
+/// The puzzle framework through the game's own path: the hero interacts with an InteractableStartPuzzleBehaviour,
 /// the puzzle is entered with its camera and takes puzzle input, ExitPuzzle leaves it, completion passes the condition,
 /// fires the trigger and is saved at the next checkpoint, and a checkpoint load brings it back. The level's
 /// InPuzzleFadeRenderersBehaviour hides its renderers while the puzzle is entered.

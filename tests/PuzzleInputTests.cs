@@ -2,7 +2,7 @@ using Dravotec.AV_Origin;
 using StandIn;
 using Xunit;
 
-/// <summary>J39: a puzzle's limited presses are true once per press, held buttons and pushed axes alike, and only while puzzles may receive input.</summary>
+/// <summary>A puzzle's limited presses are true once per press, held buttons and pushed axes alike, and only while puzzles may receive input.</summary>
 public class PuzzleInputTests : GameStart
 {
     [Fact]

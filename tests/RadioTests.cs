@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J63: during a radio conversation the hero holds the radio in hand, and puzzles and advanced movement are blocked; at its end the radio is put away.</summary>
+/// <summary>During a radio conversation the hero holds the radio in hand, and puzzles and advanced movement are blocked; at its end the radio is put away.</summary>
 public class RadioTests : GameStart
 {
     [Fact]

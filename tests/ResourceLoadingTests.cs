@@ -5,7 +5,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J135: a text resource loads through its strategies, and a local multi-part asset bundle loads through the asset bundle manager.</summary>
+/// <summary>A text resource loads through its strategies, and a local multi-part asset bundle loads through the asset bundle manager.</summary>
 public class ResourceLoadingTests : TestScene
 {
     [Fact]

@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J60 and J57: thrown in a jump at a rope-swing target, at the throw animation's event, the whip reaches it and ties the hero to it; the hero swings under it, steered by the move axis, keeps the swing's momentum on release, and the whip comes back.</summary>
+/// <summary>Thrown in a jump at a rope-swing target, at the throw animation's event, the whip reaches it and ties the hero to it; the hero swings under it, steered by the move axis, keeps the swing's momentum on release, and the whip comes back.</summary>
 public class RopeSwingTests : HeroTest
 {
     [Fact]

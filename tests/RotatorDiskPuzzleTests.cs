@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J70: wheels turn by 120°; the handle compares them with the answer and completes, or runs the fail command and snaps them back.</summary>
+/// <summary>Wheels turn by 120°; the handle compares them with the answer and completes, or runs the fail command and snaps them back.</summary>
 public class RotatorDiskPuzzleTests : PuzzleLevel
 {
     [Fact]

@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J19 (the savegame pipeline) and J21 (level unlocks), on PlayerPrefs storage as on PC.</summary>
+/// <summary>The savegame pipeline and level unlocks, on PlayerPrefs storage as on PC.</summary>
 public class SavegameTests : GameStart
 {
     public SavegameTests()

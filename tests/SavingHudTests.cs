@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J22: the saving icon shows on the intro's saving notice and while the savegame is written.</summary>
+/// <summary>The saving icon shows on the intro's saving notice and while the savegame is written.</summary>
 public class SavingHudTests : GameStart
 {
     [Fact]

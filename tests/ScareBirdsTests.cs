@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J121: the scare-birds command, run at start as the scene sets it, tells the flock's landing spot controller to scare all its birds.</summary>
+/// <summary>The scare-birds command, run at start as the scene sets it, tells the flock's landing spot controller to scare all its birds.</summary>
 public class ScareBirdsTests : TestScene
 {
     [Fact]

@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J47 screen shake, J48 screen fades, J116 the level title card: what the player sees on screen in the level.</summary>
+/// <summary>Screen shake, screen fades, the level title card: what the player sees on screen in the level.</summary>
 public class ScreenEffectsTests : GameStart
 {
     [Fact]

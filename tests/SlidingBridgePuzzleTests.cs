@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J91: interact slides the selected bridge section, and its linked sections, one stop along; a broken section cannot be selected or moved and its lever is hidden.</summary>
+/// <summary>Interact slides the selected bridge section, and its linked sections, one stop along; a broken section cannot be selected or moved and its lever is hidden.</summary>
 public class SlidingBridgePuzzleTests : PuzzleLevel
 {
     [Fact]

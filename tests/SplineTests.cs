@@ -2,7 +2,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J129: a Catmull-Rom spline built from its children has the length of the curve it draws, and a point at a distance along it is that far along the curve.</summary>
+/// <summary>A Catmull-Rom spline built from its children has the length of the curve it draws, and a point at a distance along it is that far along the curve.</summary>
 public class SplineTests : TestScene
 {
     [Fact]

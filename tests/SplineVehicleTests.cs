@@ -63,7 +63,7 @@ public abstract class VehicleLevel : GameStart
     }
 }
 
-/// <summary>J123: the hero boards a mine cart through its interactable, rides its spline, crouches, leans into the bend, and the cart's view widens the camera with speed; the spline's end lets the hero off. A car speeds up and brakes before the spline's end.</summary>
+/// <summary>The hero boards a mine cart through its interactable, rides its spline, crouches, leans into the bend, and the cart's view widens the camera with speed; the spline's end lets the hero off. A car speeds up and brakes before the spline's end.</summary>
 public class MineCartRideTests : VehicleLevel
 {
     [Fact]
@@ -152,7 +152,7 @@ public class MineCartRideTests : VehicleLevel
     }
 }
 
-/// <summary>J33: the cart's start clip plays when the hero gets in, and its drive loop's pitch and volume follow its speed.</summary>
+/// <summary>The cart's start clip plays when the hero gets in, and its drive loop's pitch and volume follow its speed.</summary>
 public class VehicleAudioTests : VehicleLevel
 {
     [Fact]
@@ -207,7 +207,7 @@ public class VehicleAudioTests : VehicleLevel
     }
 }
 
-/// <summary>J124: a follower in a vehicle chain closes up to the chain distance behind the one ahead, and a chain distance command moves it back, and one removed from the chain falls behind and is put away; with alignment turned on, the first follower paces the chain's leader.</summary>
+/// <summary>A follower in a vehicle chain closes up to the chain distance behind the one ahead, and a chain distance command moves it back, and one removed from the chain falls behind and is put away; with alignment turned on, the first follower paces the chain's leader.</summary>
 public class VehicleChainTests : VehicleLevel
 {
     [Fact]
@@ -315,7 +315,7 @@ public class VehicleChainTests : VehicleLevel
     }
 }
 
-/// <summary>J124: the speed ramp command speeds the current vehicle up or slows it down over its duration.</summary>
+/// <summary>The speed ramp command speeds the current vehicle up or slows it down over its duration.</summary>
 public class VehicleSpeedRampTests : VehicleLevel
 {
     [Fact]
@@ -354,7 +354,7 @@ public class VehicleSpeedRampTests : VehicleLevel
     }
 }
 
-/// <summary>J125: at the end of its spline the cart goes on along the track that the rail split leads to; the switch command flips the split.</summary>
+/// <summary>At the end of its spline the cart goes on along the track that the rail split leads to; the switch command flips the split.</summary>
 public class RailSplitTests : VehicleLevel
 {
     [Fact]
@@ -391,7 +391,7 @@ public class RailSplitTests : VehicleLevel
     }
 }
 
-/// <summary>J128: the set-black-smoke command places the level's black smoke on its spline at the fraction and speed it names.</summary>
+/// <summary>The set-black-smoke command places the level's black smoke on its spline at the fraction and speed it names.</summary>
 public class BlackSmokeTests : VehicleLevel
 {
     [Fact]
@@ -422,7 +422,7 @@ public class BlackSmokeTests : VehicleLevel
     }
 }
 
-/// <summary>J126: speed heats the cart's wheels (glow, sparks), the cooling command at a track part's end cools them, and wheels held at full heat for a second slow the cart to a stop that kills the hero.</summary>
+/// <summary>Speed heats the cart's wheels (glow, sparks), the cooling command at a track part's end cools them, and wheels held at full heat for a second slow the cart to a stop that kills the hero.</summary>
 public class WheelHeatingTests : VehicleLevel
 {
     SplineVehicleBehaviour cart;
@@ -494,7 +494,7 @@ public class WheelHeatingTests : VehicleLevel
     }
 }
 
-/// <summary>J127: James, in the cart behind, throws dynamite that blows up where the hero's cart arrives, along the next track part too, and fires pistol bursts at it.</summary>
+/// <summary>James, in the cart behind, throws dynamite that blows up where the hero's cart arrives, along the next track part too, and fires pistol bursts at it.</summary>
 public class MineCartChaseWeaponsTests : VehicleLevel
 {
     [Fact]

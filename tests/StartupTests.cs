@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>J1 (PC launch), J2 (the persistent game root) and J3 (the top-level state machine).</summary>
+/// <summary>PC launch, the persistent game root and the top-level state machine.</summary>
 public class StartupTests : GameStart
 {
     [Fact]

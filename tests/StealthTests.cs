@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J120: a guard's spotlight detects the hero; the level's reaction sets the detected keys, the hero's animator shows it and no checkpoint is reached while detected.</summary>
+/// <summary>A guard's spotlight detects the hero; the level's reaction sets the detected keys, the hero's animator shows it and no checkpoint is reached while detected.</summary>
 public class StealthTests : GameStart
 {
     [Fact]

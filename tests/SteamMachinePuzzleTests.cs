@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J92: each valve adds its value to the gauge; a gauge pushed past its border throws the player out, one that reads the target solves the machine.</summary>
+/// <summary>Each valve adds its value to the gauge; a gauge pushed past its border throws the player out, one that reads the target solves the machine.</summary>
 public class SteamMachinePuzzleTests : PuzzleLevel
 {
     [Fact]

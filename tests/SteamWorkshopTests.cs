@@ -5,7 +5,7 @@ using StandIn;
 using Steamworks;
 using Xunit;
 
-/// <summary>J132: on the started Steam client, a Workshop item is created, updated, listed, downloaded and voted on, and auth session tickets come back.</summary>
+/// <summary>On the started Steam client, a Workshop item is created, updated, listed, downloaded and voted on, and auth session tickets come back.</summary>
 public class SteamWorkshopTests : TestScene
 {
     readonly SteamUGCManager workshop;

@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J99: the dummy puzzle completes on interact and puts the hero at its completed place; the empty puzzle is only entered and left, and never completes.</summary>
+/// <summary>The dummy puzzle completes on interact and puts the hero at its completed place; the empty puzzle is only entered and left, and never completes.</summary>
 public class TestPuzzleTests : PuzzleLevel
 {
     [Fact]

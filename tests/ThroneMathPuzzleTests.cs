@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J93: left and right select a numeral, the last one too, and up and down slide it between its six slots; the puzzle is solved once every numeral rests on its solution.</summary>
+/// <summary>Left and right select a numeral, the last one too, and up and down slide it between its six slots; the puzzle is solved once every numeral rests on its solution.</summary>
 public class ThroneMathPuzzleTests : PuzzleLevel
 {
     [Fact]

@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J97: each pillar's lever lowers its light cage, which lights the pillar's oil; once every pillar burns under its lowered cage the throne room's commands run.</summary>
+/// <summary>Each pillar's lever lowers its light cage, which lights the pillar's oil; once every pillar burns under its lowered cage the throne room's commands run.</summary>
 public class ThroneRoomOilTests : HeroTest
 {
     [Fact]

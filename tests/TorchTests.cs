@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J62: at a fire source the hero equips the torch and lights it at the ignite animation, its light fades in and flickers; a trigger puts it out and the light fades out.</summary>
+/// <summary>At a fire source the hero equips the torch and lights it at the ignite animation, its light fades in and flickers; a trigger puts it out and the light fades out.</summary>
 public class TorchTests : HeroTest
 {
     [Fact]

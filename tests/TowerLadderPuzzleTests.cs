@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J94: the dials set the disks' speeds; interact runs the ball through the turning disks, into a wrong socket or on through the last disk into the correct one, which solves the tower.</summary>
+/// <summary>The dials set the disks' speeds; interact runs the ball through the turning disks, into a wrong socket or on through the last disk into the correct one, which solves the tower.</summary>
 public class TowerLadderPuzzleTests : PuzzleLevel
 {
     [Fact]

@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J108: a command sets a transform blender's target; the object moves between its poses over the transition time, and a blender saved at a checkpoint mid-move goes on after the checkpoint loads; a camera transition eases along each blend strategy to its target.</summary>
+/// <summary>A command sets a transform blender's target; the object moves between its poses over the transition time, and a blender saved at a checkpoint mid-move goes on after the checkpoint loads; a camera transition eases along each blend strategy to its target.</summary>
 public class TransformBlendingTests : GameStart
 {
     [Fact]

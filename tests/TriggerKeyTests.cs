@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J106: a player-collider trigger volume runs its commands when the hero walks in; the key they set passes its condition and comes back from the checkpoint save.</summary>
+/// <summary>A player-collider trigger volume runs its commands when the hero walks in; the key they set passes its condition and comes back from the checkpoint save.</summary>
 public class TriggerKeyTests : GameStart
 {
     [Fact]

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// J113 tutorials: a pause tutorial starts in its area, shows its layout with the platform's button
+/// Tutorials: a pause tutorial starts in its area, shows its layout with the platform's button
 /// sprite and completes when hidden; a state tutorial waits for it and completes on a jump; a
 /// realtime tutorial fades in and out.
 /// </summary>

@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J7: at press start the PC user provider waits for a key, and the first key signs in a user who may save.</summary>
+/// <summary>At press start the PC user provider waits for a key, and the first key signs in a user who may save.</summary>
 public class UserSignInTests : GameStart
 {
     [Fact]

@@ -6,7 +6,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J134: the REST client creates a user, logs in, fetches the user and reports a disconnect when its session is refused.</summary>
+/// <summary>The REST client creates a user, logs in, fetches the user and reports a disconnect when its session is refused.</summary>
 public class UserWebServiceTests : TestScene, IDisposable
 {
     const string ServicePassword = "<password>";

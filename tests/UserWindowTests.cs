@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J15: the user window, entered from the options' user state, shows the current user; on PC, which cannot switch users, the switch button stays hidden; Back returns to the options.</summary>
+/// <summary>The user window, entered from the options' user state, shows the current user; on PC, which cannot switch users, the switch button stays hidden; Back returns to the options.</summary>
 public class UserWindowTests : GameStart
 {
     [Fact]

@@ -2,7 +2,7 @@ using System;
 using StandIn;
 using Xunit;
 
-/// <summary>J134: the blocking version check validates the game's version against the latest one the version server publishes.</summary>
+/// <summary>The blocking version check validates the game's version against the latest one the version server publishes.</summary>
 public class VersionCheckTests : TestScene, IDisposable
 {
     readonly VersionServer server;

@@ -5,7 +5,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J27: once gameplay starts, the voice-over check logs the dialogue keys that have no .wav file under Audio/VoiceActing/Resources.</summary>
+/// <summary>Once gameplay starts, the voice-over check logs the dialogue keys that have no .wav file under Audio/VoiceActing/Resources.</summary>
 public class VoiceOverCheckTests : GameStart
 {
     [Fact]

@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J95: a started disk turns its steps, one every three seconds; when the disks all rest in their correct position together they sink into place and the puzzle is solved.</summary>
+/// <summary>A started disk turns its steps, one every three seconds; when the disks all rest in their correct position together they sink into place and the puzzle is solved.</summary>
 public class WaterDiskPuzzleTests : PuzzleLevel
 {
     [Fact]

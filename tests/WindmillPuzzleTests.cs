@@ -3,7 +3,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J96: the path drawn from the grid's corner sums the voltages it passes, shown on the meter; leaving by the exit with the exit's voltage lights the grid and, on the last grid, completes the windmill.</summary>
+/// <summary>The path drawn from the grid's corner sums the voltages it passes, shown on the meter; leaving by the exit with the exit's voltage lights the grid and, on the last grid, completes the windmill.</summary>
 public class WindmillPuzzleTests : PuzzleLevel
 {
     [Fact]

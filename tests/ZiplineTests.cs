@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J58: the hero attaches to a zipline at the point of the line nearest to it, slides down the slope and is left at the line's end.</summary>
+/// <summary>The hero attaches to a zipline at the point of the line nearest to it, slides down the slope and is left at the line's end.</summary>
 public class ZiplineTests : GameStart
 {
     /// <summary>A zipline from one point to the other, as a level holds it.</summary>
