@@ -40,7 +40,7 @@ public class GUIBounceBehaviour {
             if (currentBounce <= NumberOfBounces) {
                 // Half-wave makes one hump per bounce. Full-wave goes up and then down.
                 float halfWaveMod = (this.fullWaveMotion)? 1f : 0.5f;
-                this.currentBounceOffset = Mathf.Sin(currentTime / currentBounceTime * Mathf.PI * 2 * halfWaveMod) * currentBounceAmount;
+                this.currentBounceOffset = Mathf.Sin(Mathf.Clamp01(currentTime / currentBounceTime) * Mathf.PI * 2 * halfWaveMod) * currentBounceAmount;
 
                 if (currentTime > this.currentBounceTime) {
                     // Keeps the leftover time so the next bounce's phase stays continuous.
