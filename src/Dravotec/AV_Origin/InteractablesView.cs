@@ -55,14 +55,14 @@ namespace Dravotec.AV_Origin
 			UpdateInteractableView(_whipTargetsInteractableController, _whipTargetRoot, (!(_playerController == null)) ? _playerController.IsPlayerWhipInputBlocked : true);
 			if (_pullableController != null)
 			{
-				bool flag = _pullableController.IsPulling && _whipController.Model.CurrentTarget != null && _pullableController.Pullable.CanPull;
-				// The root is toggled only when flag differs from its current active state.
-				if (flag != _pullableRoot.gameObject.activeSelf)
+				bool showPullable = _pullableController.IsPulling && _whipController.Model.CurrentTarget != null && _pullableController.Pullable.CanPull;
+				// The root is toggled only when showPullable differs from its current active state.
+				if (showPullable != _pullableRoot.gameObject.activeSelf)
 				{
 					_pullableRoot.gameObject.SetActive(_pullableController.IsPulling && !_pullableController.IsPullInputBlocked);
 				}
-				// Positioned only while flag is true.
-				if (flag)
+				// Positioned only while showPullable is true.
+				if (showPullable)
 				{
 					PositionHudElement(_pullableRoot, _whipController.Model.CurrentTarget.Position);
 				}
@@ -98,15 +98,15 @@ namespace Dravotec.AV_Origin
 			// With no main camera the element keeps its last position.
 			if (!(Camera.main == null))
 			{
-				Vector3 vector = Camera.main.WorldToScreenPoint(worldPosition);
-				float b = _paddingFromSceenBorder;
-				float b2 = _paddingFromSceenBorder;
-				float b3 = (float)Screen.width - _paddingFromSceenBorder;
-				float b4 = (float)Screen.height - _paddingFromSceenBorder;
+				Vector3 screenPoint = Camera.main.WorldToScreenPoint(worldPosition);
+				float minX = _paddingFromSceenBorder;
+				float minY = _paddingFromSceenBorder;
+				float maxX = (float)Screen.width - _paddingFromSceenBorder;
+				float maxY = (float)Screen.height - _paddingFromSceenBorder;
 				Vector2 localPoint = Vector2.zero;
 				// Converts to the parent's local space. A null canvas camera suits overlay
 				// canvases.
-				RectTransformUtility.ScreenPointToLocalPointInRectangle(objectToMove.parent.transform as RectTransform, new Vector2(Mathf.Clamp(vector.x, b, b3), Mathf.Clamp(vector.y, b2, b4)), _interactableCanvas.worldCamera, out localPoint);
+				RectTransformUtility.ScreenPointToLocalPointInRectangle(objectToMove.parent.transform as RectTransform, new Vector2(Mathf.Clamp(screenPoint.x, minX, maxX), Mathf.Clamp(screenPoint.y, minY, maxY)), _interactableCanvas.worldCamera, out localPoint);
 				// Z is zeroed so the element stays on the canvas plane.
 				objectToMove.localPosition = new Vector3(localPoint.x, localPoint.y, 0f);
 			}
