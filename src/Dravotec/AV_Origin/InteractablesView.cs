@@ -101,8 +101,8 @@ namespace Dravotec.AV_Origin
 				Vector3 screenPoint = Camera.main.WorldToScreenPoint(worldPosition);
 				float minX = _paddingFromSceenBorder;
 				float minY = _paddingFromSceenBorder;
-				float maxX = (float)Screen.width - _paddingFromSceenBorder;
-				float maxY = (float)Screen.height - _paddingFromSceenBorder;
+				float maxX = Screen.width - _paddingFromSceenBorder;
+				float maxY = Screen.height - _paddingFromSceenBorder;
 				Vector2 localPoint = Vector2.zero;
 				// Converts to the parent's local space. A null canvas camera suits overlay
 				// canvases.
