@@ -78,17 +78,17 @@ namespace Dravotec.AV_Origin
 				animationTimeRemaining -= Time.deltaTime;
 				// Elapsed fraction, for example 0.75 after 1.5 of 2 seconds. It can pass 1
 				// slightly on the last frame.
-				float num = 1f - animationTimeRemaining / dissolveTime;
-				targetMaterial.SetFloat("_DissolveAmount", inwards ? (1f - num) : num);
+				float dissolveFraction = 1f - animationTimeRemaining / dissolveTime;
+				targetMaterial.SetFloat("_DissolveAmount", inwards ? (1f - dissolveFraction) : dissolveFraction);
 				if (!hasFaded)
 				{
 					// With the defaults, the inward fade starts after half the dissolve and the
 					// outward fade after the first 10%.
-					if (inwards && num > 1f - fadeInOffsetFraction)
+					if (inwards && dissolveFraction > 1f - fadeInOffsetFraction)
 					{
 						StartFade();
 					}
-					else if (!inwards && num > fadeOutOffsetFraction)
+					else if (!inwards && dissolveFraction > fadeOutOffsetFraction)
 					{
 						StartFade();
 					}
@@ -97,10 +97,10 @@ namespace Dravotec.AV_Origin
 			if (IsFading)
 			{
 				fadeTimeRemaining -= Time.deltaTime;
-				float num2 = 1f - fadeTimeRemaining / fadeTime;
+				float fadeFraction = 1f - fadeTimeRemaining / fadeTime;
 				for (int i = 0; i < fadeGroups.Length; i++)
 				{
-					fadeGroups[i].alpha = (inwards ? num2 : (1f - num2));
+					fadeGroups[i].alpha = (inwards ? fadeFraction : (1f - fadeFraction));
 				}
 			}
 		}
