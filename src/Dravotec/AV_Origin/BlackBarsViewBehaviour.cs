@@ -76,12 +76,12 @@ namespace Dravotec.AV_Origin
 				_isInitialized = true;
 			}
 			// A full transition takes 1.5 s, about 0.011 per frame at 60 fps.
-			float num = Time.deltaTime / 1.5f;
+			float step = Time.deltaTime / 1.5f;
 			if (!_shouldShowBars)
 			{
-				num = 0f - num;
+				step = 0f - step;
 			}
-			_barsFraction = Mathf.Clamp01(_barsFraction + num);
+			_barsFraction = Mathf.Clamp01(_barsFraction + step);
 			// While the blender wants bars, they never trail the camera blend's own progress.
 			if (_cameraBlendSystem.HasCameraBlender && _cameraBlendSystem.CameraBlender.ShowBlackBars)
 			{
@@ -104,12 +104,12 @@ namespace Dravotec.AV_Origin
 		{
 			// Eased progress drives the bar height through Y scale. The fade overlay is its
 			// inverse: fully shown bars leave alpha at 0.
-			float num = Mathf.Clamp01(SmoothInterpolate.interpolate(progress));
+			float barScale = Mathf.Clamp01(SmoothInterpolate.interpolate(progress));
 			for (int i = 0; i < _barTransforms.Length; i++)
 			{
-				_barTransforms[i].localScale = new Vector3(_barTransforms[i].localScale.x, num, _barTransforms[i].localScale.z);
+				_barTransforms[i].localScale = new Vector3(_barTransforms[i].localScale.x, barScale, _barTransforms[i].localScale.z);
 			}
-			_blackbarsFadeout.alpha = 1f - num;
+			_blackbarsFadeout.alpha = 1f - barScale;
 		}
 
 		private void HandleCameraBlendStartedEvent(object sender, global::System.EventArgs e)
