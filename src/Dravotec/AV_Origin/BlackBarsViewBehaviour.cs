@@ -76,7 +76,7 @@ namespace Dravotec.AV_Origin
 				_isInitialized = true;
 			}
 			// A full transition takes 1.5 s, about 0.011 per frame at 60 fps.
-			float step = Time.deltaTime / 1.5f;
+			float step = Time.deltaTime / _barsTransitionTime;
 			if (!_shouldShowBars)
 			{
 				step = 0f - step;
