@@ -27,18 +27,18 @@ namespace Dravotec.AV_Origin
                 counterComp++;
 
             string newLine = Environment.NewLine;
-            List<int> n = new List<int>(s.AllIndexesOf(newLine));
-            char[] c = s.ToCharArray(counterComp, s.Length - counterComp);
-            int ss = (0);
-            foreach (int nn in n) {
+            List<int> newLineIndexes = new List<int>(s.AllIndexesOf(newLine));
+            char[] chars = s.ToCharArray(counterComp, s.Length - counterComp);
+            int start = (0);
+            foreach (int newLineIndex in newLineIndexes) {
                 // Each span up to a newline is reversed in place, and the newline itself is
                 // skipped. The text after the last newline is reversed after the loop.
-                int e = nn - counterComp;
-                Array.Reverse(c, ss, Math.Max(e, ss) - ss);
-                ss = e + newLine.Length;
+                int end = newLineIndex - counterComp;
+                Array.Reverse(chars, start, Math.Max(end, start) - start);
+                start = end + newLine.Length;
             }
-            Array.Reverse(c, ss, c.Length - ss);
-            return new string(c);
+            Array.Reverse(chars, start, chars.Length - start);
+            return new string(chars);
         }
     }
 }
