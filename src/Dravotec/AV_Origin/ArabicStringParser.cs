@@ -29,7 +29,7 @@ namespace Dravotec.AV_Origin
             string newLine = Environment.NewLine;
             List<int> newLineIndexes = new List<int>(s.AllIndexesOf(newLine));
             char[] chars = s.ToCharArray(counterComp, s.Length - counterComp);
-            int start = (0);
+            int start = 0;
             foreach (int newLineIndex in newLineIndexes) {
                 // Each span up to a newline is reversed in place, and the newline itself is
                 // skipped. The text after the last newline is reversed after the loop.
