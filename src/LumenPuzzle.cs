@@ -136,15 +136,15 @@ public class LumenPuzzle : Dravotec.AV_Origin.Puzzle
 	/// </summary>
 	public void CheckCorrect()
 	{
-		bool temp = true;
+		bool allCorrect = true;
 		for (int i = 0; i < Disks.Count; i++) {
 			if (Disks [i].Disk.DiskState != Disks [i].Disk.CorrectAns) {
-				temp = false;
+				allCorrect = false;
 				break;
 			}
 		}
 		// selectedDisk must be non-null here; it is set on entry.
-		if (temp && !this.selectedDisk.Disk.IsRotating)
+		if (allCorrect && !this.selectedDisk.Disk.IsRotating)
 		{
 			this._playingCompletedAnimation = true;
 		}

@@ -162,17 +162,17 @@ public class MapPuzzle : Dravotec.AV_Origin.Puzzle
                 selectedSlot.Stuffed = selectedDisk as MapPuzzleDisk;
             }            
         }
-        bool temp = true;
+        bool allCorrect = true;
         for (int i = 0; i < Disks.Count; i++)
         {
             // CorrectAns is an index into Slots, so each value must lie within the slot list.
             if (Slots[Disks[i].CorrectAns].Stuffed != Disks[i])
             {
-                temp = false;
+                allCorrect = false;
                 break;
             }
         }
-        if (temp)
+        if (allCorrect)
         {
             SetCompleted();
         }

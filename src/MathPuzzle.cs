@@ -80,16 +80,16 @@ public class MathPuzzle : Dravotec.AV_Origin.Puzzle
     /// </summary>
     public void AnswerCheck()
     {
-        bool temp = true;
+        bool allCorrect = true;
         for (int i = 0; i < Slots.Count; i++)
         {
             if (Slots[i].IsConfirmed != Slots[i].AnswerIsDiamond)
             {
-                temp = false;
+                allCorrect = false;
                 break;
             }
         }
-        if (temp)
+        if (allCorrect)
         {
             SetCompleted();
         }
