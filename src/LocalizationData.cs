@@ -188,11 +188,11 @@ public class LocalizationData
 			}
 		}
 		
-		foreach(KeyValuePair<string,string> kvip in dataToReplace)
+		foreach(KeyValuePair<string,string> kvp in dataToReplace)
 		{
 			// Incoming values overwrite existing ones, so a key present in both ends up with the
 			// incoming text.
-			this.stringCollection[kvip.Key][kvip.Value] = data[kvip.Key][kvip.Value];
+			this.stringCollection[kvp.Key][kvp.Value] = data[kvp.Key][kvp.Value];
 		}
 		
 		//if the current language is null or not supported, set the current language to the default

@@ -22,9 +22,9 @@ public class LocalizationDataReader
 			JsonReader json = new JsonReader(new StreamReader(path));
 			return json.Deserialize<LocalizationDataTO>();
 		}
-		catch(System.Exception exb)
+		catch(System.Exception e)
 		{
-			Debug.LogWarning("[LocalizationDataReader] Couldn't open file: " + path + " (" + exb + ")");
+			Debug.LogWarning("[LocalizationDataReader] Couldn't open file: " + path + " (" + e + ")");
 		}
 		return this.LoadEmptyLocalizationDataTO();
 	}

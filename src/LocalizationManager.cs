@@ -105,8 +105,8 @@ public class LocalizationManager
         }
         else
         {
-            LocalizationData localizationData1 = new LocalizationData(fileName + @"/localization_" + fileName, dataFormat);
-            data.AddLocalizationData(localizationData1.StringCollection);
+            LocalizationData addedData = new LocalizationData(fileName + @"/localization_" + fileName, dataFormat);
+            data.AddLocalizationData(addedData.StringCollection);
         }
         return data;
     }
