@@ -47,13 +47,13 @@ public class AuthorizedWebService<T, U> : WebService where U : IResponse, new()
         get
         {
             string url = webServiceURL + "unity_authorized/" + ServiceLocation;
-            bool fistArg = false;
+            bool firstArgAdded = false;
             foreach (KeyValuePair<string, string> arg in arguments)
             {
-                if (!fistArg)
+                if (!firstArgAdded)
                 {
                     url += "?" + arg.Key + "=" + arg.Value;
-                    fistArg = true;
+                    firstArgAdded = true;
                 }
                 else
                 {
