@@ -117,8 +117,8 @@ namespace Dravotec.AV_Origin
         {
             for (int i = 0; i < _removedVehicles.Count; i++)
             {
-                var beh = _removedVehicles[i];
-                var vehicle = beh.Vehicle;
+                var removed = _removedVehicles[i];
+                var vehicle = removed.Vehicle;
 
                 vehicle.OverrideSpeed = true;
                 vehicle.SetMinSpeed(0);
@@ -138,7 +138,7 @@ namespace Dravotec.AV_Origin
                 // processed every frame.
                 if (vehicle.Speed < 1)
                 {
-                    beh.gameObject.SetActive(false);
+                    removed.gameObject.SetActive(false);
                 }
             }
         }
