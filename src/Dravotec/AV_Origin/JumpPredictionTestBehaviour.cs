@@ -57,8 +57,8 @@ namespace Dravotec.AV_Origin
             {
                 // The capsule origin where the sweep stopped, followed by the contact point, so
                 // the path visibly ends at the surface.
-                Vector3 psp = start + castDir.normalized * hit.distance;
-                _points.Add(psp);
+                Vector3 sweepStopPosition = start + castDir.normalized * hit.distance;
+                _points.Add(sweepStopPosition);
                 _points.Add(hit.point);
             }
             else
