@@ -87,9 +87,7 @@ namespace Dravotec.AV_Origin
                     if (_randomLookAtTimeLeft <= 0 || _randomLookAtActor == null)
                     {
                         _randomLookAtActor = GetRandomLookAt();
-                        // Uses literals equal to the min and max constants; both must be changed
-                        // together.
-                        _randomLookAtTimeLeft = Random.Range(3f, 5f);
+                        _randomLookAtTimeLeft = Random.Range(_minRandomLookAtTime, _maxRandomLookAtTime);
                     }
 
                     if (_randomLookAtActor != null)
