@@ -28,7 +28,7 @@ namespace Dravotec
 		/// 1024 * 64 = 65536 bytes, the exact length every save blob is padded to before it is
 		/// queued.
 		/// </summary>
-		private readonly int maxSaveGameLength = (1024 * 64);
+		private readonly int maxSaveGameLength = (1024 * maxSaveGameLengthKb);
 		private List<DataStorageUtility.HasDataRequest> hasDataRequests = new List<DataStorageUtility.HasDataRequest>();
 		private List<DataStorageUtility.LoadRequest> loadDataRequests = new List<DataStorageUtility.LoadRequest>();
 		private List<DataStorageUtility.SaveRequest> saveDataRequests = new List<DataStorageUtility.SaveRequest>();
