@@ -215,10 +215,10 @@ namespace Dravotec.AV_Origin
                         finalMountType = 5;
                         break;
                     case InteractablePickupBehaviour.EPickupAnimationType.Mid:
-                        finalMountType = 11;
+                        finalMountType = MotionSystemConfig.MOUNT_TYPE_PICKUP_MID;
                         break;
                     case InteractablePickupBehaviour.EPickupAnimationType.High:
-                        finalMountType = 12;
+                        finalMountType = MotionSystemConfig.MOUNT_TYPE_PICKUP_HIGH;
                         break;
                     default:
                         throw new NotImplementedException();

@@ -61,25 +61,25 @@ namespace Dravotec.AV_Origin
             switch (_mountAnimations)
             {
                 case MountAnimationType.Car_LF:
-                    _mountID = 8;
+                    _mountID = MotionSystemConfig.MOUNT_TYPE_CAR_LEFT;
                     break;
                 case MountAnimationType.Car_RF:
-                    _mountID = 9;
+                    _mountID = MotionSystemConfig.MOUNT_TYPE_CAR_RIGHT;
                     break;
                 case MountAnimationType.Oxford_Sleeping:
-                    _mountID = 200;
+                    _mountID = MotionSystemConfig.MOUNT_TYPE_SLEEPING;
                     break;
                 case MountAnimationType.MineCart:
-                    _mountID = 7;
+                    _mountID = MotionSystemConfig.MOUNT_TYPE_MINECART;
                     break;
                 case MountAnimationType.OnFloor:
-                    _mountID = 201;
+                    _mountID = MotionSystemConfig.MOUNT_TYPE_FELL_ON_FLOOR;
                     break;
                 case MountAnimationType.CrateDragging:
-                    _mountID = 2;
+                    _mountID = MotionSystemConfig.MOUNT_TYPE_CRATE;
                     break;
                 case MountAnimationType.MineCartTied:
-                    _mountID = 9000;
+                    _mountID = MotionSystemConfig.MOUNT_TYPE_MINECART_TIED;
                     break;
                 default:
                     throw new NotImplementedException();

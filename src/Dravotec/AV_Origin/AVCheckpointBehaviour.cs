@@ -405,7 +405,7 @@ namespace Dravotec.AV_Origin
 
 			// The finish event is shared with other mount users, so only ladder mount types put
 			// the character on the ladder.
-			if (mountType == 6 || mountType == 0)
+			if (mountType == MotionSystemConfig.MOUNT_TYPE_LADDER_TOP || mountType == MotionSystemConfig.MOUNT_TYPE_LADDER_BOTTOM)
 			{
 				_isOnLadder = true;
 				AnimatorLayerWrapper.OnAnimatorStateChangedEvent += HandleAnimatorStateChangedEvent;
@@ -700,22 +700,22 @@ namespace Dravotec.AV_Origin
 
 				switch (mountType)
 				{
-					case 200: //Sleeping
+					case MotionSystemConfig.MOUNT_TYPE_SLEEPING: //Sleeping
 						Animator.Play("Base Layer.Sleeping.Sleeping", 0);
 						break;
-					case 201: //Fell From Height
+					case MotionSystemConfig.MOUNT_TYPE_FELL_ON_FLOOR: //Fell From Height
 						Animator.Play("Base Layer.FellOnGround.OnFloor", 0);
 						break;
-					case 8: //Car Left
+					case MotionSystemConfig.MOUNT_TYPE_CAR_LEFT: //Car Left
 						Animator.Play("Base Layer.CarSM.CarLeft", 0);
 						break;
-					case 9: //Car Right
+					case MotionSystemConfig.MOUNT_TYPE_CAR_RIGHT: //Car Right
 						Animator.Play("Base Layer.CarSM.CarRight", 0);
 						break;
-					case 7: //Mine Cart
+					case MotionSystemConfig.MOUNT_TYPE_MINECART: //Mine Cart
 						Animator.Play("Base Layer.MineCartSM.Minecart", 0);
 						break;
-                    case 9000: //Mine Cart (Tied)
+                    case MotionSystemConfig.MOUNT_TYPE_MINECART_TIED: //Mine Cart (Tied)
                         Animator.Play("Base Layer.MineCartSM.Minecart_Tied", 0);
                         break;
                     default:
