@@ -236,8 +236,7 @@ namespace Dravotec.AV_Origin
 
         private AVSavedCheckpointSerializableTO ConvertToSerializable(AVSavedCheckpointTO saveData)
         {
-            AVSavedCheckpointSerializableTO arg = AVSavedCheckpointSerializableTO.Create(saveData);
-            return arg;
+            return AVSavedCheckpointSerializableTO.Create(saveData);
         }
 
         private AVSavedCheckpointTO ConvertFromSerializable(AVSavedCheckpointSerializableTO serializableSaveData)
