@@ -47,7 +47,7 @@ public abstract class NpcLevel : HeroTest
     }
 }
 
-/// <summary>An NPC runs its action list (walks to a point, looks at one, runs commands, walks on) on its NavMesh agent, and loops or stops; one that follows Adam walks after him and, hidden and shown again, walks on toward him (SLIPS c-52); one picks up an item at its mount point, which runs the pickup's commands, and walks on; one rides a zipline and walks on from its end; one climbs a ladder, its agent off while on the rungs, and walks on from the top.</summary>
+/// <summary>An NPC runs its action list (walks to a point, looks at one, runs commands, walks on) on its NavMesh agent, and loops or stops; one that follows Adam walks after him and, hidden and shown again, walks on toward him; one picks up an item at its mount point, which runs the pickup's commands, and walks on; one rides a zipline and walks on from its end; one climbs a ladder, its agent off while on the rungs, and walks on from the top.</summary>
 public class NpcActionListTests : NpcLevel
 {
     [Fact]
