@@ -143,20 +143,13 @@ public class AssetBundleManager : MonoBehaviour
                             assetBundleName, version, AssetBundlePath(assetBundleName, i), error));
                         // The first failing part ends the load; parts already loaded are unloaded,
                         // no bundle is registered and the event reports failure.
-                        foreach (AssetBundle loadedPart in assetBundles)
-                        {
-                            loadedPart.Unload(false);
-                        }
-                        assetBundles.Clear();
+                        assetBundles.ForEach(loadedPart => loadedPart.Unload(false));
                         break;
                     }
                 }
                 else
                 {
-                    foreach (AssetBundle loadedPart in assetBundles)
-                    {
-                        loadedPart.Unload(false);
-                    }
+                    assetBundles.ForEach(loadedPart => loadedPart.Unload(false));
                     yield break;
                 }
             }
