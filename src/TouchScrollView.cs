@@ -1063,8 +1063,10 @@ public class TouchScrollView
                 {
                     // The cap is in pixels per frame. At 5 screens per second, an 800 px wide view
                     // and 60 fps, it is 5 * 800 / 60, about 66.7 px.
-                    currentScrollVelocity = new Vector2(Mathf.Clamp(currentScrollVelocity.x, -InertiaMaximumSpeed * scrollableControl.ScrollViewRect.width * Time.deltaTime, InertiaMaximumSpeed * scrollableControl.ScrollViewRect.width * Time.deltaTime),
-                                                    Mathf.Clamp(currentScrollVelocity.y, -InertiaMaximumSpeed * scrollableControl.ScrollViewRect.height * Time.deltaTime, InertiaMaximumSpeed * scrollableControl.ScrollViewRect.height * Time.deltaTime));
+                    float maxSpeedX = InertiaMaximumSpeed * scrollableControl.ScrollViewRect.width * Time.deltaTime;
+                    float maxSpeedY = InertiaMaximumSpeed * scrollableControl.ScrollViewRect.height * Time.deltaTime;
+                    currentScrollVelocity = new Vector2(Mathf.Clamp(currentScrollVelocity.x, -maxSpeedX, maxSpeedX),
+                                                    Mathf.Clamp(currentScrollVelocity.y, -maxSpeedY, maxSpeedY));
                 }
 
                 scrollableControl.ScrollAbsolute(currentScrollVelocity);
