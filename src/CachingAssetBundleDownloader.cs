@@ -199,6 +199,9 @@ public class CachingAssetBundleDownloader : IAssetBundleDownloader
         }
 
         string[] dependencies = manifest.GetAllDependencies(assetBundleName);
+        // Loaded dependencies gain their reference only on the pass that streams the bundle itself,
+        // once no dependency is missing, so they are counted once.
+        bool allDependenciesLoaded = Array.TrueForAll(dependencies, dependency => GetCachedBundleByName(GetVariantName(dependency)) != null);
 
         // Each missing dependency is pushed to the front of the queue, so the last one inserted is
         // streamed first and the original request waits behind all of them.
@@ -210,7 +213,8 @@ public class CachingAssetBundleDownloader : IAssetBundleDownloader
 
             if (alreadyLoadedDependency != null)
             {
-                alreadyLoadedDependency.ReferenceCount++;
+                if (allDependenciesLoaded)
+                    alreadyLoadedDependency.ReferenceCount++;
             }
             else
             {
@@ -228,11 +232,11 @@ public class CachingAssetBundleDownloader : IAssetBundleDownloader
 
         if (nextBundleRequest.IsLocalURL)
         {
-            streamer.StreamLocalFileByURL(nextBundleRequest.URL, OnDoneStreaming);
+            streamer.StreamLocalFileByURL(GetVariantURL(nextBundleRequest.URL), OnDoneStreaming);
         }
         else
         {
-            streamer.StreamFileByURL(nextBundleRequest.URL, OnDoneStreaming, true, nextBundleRequest.Version);
+            streamer.StreamFileByURL(GetVariantURL(nextBundleRequest.URL), OnDoneStreaming, true, nextBundleRequest.Version);
         }
     }
 

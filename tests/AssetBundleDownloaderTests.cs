@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Manifest-driven asset bundles; the caching downloader picks the preferred variant, loads a bundle once for a dependent bundle and direct requests, and unloads it when its last reference, the dependent's, goes.</summary>
+/// <summary>Manifest-driven asset bundles; the caching downloader picks the preferred variant, also for a direct request, loads a bundle once for a dependent bundle and direct requests, and unloads a bundle, also one loaded before its dependent, when its last reference goes.</summary>
 public class AssetBundleDownloaderTests : TestScene
 {
     [Fact]
@@ -39,6 +39,51 @@ public class AssetBundleDownloaderTests : TestScene
         Assert.NotNull(ui[0].LoadAsset("logo", typeof(Texture2D)));
         downloader.Unload(Path.Combine(folder, "level"));
         Assert.True(hdLogo == null);
+    }
+
+    [Fact]
+    public void ADirectRequestLoadsThePreferredVariant()
+    {
+        string folder = Path.Combine(Host.PersistentDataPath, "bundles");
+        Directory.CreateDirectory(folder);
+        foreach (string file in new[] { "bundles", "ui.hd", "ui.sd" }) File.WriteAllText(Path.Combine(folder, file), file);
+        Texture2D hdLogo = new Texture2D(2, 2, TextureFormat.ARGB32, false) { name = "logo" };
+        Host.RegisterAssetBundle("bundles", Host.AssetBundleManifest(new Dictionary<string, string[]>(), "ui.hd", "ui.sd"));
+        Host.RegisterAssetBundle("ui.hd", hdLogo);
+        Host.RegisterAssetBundle("ui.sd", new Texture2D(1, 1, TextureFormat.ARGB32, false) { name = "logo" });
+        Place<UpdateActionPump>("Updates");
+        CachingAssetBundleDownloader downloader = new CachingAssetBundleDownloader(Path.Combine(folder, "bundles"), true) { Variants = new[] { "hd", "sd" } };
+        List<AssetBundle> ui = new List<AssetBundle>();
+
+        downloader.LoadFromFile(Path.Combine(folder, "ui.sd"), (ok, bundle) => ui.Add(bundle));
+        Host.Step(10);
+
+        Assert.Same(hdLogo, ui[0].LoadAsset("logo", typeof(Texture2D)));
+    }
+
+    [Fact]
+    public void ADependencyLoadedBeforeItsDependentGoesWithItsLastReference()
+    {
+        string folder = Path.Combine(Host.PersistentDataPath, "bundles");
+        Directory.CreateDirectory(folder);
+        foreach (string file in new[] { "bundles", "shared", "props", "level" }) File.WriteAllText(Path.Combine(folder, file), file);
+        Texture2D stone = new Texture2D(1, 1, TextureFormat.ARGB32, false) { name = "stone" };
+        Host.RegisterAssetBundle("bundles", Host.AssetBundleManifest(new Dictionary<string, string[]> { { "level", new[] { "shared", "props" } } }));
+        Host.RegisterAssetBundle("shared", stone);
+        Host.RegisterAssetBundle("props");
+        Host.RegisterAssetBundle("level");
+        Place<UpdateActionPump>("Updates");
+        CachingAssetBundleDownloader downloader = new CachingAssetBundleDownloader(Path.Combine(folder, "bundles"), true);
+
+        downloader.LoadFromFile(Path.Combine(folder, "shared"), (ok, bundle) => { });
+        Host.Step(10);
+        downloader.LoadFromFile(Path.Combine(folder, "level"), (ok, bundle) => { });
+        Host.Step(10);
+        downloader.Unload(Path.Combine(folder, "level"));
+        Assert.False(stone == null);
+        downloader.Unload(Path.Combine(folder, "shared"));
+
+        Assert.True(stone == null);
     }
 
     [Fact]
