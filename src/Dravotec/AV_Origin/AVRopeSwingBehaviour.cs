@@ -316,8 +316,8 @@ namespace Dravotec.AV_Origin
             {
                 if (!_whipController.IsReturned)
                     _whipController.Return();
-                _audioSourceSwingLoop.Stop();
             }
+            _audioSourceSwingLoop.Stop();
         }
         #endregion
 
