@@ -3,8 +3,8 @@ using System;
 namespace Dravotec.AV_Origin {
 /// <summary>
 /// These are the priority values that get passed to <see cref="GameBehaviour.SubscribeGameplayStartedEvent(OnGameStateStarted, GameStartPriority)"/>
-/// Higher values mean that the subscriber will get called first.
-/// e.g. To control which order 2 different subscribers get called, just give the one you want called before a higher priority.
+/// Lower values mean that the subscriber will get called first.
+/// e.g. To control which order 2 different subscribers get called, just give the one you want called before a lower priority.
 /// 
 /// It's recommended that you use these priority values rather than a raw int.
 /// </summary>
@@ -16,12 +16,12 @@ public static class GameStartPriorities
     public static GameStartPriority defaultPriority = 1000;
 
     /// <summary>
-    /// This makes the subscriber get called before default subscribers, and is used to set up debug UI
+    /// This makes the subscriber get called after default subscribers, and is used to set up debug UI
     /// </summary>
     public static GameStartPriority gameDebugModePriority = 2000;
 
     /// <summary>
-    /// This makes the subscriber get called before debug and default subscribers, and is intended for interactables.
+    /// This makes the subscriber get called after debug and default subscribers, and is intended for interactables.
     /// You need this value if you want your interactable to register itself with the game state before the player controller gets set up.
     /// </summary>
     public static GameStartPriority interactablesPriority = 3000;
@@ -32,7 +32,7 @@ public static class GameStartPriorities
     public static GameStartPriority lateInteractablesPriority = 3100;
 
     /// <summary>
-    /// This makes the subscriber called before any others, and is intended for tutorial setup.
+    /// This makes the subscriber called after all others, and is intended for tutorial setup.
     /// </summary>
     public static GameStartPriority tutorialsPriority = 9000;
 
