@@ -1,19 +1,20 @@
+using System;
 using Dravotec.AV_Origin;
 using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>A carried painting swaps places with the next socket's; once every painting hangs in its own socket the letters fade in and the puzzle is solved.</summary>
+/// <summary>A carried painting swaps places with the next socket's; once every painting hangs in its own socket the letters fade in and the puzzle is solved. Picking a painting up plays the select sound, hanging it the place sound.</summary>
 public class PaintingPuzzleTests : PuzzleLevel
 {
-    [Fact]
-    public void CarryingThePaintingsIntoOrderFadesInTheLetters()
+    readonly Transform[] sockets = new Transform[5];
+    readonly Transform[] paintings = new Transform[5];
+    readonly CanvasGroup[] letters = new CanvasGroup[5];
+    GameObject hover;
+
+    PaintingPuzzleBehaviour EnterPaintings(Action<PaintingPuzzleBehaviour> inspector = null)
     {
-        Transform[] sockets = new Transform[5];
-        Transform[] paintings = new Transform[5];
-        CanvasGroup[] letters = new CanvasGroup[5];
-        GameObject hover = null;
-        PaintingPuzzleBehaviour puzzle = Enter(() => PuzzleHost<PaintingPuzzleBehaviour>("PUZZLE_PAINTINGS", p =>
+        return Enter(() => PuzzleHost<PaintingPuzzleBehaviour>("PUZZLE_PAINTINGS", p =>
         {
             for (int i = 0; i < 5; i++)
             {
@@ -26,7 +27,14 @@ public class PaintingPuzzleTests : PuzzleLevel
             Serialized(p, "paintings", paintings);
             Serialized(p, "hoverObject", hover);
             Serialized(p, "selectionObject", new GameObject("Selection"));
+            if (inspector != null) inspector(p);
         }));
+    }
+
+    [Fact]
+    public void CarryingThePaintingsIntoOrderFadesInTheLetters()
+    {
+        PaintingPuzzleBehaviour puzzle = EnterPaintings();
 
         Assert.Same(sockets[2], paintings[0].parent);
         Assert.True(hover.activeSelf);
@@ -50,5 +58,24 @@ public class PaintingPuzzleTests : PuzzleLevel
         Assert.True(puzzle.Puzzle.IsCompleted);
         Assert.Equal(1f, letters[4].alpha);
         Assert.Empty(UnexpectedErrors());
+    }
+
+    [Fact]
+    public void PickingUpAPaintingPlaysTheSelectSoundAndHangingItThePlaceSound()
+    {
+        AudioSource audio = null;
+        EnterPaintings(p =>
+        {
+            audio = Sound("PaintingAudio");
+            Serialized(p, "audioSource", audio);
+            Serialized(p, "selectPaintingAudio", new AudioClip("Select", 0.2f));
+            Serialized(p, "placePaintingAudio", new AudioClip("Place", 3f));
+        });
+
+        Host.Step(100);
+        Press(30, "PuzzleInteract");
+        Assert.False(audio.isPlaying);
+        Press(30, "PuzzleInteract");
+        Assert.True(audio.isPlaying);
     }
 }

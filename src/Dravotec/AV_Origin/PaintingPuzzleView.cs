@@ -166,8 +166,8 @@ namespace Dravotec.AV_Origin {
 			hoverObject.SetActive(!puzzle.HasSelectedPainting);
 			selectionObject.SetActive(puzzle.HasSelectedPainting);
 
-			// A deselect plays the select clip and a select plays the place clip.
-			if (!puzzle.HasSelectedPainting) {
+			// A select plays the select clip and a deselect plays the place clip.
+			if (puzzle.HasSelectedPainting) {
 				PlayAudioClip(selectPaintingAudio);
 			}
 			else {
