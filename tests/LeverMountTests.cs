@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>A lever mounts the hero at its spot, and the lever animation runs the lever's commands as it starts and its triggered commands as it pulls.</summary>
+/// <summary>A lever mounts the hero at its spot, and the lever animation runs the lever's commands as it starts and its triggered commands as it pulls; a high pickup mount runs its triggered commands as its pickup plays.</summary>
 public class LeverMountTests : HeroTest
 {
     [Fact]
@@ -19,16 +19,7 @@ public class LeverMountTests : HeroTest
             spot.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
             SetBoolTriggerCommandBehaviour grab = lever.AddComponent<SetBoolTriggerCommandBehaviour>();
             Serialized(grab, "_triggerKey", "LEVER_GRABBED");
-            SetBoolTriggerCommandBehaviour open = lever.AddComponent<SetBoolTriggerCommandBehaviour>();
-            Serialized(open, "_triggerKey", "GATE_OPEN");
-            InteractableAnimationTriggerBehaviour mount = lever.AddComponent<InteractableAnimationTriggerBehaviour>();
-            Serialized(mount, "_interactableTransform", lever.transform);
-            Serialized(mount, "_interactionCharacterTransform", spot.transform);
-            Serialized(mount, "_conditions", new List<Condition>());
-            Serialized(mount, "_commands", new List<CommandBehaviour> { grab });
-            Serialized(mount, "_mountType", InteractableAnimationTriggerBehaviour.MountAnimationType.Lever);
-            Serialized(mount, "_triggeredCommands", new CommandBehaviour[] { open });
-            Serialized(mount, "_syncedAnimations", new AVSyncedAnimation[0]);
+            Mount(lever, spot, InteractableAnimationTriggerBehaviour.MountAnimationType.Lever, new List<CommandBehaviour> { grab }, "GATE_OPEN");
         });
         GameState game = StartNewGame();
         Host.Step(30);
@@ -48,5 +39,41 @@ public class LeverMountTests : HeroTest
         Animate("Base Layer.BasedSM.Idle");
         Assert.Null(game.InteractableController.InteractingView);
         Assert.Empty(UnexpectedErrors());
+    }
+
+    [Fact]
+    public void AHighPickupMountRunsItsTriggeredCommandsAsThePickupPlays()
+    {
+        AddToLevel(() =>
+        {
+            GameObject shelf = new GameObject("Shelf");
+            shelf.transform.position = new Vector3(1f, 2f, 1f);
+            GameObject spot = new GameObject("ShelfSpot");
+            spot.transform.position = new Vector3(0.5f, 0f, 0.5f);
+            Mount(shelf, spot, InteractableAnimationTriggerBehaviour.MountAnimationType.PickupHigh, new List<CommandBehaviour>(), "IDOL_TAKEN");
+        });
+        GameState game = StartNewGame();
+        Host.Step(30);
+
+        Host.Press("Interact");
+        Host.Step();
+        Animate("Base Layer.MountToPoint.360Mount.MOUNT_0_LF");
+        Animate("Base Layer.PickUp.PickupHigh", 0.5f);
+        Assert.True(game.TriggerSystem.IsKeySet("IDOL_TAKEN"));
+    }
+
+    /// <summary>A mount of the given type on the object, with the hero's spot, its commands and a triggered command that sets the key.</summary>
+    static void Mount(GameObject host, GameObject spot, InteractableAnimationTriggerBehaviour.MountAnimationType type, List<CommandBehaviour> commands, string triggeredKey)
+    {
+        SetBoolTriggerCommandBehaviour triggered = host.AddComponent<SetBoolTriggerCommandBehaviour>();
+        Serialized(triggered, "_triggerKey", triggeredKey);
+        InteractableAnimationTriggerBehaviour mount = host.AddComponent<InteractableAnimationTriggerBehaviour>();
+        Serialized(mount, "_interactableTransform", host.transform);
+        Serialized(mount, "_interactionCharacterTransform", spot.transform);
+        Serialized(mount, "_conditions", new List<Condition>());
+        Serialized(mount, "_commands", commands);
+        Serialized(mount, "_mountType", type);
+        Serialized(mount, "_triggeredCommands", new CommandBehaviour[] { triggered });
+        Serialized(mount, "_syncedAnimations", new AVSyncedAnimation[0]);
     }
 }

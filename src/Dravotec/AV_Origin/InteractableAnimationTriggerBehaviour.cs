@@ -79,6 +79,18 @@ namespace Dravotec.AV_Origin
                         stateName = "Base Layer.OpenDoorSM.OpenDoor";
                         break;
                     }
+                case MountAnimationType.PickupMid:
+                    {
+                        animTriggerTime = 0.3f;
+                        stateName = "Base Layer.PickUp.PickupMedium";
+                        break;
+                    }
+                case MountAnimationType.PickupHigh:
+                    {
+                        animTriggerTime = 0.3f;
+                        stateName = "Base Layer.PickUp.PickupHigh";
+                        break;
+                    }
                 default:
                     {
                         throw new System.InvalidOperationException(string.Format("Unsupported mount type: {0}.", _mountType.ToString()));
