@@ -5,7 +5,7 @@ using Dravotec.AV_Origin;
 using StandIn;
 using Xunit;
 
-/// <summary>On a started Xbox One console, the systems manager boots and signs a user in through the account picker, the connected storage strategy saves, finds, loads and deletes the signed-in user's savegame, a sign-out cancels what waits, and the streaming installer moves the last level's chunk to the front once gameplay starts.</summary>
+/// <summary>On a started Xbox One console, the systems manager boots and signs a user in through the account picker, the connected storage strategy saves, finds, loads and deletes the signed-in user's savegame, also when asked before its storage is ready, a sign-out cancels what waits, and the streaming installer moves the last level's chunk to the front once gameplay starts.</summary>
 public class ConsoleStorageTests : GameStart
 {
     XboxOneConnectedStorageStrategy Storage(int userId)
@@ -87,6 +87,21 @@ public class ConsoleStorageTests : GameStart
         Assert.Equal(new[] { "loaded again True", "deleted True", "has False" }, results.GetRange(3, 3));
         Assert.Equal(new[] { 1, 2 }, again.Data.spinnedGlobeIDs);
         Assert.False(Storage(2).IsProcessing);
+    }
+
+    [Fact]
+    public void ASaveAskedForWhileTheStorageIsCreatedRunsOnceItIsReady()
+    {
+        XboxOneConsole.Start("Adam");
+        Launch();
+        Host.Step(3);
+        XboxOneConnectedStorageStrategy storage = Place<XboxOneConnectedStorageStrategy>("ConnectedStorage", s => s.saveGameDirName = "AVSaves");
+        storage.SetErrorHandler(new XboxOneConnectedStorageErrorHandler(Game.dialogController));
+        List<string> results = new List<string>();
+        storage.InitializeSaving(1, (result, code) => results.Add(result.ToString()));
+        storage.Save("AVAutoSave", "Autosave", Progress(1), ok => results.Add("saved " + ok));
+        Host.Step(3);
+        Assert.Equal(new[] { "Success", "saved True" }, results);
     }
 
     [Fact]

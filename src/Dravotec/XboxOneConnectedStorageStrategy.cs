@@ -213,6 +213,9 @@ namespace Dravotec
 					currentConnectedStorageOp = null;
 
 					callback(DataStorageCreateResult.Success, op.Result);
+					// Requests queued while the storage was being created start now.
+					if (CanHandleRequest)
+						HandleNextRequest();
 				}
 				else
 				{
