@@ -151,9 +151,9 @@ public class InteractableModel
 
     private void OnInteractionStopped()
     {
-        // Handlers on commands still busy are left attached here, so a command that finishes later
-        // runs HandleDoneExecutingEvent again; with the list now empty, it raises the end event a
-        // second time.
+        // Handlers on commands still busy are detached, so a command that finishes later does not
+        // end another interaction.
+        busyInteractionCommands.ForEach(c => c.doneEvent -= HandleDoneExecutingEvent);
         busyInteractionCommands.Clear();
         IsInteracting = false;
         EventHelper.RaiseEvent(this, interactionEndEvent);

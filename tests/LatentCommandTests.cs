@@ -4,7 +4,7 @@ using StandIn;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Latent commands: an inspect interaction runs its commands through latent adapters and ends when each has reported done.</summary>
+/// <summary>Latent commands: an inspect interaction runs its commands through latent adapters and ends when each has reported done; one stopped early and started again ends once more, when its command is done.</summary>
 public class LatentCommandTests : GameStart
 {
     [Fact]
@@ -45,5 +45,26 @@ public class LatentCommandTests : GameStart
         Assert.Equal(1, ended);
         Assert.False(view.InteractableModel.IsInteracting);
         Assert.Empty(UnexpectedErrors());
+    }
+
+    [Fact]
+    public void AnInteractionStoppedEarlyAndStartedAgainEndsOnceWhenItsCommandIsDone()
+    {
+        InteractableModel model = new InteractableModel();
+        model.AddInteractionCommand(new CommandRotateObject(new GameObject("Door").transform, new Vector3(0f, 90f, 0f), 90f));
+        int ended = 0;
+        model.interactionEndEvent += (sender, e) => ended++;
+
+        model.Interact();
+        model.StopInteracting();
+        model.Interact();
+        for (int i = 0; i < 60; i++)
+        {
+            Host.Step();
+            model.Update();
+        }
+
+        Assert.Equal(2, ended);
+        Assert.False(model.IsInteracting);
     }
 }
