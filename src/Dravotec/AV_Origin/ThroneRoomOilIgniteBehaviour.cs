@@ -65,8 +65,7 @@ namespace Dravotec.AV_Origin
 		}
 
 		/// <summary>
-		/// Checks only on ignite changes, so lowering a cage over a pillar that is already lit does
-		/// not trigger it.
+		/// Checks on ignite changes, and when a cage is lowered over a pillar that is already lit.
 		/// </summary>
 		private void HandleIgniteStateChangedEvent (ThroneRoomOilIgnitePillarBehaviour pillar)
 		{

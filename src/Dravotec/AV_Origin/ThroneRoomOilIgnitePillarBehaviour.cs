@@ -47,7 +47,7 @@ namespace Dravotec.AV_Origin
 
 		/// <summary>
 		/// Raising the cage puts the flame out and resets the lever; lowering it lights an unlit
-		/// pillar.
+		/// pillar, and over a lit one raises the change event itself.
 		/// </summary>
 		public void SetCageDown (bool down)
 		{
@@ -65,6 +65,10 @@ namespace Dravotec.AV_Origin
             else if (!_ignitable.IsIgnited)
             {
                 _ignitable.Ignite();
+            }
+            else
+            {
+                EventHelper.RaiseEvent (this, OnIgniteStateChangedEvent);
             }
 		}
 
