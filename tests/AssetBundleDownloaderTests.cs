@@ -10,9 +10,7 @@ public class AssetBundleDownloaderTests : TestScene
     [Fact]
     public void ThePreferredVariantLoadsOnceWithItsDependencyAndUnloadsWithTheLastReference()
     {
-        string folder = Path.Combine(Host.PersistentDataPath, "bundles");
-        Directory.CreateDirectory(folder);
-        foreach (string file in new[] { "bundles", "ui.hd", "ui.sd", "level" }) File.WriteAllText(Path.Combine(folder, file), file);
+        string folder = Bundles("bundles", "ui.hd", "ui.sd", "level");
         Texture2D hdLogo = new Texture2D(2, 2, TextureFormat.ARGB32, false) { name = "logo" };
         Texture2D sdLogo = new Texture2D(1, 1, TextureFormat.ARGB32, false) { name = "logo" };
         Host.RegisterAssetBundle("bundles", Host.AssetBundleManifest(new Dictionary<string, string[]> { { "level", new[] { "ui.sd" } } }, "ui.hd", "ui.sd"));
@@ -44,9 +42,7 @@ public class AssetBundleDownloaderTests : TestScene
     [Fact]
     public void ADirectRequestLoadsThePreferredVariant()
     {
-        string folder = Path.Combine(Host.PersistentDataPath, "bundles");
-        Directory.CreateDirectory(folder);
-        foreach (string file in new[] { "bundles", "ui.hd", "ui.sd" }) File.WriteAllText(Path.Combine(folder, file), file);
+        string folder = Bundles("bundles", "ui.hd", "ui.sd");
         Texture2D hdLogo = new Texture2D(2, 2, TextureFormat.ARGB32, false) { name = "logo" };
         Host.RegisterAssetBundle("bundles", Host.AssetBundleManifest(new Dictionary<string, string[]>(), "ui.hd", "ui.sd"));
         Host.RegisterAssetBundle("ui.hd", hdLogo);
@@ -64,9 +60,7 @@ public class AssetBundleDownloaderTests : TestScene
     [Fact]
     public void ADependencyLoadedBeforeItsDependentGoesWithItsLastReference()
     {
-        string folder = Path.Combine(Host.PersistentDataPath, "bundles");
-        Directory.CreateDirectory(folder);
-        foreach (string file in new[] { "bundles", "shared", "props", "level" }) File.WriteAllText(Path.Combine(folder, file), file);
+        string folder = Bundles("bundles", "shared", "props", "level");
         Texture2D stone = new Texture2D(1, 1, TextureFormat.ARGB32, false) { name = "stone" };
         Host.RegisterAssetBundle("bundles", Host.AssetBundleManifest(new Dictionary<string, string[]> { { "level", new[] { "shared", "props" } } }));
         Host.RegisterAssetBundle("shared", stone);
@@ -89,9 +83,7 @@ public class AssetBundleDownloaderTests : TestScene
     [Fact]
     public void ABundleThatFailsToLoadDoesNotHoldUpTheNextRequest()
     {
-        string folder = Path.Combine(Host.PersistentDataPath, "bundles");
-        Directory.CreateDirectory(folder);
-        foreach (string file in new[] { "bundles", "level" }) File.WriteAllText(Path.Combine(folder, file), file);
+        string folder = Bundles("bundles", "level");
         Host.RegisterAssetBundle("bundles", Host.AssetBundleManifest(new Dictionary<string, string[]>()));
         Place<UpdateActionPump>("Updates");
         CachingAssetBundleDownloader downloader = new CachingAssetBundleDownloader(Path.Combine(folder, "bundles"), true);
@@ -102,5 +94,14 @@ public class AssetBundleDownloaderTests : TestScene
         Host.Step(10);
 
         Assert.Equal(new[] { false, true }, results);
+    }
+
+    /// <summary>The bundles folder under the save folder, holding a file for each name.</summary>
+    static string Bundles(params string[] files)
+    {
+        string folder = Path.Combine(Host.PersistentDataPath, "bundles");
+        Directory.CreateDirectory(folder);
+        foreach (string file in files) File.WriteAllText(Path.Combine(folder, file), file);
+        return folder;
     }
 }
