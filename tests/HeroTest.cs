@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using Dravotec.AV_Origin;
 using StandIn;
 using UnityEngine;
 
@@ -15,5 +17,18 @@ public abstract class HeroTest : GameStart
     {
         character.GetComponent<Animator>().Play(Animator.StringToHash(state), layer, normalizedTime);
         Host.Step(10);
+    }
+
+    /// <summary>An animation trigger mount of the given type on the object, the hero standing at the spot, with its commands and triggered commands as a scene sets them.</summary>
+    protected static void Mount(GameObject host, GameObject spot, InteractableAnimationTriggerBehaviour.MountAnimationType type, List<CommandBehaviour> commands, params CommandBehaviour[] triggered)
+    {
+        InteractableAnimationTriggerBehaviour mount = host.AddComponent<InteractableAnimationTriggerBehaviour>();
+        Serialized(mount, "_interactableTransform", host.transform);
+        Serialized(mount, "_interactionCharacterTransform", spot.transform);
+        Serialized(mount, "_conditions", new List<Condition>());
+        Serialized(mount, "_commands", commands);
+        Serialized(mount, "_mountType", type);
+        Serialized(mount, "_triggeredCommands", triggered);
+        Serialized(mount, "_syncedAnimations", new AVSyncedAnimation[0]);
     }
 }

@@ -19,7 +19,9 @@ public class LeverMountTests : HeroTest
             spot.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
             SetBoolTriggerCommandBehaviour grab = lever.AddComponent<SetBoolTriggerCommandBehaviour>();
             Serialized(grab, "_triggerKey", "LEVER_GRABBED");
-            Mount(lever, spot, InteractableAnimationTriggerBehaviour.MountAnimationType.Lever, new List<CommandBehaviour> { grab }, "GATE_OPEN");
+            SetBoolTriggerCommandBehaviour open = lever.AddComponent<SetBoolTriggerCommandBehaviour>();
+            Serialized(open, "_triggerKey", "GATE_OPEN");
+            Mount(lever, spot, InteractableAnimationTriggerBehaviour.MountAnimationType.Lever, new List<CommandBehaviour> { grab }, open);
         });
         GameState game = StartNewGame();
         Host.Step(30);
@@ -50,7 +52,9 @@ public class LeverMountTests : HeroTest
             shelf.transform.position = new Vector3(1f, 2f, 1f);
             GameObject spot = new GameObject("ShelfSpot");
             spot.transform.position = new Vector3(0.5f, 0f, 0.5f);
-            Mount(shelf, spot, InteractableAnimationTriggerBehaviour.MountAnimationType.PickupHigh, new List<CommandBehaviour>(), "IDOL_TAKEN");
+            SetBoolTriggerCommandBehaviour take = shelf.AddComponent<SetBoolTriggerCommandBehaviour>();
+            Serialized(take, "_triggerKey", "IDOL_TAKEN");
+            Mount(shelf, spot, InteractableAnimationTriggerBehaviour.MountAnimationType.PickupHigh, new List<CommandBehaviour>(), take);
         });
         GameState game = StartNewGame();
         Host.Step(30);
@@ -60,20 +64,5 @@ public class LeverMountTests : HeroTest
         Animate("Base Layer.MountToPoint.360Mount.MOUNT_0_LF");
         Animate("Base Layer.PickUp.PickupHigh", 0.5f);
         Assert.True(game.TriggerSystem.IsKeySet("IDOL_TAKEN"));
-    }
-
-    /// <summary>A mount of the given type on the object, with the hero's spot, its commands and a triggered command that sets the key.</summary>
-    static void Mount(GameObject host, GameObject spot, InteractableAnimationTriggerBehaviour.MountAnimationType type, List<CommandBehaviour> commands, string triggeredKey)
-    {
-        SetBoolTriggerCommandBehaviour triggered = host.AddComponent<SetBoolTriggerCommandBehaviour>();
-        Serialized(triggered, "_triggerKey", triggeredKey);
-        InteractableAnimationTriggerBehaviour mount = host.AddComponent<InteractableAnimationTriggerBehaviour>();
-        Serialized(mount, "_interactableTransform", host.transform);
-        Serialized(mount, "_interactionCharacterTransform", spot.transform);
-        Serialized(mount, "_conditions", new List<Condition>());
-        Serialized(mount, "_commands", commands);
-        Serialized(mount, "_mountType", type);
-        Serialized(mount, "_triggeredCommands", new CommandBehaviour[] { triggered });
-        Serialized(mount, "_syncedAnimations", new AVSyncedAnimation[0]);
     }
 }

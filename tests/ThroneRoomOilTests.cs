@@ -94,21 +94,14 @@ public class ThroneRoomOilTests : HeroTest
         return StartNewGame();
     }
 
-    /// <summary>A lever the hero mounts and pulls, whose pull runs the command, as LeverMountTests builds one.</summary>
+    /// <summary>A lever the hero mounts and pulls, whose pull runs the command.</summary>
     static void Lever(string name, Vector3 at, CommandBehaviour pulled)
     {
         GameObject lever = new GameObject(name);
         lever.transform.position = at + new Vector3(1f, 1f, 1f);
         GameObject spot = new GameObject(name + "Spot");
         spot.transform.position = at + new Vector3(0.5f, 0f, 0.5f);
-        InteractableAnimationTriggerBehaviour mount = lever.AddComponent<InteractableAnimationTriggerBehaviour>();
-        Serialized(mount, "_interactableTransform", lever.transform);
-        Serialized(mount, "_interactionCharacterTransform", spot.transform);
-        Serialized(mount, "_conditions", new List<Condition>());
-        Serialized(mount, "_commands", new List<CommandBehaviour>());
-        Serialized(mount, "_mountType", InteractableAnimationTriggerBehaviour.MountAnimationType.Lever);
-        Serialized(mount, "_triggeredCommands", new CommandBehaviour[] { pulled });
-        Serialized(mount, "_syncedAnimations", new AVSyncedAnimation[0]);
+        Mount(lever, spot, InteractableAnimationTriggerBehaviour.MountAnimationType.Lever, new List<CommandBehaviour>(), pulled);
     }
 
     static void PullLever()
